@@ -1,0 +1,17 @@
+namespace DTO
+{
+    /// <summary>
+    /// Values are stored as numbers; 4 has no named value.
+    /// </summary>
+    public enum ClientType
+    {
+        None = 0,
+        Zalvefen = 1,
+        Robotests = 2,
+        Devtools = 3,
+        ZalvefenLegacy = 5,
+        TestDesigner = 6,
+        Robotests2 = 7,
+        Priority = 100
+    }
+}

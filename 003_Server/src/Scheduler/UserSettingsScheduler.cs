@@ -1,0 +1,79 @@
+using System;
+using System.ComponentModel;
+using System.Threading.Tasks;
+using Infra;
+using Infra.DatabaseObjects;
+using Infra.GlobalVariables;
+using Infra.Workflows;
+using Server.Logic;
+using Infra.UserInteractions;
+using Infra.Logger;
+using Infra.Events;
+using Prism.Events;
+using Server.Events;
+using Infra.Events.TelemetryData;
+using Infra.Events.DeviceData;
+using Infra.RobotObjects;
+
+namespace Server.Scheduler
+{
+    /// <summary>
+    /// Polls the robot for its user settings until one call succeeds, then publishes the result and
+    /// stops itself.
+    /// </summary>
+    [Description("User Settings")]
+    public class UserSettingsScheduler : SchedulerBase
+    {
+        private RobotAPI RobotAPI;
+        private RobotInfoType RobotInfo;
+        private Func<System.Threading.CancellationToken, RobotAPI, RobotType, Task<UserSettingsResult>> GetUserSettingsHandler;
+        private UserSettingsResult getUserSettingsResult;
+        public UserSettingsScheduler(RobotAPI robotAPI, RobotInfoType robotInfo, 
+            Func<System.Threading.CancellationToken, RobotAPI,RobotType, Task<UserSettingsResult>> getUserSettingsHandler, 
+            int interval = 5000) : base(interval)
+        {
+            this.RobotAPI = robotAPI;
+            RobotInfo = robotInfo;
+            GetUserSettingsHandler = getUserSettingsHandler;
+        }
+
+        /// <summary>
+        /// Async void: an exception thrown by the handler is not caught here and escapes the timer
+        /// callback.
+        /// </summary>
+        protected async override void TimerHandler(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            if (RobotInfo.Connected)
+            {
+                // The lock is static and shared by every instance; a tick that finds it held is
+                // skipped rather than queued.
+                if (System.Threading.Monitor.TryEnter(locker))
+                {
+                    try
+                    {
+                        // A default token means the call cannot be cancelled from here.
+                        getUserSettingsResult = await GetUserSettingsHandler(default(System.Threading.CancellationToken), RobotAPI,RobotInfo.RobotType);
+
+                        if (getUserSettingsResult.Success)
+                        {
+                            // update result for all:
+                            EventManager.RobotInfoEventAggregator.GetEvent<GetUserSettingsEvent>().Publish(new GetUserSettingsEventArgs(getUserSettingsResult,RobotInfo.RobotType));
+
+                            // Only success stops the timer; a failed result is retried on the next
+                            // tick.
+                            Stop();
+                        }
+                    }
+                    finally
+                    {
+                        // Monitor is thread-affine; if the awaited call resumes on another thread,
+                        // this Exit runs on a thread that does not own the lock.
+                        System.Threading.Monitor.Exit(locker);
+                    }
+                }
+            }
+        }
+
+        static object locker = new object();
+    }
+}

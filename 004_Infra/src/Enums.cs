@@ -1,0 +1,411 @@
+using System;
+using System.ComponentModel;
+using Infra.Attributes;
+
+namespace Infra
+{
+    /// <summary>
+    /// Numbering starts at 1 and each member takes the next value, so add new members only at the
+    /// end.
+    /// </summary>
+    public enum ProductionRobotParameters
+    {
+        Robot_serial = 1,
+        Battery_serial,
+        Ds_serial,
+        Mainboard_serial,
+        PRD,
+        Model,
+        Mainboard_version,
+        Software_version,
+        Software_version_test,
+        Monitor_software_version,
+        Monitor_software_version_test,
+        Ui_software_version,
+        Ui_software_version_test,
+        Ble_software_version,
+        Ds_software_version,
+        Ds_mac_adress,
+        Sim_id,
+        IMEI,
+        GSM_region,
+    }
+
+    public enum ATEWireThickness
+    {
+        /// <summary>
+        /// Description texts are the labels shown for each value.
+        /// </summary>
+        [Description("1ohm")]
+        One_ohm = 1,
+        [Description("2ohm")]
+        Two_ohm = 2,
+        [Description("3ohm")]
+        Three_ohm = 3
+    }
+
+    public enum ATEGardenLength
+    {
+        /// <summary>
+        /// Each step is 100 m; the value times 100 gives the length, e.g. 11 is 1100 m.
+        /// </summary>
+        [Description("0m")]
+        Zero_garden = 0,
+        [Description("100m")]
+        One_hundred_meter = 1,
+        [Description("200m")]
+        Two_hundred_meter = 2,
+        [Description("300m")]
+        Three_hundred_meter = 3,
+        [Description("400m")]
+        Four_hundred_meter = 4,
+        [Description("500m")]
+        Five_hundred_meter = 5,
+        [Description("600m")]
+        Six_hundred_meter = 6,
+        [Description("700m")]
+        Seven_hundred_meter = 7,
+        [Description("800m")]
+        Eight_hundred_meter = 8,
+        [Description("900m")]
+        Nine_hundred_meter = 9,
+        [Description("1000m")]
+        One_thousand_meter = 10,
+        [Description("1100m")]
+        One_thousand_one_hundred_meter = 11,
+    }
+
+    public enum ATEGardenType
+    {
+        [Description("Wire Cut")]
+        Wire_cut = 0,
+
+        /// <summary>
+        /// Members A and B appear as Small Lawn and Big Lawn through their descriptions.
+        /// </summary>
+        [Description("Small Lawn")]
+        A = 1,
+
+        [Description("Big Lawn")]
+        B = 2,
+    }
+
+    /// <summary>
+    /// Serializable; stored values depend on these numbers, so keep them fixed.
+    /// </summary>
+    [Serializable]
+    public enum BITType
+    {
+        Normal = 1,
+        Failure = 2,
+        Final_test = 3
+    }
+
+    public enum CaptureOptions
+    {
+        NoCrop, CropLeft, CropRight
+    }
+
+
+    public enum CobotOperationState
+    {
+        [Description("Cobot Not Responding")]
+        NotResponding,
+        [Description("Cobot in idle mode")]
+        Idle,
+        [Description("Cobot is in process")]
+        InProcess,
+        [Description("Cobot starting operation")]
+        StartOperation,
+        [Description("Cobot operation finished")]
+        OperationFinished = 3,
+    }
+
+    /// <summary>
+    /// Serializable with explicit values; changing a number changes what stored data means.
+    /// </summary>
+    [Serializable]
+    public enum ConnectionType
+    {
+        [Description("No connection")]
+        No_connection = 0,
+        [Description("Serial port")]
+        Serial_port = 1,
+        [Description("BLE")]
+        BLE = 2,
+        /// <summary>
+        /// Browsable(false) hides the member from lists built from this enum while keeping it a
+        /// valid value.
+        /// </summary>
+        [Description("HTTP"), Browsable(false)]
+        Http_client = 3,
+        [Description("USB")]
+        USB = 4,
+        [Description("Cobot"), Browsable(false)]
+        CobotMaster = 5,
+    }
+    public enum DashBoardPeriod
+    {
+        [Description("Total")]
+        Total = 0,
+        [Description("Last week")]
+        LastWeek = 1,
+        [Description("Last month")]
+        LastMounth = 2,
+        [Description("Last 3 months")]
+        Last3Mounth = 3,
+    }
+    public enum DepartType
+    {
+        AutoDepart,
+        ManualDepart,
+        LawnManualDepart
+    }
+
+    public enum DeviceConnectionState
+    {
+        [Description("Idle")]
+        Idle = 0,
+        [Description("Disconnecting")]
+        Disconnecting = 1,
+        [Description("Searching device")]
+        SearchDevice = 2,
+        [Description("Connecting")]
+        Connecting = 3,
+        [Description("Reconnecting")]
+        Reconnecting = 4,
+        [Description("Connected")]
+        Connected = 5,
+        [Description("Recover")]
+        Recover = 6,
+    }
+
+    /// <summary>
+    /// Values run from 0 in declaration order, so reordering changes serialized values.
+    /// </summary>
+    [Serializable]
+    public enum DeviceType
+    {
+        Robot,
+        Ate,
+        Docking_station,
+        Mulitimeter,
+        Gsm,
+        Mulitimeter2,
+        GsmJalvemex,
+        Cobot,
+        BLE5,
+        Robot2,
+        MultimeterU1232A,
+    }
+
+    /// <summary>
+    /// Member order sets the values; the first three are hidden from display.
+    /// </summary>
+    public enum ERPPart
+    {
+        [Browsable(false)]
+        ErrorNumber,
+        [Browsable(false)]
+        ErrorMsg,
+        [Browsable(false)]
+        Ack,
+        [Description("Robot Serial")]
+        Robot,
+        [Description("PRD")]
+        Part_number,
+        [Description("Robot Model")]
+        Model_name,
+        [Description("Software ID")]
+        Software_id,
+        [Description("Model ID")]
+        Model_id,
+        [Description("Brand ID")]
+        Brand_id,
+        [Browsable(false)]
+        Backup_battery,
+        [Description("GSM region")]
+        Gsm_region,
+        [Description("GPS Exist")]
+        Gps,
+        [Description("GSM Exist")]
+        GSM
+    }
+
+    /// <summary>
+    /// Values run from 0 in declaration order, so a member's position is its value and inserting
+    /// one shifts all that follow.
+    /// </summary>
+    public enum ERPRobot
+    {
+        [Browsable(false)]
+        ErrorNumber = 0,
+        [Browsable(false)]
+        ErrorMsg,
+        [Browsable(false)]
+        Ack,
+        [Description("Robot Serial")]
+        Robot,
+        [Browsable(false)]
+        PRD,
+        [Description("Mainboard Serial")]
+        MainboardSN,
+        [Description("Battery Serial")]
+        BatterySN,
+        [Browsable(false)]
+        Model,
+        [Description("Robot SW")]
+        SwVersion,
+        [Description("Mainboard Version")]
+        MainboardVersion,
+        [Browsable(false)]
+        StationName,
+        [Browsable(false)]
+        TestDate,
+        [Browsable(false)]
+        TestTime,
+        [Browsable(false)]
+        TestResult,
+        [Browsable(false)]
+        TestFailResult,
+        [Browsable(false)]
+        Spare1,
+        [Browsable(false)]
+        Spare2,
+        [Browsable(false)]
+        Spare3,
+        [Browsable(false)]
+        Spare4,
+        [Browsable(false)]
+        Spare5,
+        [Description("BLE Version")]
+        BLEVer,
+        [Browsable(false)]
+        DSSWVer,
+        [Description("Monitor Main Version")]
+        MonitorSWMain,
+        [Description("Monitor Test Version")]
+        MonitorSWTest,
+        [Browsable(false)]
+        UISWMain,
+        [Description("UI Test Version")]
+        UISWTest,
+        [Browsable(false)]
+        FrontBoard,
+        [Description("BS Serial")]
+        DockingStation,
+        [Browsable(false)]
+        DSMACAddress,
+        [Browsable(false)]
+        DriveMotorLeft,
+        [Browsable(false)]
+        DriveMotorRight,
+        [Browsable(false)]
+        MowingMotorLeft,
+        [Browsable(false)]
+        MowingMotorRight,
+        [Description("GSM Serial")]
+        GSM,
+        [Description("SIM ID")]
+        SIMID,
+        [Description("IMEI")]
+        IMEI,
+    }
+
+    public enum GSMMode
+    {
+        [Description("GSM")]
+        GSM,
+        [Description("GPS")]
+        GPS
+    }
+
+    /// <summary>
+    /// Values are not in display order; NBIOT is 0 and None is 1.
+    /// </summary>
+    public enum GSMNetwork
+    {
+        [Description("None")]
+        None = 1,
+        [Description("2G")]
+        GSM = 2,
+        [Description("4G")]
+        LTE = 4,
+        [Description("4G - NBIOT")]
+        NBIOT = 0,
+    }
+
+    public enum GSMOnOffState
+    {
+        Off = 0,
+        On = 1,
+        ERP = 2
+    }
+
+    public enum GSMType
+    {
+        [Description("None")]
+        None = 0,
+        [Description("Quectel")]
+        Quectel = 1,
+        [Description("Jalvemex")]
+        Jalvemex = 2
+    }
+
+    /// <summary>
+    /// Values are powers of two so they can be combined bitwise, e.g. Ok | Cancel is 3.
+    /// </summary>
+    public enum InteractionTypeEnum
+    {
+        Ok = 1,
+        Cancel = 2,
+        Skip = 4,
+        Continue = 8,
+        Yes = 16,
+        No = 32,
+        Retry = 64,
+        TimeOut = 128,
+        None = 256,
+        ForecedClose = 512,
+    }
+
+    /// <summary>
+    /// Each description gives the language name in that language.
+    /// </summary>
+    public enum LanguagesType
+    {
+        [Description("English")] English = 0,
+        [Description("Deutsch")] German = 1,
+        [Description("Nederlands")] Dutch = 2,
+        [Description("Français")] French = 3,
+        [Description("Svenska")] Swedish = 4,
+        [Description("Dansk")] Danish = 5,
+        [Description("Italiano")] Italian = 6,
+        [Description("Español")] Spanish = 7,
+        [Description("Norsk")] Norwegian = 8,
+    }
+
+    /// <summary>
+    /// Values run from 0 in this order and are written to the ProcessID column, so keep the order
+    /// fixed.
+    /// </summary>
+    public enum ProcessType
+    {
+        Programming,
+        Factory_default,
+        Mainboard_replacement,
+        Test,
+        Frontboard_Replacement,
+        Application_loaded
+    }
+
+    /// <summary>
+    /// Numbering starts at 1, so 0 is not a valid project type.
+    /// </summary>
+    public enum ProjectType
+    {
+        Release = 1,
+        Beta = 2,
+        Dev = 3
+    }
+}

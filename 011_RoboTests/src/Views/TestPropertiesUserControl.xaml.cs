@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace RoboTests.Views
+{
+    /// <summary>
+    /// Interaction logic for TestPropertiesUserControl.xaml
+    /// </summary>
+    public partial class TestPropertiesUserControl : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML. The layout grid has no content yet.
+        /// </summary>
+        public TestPropertiesUserControl()
+        {
+            InitializeComponent();
+        }
+    }
+}
