@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using Infra;
-using Infra.Unified_Parameters;
 
 namespace Server
 {

@@ -4,7 +4,6 @@ using Infra.Testing;
 using System.Collections.Generic;
 using Infra.SystemViem;
 using System;
-using Infra.Events.General;
 using Infra.GlobalVariables;
 using Infra.Translation;
 

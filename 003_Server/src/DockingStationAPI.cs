@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Infra;
-using Infra.Unified_Parameters;
 
 namespace Server
 {

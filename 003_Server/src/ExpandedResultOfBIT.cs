@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DTOModels;
 using Infra.General_Classes;
 using Infra.Testing;
 using Server;

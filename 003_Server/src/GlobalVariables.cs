@@ -14,7 +14,6 @@ using Infra.Helpers;
 using Infra.Interfaces;
 using Infra.RobotObjects;
 using Infra.DatabaseObjects;
-using Infra.Utilities;
 using System.Data;
 using Infra.Translation;
 

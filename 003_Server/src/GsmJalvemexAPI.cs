@@ -9,11 +9,6 @@ using Infra;
 using Infra.Enums;
 using Infra.Interfaces;
 using Infra.Logger;
-using Server.ApiHandlers;
-using Server.Handlers;
-using Server.Infrastructure.Interfaces.Coms;
-using Server.Intelligence;
-using Server.Mission;
 
 
 namespace Server

@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Prism.Events;
-using Infra.Events.DeviceData;
 using Server.Events;
 using EventManager = Infra.Events.EventManager;
 using MessageBox = System.Windows.MessageBox;

@@ -11,8 +11,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using DTO;
 using Infra;
-using Infra.Communications;
-using Infra.Database;
 using Infra.DatabaseObjects;
 using Infra.Dialog;
 using Infra.General_Classes;

@@ -13,17 +13,10 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Prism.Events;
-using Server.CentralSettings.CentralDataProvider;
-using Server.Communication.Interfaces;
 using System.Diagnostics;
 using Server.Events.Notify;
-using Server.Events.Robot;
-using Server.Grabitizer;
 using Server.Scheduler;
-using Server.Views;
-using Server.Periodic_Functions;
 using GlobalVariables = Infra.GlobalVariables;
-using Server.Support_Function;
 
 namespace Server
 {

@@ -1,13 +1,10 @@
 using Infra;
-using Infra.GUI_Controller;
 using log4net;
 using Newtonsoft.Json;
 using Server.API;
 using static Server.DatabaseAccessors;
 using Server.Events;
 using Server.Models;
-using Server.Models.BurnIn;
-using Server.ViewModels.Controllers;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -30,7 +27,6 @@ using System.Security;
 using Infra.Interfaces;
 using System.Collections.Concurrent;
 using SolnoTo;
-using Server.ViewModels.Misc;
 using Infra.Extensions;
 using Server.Scheduler;
 

@@ -1,8 +1,6 @@
 using Infra;
 using Server.Events;
-using GlobalVariables;
 using Infra.RobotObjects;
-using Server.DataStoreOperations;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

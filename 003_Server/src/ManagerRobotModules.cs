@@ -1,13 +1,11 @@
 using Infra;
 using Server.Events;
-using GlobalVariables;
 using Infra.RobotObjects;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using log4net;
-using Server.DataStoreOperations;
 
 namespace Server
 {

@@ -1,6 +1,5 @@
 using Infra.DatabaseObjects;
 using Infra.Interfaces;
-using Infra.OperationCalendar;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,15 +1,11 @@
 using System;
 using System.Data;
 
-using Infra.BL;
 using Infra.Enums;
-using Infra.Errors;
 using Infra.Interfaces;
-using Infra.Pipe;
 using System.Windows;
 using Stateless.Graph;
 using Infra.Types;
-using Infra.Common;
 
 namespace Server
 {

@@ -1,38 +1,20 @@
 namespace Server
 {
   using System;
-  using Server.Forms;
   using Infra;
   using System.Data;
   using Infra.General_Classes;
-  using MsSqlDatabaseAccess;
   using MtdDownloadOperations;
-  using MtdDownloadOperations.Enums;
   using System.Diagnostics;
   using System.Linq;
   using System.Threading;
   using System.Windows.Forms;
-  using BluetoothAccess;
-  using BluetoothAccess.Interop;
-  using GsmAccess;
-  using Infra.Communication;
   using log4net;
-  using MtdTransportSystem;
-  using MtdTransportSystem.Enums;
-  using NewGsmAccess;
-  using NewGsmAccess.Controllers;
-  using NewGsmAccess.Entities;
-  using NewGsmAccess.Interop;
-  using ProtocolLibrary;
   using Google.Protobuf;
   using System.Collections.Generic;
   using System.Text;
   using Newtonsoft.Json;
-  using MSSQLDataAccess.DalTableClasses;
-  using MSSQLDataAccess.Controllers;
   using System.Net.Mail;
-  using WebAPIAccess.Interfaces;
-  using DeviceProtocolsAPI;
   using Infra.Interfaces;
   using OfficeOpenXml;
   using WebAPIAccess;

@@ -6,19 +6,9 @@ using System.Threading;
 using System.Windows.Threading;
 using Infra;
 using Infra.Enums;
-using Infra.Enums.RC;
-using Infra.Enums.RC.Application.Protocol;
 using Infra.Interfaces;
-using Infra.Model.Common.Data.RC;
-using VELTEVEX.Secutiry2.Core.Common;
-using VELTEVEX.Secutiry2.Core.Model;
-using VeltevexDownloadOperations.Model;
-using VeltevexDownloadOperations.Model.BATDownload;
-using VeltevexDownloadOperations.Model.RCFirmwareDownload;
-using VeltevexDownloadOperations.Services.Common;
 using DalneRel;
 using Newtonsoft.Json;
-using Server.Common.BLE;
 using static Infra.Model.DalneRelTypes;
 using DTO.WebAuth.V1;
 using DTO.Download.V1;
@@ -26,16 +16,11 @@ using static DTO.RC.V1.DTOBle;
 using static Server.Implementation.Business.MobileRCProfile;
 using DTO.PartStatuses.V1;
 using DTO.RC.V1;
-using Server.RCProfileMCB.ApplicationLayer.Model.ProfileObjects;
-using BLELib.Enums;
 using AutoMapper;
 using System.Data;
-using Server.Common.Data.RC;
-using Infra.Model.Common.Remote;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
 using System.Diagnostics;
-using Server.Common.Logs;
 
 namespace Server
 {

@@ -1,6 +1,4 @@
 using Infra.Interfaces;
-using Logger;
-using VELTEVEX.Common.Infra.Utils;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,9 +1,7 @@
 using Infra;
 using Infra.Events;
-using Infra.Events.DeviceData;
 using Infra.GlobalVariables;
 using Infra.RobotObjects;
-using Infra.RobotObjects.RobotResponse;
 using Prism.Events;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using CsvHelper.Configuration;
 using Infra.DatabaseObjects;
 using Infra.General_Classes;
 using Infra.RobotObjects;
-using Infra.RobotObjects.RobotResponse;
 using Server.Logger;
 using Server.Scheduler;
 using System;

@@ -1,10 +1,7 @@
-using GlobalVariables;
 using Infra;
 using Infra.General_Classes;
 using Infra.RobotObjects;
 using Infra.Testing;
-using Logger;
-using MowerDatabaseSystem;
 using System;
 using System.Collections.Generic;
 using System.Linq;

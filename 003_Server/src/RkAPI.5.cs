@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Infra;
 using System.Text;
 using System.Windows;
-using Infra.RobotObjects.RobotResponse;
 using System.Linq;
 using Server.Events;
 

@@ -7,11 +7,9 @@ using System.Threading;
 
 using Infra;
 using Infra.DatabaseObjects;
-using Infra.Messages;
 using Infra.RobotObjects;
 using Infra.Testing;
 
-using DTOModels.RobotObjectDTOs;
 
 #endregion
 

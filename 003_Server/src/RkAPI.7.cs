@@ -1,16 +1,9 @@
 using Infra;
-using Infra.Enums.Interfaces;
-using Infra.Enums.RK;
 using Infra.General_Classes;
 using Infra.RobotObjects;
-using Infra.RobotObjects.RobotCommand.EEpromCommand;
-using Infra.RobotObjects.RobotResponse;
-using Infra.RobotObjects.RobotResponse.Alarm;
-using Infra.RobotObjects.RobotResponse.DirectCommand;
 using LiteDB;
 using MSSQLDataAccess;
 using Newtonsoft.Json;
-using PassiveObjects;
 using System;
 using System.Linq;
 using System.Management;

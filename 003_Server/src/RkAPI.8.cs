@@ -1,7 +1,6 @@
 namespace Server
 {
     using Infra.General_Classes;
-    using Infra.LogFile;
     using Infra.RobotObjects;
     using System;
     using System.Collections.Generic;

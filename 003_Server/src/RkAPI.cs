@@ -2,12 +2,7 @@ namespace Server
 {
     using Infra;
     using Infra.General_Classes;
-    using Infra.IconBIT;
     using Infra.RobotObjects;
-    using Infra.RobotObjects.RobotResponse;
-    using Infra.RobotObjects.RobotResponse.EEpromResponse;
-    using Infra.RobotObjects.RobotResponse.MiscellaneousResponse;
-    using Infra.RobotObjects.RobotResponse.SpecialInformationResponse;
     using Infra.Testing;
     using log4net;
     using System;

@@ -16,15 +16,12 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Reflection;
 using System.Windows.Markup;
-using Client;
 using Server.Properties;
 using Infra.GlobalVariables;
 using System.Collections.Concurrent;
-using Client.Infra.ClientObjects;
 using System.Globalization;
 using System.Data;
 using Infra.DatabaseObjects;
-using Server.Database.DataConvertor;
 using System.Xml.Serialization;
 using RJCP.IO.Ports;
 

@@ -15,8 +15,6 @@
 //----------------------------------------------------------------------------
 using System;
 using Infra.General_Classes;
-using Server.General_Functions;
-using Server.General_Classes;
 
 namespace Server
 {

@@ -1,5 +1,4 @@
 using Infra;
-using Infra.Logging;
 using Infra.Testing;
 using System;
 using System.Collections.Generic;

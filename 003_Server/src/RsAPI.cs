@@ -4,19 +4,12 @@ using System.Collections.Generic;
 using System.Windows;
 using Infra.RobotObjects;
 using Infra.General_Classes;
-using Infra.Protocol;
 using Infra.Testing;
-using GlobalVariables;
-using ErrorOperations;
-using Infra.EventLogMessages;
 using Infra;
 using System.Data.SqlClient;
-using Infra.API_General_Classes;
 using LiteDBAccess;
-using Infra.General_Classes.Protocol;
 using Newtonsoft.Json;
 using log4net;
-using Server.ViewModel;
 
 namespace Server
 {

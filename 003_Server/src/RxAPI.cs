@@ -1,5 +1,4 @@
 using Infra;
-using Infra.Communications;
 using Infra.General_Classes;
 using Infra.RobotObjects;
 using Infra.Testing;

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Timers;
 using DTO;
 using Infra;
-using Infra.Communication;
 using Infra.Dialog;
 using Infra.Events;
 using Infra.General_Classes;

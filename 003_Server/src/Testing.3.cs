@@ -1,6 +1,5 @@
 using AutoMapper;
 using Infra.AppStatistics;
-using Infra.Cobot;
 using Infra.DatabaseObjects;
 using Infra.Information;
 using Infra.Interfaces;
@@ -8,9 +7,6 @@ using Infra.Testing;
 using Infra.UserInteractions;
 using Newtonsoft.Json;
 using Prism.Events;
-using Server.ApplyCobot;
-using Server.BIT;
-using Server.CloudCommunication;
 using Server.Scheduler;
 using System;
 using System.Collections.Generic;
@@ -22,7 +18,6 @@ using System.Timers;
 using System.Windows.Threading;
 using Infra;
 using Infra.Events;
-using Infra.Events.EventArgsTasks;
 using Infra.General_Classes;
 using static Infra.GlobalVariables;
 

@@ -2,35 +2,19 @@ using Atlassian.Jira;
 using CsvHelper;
 using Infra;
 using Infra.DatabaseObjects;
-using Infra.ERPModels;
 using Infra.Events;
 using Infra.General_Classes;
 using Infra.Global_Functions;
 using Infra.Helpers;
 using Infra.Information;
-using Infra.JRIT;
-using Infra.JRIT.BackendDTO;
-using Infra.JRIT.Procedures;
-using Infra.JRIT.Queries;
-using Infra.Queries;
-using Infra.Results;
-using Infra.Sample;
 
 using Infra.Testing;
-using Infra.Testing.FinalTest;
 using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
 using Server.Activities.Robot;
 using Server.API;
-using Server.Device_Types.ATEAPI;
-using Server.Device_Types.CobotAPI;
-using Server.Device_Types.FinalTestAPI;
 using Server.Events;
-using Server.MsDTFT;
 using Server.Properties;
-using Server.RESTApi;
-using SyncService.BK;
-using SyncService.Responses.Serials;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -46,8 +30,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Interop;
-using Ate2000;
-using Server.MsDT;
 
 
 

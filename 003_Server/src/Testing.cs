@@ -16,22 +16,16 @@ using Newtonsoft.Json.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using Server.Events;
 using Infra;
-using Infra.Converters;
 using Infra.Events;
 using Infra.Information;
 using Infra.Testing;
 using Infra.UserInteractions;
-using Server.Devices.Model;
 using Server.Interfaces;
 using Server.Scheduler;
-using Infra.Extentions;
-using Infra.Extentions.DateTimeExtentions;
-using Infra.Extentions.StringExtentions;
 using Infra.DatabaseObjects;
 using Infra.Workflows;
 using Server.API;
 using Infra.Interfaces;
-using Server.Machine;
 using Infra.Enums;
 
 namespace Server

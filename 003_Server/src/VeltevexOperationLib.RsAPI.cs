@@ -1,23 +1,15 @@
 using Infra;
-using Infra.Factories;
 using Infra.Interfaces;
 using Infra.General_Classes;
-using Infra.ClassExtensions;
 using System;
 using System.Collections.Generic;
-using Infra.MainMenu.Factories;
 using Infra.Testing;
 using System.Linq;
 using System.Threading;
 using Infra.Enums;
-using Infra.MainMenu;
-using Infra.Entities;
 using log4net;
-using Infra.TestSpecData;
 using System.Runtime.InteropServices;
 using System.Data;
-using Infra.E2E;
-using Server.MacBluetooth;
 
 namespace Server
 {

@@ -2,7 +2,6 @@ using AutoMapper;
 using DTO.Read;
 using Infra;
 using Infra.Events;
-using Infra.Events.General;
 using System;
 using System.Collections.Generic;
 

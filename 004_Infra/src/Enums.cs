@@ -5,6 +5,30 @@ using Infra.Attributes;
 namespace Infra
 {
     /// <summary>
+    /// What a test command does; stored as CommandFunctionID.
+    /// </summary>
+    public enum CommandFunctions
+    {
+        WriteRead,
+        Query,
+        Dialog,
+        UserMessage,
+        UserInteraction,
+        UserInteractionWithImage,
+        SubTestFunction,
+        Device_procedure,
+        Miscellaneous_procedure,
+        Miscellaneous_procedure_sub_test,
+        Miscellaneous_procedure_sub_test_do_not_repeat,
+        DeviceMessage,
+        TestingHandler,
+        BoardProgram,
+        ScanQR,
+        USBListener_procedure,
+        COBOT_COMMAND,
+    }
+
+    /// <summary>
     /// Numbering starts at 1 and each member takes the next value, so add new members only at the
     /// end.
     /// </summary>
@@ -407,5 +431,195 @@ namespace Infra
         Release = 1,
         Beta = 2,
         Dev = 3
+    }
+
+    /// <summary>
+    /// How a command parameter's measured value is analysed before it is compared with its limits.
+    /// </summary>
+    public enum ResultAnalizeFunction
+    {
+        None,
+        SubtActionToFirst,
+    }
+
+    public enum RobotCpuMemorySize
+    {
+        M512KB,
+        M1MB,
+    }
+
+    /// <summary>
+    /// The kind of a robot message row (RobotMessageTypeID).
+    /// </summary>
+    public enum RobotMessageType
+    {
+        User = 1,
+        Error = 2,
+        WARNING = 3,
+        INFORMATION = 4,
+        STATUS = 5,
+        FAULT = 6,
+        STOP_REASON = 7,
+        NO_DEPART_REASON = 8,
+        EDGE_END_REASON = 9,
+        NEAR_WIRE_END_REASON = 10,
+        SHUNT_REASON = 11,
+        AUTO_STOP = 12,
+        OperationEnd_ToBase = 13,
+        OperationEnd_Edge = 14,
+        OperationEnd_Near_Wire_Following = 15,
+        OperationNo_Depart = 16,
+        OperationCharge_Problem = 17,
+        OperationShunt = 18,
+        RobotWarningStop = 19,
+        RobotStopAlertDue = 20,
+        RobotFailure = 21,
+        DepartureDisableReason = 22,
+        ErrorMessage = Error,
+        RobotMessage = User,
+        StopReason = STOP_REASON,
+        STOP_REASONS = STOP_REASON,
+        AoStopReason = AUTO_STOP,
+    }
+
+    /// <summary>
+    /// The perimeter wire signal the robot is set to follow.
+    /// </summary>
+    public enum RobotSignalType
+    {
+        None = 0,
+        A = 1,
+        B = 2,
+        C = 3,
+    }
+
+    /// <summary>
+    /// Robot family codes, as the robot sends them back in its configuration reply. Find_robot
+    /// tries the families in this order; Unknown (0) is no robot.
+    /// </summary>
+    public enum RobotType
+    {
+        Unknown = 0,
+        RS = 1,
+        RC = 2,
+        RX = 3,
+        RK = 4,
+        RT = 5,
+        RQ = 6,
+        None = Unknown,
+    }
+
+    public enum StopReasons
+    {
+        No_error = 0,
+        Mechanical = 1,
+    }
+
+    public enum TestMode
+    {
+        Auto,
+        Debug,
+        Fail_debug,
+        Cycle,
+        Simulation,
+        Write_data,
+        Regular = Auto,
+        Testing = Auto,
+    }
+
+    /// <summary>
+    /// State of a test, a command or a parameter result. The second names are the same states as
+    /// the code spells them in places.
+    /// </summary>
+    public enum TestState
+    {
+        None,
+        Init,
+        Pending,
+        Running,
+        Passed,
+        Failed,
+        Skipped,
+        Canceled,
+        Aborted,
+        Stopped,
+        Timeout,
+        SafetyEvent,
+        Exception,
+        DeviceNotResponse,
+        DeviceDisconnected,
+        BITStoped,
+        BIT_WAIT,
+        WAIT_FOR_CYCLE,
+        End,
+        Unknown,
+        Pass = Passed,
+        PASS = Passed,
+        Fail = Failed,
+        TestFailed = Failed,
+        Testing = Running,
+        Run = Running,
+        Skiped = Skipped,
+        TestCanceled = Canceled,
+        CANCELED = Canceled,
+        TestStoped = Stopped,
+        STOPPED = Stopped,
+        TestTimedout = Timeout,
+        TIMEOUT = Timeout,
+        SaftyEvent = SafetyEvent,
+        TestExpection = Exception,
+        Error = Exception,
+        DONE = End,
+    }
+
+    public enum UserConfirmVersionType
+    {
+        General,
+    }
+
+    /// <summary>
+    /// Signed-in user's role. Values rise with the rights, so CheckUserTypeValidation compares
+    /// them by number.
+    /// </summary>
+    public enum UserType
+    {
+        None = 0,
+        User,
+        Operator,
+        Dealer,
+        RepairCenter,
+        CustomerService,
+        Production,
+        Factory,
+        RoboTestProductionTester,
+        RoboTestProductionLine,
+        RoboTestProductionTec,
+        RoboTestAlphaUS,
+        RoboTestAutomation,
+        Shift_Manager,
+        ProductionManager,
+        BetaTester,
+        RoboTestSWAdmin,
+        MTDRND,
+        RoboticsCloud,
+        VELTEVEXSupport,
+        VELTEVEXDeveloper,
+        Admin,
+    }
+
+    /// <summary>
+    /// Zone of a mowing operation. A robot's raw zone byte is shifted by 2 into these values.
+    /// </summary>
+    public enum Zones
+    {
+        Stucked = 0,
+        Align = 1,
+        Zone1 = 2,
+        Subzone1,
+        Subzone2,
+        Subzone3,
+        Subzone4,
+        Zone2,
+        Zone3,
     }
 }

@@ -1,5 +1,4 @@
 using Infra;
-using Infra.Events.DeviceData;
 using Infra.GlobalVariables;
 using Infra.RobotObjects;
 using System;

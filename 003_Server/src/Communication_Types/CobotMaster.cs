@@ -1,6 +1,5 @@
 using Infra;
 using ModbusTCP;
-using Server.Device_Types.CobotAPI;
 using System;
 using System.Collections.Generic;
 using System.Text;

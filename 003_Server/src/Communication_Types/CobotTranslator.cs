@@ -1,4 +1,3 @@
-using Server.Device_Types.CobotAPI;
 using System.Text;
 using Infra;
 

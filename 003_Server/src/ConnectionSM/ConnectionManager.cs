@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Infra;
 using Infra.Events;
-using Infra.Events.Connection;
 using log4net;
 using Prism.Events;
 

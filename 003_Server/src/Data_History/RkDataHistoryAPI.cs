@@ -1,4 +1,3 @@
-using GlobalVariables;
 using Infra;
 using Infra.DatabaseObjects;
 using Infra.RobotObjects;

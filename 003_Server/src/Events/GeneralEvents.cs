@@ -1,21 +1,17 @@
 using Infra;
 using Infra.Testing;
-using Server.A_Infrastructure;
 using System.Collections.Generic;
 using Infra.ConnectionObjects;
 using Infra.DatabaseObjects;
 using Infra.Enums;
 using Infra.Interfaces;
 using Infra.RobotObjects;
-using Infra.SoundAlertObjects;
-using Infra.SystemView;
 using Infra.UserInteractions;
 using Server.Data_History;
 using System;
 using System.Data;
 using System.Reflection;
 using Newtonsoft.Json;
-using Server.Infrastructure;
 
 namespace Server.Events
 {

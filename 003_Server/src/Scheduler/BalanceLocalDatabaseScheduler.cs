@@ -1,6 +1,5 @@
 using Infra;
 using Infra.Events;
-using Infra.Events.General;
 using System;
 using System.ComponentModel;
 using System.Threading;

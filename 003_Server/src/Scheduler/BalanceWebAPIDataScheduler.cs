@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Threading;
 using Infra;
 using Infra.Events;
-using Infra.Events.General;
 using Infra.Exceptions;
 
 namespace Server.Scheduler

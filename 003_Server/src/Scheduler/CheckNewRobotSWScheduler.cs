@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Threading;
 using Infra.Events;
-using Infra.Events.DeviceData;
 using Infra.Programming;
 using Infra.RobotObjects;
 using Server.Workflows.Robot;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using Infra;
-using Infra.Communication;
 using Infra.DatabaseObjects;
 using Infra.GlobalVariables;
 using Infra.RobotObjects;

@@ -5,7 +5,6 @@ using Infra;
 using System.Data;
 using Infra.Helpers;
 using Infra.Events;
-using Infra.Events.General;
 using Infra.UserInteractions;
 using Server.Events.Notify;
 using System.Threading.Tasks;

@@ -8,7 +8,6 @@ using Infra.UserInteractions;
 using Infra.Logger;
 using Infra.Events;
 using Prism.Events;
-using Infra.Events.Connection;
 using System.Reflection;
 using Server.Scheduler;
 

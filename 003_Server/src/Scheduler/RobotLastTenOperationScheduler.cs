@@ -13,9 +13,7 @@ using Infra.Logger;
 using Infra.Events;
 using Prism.Events;
 using Server.Events;
-using Infra.Events.DeviceData;
 using Infra.RobotObjects;
-using Infra.RobotObjects.RobotResponse.EEpromResponse;
 
 namespace Server.Scheduler
 {

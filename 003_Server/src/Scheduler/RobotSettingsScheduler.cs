@@ -1,6 +1,5 @@
 using Infra;
 using Infra.Events;
-using Infra.Events.DeviceData;
 using Prism.Events;
 using System.ComponentModel;
 using System.Linq;

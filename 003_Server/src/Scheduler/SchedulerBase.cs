@@ -1,15 +1,7 @@
 using Infra;
-using Infra.Device;
-using Infra.DeviceObjects.CommunicationInterface;
-using Infra.Global;
 using Infra.GlobalVariables;
 using Infra.Logger;
 using Infra.RobotObjects;
-using Infra.RobotObjects.RobotResponse.CoreResponse;
-using Infra.RobotResponse.CoreResponse;
-using Infra.RobotResponse.EEpromResponse;
-using Infra.RobotResponse.GetResponse;
-using Infra.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

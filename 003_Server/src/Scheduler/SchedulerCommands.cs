@@ -6,7 +6,6 @@ using Infra;
 using Infra.Events;
 using Infra.RobotObjects;
 using Infra.Translation;
-using Infra.Constant;
 using System.Collections.Generic;
 using System.Linq;
 using System;

@@ -11,8 +11,6 @@ using Infra.Logger;
 using Infra.Events;
 using Prism.Events;
 using Server.Events;
-using Infra.Events.TelemetryData;
-using Infra.Events.DeviceData;
 using Infra.RobotObjects;
 
 namespace Server.Scheduler

@@ -3,7 +3,7 @@ using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using VeltevexDownloadOperations;
+using MtdDownloadOperations;
 
 namespace Server.VeltevexFilesClient
 {

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Data;
 using Newtonsoft.Json;
-using Infra.Types;
-using Infra.Enums;
 using System.Data.SqlClient;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;

@@ -26,9 +26,9 @@ namespace Infra.Information
             WorkStation = new DTO.Read.WorkStation
             {
                 WorkStationName = "BenchStation",
-                WorkStationGroup = DTO.WorkStationGroups.IRISHW,
+                WorkStationGroup = DTO.WorkStationGroups.RND,
                 WorkStationId = 15,
-                Type = DTO.WorkStationType.IRISSFP
+                Type = DTO.WorkStationType.Development
             };
         }
     }

@@ -5,11 +5,8 @@ using Infra.Interfaces;
 using Infra.Testing;
 using Infra.RobotObjects;
 using System.Security.Cryptography;
-using Infra.EnumClass;
 using Infra.DatabaseObjects;
-using Infra.Testing.Params;
 using Infra.Testing.TestResult;
-using Infra.Testing.ModelSettings;
 
 namespace Infra.SQL
 {

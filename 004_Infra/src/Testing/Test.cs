@@ -1,4 +1,3 @@
-using DTO.Response;
 using Infra.GlobalVariables;
 using Infra.RobotObjects;
 using Newtonsoft.Json;

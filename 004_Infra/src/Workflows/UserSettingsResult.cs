@@ -43,16 +43,16 @@ namespace Infra.Workflows
                 case RobotType.None:
 
                     break;
-                case RobotType.RS_robot:
+                case RobotType.RS:
                     break;
-                case RobotType.RC_robot:
+                case RobotType.RC:
                     break;
-                case RobotType.RX_robot:
+                case RobotType.RX:
                     break;
-                case RobotType.RK_robot:
+                case RobotType.RK:
                     UserSettings = new RKUserSettings();
                     break;
-                case RobotType.RT_robot:
+                case RobotType.RT:
                     UserSettings = new RTUserSettings();
                     break;
             }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using GalaSoft.MvvmLight.CommandWpf;
-using RRED;
-using RRED.Models;
 using Server.Events;
 using Server;
 using System;

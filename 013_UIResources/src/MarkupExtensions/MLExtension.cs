@@ -4,7 +4,6 @@ using Server.Helpers;
 using Infra.Helpers;
 using System.Windows;
 using System.Windows.Controls;
-using Infra.MultiLang;
 
 namespace UIResources.MarkupExtensions
 {

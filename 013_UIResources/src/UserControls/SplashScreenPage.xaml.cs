@@ -11,7 +11,6 @@ using Server;
 using static Server.Manager;
 using System.Windows.Navigation;
 using Infra;
-using Infra.Events.General;
 using Server.Logger;
 using Infra.Events;
 using Infra.Helpers;

@@ -4,8 +4,6 @@ using System.ServiceModel.Channels;
 using Infra.GlobalVariables;
 using System.ServiceModel.Configuration;
 using Infra.Events;
-using Infra.Events.RobotProperties;
-using Infra.WebAPI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SolnoTo;
@@ -13,14 +11,10 @@ using Server.Workflows;
 using Infra.Enums;
 using Prism.Events;
 using static Infra.Events.EventManager;
-using Infra.Events.DeviceData;
 using DalneRel;
 using System.Drawing.Imaging;
 using Server.Scheduler;
 using static Infra.GlobalFunctions;
-using Server.Managers;
-using WebAPIAccess.Roboto;
-using Server.Heartbeat;
 using Server.Workflows.RobotWorkflows;
 
 namespace Server.Activities.Robot

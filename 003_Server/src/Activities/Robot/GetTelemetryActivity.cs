@@ -1,5 +1,4 @@
 using Infra;
-using Infra.Events.DeviceData;
 using Prism.Events;
 using Server.Scheduler;
 using static Infra.Events.EventManager;

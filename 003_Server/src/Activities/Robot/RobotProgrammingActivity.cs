@@ -1,13 +1,11 @@
 using Infra;
 using Infra.Dialog;
 using Infra.Events;
-using Infra.Events.Workflows;
 using Infra.Exceptions;
 using Infra.UserInteractions;
 using Infra.Workflows;
-using VeltevexDownloadOperations;
+using MtdDownloadOperations;
 using RJCP.IO.Ports;
-using RKAPI;
 using Server.Scheduler;
 using Server.Software_Programmer;
 using Server.Workflows.WorkflowArgs;
@@ -18,7 +16,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using WcfGetSWAPI;
 
 namespace Server.Activities.Robot
 {

@@ -3,8 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Infra;
 using Infra.Events;
-using Infra.Events.Connection;
-using Infra.Events.General;
 using log4net.Repository.Hierarchy;
 using Logger = Infra.Logger;
 

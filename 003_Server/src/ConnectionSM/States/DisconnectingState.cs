@@ -1,7 +1,5 @@
 using Infra;
 using Infra.Events;
-using Infra.Events.Connection;
-using Infra.Events.General;
 using System;
 using System.Threading.Tasks;
 

@@ -2,10 +2,8 @@ using Infra;
 using System;
 using System.Threading.Tasks;
 using Infra.Events;
-using Infra.Events.General;
 using Stateless;
 using Infra.Dialog;
-using Infra.Dialog.MDConfDialog;
 
 namespace Server.ConnectionSM.States
 {

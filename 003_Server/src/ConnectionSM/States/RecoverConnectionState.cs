@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Infra;
 using Infra.Events;
-using Infra.Events.Connection;
 using Stateless;
 
 namespace Server.ConnectionSM.States

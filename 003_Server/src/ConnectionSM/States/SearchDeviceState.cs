@@ -4,9 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Infra;
 using Infra.Events;
-using Infra.Events.Connection;
-using Infra.Events.General;
-using Infra.Settings;
 using log4net.Repository.Hierarchy;
 using Logger = Infra.Logger;
 

@@ -1,10 +1,8 @@
 using Infra;
 using System.Threading.Tasks;
 using Infra.Events;
-using Infra.Events.Connection;
 using Stateless;
 using System.Threading;
-using Infra.Interface;
 
 namespace Server.ConnectionSM.States
 {

@@ -1,7 +1,6 @@
 using Infra;
 using Infra.Dialog;
 using Infra.Events;
-using Infra.Events.Workflows;
 using Infra.Exceptions;
 using Infra.Global_Functions;
 using Infra.Workflows;
@@ -12,7 +11,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using Server.Activities.Robot;
-using Infra.Models;
 
 namespace Server.Workflows.RobotWorkflows
 {

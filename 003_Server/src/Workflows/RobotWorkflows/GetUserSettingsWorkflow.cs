@@ -1,7 +1,6 @@
 using Infra;
 using Infra.Dialog;
 using Infra.Events;
-using Infra.Events.Workflows;
 using Infra.Workflows;
 using Server.Scheduler;
 using System;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Prism.Events;
 using Infra.Dialog;
 using Infra.Events;
-using Infra.Events.Workflows;
 using Windows.System.UserProfile;
 using Server.API;
 using Server.Workflows.WorkflowArgs;
@@ -18,8 +17,6 @@ using Infra.Exceptions;
 using Infra.Global_Functions;
 using Infra.Programming;
 using Infra.Workflows;
-using Infra.RobotObjects.RobotResponse.EEpromResponse;
-using Infra.RobotObjects.RobotStatus;
 
 namespace Server.Workflows.RobotWorkflows
 {

@@ -7,7 +7,6 @@ using Infra;
 using Infra.Dialog;
 using Infra.Exceptions;
 using Infra.Events;
-using Infra.Events.Workflows;
 using Infra.Global_Functions;
 using Infra.Programming;
 using Infra.RobotObjects;

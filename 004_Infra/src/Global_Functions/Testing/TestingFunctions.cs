@@ -20,9 +20,9 @@ namespace Infra.Global_Functions.Testing
             {
                 case DeviceType.Robot:
                     // A Robot whose robot type is neither RK nor RT keeps 0.
-                    if (robotType == RobotType.RK_robot)
+                    if (robotType == RobotType.RK)
                         result = 1;
-                    else if (robotType == RobotType.RT_robot)
+                    else if (robotType == RobotType.RT)
                         result = 2;
                     break;
                 case DeviceType.Ate:

@@ -1,0 +1,14 @@
+using Infra.DatabaseObjects;
+
+namespace Infra.RobotObjects
+{
+    /// <summary>
+    /// Adds nothing to OperationZonesAreaBase.
+    /// </summary>
+    public class OperationZonesArea : OperationZonesAreaBase
+    {
+        public OperationZonesArea()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Infra.RobotObjects
+{
+    /// <summary>
+    /// User settings of an RK robot.
+    /// </summary>
+    public class RKUserSettings : UserSettingsBase
+    {
+    }
+}
