@@ -33,6 +33,7 @@ namespace RoboTests
 			// the appender named "file".
 			log4net.Config.XmlConfigurator.Configure();
 			Logger.Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+			JalteZa.Logger.Log = Logger.Log;
 			// Global properties are visible to every appender's layout under this name.
 			GlobalContext.Properties["LogRowNumber"] = LogRowCreator.LogRow;
 			// One call per level for the "file" appender; the custom debug-exception level is

@@ -8,6 +8,7 @@ using DTO;
 using DTO.Create;
 using DTO.Read;
 using DTO.Update;
+using Infra.Helpers;
 using Infra.Information;
 
 namespace WebAPIAccess
@@ -25,7 +26,7 @@ namespace WebAPIAccess
         {
             // Request paths are relative ("api/DataBase/..."), so they resolve under this base.
             // The base must be set before the first request is sent.
-            _client.BaseAddress = new Uri("https://grr-dev.example/");
+            _client.BaseAddress = new Uri(ConfigurationHelper.AppSettings["RESTBaseAddress"]);
             _client.DefaultRequestHeaders.Accept.Clear();
             // Asks the service for JSON, which ReadAsAsync then parses into ServiceResponse.
             _client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
