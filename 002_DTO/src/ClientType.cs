@@ -12,6 +12,25 @@ namespace DTO
         ZalvefenLegacy = 5,
         TestDesigner = 6,
         Robotests2 = 7,
-        Priority = 100
+        Priority = 100,
+        Service,
+        Repairs,
+        Production,
+        ZalvefenTranslate,
+        LED,
+        Dealer,
+        SmartConfigurator,
+        IndesignZalveFen,
+        tTrak7Host,
+        BETA_TEST,
+        NEW_TIME_CLOCK,
+        Apk,
+        JalvemexOneEdge,
+        Mobile,
+        Ios,
+        SmartHomeMobile,
+        Drarilor,
+        Obronex,
+        Cobot
     }
 }

@@ -173,8 +173,8 @@ namespace Server
         private const int MAX_A2D_PARAMETERS = 14;
         public int[] A2d_parameters;
 
-        public AteAPI(ConnectionType connection_type = ConnectionType.com_port, string com_port = null)
-            : base(connection_type, DeviceType.RobotType, default(RobotType), com_port)
+        public AteAPI(ConnectionType connection_type = ConnectionType.Serial_port, string com_port = null)
+            : base(connection_type, DeviceType.Ate, default(RobotType), com_port)
         {
             A2d_parameters = new int[MAX_A2D_PARAMETERS];
             RobotResponse = new Infra.RobotObjects.RobotResponse();
@@ -244,7 +244,7 @@ namespace Server
 
             switch (connection_type)
             {
-                case ConnectionType.com_port:
+                case ConnectionType.Serial_port:
                     Communication_device = new ComPort(Incoming_auto_reset_event);
                     if (com_port != null)
                     {
@@ -252,7 +252,7 @@ namespace Server
                         Communication_device.Try_open();
                     }
                     break;
-                case ConnectionType.ble:
+                case ConnectionType.BLE:
                     Communication_device = new BLE(Incoming_auto_reset_event);
                     // For BLE the com_port argument is the device address or name; it is also kept
                     // in ConnectInfo.Name.
@@ -263,7 +263,7 @@ namespace Server
                         bool mac_res = Communication_device.Connect(com_port);
                     }
                     break;
-                case ConnectionType.usb_library:
+                case ConnectionType.USB:
                     // The USB device delivers data through a callback, unlike the other links,
                     // which signal Incoming_auto_reset_event for the handler thread.
                     Communication_device = new Usb(this.IncomingCommunicationHandler);
@@ -273,7 +273,7 @@ namespace Server
                         Communication_device.Try_open();
                     }
                     break;
-                case ConnectionType.http_ethernet:
+                case ConnectionType.Http_client:
                     // The HTTP device is only created here; no port parameters are set and nothing
                     // is opened.
                     Communication_device = new HttpClientDevice(Incoming_auto_reset_event);
@@ -743,7 +743,7 @@ namespace Server
             bool Docking_open = incoming_packet[9] != 0;
             bool Docking_Front = incoming_packet[10] != 0;
             bool Docking_Back = incoming_packet[11] != 0;
-            Testing.SaftyEvent($"AnalyzeIncomingSaftyEvent", $"gardenStart:{Start_open} gardenDocking:{Docking_open} StartSafety1_front:{Start_Front} StartSafety1_back:{Start_Back} DockingSafety2_front:{Docking_Front} DockingSafety2_back:{Docking_Back}");
+            Testing.SaftyEvent($"AnalyzeIncomingSaftyEvent gardenStart:{Start_open} gardenDocking:{Docking_open} StartSafety1_front:{Start_Front} StartSafety1_back:{Start_Back} DockingSafety2_front:{Docking_Front} DockingSafety2_back:{Docking_Back}");
         }
     }
 }

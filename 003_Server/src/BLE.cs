@@ -192,6 +192,20 @@ namespace Server
 			Write(bytesToWrite, 0, bytesToWrite.Length);
 		}
 
+		/// <summary>
+		/// Text is sent as its ASCII bytes, as Terminate does.
+		/// </summary>
+		public override bool Write(string packet_to_send)
+		{
+			byte[] bytesToWrite = System.Text.Encoding.ASCII.GetBytes(packet_to_send);
+			return Write(bytesToWrite, 0, bytesToWrite.Length);
+		}
+
+		public override bool Write(int ID, int unit, int startAdress, int lenght, string dataToSend)
+		{
+			throw new NotSupportedException();
+		}
+
 		public override bool Write(byte[] packet_to_send, int offset, int count)
 		{
 			try
@@ -333,6 +347,11 @@ namespace Server
 			return buffer.Dequeue();
 		}
 
+		public override bool Is_buffer_empty()
+		{
+			return buffer.Count == 0;
+		}
+
 		public override void Discard_in_buffer()
 		{
 			buffer.Clear();
@@ -401,7 +420,7 @@ namespace Server
 		{
 			switch (device_type)
 			{
-				case DeviceType.ROBOT:
+				case DeviceType.Robot:
 					switch (robot_type)
 					{
 						case RobotType.HORIZON:

@@ -539,7 +539,7 @@ namespace Server
             // and leave the port unchanged.
             switch (device_type)
             {
-                case DeviceType.ROBOT:
+                case DeviceType.Robot:
                     switch (robot_type)
                     {
                         case RobotType.XT:
@@ -662,6 +662,11 @@ namespace Server
             if (Serial_port != null)
                 return Serial_port.IsOpen;
             return false;
+        }
+
+        public override bool Write(int ID, int unit, int startAdress, int lenght, string dataToSend)
+        {
+            throw new NotSupportedException();
         }
 
         public override bool Is_buffer_empty()

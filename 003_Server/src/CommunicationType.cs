@@ -1,6 +1,5 @@
 using Infra;
 using Infra.ConnectionObjects;
-using Infra.Logger;
 using Server.Interfaces;
 using System;
 using System.Collections.Generic;

@@ -6,6 +6,7 @@ using Infra.SystemViem;
 using System;
 using Infra.GlobalVariables;
 using Infra.Translation;
+using Infra.Events;
 
 namespace Server
 {

@@ -1,6 +1,5 @@
 using Infra.Interfaces;
 using LiteDBDataAccess;
-using Logger = Infra.LoggingPackage.Logger;
 using MSSQLDataAccess;
 using Infra;
 using System.Security;
@@ -111,7 +110,7 @@ namespace Server
             SQLDataBaseConfiguration api_config = new SQLDataBaseConfiguration();
             api_config.Password = _sqlPass.ToUnsecuredString();
             api_config.Username = _sqlUser.ToUnsecuredString();
-            api_config.DataBaseName = (dataBaseName == null) ? GlobalVariables.ClientData.ClientDatabaseName : dataBaseName;
+            api_config.DataBaseName = (dataBaseName == null) ? Infra.GlobalVariables.ClientData.ClientDatabaseName : dataBaseName;
             api_config.ConnectionPath = GlobalVariables.OPERATION_DATA_SQL_SERVER_DNS_MAIN + GlobalVariables.SQL_SERVER_PORT;
             return new SQLDataBaseAPI(api_config, Logger.Log);
         }

@@ -382,7 +382,7 @@ namespace Server
 
                 var command = mytest.TestCommands.Find(cmd => cmd.CommandId == param.CommandId && cmd.LoopId == param.LoopId);
 
-                if (GlobalVariables.ClientData.Client == ClientType.tTrak7Host) //All params are imported, regardless of TestLocation (identical with the host)
+                if (Infra.GlobalVariables.ClientData.Client == ClientType.tTrak7Host) //All params are imported, regardless of TestLocation (identical with the host)
                 {
                     if (command != null) command.TestCommandParams.Add(param);
                 }
@@ -453,8 +453,8 @@ namespace Server
                                     // result.
                                     switch (command.TestDevice.DeviceType)
                                     {
-                                        case DeviceType.Collie:
-                                        case DeviceType.Laura:
+                                        case DeviceType.Robot:
+                                        case DeviceType.Robot2:
                                             {
                                                 switch (Manager.Get_api_message_id(command.ApimessageId, command.TestDevice.DeviceType, command.TestDevice.RobotType))
                                                 {
@@ -489,7 +489,7 @@ namespace Server
 
                                                 break;
                                             }
-                                        case DeviceType.BLEDevice:
+                                        case DeviceType.BLE5:
                                         case DeviceType.ANT:
                                             param.TestResult = new TestResult<bool>(command.CommandName + " " + param.ParamName);
                                             break;
@@ -514,7 +514,7 @@ namespace Server
                                                     case (int)MiscTests.Automatic_operation:
                                                     case (int)MiscTests.Set_Robot_configuration:
                                                         // These Miscellaneous IDs give bool results, while
-                                                        // the Collie and Laura message names with the same
+                                                        // the robot message names with the same
                                                         // meanings give double results above.
                                                         param.TestResult = new TestResult<bool>(command.CommandName + " " + param.ParamName);
                                                         break;

@@ -82,8 +82,8 @@ namespace Server
             return instance;
         }
 
-        public DockingStationAPI(ConnectionType connection_type = ConnectionType.com_port, string com_port = null)
-            : base(connection_type, DeviceType.DockingStation, default(RobotType), com_port)
+        public DockingStationAPI(ConnectionType connection_type = ConnectionType.Serial_port, string com_port = null)
+            : base(connection_type, DeviceType.Docking_station, default(RobotType), com_port)
         {
             // The public constructor also sets instance, so the most recently constructed object
             // is the one Instance returns.

@@ -726,19 +726,19 @@ namespace Server
         {
             // BitConverter follows machine byte order, so reversing yields big-endian bytes on a
             // little-endian host. This matches the readers above.
-            return BitConverter.GetBytes(shortValue).Reverse().ToArray();
+            return Enumerable.Reverse(BitConverter.GetBytes(shortValue)).ToArray();
         }
 
         public static byte[] Convert_long_value_to_byte_array(uint longValue)
         {
-            return BitConverter.GetBytes(longValue).Reverse().ToArray();
+            return Enumerable.Reverse(BitConverter.GetBytes(longValue)).ToArray();
         }
 
         public static long Get_eeprom_value_by_id(int parameter_id,
-            RobotResponse.EEpromResponse eeprom_params, bool return_default_value = false)
+            RobotResponse.EEpromResponse response_from_class, bool return_default_value = false)
         {
             RobotResponse.EEpromResponse.EEpromParameter parameter =
-                eeprom_params.Values.Find(param => param.ID == parameter_id);
+                response_from_class.Values.Find(param => param.ID == parameter_id);
             // -1 means the ID is not in the list, so callers cannot tell it apart from a parameter
             // whose value is really -1.
             if (parameter == null)
@@ -1028,7 +1028,7 @@ namespace Server
                 // When the EEPROM flag is off, the check stops before any network call.
                 if (!CheckGsmDisableEnable())
                 {
-                    return (int)GlobalVariables.DeviceGSMConnectionState.GsmDisableInEEprom;
+                    return (int)GlobalVariables.GsmConnectionErrorType.GsmDisable;
                 }
 
                 #region SESSION
@@ -1039,13 +1039,13 @@ namespace Server
 
                 if (response.Contains("Failed to receive RCM sim details by serial number"))
                 {
-                    return (int)GlobalVariables.DeviceGSMConnectionState.RequestError;
+                    return (int)GlobalVariables.GsmConnectionErrorType.GsmNotFoundOnServer;
                 }
                 else
                 {
                     // The session ID is cut from the raw text between the first ID": and the comma
                     // after it. If either is missing, Substring throws and the result is reported
-                    // as Disconnected.
+                    // as Exeption.
                     int startIndex = response.IndexOf("ID\":") + 4;
                     int stopIndex = response.IndexOf(",", startIndex) - startIndex;
                     sessionID = response.Substring(startIndex, stopIndex);
@@ -1085,7 +1085,7 @@ namespace Server
                 #endregion
 
                 // "Messages":[ is 11 characters long. An empty array ends with the size at 0, and
-                // then the result is NoResponse.
+                // then the result is ExpectedDataNotRecived.
                 int startRobotMessagesIndex = response.IndexOf("Messages\":[") + 11;
                 int stopRobotMessagesIndex = response.IndexOf("]", startRobotMessagesIndex);
                 int RobotMessagesSize = stopRobotMessagesIndex - startRobotMessagesIndex;
@@ -1093,7 +1093,7 @@ namespace Server
                 {
                     if (response.Contains("Module\":0,\"Command\":5"))
                     {
-                        return (int)GlobalVariables.DeviceGSMConnectionState.Connected;
+                        return (int)GlobalVariables.GsmConnectionErrorType.Success;
                     }
                 }
 
@@ -1101,10 +1101,10 @@ namespace Server
             catch (Exception ex)
             {
                 DebugExceptionCategory.Bug(Logger.Log, "Gsm request error -", ex);
-                return (int)GlobalVariables.DeviceGSMConnectionState.Disconnected;
+                return (int)GlobalVariables.GsmConnectionErrorType.Exeption;
             }
 
-            return (int)GlobalVariables.DeviceGSMConnectionState.NoResponse;
+            return (int)GlobalVariables.GsmConnectionErrorType.ExpectedDataNotRecived;
 
         }
 
@@ -1124,7 +1124,7 @@ namespace Server
             {
                 if (!CheckGsmDisableEnable())
                 {
-                    return (int)GlobalVariables.DeviceGSMConnectionState.GsmDisableInEEprom;
+                    return (int)GlobalVariables.GsmConnectionErrorType.GsmDisable;
                 }
 
                 #region SESSION
@@ -1135,7 +1135,7 @@ namespace Server
 
                 if (response.Contains("Failed to receive RCM sim details by serial number"))
                 {
-                    return (int)GlobalVariables.DeviceGSMConnectionState.RequestError;
+                    return (int)GlobalVariables.GsmConnectionErrorType.GsmNotFoundOnServer;
                 }
                 else
                 {
@@ -1181,17 +1181,17 @@ namespace Server
                 {
                     if (response.Contains("Module\":0,\"Command\":5"))
                     {
-                        return (int)GlobalVariables.DeviceGSMConnectionState.Connected;
+                        return (int)GlobalVariables.GsmConnectionErrorType.Success;
                     }
                 }
             }
             catch (Exception ex)
             {
                 DebugExceptionCategory.Bug(Logger.Log, "Gsm request error -", ex);
-                return (int)GlobalVariables.DeviceGSMConnectionState.Disconnected;
+                return (int)GlobalVariables.GsmConnectionErrorType.Exeption;
             }
 
-            return (int)GlobalVariables.DeviceGSMConnectionState.NoResponse;
+            return (int)GlobalVariables.GsmConnectionErrorType.ExpectedDataNotRecived;
 
         }
 
@@ -1209,14 +1209,33 @@ namespace Server
             bool flag = false;
             Dictionary<ERPPart, string> partList = new Dictionary<ERPPart, string>();
             partList = PriorityAPI.Get_part_info(robot_seiral_number, 5000);
-            // The flag is read only when ic_code is "0". Any value other than "No" counts as
+            // The flag is read only when ErrorNumber is "0". Any value other than "No" counts as
             // included. If either key is missing from a non-null result, the dictionary throws.
-            if ((partList != null) && (partList[ERPPart.ic_code] == "0"))
+            if ((partList != null) && (partList[ERPPart.ErrorNumber] == "0"))
             {
-                flag = partList[ERPPart.MTD_FOR_SIMULATION_FLAG] == "No" ? false : true;
+                flag = partList[ERPPart.GSM] == "No" ? false : true;
             }
             return flag;
 
+        }
+
+        /// <summary>
+        /// Pairs the two sequences by position up to the longer one; the shorter is padded with
+        /// default values.
+        /// </summary>
+        public static IEnumerable<TResult> ZipAll<T1, T2, TResult>(this IEnumerable<T1> first, IEnumerable<T2> second, Func<T1, T2, TResult> resultSelector)
+        {
+            using (var e1 = first.GetEnumerator())
+            using (var e2 = second.GetEnumerator())
+            {
+                bool has1 = e1.MoveNext(), has2 = e2.MoveNext();
+                while (has1 || has2)
+                {
+                    yield return resultSelector(has1 ? e1.Current : default(T1), has2 ? e2.Current : default(T2));
+                    has1 = has1 && e1.MoveNext();
+                    has2 = has2 && e2.MoveNext();
+                }
+            }
         }
 
     }

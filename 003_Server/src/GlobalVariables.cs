@@ -1982,6 +1982,16 @@ namespace Server
             Delete_all_files = 4
         }
 
+        /// <summary>
+        /// Keys of a software-update command's parameters: key 0 the release, key 1 the override
+        /// flag, key 2 the test version.
+        /// </summary>
+        public enum ERPDefaultDictionary
+        {
+            Test_release_id = 0,
+            Test_id = 2
+        }
+
         public enum GsmConnectionErrorType
         {
             Success,

@@ -6,9 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Infra;
-using Infra.Enums;
 using Infra.Interfaces;
-using Infra.Logger;
 
 
 namespace Server
@@ -245,7 +243,7 @@ namespace Server
         /// is created set and then reset here, so the thread waits until the serial layer signals
         /// data.
         /// </summary>
-        public GsmJalvemexAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.ModemGSM, RobotType.None)
+        public GsmJalvemexAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.Gsm, RobotType.None)
         {
             Incoming_auto_reset_event = new AutoResetEvent(true);
             Incoming_auto_reset_event.Reset();
@@ -294,7 +292,7 @@ namespace Server
 
             switch (connection_type)
             {
-                case ConnectionType.SerialPort:
+                case ConnectionType.Serial_port:
                     Communication_device = new ComPort(IncomingCommunicationHandler);
                     if (com_port != null)
                     {

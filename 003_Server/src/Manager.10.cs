@@ -206,7 +206,7 @@ namespace Server
             // Waits for the station's answer for up to 500 ms.
             bool sucsess = Docking_station_api.Get_docking_station_parameters(true, 500);
             // The response event is published only on success.
-            if (sucsess) Publish(new DeviceResponseEvent(Docking_station_api.RobotResponse, DeviceType.DockingStation), false);
+            if (sucsess) Publish(new DeviceResponseEvent(Docking_station_api.RobotResponse, DeviceType.Docking_station), false);
 
             return sucsess;
         }
@@ -368,7 +368,7 @@ namespace Server
         /// <param name="max_waiting_time"></param>
         /// <returns></returns>
         public static bool Set_garden_parameters(ATEGardenType garden_type, ATEGardenLength garden_length, 
-            ATEWireThickness wire_thicknes = ATEWireThickness.Size17, bool open = true, bool wait_for_ack = true, int? max_waiting_time = null)
+            ATEWireThickness wire_thicknes = ATEWireThickness.non_standard, bool open = true, bool wait_for_ack = true, int? max_waiting_time = null)
         {
             if (!max_waiting_time.HasValue) max_waiting_time = 2000;
             if (Ate_api == null) return false;
@@ -471,7 +471,7 @@ namespace Server
         {
             if (Ate_api == null) return false;
             bool sucsess = Ate_api.Get_ate_parameters();
-            if (sucsess) Publish(new DeviceResponseEvent(Ate_api.RobotResponse, DeviceType.ATE), false);
+            if (sucsess) Publish(new DeviceResponseEvent(Ate_api.RobotResponse, DeviceType.Ate), false);
             return sucsess;
         }
         #endregion
@@ -488,8 +488,8 @@ namespace Server
         {
             if (!timeuot.HasValue) timeuot = 5000;
             // The cobot is looked up at device slot 7. If that slot is not a CobotAPI, this
-            // returns Faild without trying to start.
-            if (Devices[7] as CobotAPI == null) return CobotOperationState.Faild;
+            // returns NotResponding without trying to start.
+            if (Devices[7] as CobotAPI == null) return CobotOperationState.NotResponding;
             // This has the same body as CobotStartProgram: it only starts the named program.
             CobotOperationState  sucsses = await (Devices[7] as CobotAPI).StartProgram(programName, timeuot.Value);
             return sucsses;
@@ -504,7 +504,7 @@ namespace Server
         public static async Task<CobotOperationState> CobotStartProgram(string programName, int? timeuot = null)
         {
             if (!timeuot.HasValue) timeuot = 5000;
-            if (Devices[7] as CobotAPI == null) return CobotOperationState.Faild;
+            if (Devices[7] as CobotAPI == null) return CobotOperationState.NotResponding;
             CobotOperationState sucsses = await (Devices[7] as CobotAPI).StartProgram(programName, timeuot.Value);
             return sucsses;
         }
@@ -612,7 +612,7 @@ namespace Server
 
             bool sucsess = (Devices[(int)device.TestDeviceType] as AteAPI).Switch_pneumatic_pistons(Pneumatic_piston, open, wait_for_ack, max_waiting_time.Value);
             if (sucsess)
-                Publish(new DeviceResponseEvent(Ate_api.RobotResponse, DeviceType.ATE), false);
+                Publish(new DeviceResponseEvent(Ate_api.RobotResponse, DeviceType.Ate), false);
             return sucsess;
         }
 
@@ -706,7 +706,7 @@ namespace Server
                 Publish(
                     new DeviceResponseEvent(
                         Ate_api.RobotResponse,
-                        DeviceType.ATE),
+                        DeviceType.Ate),
                     false);
             return sucsess;
         }
@@ -736,7 +736,7 @@ namespace Server
                 Publish(
                     new DeviceResponseEvent(
                         Ate_api.RobotResponse,
-                        DeviceType.ATE),
+                        DeviceType.Ate),
                     false);
             return sucsess;
         }
@@ -760,7 +760,7 @@ namespace Server
                 Publish(
                     new DeviceResponseEvent(
                         Ate_api.RobotResponse,
-                        DeviceType.ATE),
+                        DeviceType.Ate),
                     false);
             return sucsess;
         }

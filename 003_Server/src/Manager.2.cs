@@ -139,8 +139,8 @@ namespace Server
                         .Value;
 
                     EventManager.RobotInfoEventAggregator
-                            .GetEvent<TelemetryResponseEvent>()
-                            .Publish(new TelemetryResponseEventArgs(Robot_api.RobotResponse, GlobalVariables.Telemetry_data_dictionary, robotWireSignal: GlobalVariables.Robot_info.WireSignalType));
+                            .GetEvent<Infra.Events.TelemetryResponseEvent>()
+                            .Publish(new Infra.Events.TelemetryResponseEventArgs(Robot_api.RobotResponse, GlobalVariables.Telemetry_data_dictionary, robotWireSignal: GlobalVariables.Robot_info.WireSignalType));
                     return true;
                 }
                 catch
@@ -202,7 +202,7 @@ namespace Server
                 {
                     // A lost link stops the whole loop instead of failing each remaining string.
                     // For BLE the BLE link itself must also report connected.
-                    if (GlobalVariables.Robot_info.Connected && Robot_api.Communication_device.Is_open() && !(Get_connection_type (DeviceType.ROBOT) == ConnectionType.BLE && !(Robot_api.Communication_device as BLE).Is_Connect()))
+                    if (GlobalVariables.Robot_info.Connected && Robot_api.Communication_device.Is_open() && !(Get_connection_type (DeviceType.Robot) == ConnectionType.BLE && !(Robot_api.Communication_device as BLE).Is_Connect()))
                     {
 
                         var ack = Robot_api.RobotSendEepromStringGet(i, true, 3000);
@@ -306,7 +306,7 @@ namespace Server
             return GlobalVariables.Robot_info.Robot_configuration;
         }
 
-        public static int GetAPIMessageID(string name, DeviceType device_type = DeviceType.ROBOT)
+        public static int GetAPIMessageID(string name, DeviceType device_type = DeviceType.Robot)
         {
             // The message enum is a nested type named ApiMessageId inside the runtime type of the
             // device's API object. Enum.Parse throws on an unknown name.
@@ -314,7 +314,7 @@ namespace Server
         }
 
         //Return message enum name
-        public static string Get_api_message_id(int value, DeviceType device_type = DeviceType.ROBOT, RobotType? robotType = null)
+        public static string Get_api_message_id(int value, DeviceType device_type = DeviceType.Robot, RobotType? robotType = null)
         {
             // A connected device's API type wins. Otherwise the robot type names the API type, and
             // with neither an empty string is returned.

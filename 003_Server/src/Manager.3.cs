@@ -13,6 +13,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using RJCP.IO.Ports;
 using Server.Events;
+using static Server.DatabaseAccessors;
 using Server.Scheduler;
 using Server.Workflows.RobotWorkflows;
 using Server.Workflows.WorkflowArgs;
@@ -29,7 +30,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using Windows.System.UserProfile;
-using DTOModels = SolnoTo.EncryptionDecryption.DTOModels;
 
 namespace Server
 {
@@ -172,8 +172,8 @@ namespace Server
                 int.TryParse(Infra.GlobalVariables.ClientData.Version.ToString().Substring(Infra.GlobalVariables.ClientData.Version.ToString().Length - 3), out factoryDefaltProcessDetail.AppStatisticsData.AppVersion);
                 // Failed parsing of the dealer or user id leaves the field at 0 rather than
                 // raising an error.
-                int.TryParse(Connected_Veltevex_Session.ConnectedUser.Body.DealerNumber.ToString(), out factoryDefaltProcessDetail.AppStatisticsData.DealerID);
-                int.TryParse(Connected_Veltevex_Session.ConnectedUser.Body.UserId, out factoryDefaltProcessDetail.AppStatisticsData.UserID);
+                int.TryParse(Connected_Mtd_Session.ConnectedUser.Body.DealerNumber.ToString(), out factoryDefaltProcessDetail.AppStatisticsData.DealerID);
+                int.TryParse(Connected_Mtd_Session.ConnectedUser.Body.UserId, out factoryDefaltProcessDetail.AppStatisticsData.UserID);
                 factoryDefaltProcessDetail.AppStatisticsData.Region = GlobalizationPreferences.HomeGeographicRegion;
                 factoryDefaltProcessDetail.AppStatisticsData.UserName = UserInfo.Email;
                 factoryDefaltProcessDetail.AppStatisticsData.UserType = GetUserType().GetHashCode();
@@ -328,8 +328,8 @@ namespace Server
             FrontboardReplacementProcessDetail.AppStatisticsData.ClientID = Infra.GlobalVariables.ClientData.Client.GetHashCode();
             FrontboardReplacementProcessDetail.AppStatisticsData.ProjectID = Infra.GlobalVariables.ClientData.Project.GetHashCode();
             int.TryParse(Infra.GlobalVariables.ClientData.Version.ToString().Substring(Infra.GlobalVariables.ClientData.Version.ToString().Length - 3), out FrontboardReplacementProcessDetail.AppStatisticsData.AppVersion);
-            int.TryParse(Connected_Veltevex_Session.ConnectedUser.Body.DealerNumber.ToString(), out FrontboardReplacementProcessDetail.AppStatisticsData.DealerID);
-            int.TryParse(Connected_Veltevex_Session.ConnectedUser.Body.UserId, out FrontboardReplacementProcessDetail.AppStatisticsData.UserID);
+            int.TryParse(Connected_Mtd_Session.ConnectedUser.Body.DealerNumber.ToString(), out FrontboardReplacementProcessDetail.AppStatisticsData.DealerID);
+            int.TryParse(Connected_Mtd_Session.ConnectedUser.Body.UserId, out FrontboardReplacementProcessDetail.AppStatisticsData.UserID);
             FrontboardReplacementProcessDetail.AppStatisticsData.Region = GlobalizationPreferences.HomeGeographicRegion;
             FrontboardReplacementProcessDetail.AppStatisticsData.UserName = UserInfo.Email;
             FrontboardReplacementProcessDetail.AppStatisticsData.UserType = GetUserType().GetHashCode();
@@ -376,13 +376,13 @@ namespace Server
             bool uploaded = false;
             try
             {
-                AppStatistics appStatistics = new AppStatistics(ProcessType.ApplicationLoaded);
+                AppStatistics appStatistics = new AppStatistics(ProcessType.Application_loaded);
                 appStatistics.Pass = true;
                 appStatistics.ClientID = Infra.GlobalVariables.ClientData.Client.GetHashCode();
                 appStatistics.ProjectID = Infra.GlobalVariables.ClientData.Project.GetHashCode();
                 int.TryParse(Infra.GlobalVariables.ClientData.Version.ToString().Substring(Infra.GlobalVariables.ClientData.Version.ToString().Length - 3), out appStatistics.AppVersion);
-                int.TryParse(Connected_Veltevex_Session.ConnectedUser.Body.DealerNumber.ToString(), out appStatistics.DealerID);
-                int.TryParse(Connected_Veltevex_Session.ConnectedUser.Body.UserId, out appStatistics.UserID);
+                int.TryParse(Connected_Mtd_Session.ConnectedUser.Body.DealerNumber.ToString(), out appStatistics.DealerID);
+                int.TryParse(Connected_Mtd_Session.ConnectedUser.Body.UserId, out appStatistics.UserID);
                 appStatistics.Region = GlobalizationPreferences.HomeGeographicRegion;
                 appStatistics.UserName = UserInfo.Email;
                 appStatistics.UserType = GetUserType().GetHashCode();
@@ -454,7 +454,7 @@ namespace Server
             }
             catch (WorkflowAbortException)
             {
-                programmingResult.Error = ProgrammingResult.Errors.Abort;
+                programmingResult.Error = ProgrammingResult.Errors.OperationAborted;
             }
             catch (Exception) { }
             // The retry count is copied before publishing, so subscribers see it in

@@ -1,15 +1,17 @@
 using DTO;
 using Infra;
 using Infra.Events;
+using Infra.Events.General;
 using Infra.General_Classes;
 using Infra.Interfaces;
 using Infra.RobotObjects;
 using Infra.SystemViem;
 using Infra.UserInteractions;
+using ViewDataObject = Infra.ViewDataObject;
 using Microsoft.Win32;
 using DalneRel;
-using PrismLog;
 using Server.Events;
+using static Server.DatabaseAccessors;
 using Server.Scheduler;
 using Newtonsoft.Json;
 using System;
@@ -45,7 +47,7 @@ namespace Server
             Robot_set_ble_name();
             System.Threading.Thread.Sleep(3500);
 
-            if (GlobalVariables.Robot_info.RobotType == Infra.RobotType.Mega2)
+            if (GlobalVariables.Robot_info.RobotType == Infra.RobotType.RK)
             {
                 int miscellaneous_index = Get_index_of_enum_value("MiscellaneousType", "get_ble_device_name");
                 bool miscellaneous_flag = Robot_api.RobotSendMiscellaneous(miscellaneous_index, new List<byte>(), false, 500);
@@ -74,7 +76,7 @@ namespace Server
 
         public static bool Bluetooth_hardware_reset()
         {
-            if (GlobalVariables.Robot_info.RobotType == Infra.RobotType.Mega2 &&
+            if (GlobalVariables.Robot_info.RobotType == Infra.RobotType.RK &&
                 (GlobalVariables.Robot_info.Software_release_id > 1 || !(GlobalVariables.Robot_info.Software_test_id < 222)))
             {
                 int miscellaneous_index = Get_index_of_enum_value("MiscellaneousType", "Bluetooth_hardware_reset");
@@ -103,7 +105,7 @@ namespace Server
                     }
                     break;
 
-                case Infra.RobotType.Mega2:
+                case Infra.RobotType.RK:
                     {
                         int temp_id = signal_type.GetHashCode();
                         bool flag = Robot_miscellaneous("coprocessor_set_wire_signal_type", new List<byte> { (byte)temp_id, (byte)60 });
@@ -160,7 +162,7 @@ namespace Server
                 waiting_time.Restart();
                 while (!response && (max_waiting_time == -1 || waiting_time.ElapsedMilliseconds < max_waiting_time))
                 {
-                    if (Robot_api.Communication_device.ConnectionType == ConnectionType.WiFi)
+                    if (Robot_api.Communication_device.ConnectionType == ConnectionType.Http_client)
                     {
                         Robot_api.Communication_device.Connect(Robot_api.Communication_device.Get_port_name());
                     }
@@ -197,7 +199,7 @@ namespace Server
         {
             Robot_api.Erase_operation_log();
             SchedulerManager.Start("RobotSettingsScheduler");
-            SchedulerManager.WaitForFinish("RobotSettingsScheduler");
+            SchedulerManager.WaitForFinish("RobotSettingsScheduler", 20000);
             Publish(new OperationLogResponseEvent(Robot_api.Get_operation_events_log_table(), Robot_api.Get_battery_run_time_log_table()));
         }
 
@@ -205,7 +207,7 @@ namespace Server
         {
             Robot_api.Erase_battery_run_time_log();
             SchedulerManager.Start("RobotSettingsScheduler");
-            SchedulerManager.WaitForFinish("RobotSettingsScheduler");
+            SchedulerManager.WaitForFinish("RobotSettingsScheduler", 20000);
             Publish(new OperationLogResponseEvent(Robot_api.Get_operation_events_log_table(), Robot_api.Get_battery_run_time_log_table()));
         }
 
@@ -560,7 +562,7 @@ namespace Server
             };
 
             var message = new MessageInteraction("New Verion Downloading", $"Downloading new version {newVersionArgs.Version.ToString()}");
-            GlobalVariables.UserIntrcationService.OpenProgressbarDialog(false, message, InteractionTypeEnum.Close, progress);
+            GlobalVariables.UserIntrcationService.OpenProgressbarDialog(false, message, InteractionTypeEnum.None, progress);
 
 
             WcfAPI WCFApi = new WcfAPI(true, progress);
@@ -570,7 +572,7 @@ namespace Server
 
             string fileToSearch = $"{ClientType}\\{System.IO.Path.GetFileName(newVersionArgs.SetupPath)}";
 
-            var FilesToDownload = WCFApi.GetVELTEVEXFiles(fileToSearch, $"C:\\VELTEVEX\\NewVersions");
+            var FilesToDownload = WCFApi.GetMTDFiles(fileToSearch, $"C:\\VELTEVEX\\NewVersions");
             if (FilesToDownload.Count == 1)
             {
                 localFileName = string.Format("{0}{1}", localFolder, FilesToDownload[0].RelativeName);
@@ -628,11 +630,11 @@ namespace Server
 
         public static bool Communicate_with_retryes(RobotType robot_type)
         {
-            if (robot_type != Infra.RobotType.Mega2) return true;
+            if (robot_type != Infra.RobotType.RK) return true;
 
             for (int i = 0; i < 3; i++)
             {
-                if(Robot_api.RobotSendRobotConfiguration() != RCPCommunicationResults.NoCommunication)
+                if(Robot_api.RobotSendRobotConfiguration() != Infra.RobotType.Unknown)
                     return true;
                 Thread.Sleep(150);
             }
@@ -677,7 +679,7 @@ namespace Server
 
             if (CommonDataBaseAPI.IsConnected())
             {
-                if (GlobalVariables.ClientData.Client == ClientType.TestDesigner)
+                if (Infra.GlobalVariables.ClientData.Client == ClientType.TestDesigner)
                 {
                     SchedulerManager.Start("NewVersionCheckScheduler");
                 }
@@ -692,20 +694,20 @@ namespace Server
             else
                 Logger.Log.Info("Work online only");
 
-            Logger.Log.InfoFormat("{0}:{1}  Version - {2}", GlobalVariables.ClientData.Client.ToString(), GlobalVariables.ClientData.Client, GlobalVariables.ClientData.Version);
+            Logger.Log.InfoFormat("{0}:{1}  Version - {2}", Infra.GlobalVariables.ClientData.Client.ToString(), Infra.GlobalVariables.ClientData.Client, Infra.GlobalVariables.ClientData.Version);
 
-            if (GlobalVariables.ClientData.Client == ClientType.TestDesigner)
+            if (Infra.GlobalVariables.ClientData.Client == ClientType.TestDesigner)
             {
                 CheckNewVersionTimer = new System.Timers.Timer(120000);
                 CheckNewVersionTimer.Elapsed += _checkNewWersionTimer_Elapsed;
                 CheckNewVersionTimer.Start();
             }
 
-            SchedulerManager.Add("FilesDownloadScheduler", new FilesDownloadScheduler(GlobalVariables.ClientData.Client, Clear_notification, 1000));
+            SchedulerManager.Add("FilesDownloadScheduler", new FilesDownloadScheduler(Infra.GlobalVariables.ClientData.Client, Clear_notification, 1000));
             SchedulerManager.Start("FilesDownloadScheduler");
 
-            if (GlobalVariables.ClientData.Client == ClientType.RobotTesting ||
-                GlobalVariables.ClientData.Client == ClientType.LED)
+            if (Infra.GlobalVariables.ClientData.Client == ClientType.Robotests ||
+                Infra.GlobalVariables.ClientData.Client == ClientType.LED)
                 SchedulerManager.CallOnce("TestingScheduler");
 
             Connection_test();

@@ -30,7 +30,7 @@ namespace Server
             ExternalDataConnectionResult connectionResult = new ExternalDataConnectionResult();
             Remote_db_connected = false;
             Local_db_connected = false;
-            VELTEVEX_files_server_connected = false;
+            MTD_files_server_connected = false;
             Priotity_connected = false;
             string faileProcedures = string.Empty;
             StringBuilder timeoutResult = new StringBuilder();
@@ -56,8 +56,8 @@ namespace Server
                 else
                     timeoutResult.AppendLine(TranslationHelper.Translate("Local SQL Server Connection test fail."));
 
-                VELTEVEX_files_server_connected = CheckWCFConnection();
-                if (VELTEVEX_files_server_connected)
+                MTD_files_server_connected = CheckWCFConnection();
+                if (MTD_files_server_connected)
                     timeoutResult.AppendLine(TranslationHelper.Translate("Remote Server Connection test success."));
                 else
                     timeoutResult.AppendLine(TranslationHelper.Translate("Remote Server Connection test fail."));
@@ -74,22 +74,22 @@ namespace Server
             }
             connectionResult.Remote_db_connected = Remote_db_connected;
             connectionResult.Local_db_connected = Local_db_connected;
-            connectionResult.VELTEVEX_files_server_connected = VELTEVEX_files_server_connected;
+            connectionResult.MTD_files_server_connected = MTD_files_server_connected;
             connectionResult.Priotity_connected = Priotity_connected;
             // All_pass needs all four links, but the no-network note below ignores the local
             // database.
-            connectionResult.All_pass = Remote_db_connected && Local_db_connected && VELTEVEX_files_server_connected && Priotity_connected;
+            connectionResult.All_pass = Remote_db_connected && Local_db_connected && MTD_files_server_connected && Priotity_connected;
             // Without a popup, null is sent instead of the summary text, so subscribers must
             // handle a null message.
-            Publish(new ConnectionTestEvent(Remote_db_connected, Local_db_connected, VELTEVEX_files_server_connected, Priotity_connected, withPopup ? timeoutResult.ToString() : null, faileProcedures));
+            Publish(new ConnectionTestEvent(Remote_db_connected, Local_db_connected, MTD_files_server_connected, Priotity_connected, withPopup ? timeoutResult.ToString() : null, faileProcedures));
             // This only sets the flag to true; a failed test here never sets it back to false.
-            if (Remote_db_connected && Local_db_connected && VELTEVEX_files_server_connected && Priotity_connected)
+            if (Remote_db_connected && Local_db_connected && MTD_files_server_connected && Priotity_connected)
                 Network_connection_online = true;
 
             no_internet_connection = TranslationHelper.Translate("No Connection to the server, please check your network.");
             // The note text is translated before it is used both to add and to remove the note, so
             // both calls use the same key.
-            if (Remote_db_connected && VELTEVEX_files_server_connected && Priotity_connected)
+            if (Remote_db_connected && MTD_files_server_connected && Priotity_connected)
                 EventAggregator.GetEvent<RemoveWittedNotesEvent>()
                         .Publish(new RemoveWittedNotesEvent(no_internet_connection));
             else
@@ -200,7 +200,7 @@ namespace Server
                     RobotConnectionManager = new ConnectionManager(Logger.Log);
                     RobotConnectionManager.Connection.Device = Devices[(int)deviceType];
                     break;
-                case DeviceType.Second_Robot:
+                case DeviceType.Robot2:
                     switch (robot_type)
                     {
                         case RobotType.RQ:
@@ -224,22 +224,22 @@ namespace Server
                     Devices[(int)DeviceType.Docking_station] = Docking_station_api;
                     Devices[(int)deviceType].TestDevice = testDevice;
                     break;
-                case DeviceType.ATE:
+                case DeviceType.Ate:
                     Ate_api = new AteAPI(connection_type, com_port);
                     Devices[(int)deviceType] = Ate_api;
                     Devices[(int)deviceType].TestDevice = testDevice;
                     break;
-                case DeviceType.Multimeter:
+                case DeviceType.Mulitimeter:
                     Multimeter_api = new MultimeterAPI(connection_type, com_port);
                     Devices[(int)deviceType] = Multimeter_api;
                     Devices[(int)deviceType].TestDevice = testDevice;
                     break;
-                case DeviceType.Multimeter_2:
+                case DeviceType.Mulitimeter2:
                     Multimeter_api_2 = new MultimeterAPI(connection_type, com_port);
                     Devices[(int)deviceType] = Multimeter_api_2;
                     Devices[(int)deviceType].TestDevice = testDevice;
                     break;
-                case DeviceType.Multimeter_U1232A:
+                case DeviceType.MultimeterU1232A:
                     MultimeterU1232A M_U1232A = new MultimeterU1232A(connection_type, com_port);
                     Manager.M_U1232A = M_U1232A;
                     Devices[(int)deviceType] = M_U1232A;
@@ -248,7 +248,7 @@ namespace Server
                     // Connect and Disconnect then act without the robot.
                     RobotConnectionManager = new ConnectionManager(Logger.Log);
                     break;
-                case DeviceType.Modem:
+                case DeviceType.Gsm:
                     Gsm_jalvemex_api = new GsmJalvemexAPI(connection_type, com_port);
                     Devices[(int)deviceType] = Gsm_jalvemex_api;
                     Devices[(int)deviceType].TestDevice = testDevice;
@@ -256,7 +256,7 @@ namespace Server
                 case DeviceType.Cobot:
                     // The cobot always uses a serial connection, whatever connection_type is
                     // passed.
-                    Cobot_api = new CobotAPI(ConnectionType.Serial, com_port);
+                    Cobot_api = new CobotAPI(ConnectionType.Serial_port, com_port);
                     Devices[(int)deviceType] = Cobot_api;
                     Devices[(int)deviceType].TestDevice = testDevice;
                     break;
@@ -336,10 +336,10 @@ namespace Server
                 max_waiting_time = 500;
             // This is true for Robot, Second_Robot and ATE. The lookup uses DeviceType, while the
             // later casts use TestDeviceType.
-            if (!(device_type.TestDeviceType != DeviceType.Robot && device_type.TestDeviceType != DeviceType.Second_Robot) || device_type.TestDeviceType == DeviceType.ATE)
+            if (!(device_type.TestDeviceType != DeviceType.Robot && device_type.TestDeviceType != DeviceType.Robot2) || device_type.TestDeviceType == DeviceType.Ate)
             {
                 RobotType found_robot = (Devices[(int)device_type.DeviceType] as RobotAPI).Find_robot(device_type.Port, CancellationToken.None);
-                if (found_robot != RobotType.RNone)
+                if (found_robot != RobotType.None)
                 {
                     connect = true;
                     // Over BLE the port is not opened here, and the robot is not marked connected
@@ -358,11 +358,11 @@ namespace Server
                     }
                 }
             }
-            else if (device_type.TestDeviceType == DeviceType.Multimeter || device_type.TestDeviceType == DeviceType.Multimeter_2)
+            else if (device_type.TestDeviceType == DeviceType.Mulitimeter || device_type.TestDeviceType == DeviceType.Mulitimeter2)
             {
                 connect = (Devices[(int)device_type.TestDeviceType] as MultimeterAPI).TestConnection();
             }
-            else if (device_type.TestDeviceType == DeviceType.Multimeter_U1232A)
+            else if (device_type.TestDeviceType == DeviceType.MultimeterU1232A)
             {
                 connect = (Devices[(int)device_type.TestDeviceType] as MultimeterU1232A).TestConnection();
             }
@@ -370,7 +370,7 @@ namespace Server
             {
                 connect = (Devices[(int)device_type.TestDeviceType] as DockingStationAPI).TestConnection(true, max_waiting_time.Value);
             }
-            else if (device_type.TestDeviceType == DeviceType.Modem)
+            else if (device_type.TestDeviceType == DeviceType.Gsm)
             {
                 // Open at 115200 first, switch the modem to 9600, then reopen at 9600 and check
                 // again; connect ends as the result of the check at 9600. If the first open fails,
@@ -425,17 +425,17 @@ namespace Server
                 DeviceTypeAPI device = Devices.FirstOrDefault(anyD => anyD?.Device_type == device_type);
                 if (device == null)
                     return new List<string>();
-                if (device_type == DeviceType.Multimeter_U1232A)
+                if (device_type == DeviceType.MultimeterU1232A)
                     return (device as MultimeterU1232A).Communication_device.Get_available_port_names(true);
                 else if (device_type == null)
                     return Robot_api.Communication_device.Get_available_port_names(true);
-                else if (device_type == DeviceType.Robot || device_type == DeviceType.Second_Robot || device_type == DeviceType.ATE)
+                else if (device_type == DeviceType.Robot || device_type == DeviceType.Robot2 || device_type == DeviceType.Ate)
                     return (Devices[(int)device_type] as RobotAPI).Communication_device.Get_available_port_names(true);
-                else if (device_type == DeviceType.Multimeter || device_type == DeviceType.Multimeter_2)
+                else if (device_type == DeviceType.Mulitimeter || device_type == DeviceType.Mulitimeter2)
                     return (Devices[(int)device_type] as MultimeterAPI).Communication_device.Get_available_port_names(true);
                 else if (device_type == DeviceType.Docking_station)
                     return (Devices[(int)device_type] as DockingStationAPI).Communication_device.Get_available_port_names(true);
-                else if (device_type == DeviceType.Modem)
+                else if (device_type == DeviceType.Gsm)
                     return (Devices[(int)device_type] as GsmJalvemexAPI).Communication_device.Get_available_port_names(true);
                 else if (device_type == DeviceType.Cobot)
                     return new List<string>();
@@ -510,19 +510,19 @@ namespace Server
                     // next used.
                     bool opend = (Devices[(int)device_type] as RobotAPI).Communication_device.Try_open();
                 }
-                else if (device_type == DeviceType.Multimeter && Multimeter_api != null)
+                else if (device_type == DeviceType.Mulitimeter && Multimeter_api != null)
                 {
                     Multimeter_api.Set_Connection_Type(Multimeter_api.Communication_device.ConnectionType, port_name);
                     Multimeter_api.Communication_device.Update_port_name(port_name);
                     Multimeter_api.Communication_device.Try_open();
                 }
-                else if (device_type == DeviceType.Multimeter_2)
+                else if (device_type == DeviceType.Mulitimeter2)
                 {
                     Multimeter_api_2.Set_Connection_Type(Multimeter_api_2.Communication_device.ConnectionType, port_name);
                     Multimeter_api_2.Communication_device.Update_port_name(port_name);
                     Multimeter_api_2.Communication_device.Try_open();
                 }
-                else if (device_type == DeviceType.Modem)
+                else if (device_type == DeviceType.Gsm)
                 {
                     Gsm_jalvemex_api.Communication_device.Update_port_name(port_name);
                     // The modem port is reset to 115200, the rate that the connection test starts
@@ -535,7 +535,7 @@ namespace Server
                     // The cobot and U1232A only take the new name; the port is not opened here.
                     Cobot_api.Communication_device.Update_port_name(port_name);
                 }
-                else if (device_type == DeviceType.Multimeter_U1232A)
+                else if (device_type == DeviceType.MultimeterU1232A)
                 {
                     (Devices[(int)device_type] as MultimeterU1232A).Communication_device.Update_port_name(port_name);
                 }
@@ -544,11 +544,11 @@ namespace Server
         }
 
         /// <summary>
-        /// RNone means use the robot type stored in GlobalVariables. RS, RC and RX send nothing.
+        /// None means use the robot type stored in GlobalVariables. RS, RC and RX send nothing.
         /// </summary>
-        public static void bit_test_stop(RobotType robotType = RobotType.RNone, bool wait_for_ack = false, int? max_waiting_time = null)
+        public static void bit_test_stop(RobotType robotType = RobotType.None, bool wait_for_ack = false, int? max_waiting_time = null)
         {
-            if (robotType == RobotType.RNone)
+            if (robotType == RobotType.None)
                 robotType = GlobalVariables.Robot_info.RobotType;
             if (max_waiting_time == null)
                 max_waiting_time = 500;
@@ -611,7 +611,7 @@ namespace Server
             Testing.TestStoped();
         }
 
-        public static bool Robot_disable_ui_messages(List<TestDevice> devices, bool enable, bool wait_for_ack = false, int? max_waiting_time = null)
+        public static bool Robot_disable_ui_messages(List<TestDevice> devices, bool enable = true, bool wait_for_ack = false, int? max_waiting_time = null)
         {
             bool result = true;
             try

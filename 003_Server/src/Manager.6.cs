@@ -19,6 +19,7 @@ using Infra.Testing;
 using Newtonsoft.Json;
 using Server.Properties;
 using Server.Scheduler;
+using static Server.GlobalVariables;
 
 namespace Server
 {
@@ -271,16 +272,16 @@ namespace Server
         {
             Testing.BitTestEnd(bit);
         }
-        public static List<BIT> Get_bit(RobotType robot_type = RobotType.Not_exists, BITType bit_type = BITType.Regular)
+        public static List<BIT> Get_bit(RobotType robot_type = RobotType.None, BITType bit_type = BITType.Normal)
         {
-            if (robot_type == RobotType.Not_exists)
+            if (robot_type == RobotType.None)
                 robot_type = Robot_api.Robot_type;
             // Only the robot type filters the list.
             return DataStore.BITList.FindAll(bit => bit.Robot == robot_type);
         }
-        public static List<BIT> Get_bit(RobotType robot_type = RobotType.Not_exists, BITType bit_type = BITType.Regular, int bit_id = 0)
+        public static List<BIT> Get_bit(RobotType robot_type = RobotType.None, BITType bit_type = BITType.Normal, int bit_id = 0)
         {
-            if (robot_type == RobotType.Not_exists)
+            if (robot_type == RobotType.None)
                 robot_type = Robot_api.Robot_type;
             // With a bit_id of 0, this overload returns an empty list instead of every BIT.
             if (bit_id != 0)
@@ -317,7 +318,7 @@ namespace Server
                         case RobotType.InstrumentRack:
                             {
                                 message_button_index = 0;
-                                Robot_api.RobotSendMiscellaneous((int)RkAPI.MiscellaneousType.end_bit_test);
+                                Robot_api.RobotSendMiscellaneous((int)RkAPI.MiscellaneousType.end_bit_test, new List<byte>());
                                 break;
                             }
                         case RobotType.RK:
@@ -530,7 +531,7 @@ namespace Server
                     settings.AppendFormat("{0}: {1}{2}", currentProperty.Name, Settings.Default[currentProperty.Name], Environment.NewLine);
                 }
             }
-            if (Infra.GlobalVariables.ClientData.Client == ClientType.Tester)
+            if (Infra.GlobalVariables.ClientData.Client == ClientType.Robotests)
                 Logger.Log.DebugFormat("**************User settings ********************{0}{1}", Environment.NewLine, settings);
         }
         private static ServerSettingsInfo Get_server_settings_info()
@@ -636,7 +637,7 @@ namespace Server
             Application_local_folder_path = string.Empty;
             switch (Infra.GlobalVariables.ClientData.Client)
             {
-                case ClientType.Tester:
+                case ClientType.Robotests:
                 case ClientType.Service:
                 case ClientType.Repairs:
                 case ClientType.Production:

@@ -58,7 +58,7 @@ namespace Server
             var event_args_software_version = new SoftwareVersion();
 
 
-            if (robot_type != RobotType.RollerKing)
+            if (robot_type != RobotType.RK)
             {
                 if (GlobalVariables.Robot_info.Connected)
                 {
@@ -358,7 +358,7 @@ namespace Server
                 }
                 else if (selected_esb != null)
                 {
-                    // FindLast is used here, while the non-RollerKing ESB lookup uses Find. When
+                    // FindLast is used here, while the non-RK ESB lookup uses Find. When
                     // several entries share the ESB, this branch picks the last matching entry.
                     event_args_software_version =
                         DataStore.SoftwareVersions.FindLast(
@@ -448,7 +448,7 @@ namespace Server
 
         /// <summary>
         /// Returns null when the file cannot be read or parsed, and also for robot types other than
-        /// RollerKing and RTK_SE. The type to deserialize is taken from the connected robot, not
+        /// RK and RT. The type to deserialize is taken from the connected robot, not
         /// from the file.
         /// </summary>
         public static UserSettingsBase GetUserSettingFromFile(string path)
@@ -460,11 +460,11 @@ namespace Server
             {
                 string GetUserSettings = File.ReadAllText(path);
 
-                if (GlobalVariables.Robot_info.RobotType == RobotType.RollerKing)
+                if (GlobalVariables.Robot_info.RobotType == RobotType.RK)
                 {
                     GetUserSettingsResult = (RKUserSettings)JsonConvert.DeserializeObject(GetUserSettings, typeof(RKUserSettings), setting);
                 }
-                else if (GlobalVariables.Robot_info.RobotType == RobotType.RTK_SE)
+                else if (GlobalVariables.Robot_info.RobotType == RobotType.RT)
                 {
                     GetUserSettingsResult = (RTUserSettings)JsonConvert.DeserializeObject(GetUserSettings, typeof(RTUserSettings), setting);
                 }
@@ -480,7 +480,7 @@ namespace Server
         }
 
         /// <summary>
-        /// Only RollerKing and RTK_SE are saved. Other types return false without writing anything.
+        /// Only RK and RT are saved. Other types return false without writing anything.
         /// The folder is created on first use.
         /// </summary>
         public static bool SaveUserSetting(UserSettingsBase GetUserSettingsResult, RobotType robotType)
@@ -492,13 +492,13 @@ namespace Server
             try
             {
 
-                if (robotType == RobotType.RollerKing)
+                if (robotType == RobotType.RK)
                 {
                     UserSettingsPath = Application_local_folder_path + @"User Settings\ RK Robot" + @"\";
                     valuesUserSettingsSerialize = JsonConvert.SerializeObject(GetUserSettingsResult, typeof(RKUserSettings), setting);
 
                 }
-                else if (robotType == RobotType.RTK_SE)
+                else if (robotType == RobotType.RT)
                 {
                     UserSettingsPath = Application_local_folder_path + @"User Settings\ RT Robot" + @"\";
                     valuesUserSettingsSerialize = JsonConvert.SerializeObject(GetUserSettingsResult, typeof(RTUserSettings), setting);
@@ -526,11 +526,11 @@ namespace Server
             string UserSettingsPath = "";
             try
             {
-                if (GlobalVariables.Robot_info.RobotType == RobotType.RollerKing)
+                if (GlobalVariables.Robot_info.RobotType == RobotType.RK)
                 {
                     UserSettingsPath = Application_local_folder_path + @"User Settings\ RK Robot" + @"\";
                 }
-                else if (GlobalVariables.Robot_info.RobotType == RobotType.RTK_SE)
+                else if (GlobalVariables.Robot_info.RobotType == RobotType.RT)
                 {
                     UserSettingsPath = Application_local_folder_path + @"User Settings\ RT Robot" + @"\";
                 }
@@ -654,10 +654,10 @@ namespace Server
                         else break;
                     }
                 }
-                // Only RollerKing robots are reset after all parameters have been written.
-                if (GlobalVariables.Robot_info.RobotType == RobotType.RollerKing)
+                // Only RK robots are reset after all parameters have been written.
+                if (GlobalVariables.Robot_info.RobotType == RobotType.RK)
                 {
-                    Robot_reset(true, step_delay_ms: 500);
+                    Robot_reset(true, max_waiting_time: 500);
                 }
                 Publish(new LoadSettingsResultEvent(true));
             }
@@ -710,9 +710,9 @@ namespace Server
                         else break;
                     }
                 }
-                if (GlobalVariables.Robot_info.RobotType == RobotType.RollerKing)
+                if (GlobalVariables.Robot_info.RobotType == RobotType.RK)
                 {
-                    Robot_reset(true, step_delay_ms: 500);
+                    Robot_reset(true, max_waiting_time: 500);
                 }
                 Publish(new LoadSettingsResultEvent(true));
             }
@@ -776,13 +776,13 @@ namespace Server
         }
 
         /// <summary>
-        /// Only DealerLogoPath is handled. Other values return before the settings are saved.
+        /// Only logo_path is handled. Other values return before the settings are saved.
         /// </summary>
         public static void Set_dealer_info(GlobalVariables.DealerDetails dealer_detail, string dealer_logo_path)
         {
             switch (dealer_detail)
             {
-                case GlobalVariables.DealerDetails.DealerLogoPath:
+                case GlobalVariables.DealerDetails.logo_path:
                     {
                         string file_name_temp = Path.GetFileName(dealer_logo_path);
                         // The logo is copied into Company Settings only when a file of that name
@@ -866,14 +866,14 @@ namespace Server
             if (stolen_robot_result != null && stolen_robot_result.Count() == 6 && stolen_robot_result[5].Split('=')[1] == "True")
             {
                 message = "Alert: this robot has reported as stolen. Please communicate with VELTEVEX technical support for further information.";
-                EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(message, blink_note: true, robotSN: GlobalVariables.Robot_info.RobotSerialNumber));
+                EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(message, false, true, null, GlobalVariables.Robot_info.RobotSerialNumber));
             }            
         }
 
         public static async void Send_notifications(string message)
         {
             GlobalVariables.Notification_messages.Add(message);
-            EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(message, blink_note: true, robotSN: GlobalVariables.Robot_info.RobotSerialNumber));
+            EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(message, false, true, null, GlobalVariables.Robot_info.RobotSerialNumber));
         }
         public static async void Remove_notifications(string message)
         {
@@ -928,11 +928,11 @@ namespace Server
                 {
                     // These status words are kept in Robot_messages but never shown as a note.
                     if (message != "N/A" && message != "Failure" && message != "Passed" && message != "Wait")
-                        EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(robot_message_text, blink_note: true, robotSN: GlobalVariables.Robot_info.RobotSerialNumber));
+                        EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(robot_message_text, false, true, null, GlobalVariables.Robot_info.RobotSerialNumber));
 
                 }
                 else
-                    EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(robot_message_text, blink_note: true, robotSN: GlobalVariables.Robot_info.RobotSerialNumber));
+                    EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(robot_message_text, false, true, null, GlobalVariables.Robot_info.RobotSerialNumber));
 
 
             }

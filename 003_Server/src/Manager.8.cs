@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Server.API;
 using static Server.DatabaseAccessors;
 using Server.Events;
-using Server.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -17,6 +16,7 @@ using System.Text;
 using System.Windows.Threading;
 using static Server.GlobalVariables;
 using Infra.Testing;
+using Infra.Testing.TestResult;
 using DTO;
 using Newtonsoft.Json.Serialization;
 using System.Threading.Tasks;
@@ -133,7 +133,7 @@ namespace Server
         /// <param name="source_file_path">The file path to copy from</param>
         /// <param name="destination_file_path">The file path to save to.</param>
         /// <param name="delete_source_file">Deleted the source location file, good for move operation.</param>
-        public static void Move_File(string source_file_path, string destination_file_path, bool delete_source_file)
+        public static void Move_File(string source_file_path, string destination_file_path, bool delete_source_file = false)
         {
             // Overwrite is true, so an existing destination file is replaced. With
             // delete_source_file set, the source is deleted only after the copy succeeds, so a
@@ -415,7 +415,7 @@ namespace Server
         {
             // The list holds the configurations recorded for this robot type in
             // DataStore.SoftwareVersions, each converted to a string.
-            return DataStore.SoftwareVersions.Where(configurations => configurations.RobotType == robot_type).Select(configuration=>configuration.Configuration).ToList().ConvertAll<string>(x => x.ToString());
+            return DataStore.SoftwareVersions.Where(configurations => configurations.RobotType == robot_type).Select(configuration=>configuration.ESB).ToList().ConvertAll<string>(x => x.ToString());
         }
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace Server
             {
                 if (robot_type == "")
                 {
-                    var currentDevice = Devices.FirstOrDefault(d => d != null && d.Device_type == DeviceType.ROBOT);
+                    var currentDevice = Devices.FirstOrDefault(d => d != null && d.Device_type == DeviceType.Robot);
 
                     if (currentDevice == null)
                         return -1;
@@ -561,31 +561,31 @@ namespace Server
 
             switch (device_type)
             {
-                case DeviceType.ROBOT:
+                case DeviceType.Robot:
                     switch (robot_type)
                     {
-                        case RobotType.RS1:
+                        case RobotType.RS:
                             // These strings must match the namespace-qualified API class names,
                             // because Type.GetType resolves nested enums from them.
                             return "Server.RsAPI";
-                        case RobotType.RC1:
+                        case RobotType.RC:
                             return "Server.RcAPI";
-                        case RobotType.RX1:
-                        // RX1 and RX2 share one API class, so they share enum definitions.
+                        case RobotType.RX:
+                        // RX and RX2 share one API class, so they share enum definitions.
                         case RobotType.RX2:
                         return "Server.RxAPI";
-                        case RobotType.RK1:
+                        case RobotType.RK:
                             return "Server.RkAPI";
                         default:
                             return "";
                     }
-                case DeviceType.MULTIMETER:
+                case DeviceType.Mulitimeter:
                     return "Server.MultimeterAPI";
-                case DeviceType.ATE:
+                case DeviceType.Ate:
                     return "Server.AteAPI";
-                case DeviceType.DOCKING_STATION:
+                case DeviceType.Docking_station:
                     return "Server.DockingStationApi";
-                case DeviceType.GSM:
+                case DeviceType.Gsm:
                     return "Server.GsmJalvemexAPI";
                 default:
                     return "";
@@ -618,7 +618,7 @@ namespace Server
         #region http&wcf
         public static async Task File_download_http(string remote_server_http_path, string local_path)
         {
-            await HttpAPI.File_download(remote_server_http_path, local_path, Http_server_user_name, Http_server_pass);
+            await HttpAPI.File_download(remote_server_http_path, local_path, Http_server_user_name, Http_server_pass, System.Threading.CancellationToken.None);
         }
         
         /// <summary>
@@ -635,7 +635,7 @@ namespace Server
             // client type leaves files null, and Count on it then throws.
             if(cl_type == ClientType.BETA_TEST)
                 files = wcfAPI.GetMTDFiles(remote_relative_fileName,"");
-            if (cl_type == ClientType.ROBOTEST || cl_type == ClientType.NEW_TIME_CLOCK)
+            if (cl_type == ClientType.Robotests || cl_type == ClientType.NEW_TIME_CLOCK)
                 files = wcfAPI.GetMTDFiles(remote_relative_fileName, "C:\\MTD\\Robotests");
 
             wcfAPI.DownloadFile(local_path, files);
@@ -778,7 +778,7 @@ namespace Server
         /// <param name="robot_type">Type of the robot.</param>
         /// <param name="client_type">Type of the client.</param>
         /// <param name="client_test_result_id">The high level client test result identifier. If 0 or not send will do the latest one</param>
-        public static void Run_get_test_results_stored_procedure(int test_id, RobotType robot_type, ClientType client_type = ClientType.NONE, int? client_test_result_id = null)
+        public static void Run_get_test_results_stored_procedure(int test_id, RobotType robot_type, ClientType client_type = ClientType.None, int? client_test_result_id = null)
         {
             IDataBaseAPI dbApi = CommonDataBaseAPI;
             // Nothing is done offline. The stored procedure's result sets are fetched into a local
@@ -787,7 +787,7 @@ namespace Server
             {
                 try
                 {
-                    if (client_type == ClientType.NONE)
+                    if (client_type == ClientType.None)
                         client_type = Infra.GlobalVariables.ClientData.Client;
 
                     SQLTestingTableType sql_local_test_table_val = new SQLTestingTableType();

@@ -7,6 +7,7 @@ using SolnoTo;
 using Newtonsoft.Json;
 using Prism.Events;
 using Server.Events;
+using static Server.DatabaseAccessors;
 using Server.Workflows;
 using Server.Workflows.WorkflowArgs;
 using System;
@@ -19,10 +20,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Infra.Workflows;
 using System.IO;
-using Prism.AppModules;
 using Server.Helpers;
 using System.Net.NetworkInformation;
-using DynamicObject = Infra.Service.Models.Responses.DynamicObject;
 using Google.Protobuf;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -344,7 +343,7 @@ namespace Server
             // Add translation row to data base
             DatabaseAccessors.CommonDataBaseAPI.AddRow("Translations", new string[]
             {
-                LanguagesType.Hebrew.ToString(),
+                LanguagesType.English.ToString(),
                 "Max Width",
                 "Controller Name",
                 "Font Weight",
@@ -364,7 +363,7 @@ namespace Server
                                                         new_translation_key.Font_Stretch,
                                                         new_translation_key.Font_Size.ToString()
                                                     },
-                                                    refreshTable: false, isWhereClauses: true, whereColumns: new List<int>() { 0, 2 });
+                                                    avoid_duplicates: true, Keys_columns_ids: new List<int>() { 0, 2 });
             DataStore.Languages_dictionary.Add(new_translation_key, "");
 
 
@@ -388,9 +387,9 @@ namespace Server
                 else if (DataStore.Languages_dictionary.Keys.FirstOrDefault(key => key.Source_string == new_translation_key.Source_string) != null)
                 {
                     var maxWidth = !double.IsInfinity(new_translation_key.Max_Width.Value) && !double.IsNaN(new_translation_key.Max_Width.Value) && new_translation_key.Max_Width != 0 ? new_translation_key.Max_Width.ToString() : "";
-                    string[] columns = new string[] { LanguagesType.Hebrew.ToString(), "Max Width", "Controller Name", "Font Weight", "Font Family", "Font Style", "Font Stretch", "Font Size" };
+                    string[] columns = new string[] { LanguagesType.English.ToString(), "Max Width", "Controller Name", "Font Weight", "Font Family", "Font Style", "Font Stretch", "Font Size" };
                     string[] whereValues = new string[] { new_translation_key.Source_string, maxWidth, new_translation_key.Controller_Name, new_translation_key.Font_Weight, new_translation_key.Font_Family, new_translation_key.Font_Style, new_translation_key.Font_Stretch, new_translation_key.Font_Size.ToString() };
-                    List<string> whereColumns = new List<string> { LanguagesType.Hebrew.ToString(), "Controller Name" };
+                    List<string> whereColumns = new List<string> { LanguagesType.English.ToString(), "Controller Name" };
                     List<string> whereValues2 = new List<string> { new_translation_key.Source_string, new_translation_key.Controller_Name };
                     DatabaseAccessors.CommonDataBaseAPI.UpdateRow("Translations", columns, whereValues, whereColumns, whereValues2);
 
@@ -648,7 +647,7 @@ namespace Server
         /// <returns>The robot type</returns>
         public static RobotType Check_robot_type_vs_priority(string robot_serial_number = null)
         {
-            RobotType robot_type = RobotType.Undefined;
+            RobotType robot_type = RobotType.Unknown;
             try
             {
                 List<string> ret = Server.API.PriorityAPI.Get_all_robot_data_from_priority(robot_serial_number);
@@ -687,7 +686,7 @@ namespace Server
                             }
                             else if (robot_serial_number.Contains("TI"))
                             {
-                                robot_type = RobotType.RTRmini;
+                                robot_type = RobotType.RT;
                             }
                             break;
                     }
@@ -713,7 +712,7 @@ namespace Server
                     }
                     else if (robot_serial_number.Contains("RT") || robot_serial_number.StartsWith("T"))
                     {
-                        robot_type = RobotType.RTRmini;
+                        robot_type = RobotType.RT;
                     }
                 }
                 Logger.Log.InfoFormat("Robot_serial_number = {0}, robot_type = {1}", robot_serial_number, robot_type.ToString());

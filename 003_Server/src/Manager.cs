@@ -201,7 +201,7 @@ namespace Server
         {
             // Only this client type gets a SystemViewScheduler and a TestingScheduler built with
             // true. Every other client gets the TestingScheduler with false.
-            if (GlobalVariables.ClientData.Client == ClientType.IndesignZalveFen)
+            if (Infra.GlobalVariables.ClientData.Client == ClientType.IndesignZalveFen)
             {
                 SchedulerManager.Add("TestingScheduler", new TestingScheduler(GlobalVariables.Robot_info, true, 500));
                 SchedulerManager.Add("SystemViewScheduler", new SystemViewScheduler(GlobalVariables.Robot_info, SystemViewHendler, 250));
@@ -439,7 +439,7 @@ namespace Server
                 if (GlobalVariables.Robot_info.Connected &&
                     Robot_api.RobotSendMiscellaneous(MiscellaneousID, new List<byte>(), wait_for_ack, max_waiting_time))
                 {
-                    MiscellaneousResponse.MiscellaneousParameter miscellaneousParameter = Robot_api.RobotResponse.Miscellaneous.Types.Find(a => a.Type == MiscellaneousID);
+                    RobotResponse.MiscellaneousResponse.MiscellaneousParameter miscellaneousParameter = Robot_api.RobotResponse.Miscellaneous.Types.Find(a => a.Type == MiscellaneousID);
                     if (miscellaneousParameter != null)
                     {
                         for (int i = 0; i < miscellaneousParameter.Values.Count(); i++)
@@ -489,7 +489,7 @@ namespace Server
             Publish(new GeneralEvent(new Nullable<bool>(Robot_get_debug_enable)));
             Logger.Log.InfoFormat("Set Robot Debug Bitmap caller_name - {0}, Robot Type = {1} , Value = {2}", caller_name, GlobalVariables.Robot_info.RobotType, robot_get_debug_enable);
             if (Robot_api != null &&
-                ((update_robot && GlobalVariables.Robot_info.Connected) || GlobalVariables.ClientData.Client == ClientType.Dealer || GlobalVariables.ClientData.Client == ClientType.SmartConfigurator))
+                ((update_robot && GlobalVariables.Robot_info.Connected) || Infra.GlobalVariables.ClientData.Client == ClientType.Dealer || Infra.GlobalVariables.ClientData.Client == ClientType.SmartConfigurator))
             {
                 Robot_api.debug_enable_disable(robot_get_debug_enable);
             }
@@ -509,7 +509,7 @@ namespace Server
                     if (Devices[(int)device_type].Device_type == DeviceType.Robot) Robot_api.Set_Connection_Type(Devices[(int)device_type].ConnectInfo.Connection_type);
                 }
 
-                if (connection_type == ConnectionType.Bluetooth_Low_Energy)
+                if (connection_type == ConnectionType.BLE)
                 {
                     try
                     {
@@ -555,7 +555,7 @@ namespace Server
         /// </summary>
         public static ConnectionType Get_connection_type(DeviceType device_type = DeviceType.Robot)
         {
-            ConnectionType con_type = ConnectionType.Non;
+            ConnectionType con_type = ConnectionType.No_connection;
             if (Devices[(int)device_type] != null) con_type = Devices[(int)device_type].ConnectInfo.Connection_type;
             return con_type;
         }
@@ -580,11 +580,11 @@ namespace Server
             }
             catch (OperationCanceledException oce)
             {
-                getUserSettingsResult.Error = UserSettingsResult.Errors.ErrorTimeout;
+                getUserSettingsResult.Error = UserSettingsResult.Errors.Canceled;
             }
             catch(WorkflowAbortException workflowAbortException)
             {
-                getUserSettingsResult.Error = UserSettingsResult.Errors.UserSettingsSupported;
+                getUserSettingsResult.Error = UserSettingsResult.Errors.OperationAborted;
             }
             catch(Exception e)
             {
@@ -616,11 +616,11 @@ namespace Server
             }
             catch (OperationCanceledException oce)
             {
-                setUserSettingsResult.Error = UserSettingsResult.Errors.ErrorTimeout;
+                setUserSettingsResult.Error = UserSettingsResult.Errors.Canceled;
             }
             catch (WorkflowAbortException workflowAbortException)
             {
-                setUserSettingsResult.Error = UserSettingsResult.Errors.UserSettingsSupported;
+                setUserSettingsResult.Error = UserSettingsResult.Errors.OperationAborted;
             }
             catch (Exception e)
             {
@@ -663,9 +663,9 @@ namespace Server
             while (!succeeded && max_retries > 0)
             {
                 if (get_default)
-                    succeeded = Robot_api.RobotSendEepromParamGetDefault(param_index, wait_for_ack: wait_for_ack, waiting_time: max_waiting_time);
+                    succeeded = Robot_api.RobotSendEepromParamGetDefault(param_index, wait_for_ack: wait_for_ack, max_waiting_time: max_waiting_time);
                 else
-                    succeeded = Robot_api.RobotSendEepromParamGet(param_index, wait_for_ack: wait_for_ack, waiting_time: max_waiting_time);
+                    succeeded = Robot_api.RobotSendEepromParamGet(param_index, wait_for_ack: wait_for_ack, max_waiting_time: max_waiting_time);
 
                 if (succeeded)
                 {

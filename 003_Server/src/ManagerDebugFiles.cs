@@ -8,6 +8,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Linq;
 using System.Globalization;
+using static Server.GlobalVariables;
 
 namespace Server
 {

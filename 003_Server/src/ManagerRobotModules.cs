@@ -1,6 +1,7 @@
 using Infra;
 using Server.Events;
 using Infra.RobotObjects;
+using static Server.GlobalVariables;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -13,11 +14,11 @@ namespace Server
     {
         public static void Enable_ble_debug(bool enable)
         {
-            // Sent only over BLE and only for the BIG and BIG_OREN types; other robots are left as
+            // Sent only over BLE and only for RK robots; other robots are left as
             // they are.
-            if (Get_connection_type(DeviceType.ROBOT) == ConnectionType.BLE)
+            if (Get_connection_type(DeviceType.Robot) == ConnectionType.BLE)
             {
-                if ((Robot_info.RobotType == RobotType.BIG) || (Robot_info.RobotType == RobotType.BIG_OREN))
+                if (Robot_info.RobotType == RobotType.RK)
                     Robot_api.RobotSendMiscellaneous(66, new List<Byte>() { Convert.ToByte(enable) }, false, 500);
             }
         }
@@ -151,8 +152,8 @@ namespace Server
         /// </summary>
         public static async void RobotLeftMowDirectionSet(int direction)
         {
-            byte currentLeftPWM = (byte)Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "mow_left_pwm"));
-            byte currentRightPWM = (byte)Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "mow_pwm"));
+            byte currentLeftPWM = (byte)Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "mow_left_pwm"));
+            byte currentRightPWM = (byte)Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "mow_pwm"));
 
 
             Robot_api.RobotSendMowMotorsEnable(0, 0, 0, (byte)direction, 255, true, false, 3000);
@@ -162,8 +163,8 @@ namespace Server
 
         public static async void RobotRightMowDirectionSet(int direction)
         {
-            byte currentLeftPWM = (byte)Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "mow_left_pwm"));
-            byte currentRightPWM = (byte)Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "mow_pwm"));
+            byte currentLeftPWM = (byte)Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "mow_left_pwm"));
+            byte currentRightPWM = (byte)Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "mow_pwm"));
 
 
             Robot_api.RobotSendMowMotorsEnable(0, 0, 0, 255, (byte)direction, true, false, 3000);
@@ -201,7 +202,7 @@ namespace Server
 
         public static String GetDriveLeftDirection()
         {
-            long result = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "drive_left_direction"));
+            long result = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "drive_left_direction"));
 
             // Any value other than 0 is reported as the reverse direction.
             return result == 0 ? "Forward" : "Backword";
@@ -209,21 +210,21 @@ namespace Server
 
         public static String GetDriveRightDirection()
         {
-            long result = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "drive_right_direction"));
+            long result = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "drive_right_direction"));
 
             return result == 0 ? "Forward" : "Backword";
         }
 
         public static String GetMowLeftDirection()
         {
-            long result = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "mow_left_direction"));
+            long result = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "mow_left_direction"));
 
             return result == 0 ? "CCW" : "CW";
         }
 
         public static String GetMowRightDirection()
         {
-            long result = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "mow_right_direction"));
+            long result = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "mow_right_direction"));
 
             return result == 0 ? "CCW" : "CW";
         }
@@ -251,8 +252,8 @@ namespace Server
 
         public static String GetRobotDateTime()
         {
-            double date = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "get_robot_current_date"));
-            double time = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "get_robot_current_rtc_time"));
+            double date = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "get_robot_current_date"));
+            double time = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "get_robot_current_rtc_time"));
 
             try
             {
@@ -279,22 +280,22 @@ namespace Server
 
         public static String GetRobotSoftwareVersion()
         {
-            double main_version = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "software_version_id"));
+            double main_version = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "software_version_id"));
             int index = Get_index_of_enum_value("TelemetryIndex", "software_version_test_id_short");
             // -1 is shown as the test part when this telemetry has no short test-id entry.
             double test_version = -1;
             // Index 0 is treated as missing just like -1, so an entry at index 0 would also give
             // -1.
             if (index > 0)
-                test_version = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "software_version_test_id_short"));
+                test_version = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "software_version_test_id_short"));
 
             return String.Format("{0}.{1}", main_version, test_version);
         }
 
         public static String GetRobotMonitorVersion()
         {
-            double main_version = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "coprocessor_software_version"));
-            double test_version = Get_telemetry_result(DeviceType.ROBOT, Get_index_of_enum_value("TelemetryIndex", "coprocessor_software_version_test_id_short"));
+            double main_version = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "coprocessor_software_version"));
+            double test_version = Get_telemetry_result(DeviceType.Robot, Get_index_of_enum_value("TelemetryIndex", "coprocessor_software_version_test_id_short"));
 
             return main_version.ToString() + "." + test_version.ToString();
         }

@@ -43,7 +43,7 @@ namespace Server
         private bool connected = false;
 
         public MultimeterAPI(ConnectionType connection_type, string com_port = null)
-            : base(connection_type, DeviceType.Multimeter, RobotType.Five)
+            : base(connection_type, DeviceType.Mulitimeter, RobotType.None)
         {
             // Created signalled and then reset right away, so the handler thread blocks until the
             // port reports incoming bytes.
@@ -61,7 +61,7 @@ namespace Server
             if (com_port != null)
             {
                 Communication_device.Update_port_parameters(com_port, Device_type, Robot_type);
-                Communication_device.Open((int)DeviceType.Multimeter);
+                Communication_device.Open((int)DeviceType.Mulitimeter);
             }
 
             // Start the thread for processing all communication incoming data.
@@ -77,7 +77,7 @@ namespace Server
         public void Set_Connection_Type(ConnectionType connection_type, string com_port = null)
         {
             Communication_device.Update_port_parameters(com_port, Device_type, Robot_type);
-            Communication_device.Open((int)DeviceType.Multimeter);
+            Communication_device.Open((int)DeviceType.Mulitimeter);
         }
 
         public bool TestConnection(int max_waiting_time = 1000)

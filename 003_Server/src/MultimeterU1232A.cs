@@ -37,7 +37,7 @@ namespace Server
 
 		#region Constructor
 
-		public MultimeterU1232A(ConnectionType connection_type, string com_port) : base(connection_type, DeviceType.MULTIMETER, RobotType.UNKNOWN)
+		public MultimeterU1232A(ConnectionType connection_type, string com_port) : base(connection_type, DeviceType.MultimeterU1232A, RobotType.None)
 		{
 			MultimeterResponse = new MultimeterResponse();
 			// Only USB gets a communication device; any other type leaves it unset, so later
@@ -93,6 +93,10 @@ namespace Server
 		}
 
 		public override void Outgoing_communication_handler()
+		{ }
+		public override void Incoming_communication_handler()
+		{ }
+		public override void IncomingCommunicationHandler(byte[] message)
 		{ }
 		private void IncomingHandler(object sender, SerialDataReceivedEventArgs eventArgs)
 		{

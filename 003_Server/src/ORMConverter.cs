@@ -46,7 +46,7 @@ namespace Server
             //fill db of the server
             DatabaseAccessors.DocumentDataBaseAPI.InsertMany("ZalvefenTranslateUserTypes", listUsers, true);
             //fill servers memory
-            Manager.Publish(new Server.Events.LanguageTableEvent(data_table: data_table, usersInformation: listUsers), false);
+            Manager.Publish(new Server.Events.LanguageTableEvent(admin_table: data_table, zalvefen_translate_user: listUsers), false);
             return allOK;
         }
 

@@ -399,7 +399,7 @@ namespace Server
         /// SCOPE_IDENTITY(). It returns 0 on any failure.
         /// </summary>
         private int NewProductionAddPart(IDataBaseAPI dataBaseAPI, string partSerialNumber, int platformID,
-            int partTypeID, int partStatusID, bool passTester, DateTime? utcDateTime = null,
+            int partTypeID, int partStatusID, bool? passTester, DateTime? utcDateTime = null,
             string SimID = "NULL", string IMEI = "NULL", string MacAdress = "NULL",
             int? GSMTypeID = null, int? GSMRegionID = null)
         {

@@ -1,11 +1,9 @@
 using System;
 using System.Data;
 
-using Infra.Enums;
 using Infra.Interfaces;
 using System.Windows;
 using Stateless.Graph;
-using Infra.Types;
 
 namespace Server
 {

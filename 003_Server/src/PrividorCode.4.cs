@@ -1,8 +1,6 @@
 using Infra;
-using Infra.Enums;
 using Infra.Interfaces;
 using SolnoTo;
-using Server.Logic;
 using Stateless;
 using System;
 using System.Collections.Concurrent;
@@ -10,23 +8,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using static MTD.Server.QWERM.DAL.DALResult;
-using BatteryFGStatus = MTD.Common.Protobuf.Payloads.BatteryFGStatus;
-using BatteryUpdate = MTD.Common.Protobuf.Payloads.BatteryUpdate;
-using BluetoothStatus = MTD.Common.Protobuf.Payloads.BluetoothStatus;
-using CheckDevicesStatus = MTD.Common.Protobuf.Payloads.CheckDevicesStatus;
-using CommandDescriptor = MTD.Common.Protobuf.Payloads.CommandDescriptor;
-using DeviceStatus = MTD.Common.Protobuf.Payloads.DeviceStatus;
-using MESPart = MTD.Common.Model.MESPart;
-using MiscellaneousInt = MTD.Common.Protobuf.Payloads.MiscellaneousInt;
-using ProtobufGPS = MTD.Common.Protobuf.Payloads.GPS;
-using ProtobufGSM = MTD.Common.Protobuf.Payloads.GSM;
-using Status = MTD.Common.Protobuf.Payloads.Status;
-using WorkerModel = MTD.Common.Model.WorkerModel;
-using WorkerModeStatus = MTD.Common.Protobuf.Payloads.WorkerModeStatus;
-using WorkerModeUpdate = MTD.Common.Protobuf.Payloads.WorkerModeUpdate;
 using System.Data.SqlClient;
-using Server.Models;
-using static MTD.Server.QWERM.Models.DataBaseOptResult;
 using System.Reflection;
 
 namespace Server

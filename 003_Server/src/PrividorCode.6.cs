@@ -1,6 +1,5 @@
 using AutoMapper;
 using Infra;
-using Infra.Enums;
 using Infra.Interfaces;
 using Server.Helpers;
 using System;

@@ -797,5 +797,14 @@ namespace Server
 
             return TrimRobotMessagesEnglish;
         }
+
+        /// <summary>
+        /// Adds a Translations row for an English text that has none, with its three validation
+        /// flags set.
+        /// </summary>
+        private void updaloadTranslation(IDataBaseAPI dataBaseAPI, string english)
+        {
+            dataBaseAPI.AddRow("Translations", new[] { "English", "English Validation", "For Transleted", "First Validation" }, new[] { english, "1", "1", "1" });
+        }
     }
 }

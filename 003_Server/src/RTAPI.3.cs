@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using static Server.CommunicationChannel;
 
 namespace Server
 {
@@ -254,7 +253,7 @@ namespace Server
                 case MiscellaneousType.get_gsm_parameters:
                     GlobalVariables.Robot_info.GSMInfo.Type = (GSMType)incoming_packet[8];
                     // HaveGSM follows the type byte; any type other than NONE counts as present.
-                    GlobalVariables.Robot_info.GSMInfo.HaveGSM = GlobalVariables.Robot_info.GSMInfo.Type != GSMType.NONE;
+                    GlobalVariables.Robot_info.GSMInfo.HaveGSM = GlobalVariables.Robot_info.GSMInfo.Type != GSMType.None;
                     RobotResponse.Miscellaneous.Types[type].Values[0] = incoming_packet[8];
                     GlobalVariables.Robot_info.GSMInfo.Version = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, 9);
                     GlobalVariables.Robot_info.GSMInfo.IMEI = string.Empty;

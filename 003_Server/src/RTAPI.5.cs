@@ -3,7 +3,7 @@ using CsvHelper.Configuration;
 using Infra.DatabaseObjects;
 using Infra.General_Classes;
 using Infra.RobotObjects;
-using Server.Logger;
+using static Server.Logger;
 using Server.Scheduler;
 using System;
 using System.Collections;
@@ -58,8 +58,8 @@ namespace Server
             // Minute is the minute component of the DateTime (0-59), not minutes since midnight.
             // It is written as a 16-bit value in big-endian order: BitConverter gives
             // little-endian bytes on Windows, and Reverse swaps them, so 45 becomes 0x00 0x2D.
-            var activeHoursFrom = BitConverter.GetBytes((ushort)userSettings.Scheduler.ActiveHoursFrom.Minute).Reverse().ToArray();
-            var activeHoursTo = BitConverter.GetBytes((ushort)userSettings.Scheduler.ActiveHoursTo.Minute).Reverse().ToArray();
+            var activeHoursFrom = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.ActiveHoursFrom.Minute)).ToArray();
+            var activeHoursTo = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.ActiveHoursTo.Minute)).ToArray();
 
             var parameters = new List<byte>
             {
@@ -663,7 +663,7 @@ namespace Server
             // Bluetooth link. For any other connection type the byte is left out.
             if (Manager.Get_connection_type(Infra.DeviceType.Robot) == Infra.ConnectionType.BluetoothAndUsb)
                 parameters.Add(Convert.ToByte(0));
-            else if (Manager.Get_connection_type(Infra.DeviceType.Robot) == Infra.ConnectionType.Usb || Manager.Get_connection_type(Infra.DeviceType.Robot) == Infra.ConnectionType.Bluetooth)
+            else if (Manager.Get_connection_type(Infra.DeviceType.Robot) == Infra.ConnectionType.USB || Manager.Get_connection_type(Infra.DeviceType.Robot) == Infra.ConnectionType.BLE)
                 parameters.Add(Convert.ToByte(1));
             RobotSendMiscellaneous((int)MiscellaneousType.rt_telemetry_enable, parameters, false, 500);
         }

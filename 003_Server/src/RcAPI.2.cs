@@ -1,6 +1,6 @@
 namespace Server
 {
-    public class RcAPI : RobotAPI
+    public partial class RcAPI : RobotAPI
     {
         /// <summary>
         /// Decodes one telemetry packet into RobotResponse.Telemetry.Values, slots 0 to 91, then

@@ -115,9 +115,9 @@ namespace Server
             bool res = base.AnalyzeIncomingEepromStringGetMessage(incoming_packet, message_size, packet_type, message_id, indication_byte_1, indication_byte_2);
             // GetHashCode on an enum value returns its underlying integer, which serves as the
             // index into Values here.
-            GlobalVariables.Robot_info.RobotSerialNumber = RobotResponse.EepromString.Values[EepromStringType.robot_serial_number.GetHashCode()].Value;
-            GlobalVariables.Robot_info.MainboardSerialNumber = RobotResponse.EepromString.Values[EepromStringType.mainboard_serial_number.GetHashCode()].Value;
-            GlobalVariables.Robot_info.MainboardVersionName = RobotResponse.EepromString.Values[EepromStringType.board_name.GetHashCode()].Value;
+            GlobalVariables.Robot_info.RobotSerialNumber = RobotResponse.EepromString.Values[EepromStringId.robot_serial_number.GetHashCode()].Value;
+            GlobalVariables.Robot_info.MainboardSerialNumber = RobotResponse.EepromString.Values[EepromStringId.mainboard_serial_number.GetHashCode()].Value;
+            GlobalVariables.Robot_info.MainboardVersionName = RobotResponse.EepromString.Values[EepromStringId.board_name.GetHashCode()].Value;
             return res;
         }
 

@@ -87,7 +87,7 @@ namespace Server
             if (bit_type == 1)
             {
                 // List.Find returns null when no entry for this robot type has a matching id.
-                Current_bit = DataStore.BITList.Find(bit => (bit.Robot == RobotType.RC_Robot && bit.Bitid == bit_id));
+                Current_bit = DataStore.BITList.Find(bit => (bit.Robot == RobotType.RC && bit.Bitid == bit_id));
                 Current_bit.Clear();
                 dataToSend.Add(bit_type);
                 dataToSend.Add((byte)Current_bit.Bitnumber);
@@ -125,7 +125,7 @@ namespace Server
                 }
                 else
                 {
-                    Current_bit = DataStore.BITList.Find(bit => (bit.Robot == RobotType.RC_Robot && bit.Bitid == bit_id));
+                    Current_bit = DataStore.BITList.Find(bit => (bit.Robot == RobotType.RC && bit.Bitid == bit_id));
                     dataToSend.Add(bit_type);
                     dataToSend.Add((byte)Current_bit.Bitnumber);
                 }

@@ -215,27 +215,27 @@ namespace Server
                 System.Data.DataRow dr = battery_run_time_log_table.NewRow();
 
                 long value_date = GlobalFunctions.Get_eeprom_value_by_id(
-                    (int)EepromId.battery_usage_log_date_fix + i,
+                    (int)EepromParameterId.battery_usage_log_date_fix + i,
                     RobotResponse.EepromParameter);
 
                 long value_totat_time = GlobalFunctions.Get_eeprom_value_by_id(
-                    (int)EepromId.battery_usage_log_operation_time_min_fix + i,
+                    (int)EepromParameterId.battery_usage_log_operation_time_min_fix + i,
                     RobotResponse.EepromParameter);
 
                 long value_day_count = GlobalFunctions.Get_eeprom_value_by_id(
-                    (int)EepromId.battery_usage_log_battery_counter_fix + i,
+                    (int)EepromParameterId.battery_usage_log_battery_counter_fix + i,
                     RobotResponse.EepromParameter);
 
                 long value_time_ = GlobalFunctions.Get_eeprom_value_by_id(
-                    (int)EepromId.robot_cumulative_operation_time_fix + i,
+                    (int)EepromParameterId.robot_cumulative_operation_time_fix + i,
                     RobotResponse.EepromParameter);
 
                 long value_battery_capacity = GlobalFunctions.Get_eeprom_value_by_id(
-                    (int)EepromId.battery_usage_log_battery_capacity_fix + i,
+                    (int)EepromParameterId.battery_usage_log_battery_capacity_fix + i,
                     RobotResponse.EepromParameter);
 
                 long value_operation_time_minutes = GlobalFunctions.Get_eeprom_value_by_id(
-                    (int)EepromId.battery_usage_log_operation_time_fix + i,
+                    (int)EepromParameterId.battery_usage_log_operation_time_fix + i,
                     RobotResponse.EepromParameter);
 
                 // Cells are set by column ordinal, so the order of BatteryRunTimeLogColumns must
@@ -293,27 +293,27 @@ namespace Server
             for (int i = 0; i < 10; i++)
             {
                 Update_eeprom(
-                    (int)EepromId.battery_usage_log_date_fix + i,
+                    (int)EepromParameterId.battery_usage_log_date_fix + i,
                     (int)-1);
 
                 Update_eeprom(
-                    (int)EepromId.battery_usage_log_operation_time_min_fix + i,
+                    (int)EepromParameterId.battery_usage_log_operation_time_min_fix + i,
                     0xFFFF);
 
                 Update_eeprom(
-                    (int)EepromId.battery_usage_log_battery_counter_fix + i,
+                    (int)EepromParameterId.battery_usage_log_battery_counter_fix + i,
                     -1);
 
                 Update_eeprom(
-                    (int)EepromId.robot_cumulative_operation_time_fix + i,
+                    (int)EepromParameterId.robot_cumulative_operation_time_fix + i,
                     0xFFFF);
 
                 Update_eeprom(
-                    (int)EepromId.battery_usage_log_operation_time_fix + i,
+                    (int)EepromParameterId.battery_usage_log_operation_time_fix + i,
                     0xFFFF);
 
                 Update_eeprom(
-                    (int)EepromId.battery_usage_log_battery_capacity_fix + i,
+                    (int)EepromParameterId.battery_usage_log_battery_capacity_fix + i,
                     0xFFFF);
             }
         }
@@ -327,7 +327,7 @@ namespace Server
             RobotPacketSend(
                 RobotPreparePacketToSend(
                         (int)ApiMessageId.rom_memory_test, null, null, null),
-                        (int)RobotTarget.communication_controller);
+                        5);
 
             //this is needed if we want to wait for acknowledge. By default we don't wait.
             if (wait_for_ack)

@@ -97,7 +97,7 @@ namespace Server
         /// <summary>
         /// Static, so one list is shared by every RcAPI instance.
         /// </summary>
-        public static List<ApiMessageCommandType> ApiMessages;
+        public static List<GlobalVariables.ApiMessageCommandType> ApiMessages;
 
         /// <summary>
         /// Values rise strictly, but the gaps between neighbours vary from 1 to 4.
@@ -198,7 +198,7 @@ namespace Server
         /// optional COM port vary. Lists are filled after the base constructor has run.
         /// </summary>
         public RcAPI(ConnectionType connection_type, string com_port = null) :
-            base(connection_type, DeviceType.veltevex_device, RobotType.veltevex_rc_robot, com_port)
+            base(connection_type, DeviceType.Robot, RobotType.RC, com_port)
         {
             Init_parameters();
         }

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Infra.Logger;
 
 namespace Server
 {

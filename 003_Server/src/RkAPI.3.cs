@@ -246,7 +246,7 @@ namespace Server
                 // A match needs all three fields: the fixed robot type, the ModelID just decoded,
                 // and the BrandID already held in Robot_info. FirstOrDefault returns the first
                 // match, or null if none matches.
-                GlobalVariables.Robot_info.RobotModelObj = DataStore.RobotModels.FirstOrDefault(x => x.RobotType == RobotType.RK_GOLIATH_M429XS_PLUS && x.ModelID == GlobalVariables.Robot_info.ModelID && x.Brand == GlobalVariables.Robot_info.BrandID);
+                GlobalVariables.Robot_info.RobotModelObj = DataStore.RobotModels.FirstOrDefault(x => x.RobotType == RobotType.RK && x.ModelID == GlobalVariables.Robot_info.ModelID && x.Brand == GlobalVariables.Robot_info.BrandID);
                 // On no match, RobotModelObj is set to null while RobotModel keeps its previous
                 // name. The two can then disagree until a matching message arrives.
                 if (GlobalVariables.Robot_info.RobotModelObj != null)

@@ -20,7 +20,7 @@ namespace Server
 
         }
 
-        public void Robot_get_bit_results(Object sender, System.Timers.ElapsedEventArgs e)
+        public void Robot_get_bit_results()
         {
             // This is sent without waiting for a reply, so the timer thread is not blocked.
             // Results are expected to arrive through AnalyzeIncomingBITMessage.
@@ -203,8 +203,8 @@ namespace Server
             
             // The value is stored at the index that was last requested, not one taken from the
             // packet, so replies must match the current request.
-            RobotResponse.EepromParameter.Values[Requested_eeprom_param_index].Value = GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, 8);
-            Requested_eeprom_param_value = GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, 8);
+            RobotResponse.EepromParameter.Values[Requested_eeprom_param_index].Value = (int)GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, 8);
+            Requested_eeprom_param_value = (int)GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, 8);
 
         }
 
@@ -221,7 +221,7 @@ namespace Server
             try
             {
                 int parameter_index = 0;
-                Requested_eeprom_param_value = GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, 8);
+                Requested_eeprom_param_value = (int)GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, 8);
                 // Get number of Integer 32's  
                 RobotResponse.EepromParameter.ValuesRecivedCount = ((message_size - 8) - 1) / 4;
                 // Get first eeprom param index number
@@ -235,7 +235,7 @@ namespace Server
                     // when an entry with this ID exists.
                     var EEpromItems = RobotResponse.EepromParameter.Values.Find(param => param.ID == first_eeprom_param + parameter_index);
                     if (EEpromItems != null)
-                        EEpromItems.Value = GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, b);
+                        EEpromItems.Value = (int)GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, b);
                     else
                         RobotResponse.EepromParameter.Values.Add(new Infra.RobotObjects.RobotResponse.EEpromResponse.EEpromParameter(
                             first_eeprom_param + parameter_index, string.Format("EMPTY_EEPROM_INDEX_{0}", first_eeprom_param + parameter_index)));
@@ -262,7 +262,7 @@ namespace Server
         public override void AnalyzeIncomingEepromParamsGetDefaultMessage(byte[] incoming_packet, int message_size, int packet_type, int message_id, int indication_byte_1, int indication_byte_2)
         {
             int parameter_index = 0;
-            Requested_eeprom_param_value = GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, 8);
+            Requested_eeprom_param_value = (int)GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, 8);
             // Get number of Integer 32's  
             RobotResponse.EepromParameter.ValuesRecivedCount = ((message_size - 8) - 1) / 4;
             // Get first eeprom param index number
@@ -274,7 +274,7 @@ namespace Server
                 AddNewEEPROMS(parameter_index, first_eeprom_param, RobotResponse.EepromParameter.Values);
                 var EEpromItems = RobotResponse.EepromParameter.Values.Find(param => param.ID == first_eeprom_param + parameter_index);
                 if (EEpromItems != null)
-                    EEpromItems.DefaultValue = GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, b);
+                    EEpromItems.DefaultValue = (int)GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, b);
                 else
                     RobotResponse.EepromParameter.Values.Add(new Infra.RobotObjects.RobotResponse.EEpromResponse.EEpromParameter(
                         first_eeprom_param + parameter_index, string.Format("EMPTY_EEPROM_INDEX_{0}", first_eeprom_param + parameter_index)));

@@ -109,7 +109,7 @@ namespace Server
         public List<GlobalVariables.ApiMessageCommandType> get_bit_command()
         {
             List<GlobalVariables.ApiMessageCommandType> _list_of_commands = new List<GlobalVariables.ApiMessageCommandType>();
-            foreach (BIT _bit in DataStore.BITList.FindAll(b => b.Robot == RobotType.BLACK_KNIGHT))
+            foreach (BIT _bit in DataStore.BITList.FindAll(b => b.Robot == RobotType.RK))
             {
                 // A BIT whose definition throws, for example with null input parameters, is
                 // skipped silently, so the returned list can be shorter than the BIT count or

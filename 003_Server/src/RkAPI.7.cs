@@ -18,7 +18,7 @@ namespace Server
     /// Robot API for this mower model. This method maps its stored parameters into an
     /// RKUserSettings object.
     /// </summary>
-    public class RkAPI : RobotAPI
+    public partial class RkAPI : RobotAPI
     {
         /// <summary>
         /// Builds the settings from the stored parameter values already held in RobotResponse, not
@@ -41,7 +41,7 @@ namespace Server
                 // robot. If a name is absent, Find returns null and the .Value access throws.
                 // Control then jumps to the catch, so every later field keeps its default and its
                 // Success stays false.
-                userSettingsBase.Language.language =
+                userSettingsBase.Language.Language =
                         (RobotLanguages)RobotResponse.EepromParameter.Values.Find(a => a.Name == EEpromCommandParams.API_EEPROM_PARAM_ID_LANGUAGE).Value;
 
                 userSettingsBase.Language.Success = true;

@@ -201,10 +201,10 @@ namespace Server
             // Minutes since midnight, sent as two bytes with the most significant first. Reversing
             // BitConverter's little-endian output gives that order, for example 07:30 is 450 =
             // 0x01C2, sent as 01 C2. The ushort cast drops seconds and fractions.
-            byte[] timeSlotsFrom1Min = BitConverter.GetBytes((ushort)userSettings.Scheduler.TimeSlotsFrom[0].TimeOfDay.TotalMinutes).Reverse().ToArray();
-            byte[] timeSlotsTo1Min = BitConverter.GetBytes((ushort)userSettings.Scheduler.TimeSlotsTo[0].TimeOfDay.TotalMinutes).Reverse().ToArray();
-            byte[] timeSlotsFrom2Min = BitConverter.GetBytes((ushort)userSettings.Scheduler.TimeSlotsFrom[1].TimeOfDay.TotalMinutes).Reverse().ToArray();
-            byte[] timeSlotsTo2Min = BitConverter.GetBytes((ushort)userSettings.Scheduler.TimeSlotsTo[1].TimeOfDay.TotalMinutes).Reverse().ToArray();
+            byte[] timeSlotsFrom1Min = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.TimeSlotsFrom[0].TimeOfDay.TotalMinutes)).ToArray();
+            byte[] timeSlotsTo1Min = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.TimeSlotsTo[0].TimeOfDay.TotalMinutes)).ToArray();
+            byte[] timeSlotsFrom2Min = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.TimeSlotsFrom[1].TimeOfDay.TotalMinutes)).ToArray();
+            byte[] timeSlotsTo2Min = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.TimeSlotsTo[1].TimeOfDay.TotalMinutes)).ToArray();
             // The payload starts with setting id 16, then on/off and the day bitmap. Casting a
             // bool's hash code to byte yields 1 for true and 0 for false, which is how every
             // on/off flag in this file is encoded.
@@ -264,10 +264,10 @@ namespace Server
             // Each entry distance is sent most significant byte first. Its length follows the
             // declared type of ZonesEntryPointDistance, because BitConverter.GetBytes picks its
             // overload from that type.
-            byte[] zone1Entry = BitConverter.GetBytes(userSettings.SubzonesArea.ZonesEntryPointDistance[0]).Reverse().ToArray();
-            byte[] zone2Entry = BitConverter.GetBytes(userSettings.SubzonesArea.ZonesEntryPointDistance[1]).Reverse().ToArray();
-            byte[] zone3Entry = BitConverter.GetBytes(userSettings.SubzonesArea.ZonesEntryPointDistance[2]).Reverse().ToArray();
-            byte[] zone4Entry = BitConverter.GetBytes(userSettings.SubzonesArea.ZonesEntryPointDistance[3]).Reverse().ToArray();
+            byte[] zone1Entry = Enumerable.Reverse(BitConverter.GetBytes(userSettings.SubzonesArea.ZonesEntryPointDistance[0])).ToArray();
+            byte[] zone2Entry = Enumerable.Reverse(BitConverter.GetBytes(userSettings.SubzonesArea.ZonesEntryPointDistance[1])).ToArray();
+            byte[] zone3Entry = Enumerable.Reverse(BitConverter.GetBytes(userSettings.SubzonesArea.ZonesEntryPointDistance[2])).ToArray();
+            byte[] zone4Entry = Enumerable.Reverse(BitConverter.GetBytes(userSettings.SubzonesArea.ZonesEntryPointDistance[3])).ToArray();
             // Setting id 15. Four zones follow, each as an area byte then its entry distance.
             List<byte> parameters = new List<byte>() { 15 };
             parameters.Add((byte)userSettings.SubzonesArea.ZonesArea[0].GetHashCode());
@@ -530,7 +530,7 @@ namespace Server
 
             // The password is sent as two bytes, most significant first, for example 1234 = 0x04D2
             // is sent as 04 D2. The ushort cast keeps only the low 16 bits of a larger value.
-            byte[] pass = BitConverter.GetBytes((ushort)userSettings.AntiTheft.Password).Reverse().ToArray();
+            byte[] pass = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.AntiTheft.Password)).ToArray();
             // Setting id 6: on/off byte, then the two password bytes.
             List<byte> parameters = new List<byte>() { 6 };
             parameters.Add((byte)userSettings.AntiTheft.OnOff.GetHashCode());

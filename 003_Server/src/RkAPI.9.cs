@@ -7,8 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using static GlobalVariables;
-using static InfraGeneral;
+using static Server.GlobalVariables;
 
 namespace Server
 {
@@ -342,13 +341,13 @@ namespace Server
                     DataRow row = operation_log_table.NewRow();
                     // Entry i lives at the EVENT_1 id plus i. This needs each field's ten ids to
                     // be consecutive in the enum.
-                    long date = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_DATE + i), this.RobotResponse.EepromParameter, false);
-                    long distance_traveled = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_METERS_TRAVELED + i), this.RobotResponse.EepromParameter, false);
-                    long time_to_exe = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_TDC + i), this.RobotResponse.EepromParameter, false);
-                    long area = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_AREA + i), this.RobotResponse.EepromParameter, false);
-                    long max_cell_voltage = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_MAX_CELL_VOLTAGE + i), this.RobotResponse.EepromParameter, false);
-                    long stop_reason = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_OPERATION_STOP_REASON + i), this.RobotResponse.EepromParameter, false);
-                    long zone = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_ZONE + i), this.RobotResponse.EepromParameter, false);
+                    long date = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_DATE_1 + i), this.RobotResponse.EepromParameter, false);
+                    long distance_traveled = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_DAY_COUNT_1 + i), this.RobotResponse.EepromParameter, false);
+                    long time_to_exe = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_TIME_1 + i), this.RobotResponse.EepromParameter, false);
+                    long area = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_NUMBER_1 + i), this.RobotResponse.EepromParameter, false);
+                    long max_cell_voltage = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_COUNT_1 + i), this.RobotResponse.EepromParameter, false);
+                    long stop_reason = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_TYPE_1 + i), this.RobotResponse.EepromParameter, false);
+                    long zone = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_ZONE_1 + i), this.RobotResponse.EepromParameter, false);
 
                     // A slot counts as a log entry only when both the date and the zone are set,
                     // meaning neither is -1.
@@ -417,11 +416,11 @@ namespace Server
             for (int i = 0; i < 10; i++)
             {
                 DataRow row = battery_operation_log_table.NewRow();
-                long date = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_DATE + i), this.RobotResponse.EepromParameter, false);
-                long time_to_exe = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_DURATION + i), this.RobotResponse.EepromParameter, false);
-                long reason = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_REASON + i), this.RobotResponse.EepromParameter, false);
-                long distance_traveled = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_METERS_TRAVELED + i), this.RobotResponse.EepromParameter, false);
-                long area = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_AREA + i), this.RobotResponse.EepromParameter, false);
+                long date = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_DATE_1 + i), this.RobotResponse.EepromParameter, false);
+                long time_to_exe = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_TIME_1 + i), this.RobotResponse.EepromParameter, false);
+                long reason = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_DAY_COUNT_1 + i), this.RobotResponse.EepromParameter, false);
+                long distance_traveled = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_VOLT_1 + i), this.RobotResponse.EepromParameter, false);
+                long area = GlobalFunctions.Get_eeprom_value_by_id(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_MINUTES_1 + i), this.RobotResponse.EepromParameter, false);
 
                 // Only the date decides whether a battery slot is shown.
                 if ((date != -1))
@@ -472,13 +471,13 @@ namespace Server
             {
                 // These fill values are the "not set" markers that the table builders check: -1,
                 // 65535 and 255.
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_DATE + i), -1 );
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_METERS_TRAVELED + i), -1);
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_TDC + i), 65535);
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_AREA + i), 65535);
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_MAX_CELL_VOLTAGE + i), 255);
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_OPERATION_STOP_REASON + i), 255);
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_OPERATION_EVENT_1_ZONE + i), 255);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_DATE_1 + i), -1 );
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_DAY_COUNT_1 + i), -1);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_TIME_1 + i), 65535);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_NUMBER_1 + i), 65535);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_COUNT_1 + i), 255);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_TYPE_1 + i), 255);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_ZONE_1 + i), 255);
             }
         }
 
@@ -486,12 +485,11 @@ namespace Server
         {
             for (int i = 0; i < 10; i++)
             {
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_DATE + i), -1);
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_DURATION + i), 65535);
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_REASON + i), -1);
-                // Erasing uses the DISTANCE ids, while the table reads METERS_TRAVELED.
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_DISTANCE + i), 65535);
-                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_DEVICE_BATTERY_RUN_TIME_1_AREA + i), 65535);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_DATE_1 + i), -1);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_TIME_1 + i), 65535);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_DAY_COUNT_1 + i), -1);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_VOLT_1 + i), 65535);
+                Update_eeprom(((int)EepromParameterId.API_EEPROM_PARAM_ID_BATTERY_RUN_TIME_MINUTES_1 + i), 65535);
             }
         }
 
@@ -563,9 +561,9 @@ namespace Server
             parameters.Add(Convert.ToByte(enable));
             // The second byte depends on the link: 0 for TCP and 6 for Bluetooth or serial. Any
             // other link sends only the enable byte.
-            if (Manager.Get_connection_type(DeviceType.Robot) == ConnectionType.Tcp_Client)
+            if (Manager.Get_connection_type(DeviceType.Robot) == ConnectionType.Http_client)
                 parameters.Add(Convert.ToByte(0));
-            else if (Manager.Get_connection_type(DeviceType.Robot) == ConnectionType.Bluetooth || Manager.Get_connection_type(DeviceType.Robot) == ConnectionType.Serial)
+            else if (Manager.Get_connection_type(DeviceType.Robot) == ConnectionType.BLE || Manager.Get_connection_type(DeviceType.Robot) == ConnectionType.Serial_port)
                 parameters.Add(Convert.ToByte(6));
             Logger.Log.Info(String.Format("Enable robot debugs {0}", enable));
             RobotSendMiscellaneous(66, parameters, false, 500);

@@ -3,6 +3,7 @@ namespace Server
     using Infra;
     using Infra.General_Classes;
     using Infra.RobotObjects;
+    using static Infra.RobotObjects.RobotResponse;
     using Infra.Testing;
     using log4net;
     using System;
@@ -49,6 +50,21 @@ namespace Server
         /// </summary>
         public const int API_MSG_TYPE_A2D_INDEX_A2D_READING_NUMBER = 8;
         public const int API_MSG_TYPE_A2D_INDEX_A2D_READINGS = 9;
+        /// <summary>
+        /// These are byte offsets in a Miscellaneous reply: the type is the ushort at offset 8 and
+        /// its payload starts at offset 10.
+        /// </summary>
+        private const int API_MESSAGE_TYPE_INDEX = 8;
+        private const int API_PAYLOAD_INDEX = 10;
+
+        /// <summary>
+        /// Value 0 of a Miscellaneous type that only reports whether the robot did the request.
+        /// </summary>
+        private enum WriteResult
+        {
+            NotDone = 0,
+            Done = 1,
+        }
 
         private Dictionary<int, bool> calibrations_state;
         private static int eePrCount = 0;
@@ -271,10 +287,10 @@ namespace Server
         }
 
         /// <summary>
-        /// The connection is always created as the MAIN device of robot type RK. All response
+        /// The connection is always created as the Robot device of robot type RK. All response
         /// tables are built in the constructor, before the API object can be used.
         /// </summary>
-        public RkAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.MAIN, RobotType.RK, com_port)
+        public RkAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.Robot, RobotType.RK, com_port)
         {
             Init_parameters();
         }
@@ -432,7 +448,7 @@ namespace Server
             // The event is reset before the first send, so an ack left over from an earlier call
             // cannot satisfy the wait.
             RobotResponse.Dummy.AutoResetEvent.Reset();
-            RobotPacketSend(RobotPreparePacketToSend(Manager.GetAPIMessageID("Dummy", DeviceType.MAIN)), 5, false);
+            RobotPacketSend(RobotPreparePacketToSend(Manager.GetAPIMessageID("Dummy", DeviceType.Robot)), 5, false);
 
             if (wait_for_ack)
             {
@@ -442,7 +458,7 @@ namespace Server
                 // default wait.
                 for (int i = 0; i < 3; i++)
                 {
-                    RobotPacketSend(RobotPreparePacketToSend(Manager.GetAPIMessageID("Dummy", DeviceType.MAIN)), 5, false);
+                    RobotPacketSend(RobotPreparePacketToSend(Manager.GetAPIMessageID("Dummy", DeviceType.Robot)), 5, false);
                     if (RobotResponse.Dummy.AutoResetEvent.WaitOne(max_waiting_time))
                         return true;
                 }

@@ -1,6 +1,5 @@
 using Google.Protobuf;
 using Infra.RobotObjects;
-using LiteDBAccess;
 using Server.Properties;
 using System;
 using System.Collections.Concurrent;
@@ -14,8 +13,8 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;
 using System.Windows;
-using static GlobalVariables;
-using static Logger;
+using static Server.GlobalVariables;
+using static Server.Logger;
 using static Server.GlobalFunctions;
 
 namespace Server

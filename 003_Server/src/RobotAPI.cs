@@ -5,6 +5,7 @@ using System.Linq;
 using System.Management;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Infra;
 using Server.Interfaces;
 using Server.Scheduler;
@@ -252,7 +253,7 @@ namespace Server
                     }
                     break;
 
-                case ConnectionType.Bluetooth: //BLE
+                case ConnectionType.BLE: //BLE
                     // Bluetooth and HTTP devices signal Incoming_auto_reset_event and are read by
                     // the framing loop. Serial and USB devices call IncomingCommunicationHandler
                     // directly.
@@ -274,7 +275,7 @@ namespace Server
                     }
                     break;
 
-                case ConnectionType.Http: //Http
+                case ConnectionType.Http_client: //Http
                     Communication_device = new HttpClientDevice(Incoming_auto_reset_event);
                     break;
 
@@ -342,7 +343,7 @@ namespace Server
                             Communication_device.Close();
                             break;
 
-                        case ConnectionType.Bluetooth:
+                        case ConnectionType.BLE:
                             int maxTime = 20000;
                             Stopwatch StopWatchTime = new Stopwatch();
                             if (port != null && port != "")
@@ -387,7 +388,7 @@ namespace Server
                             ((BLE)Manager.Robot_api.Communication_device).Disconnect();
                             break;
 
-                        case ConnectionType.Http:
+                        case ConnectionType.Http_client:
                             // Over HTTP any non-Unknown answer is accepted for whichever type is
                             // being tried.
                             if (RobotSendRobotConfiguration(true, Communication_device.Robot_get_configuration_wait_time) != RobotType.Unknown)
@@ -422,7 +423,7 @@ namespace Server
             List<byte> parameters = null, int parameter_id = 0, byte bitmap = 0, byte uart_type_id = 30)
         {
             // Drarilor mowers on Bluetooth expect UART type 31 instead of the caller's value.
-            if (Robot_type == RobotType.Drarilor && Manager.Robot_api.Communication_device.ConnectionType == ConnectionType.Bluetooth)
+            if (Robot_type == RobotType.Drarilor && Manager.Robot_api.Communication_device.ConnectionType == ConnectionType.BLE)
                 uart_type_id = 31;
 
             List<byte> result;
@@ -636,7 +637,7 @@ namespace Server
                                     // Bluetooth writes are capped at 150 bytes per chunk, with a 5
                                     // ms pause between chunks. For example, a 320-byte packet goes
                                     // out as 150, 150 and 20 bytes.
-                                    if (outgoing_packet_queue_item.Communication.ConnectionType == ConnectionType.Bluetooth && outgoing_packet[1] > 150)
+                                    if (outgoing_packet_queue_item.Communication.ConnectionType == ConnectionType.BLE && outgoing_packet[1] > 150)
                                     {
                                         for (int i = 0; i < outgoing_packet[1]; i += 150)
                                         {
@@ -2659,6 +2660,77 @@ namespace Server
         public virtual bool Send_lawn_options_info(GlobalVariables.LawnOptionsAlternativeInfo lawn_options_alt_info)
         {
             return false;
+        }
+
+        /// <summary>
+        /// The members below are sent only by the robot models that support them. Here they send
+        /// nothing and return the failure value.
+        /// </summary>
+        public virtual void BitClear() { }
+
+        public virtual bool RobotSendBIT(byte bit_type, string bit_name, Dictionary<int, int> params_to_change = null, bool wait_for_ack = false, int max_waiting_time = 3000, int max_retry = 3)
+        {
+            return false;
+        }
+
+        public virtual bool RobotSendBIT(BIT bit, Dictionary<int, int> params_to_change = null, bool wait_for_ack = false, int max_waiting_time = 3000, int max_retry = 10)
+        {
+            return false;
+        }
+
+        public virtual bool RobotSendBIT(byte bit_type, int bit_id, Dictionary<int, int> params_to_change = null, bool wait_for_ack = false, int max_waiting_time = 3000, int max_retry = 10)
+        {
+            return false;
+        }
+
+        public virtual bool RobotSendLastOperation(bool wait_for_ack = false, int max_waiting_time = 500)
+        {
+            return false;
+        }
+
+        public virtual bool RobotSendRomMemoryTest(bool wait_for_ack = false, int max_waiting_time = 500)
+        {
+            return false;
+        }
+
+        public virtual bool Robot_reset_sleep_counter(bool wait_for_ack = false, int max_waiting_time = 500)
+        {
+            return false;
+        }
+
+        public virtual bool RobotSendGetGSMData(bool wait_for_ack = false, int max_waiting_time = 500)
+        {
+            return false;
+        }
+
+        public virtual bool RobotSendMowMotorsEnable(ushort time, byte left_pwm, byte right_pwm, byte left_direction, byte right_direction, bool stop_button_respond, bool wait_for_ack = false, int max_waiting_time = 3000)
+        {
+            return false;
+        }
+
+        public virtual bool RobotSendDriveMotorsEnable(byte left_direction, byte right_direction, byte left_pwm, byte right_pwm, bool stop_button_respond, bool wait_for_ack = false, int max_waiting_time = 500)
+        {
+            return false;
+        }
+
+        public virtual Dictionary<int, bool> Get_calibrations_state()
+        {
+            return new Dictionary<int, bool>();
+        }
+
+        public virtual void Get_sd_card_files_name() { }
+        public virtual void Get_sd_card_files_content(List<string> files_name) { }
+        public virtual void Delete_sd_card_file(List<string> files_name) { }
+        public virtual void debug_enable_disable(bool enable) { }
+
+        public virtual UserSettingsBase UserSettingsGet(CancellationToken cancellationToken, bool wait_for_ack = false, int max_waiting_time = 500)
+        {
+            return null;
+        }
+
+        public virtual Task<UserSettingsBase> UserSettingsSet(UserSettingsBase baseUserSettings, CancellationToken cancellationToken, Action<string> ProcessUpdateHandler = null, int delay = 0, bool wait_for_ack = false, int max_waiting_time = 500)
+        {
+            return Task.FromResult<UserSettingsBase>(null);
         }
         #endregion
     }

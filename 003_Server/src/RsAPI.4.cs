@@ -3,31 +3,12 @@ using Infra.Testing;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using static Infra.GlobalVariables;
+using static Server.GlobalVariables;
 
 namespace Server
 {
     public partial class RsAPI : RobotAPI
     {
-        public string[] Operation_stop_reason_type_name { get; }
-
-        public override string[] Lawn_options_table_columns { get; }
-
-        public override string[] Operation_events_log_table_columns { get; }
-
-        public override string[] Battery_run_time_log_table_columns { get; }
-
-        private const int API_MSG_TYPE_RS_TELEMETRY_SOFTWARE_VERSION = 14;
-        private const int API_MSG_TYPE_RS_TELEMETRY_SOFTWARE_VERSION_RELEASE_ID = 15;
-        private const int API_MSG_TYPE_RS_TELEMETRY_HARDWARE_VERSION_ID = 17;
-        private const int API_MSG_TYPE_RS_TELEMETRY_DRIVE_RIGHT_CURRENT = 22;
-        private const int API_MSG_TYPE_RS_TELEMETRY_DRIVE_ODO_LEFT_TICKS = 61;
-        private const int API_MSG_TYPE_RS_TELEMETRY_BATTERY_VOLT = 77;
-        private const int API_MSG_TYPE_RS_TELEMETRY_BATTERY_CELL_5_VOLT = 87;
-        private const int API_MSG_TYPE_RS_TELEMETRY_CHARGE_PWM = 107;
-        private const int API_MSG_TYPE_RS_TELEMETRY_MAINBOARD_TEMPERATURE = 117;
-        private const int API_MSG_TYPE_RS_TELEMETRY_MOW_RIGHT_ODOMETER_TICKS = 129;
-
         /// <summary>
         /// Builds and sends a built-in-test command. A plain BIT packet is [type, test number,
         /// parameter count, then two bytes per parameter], or [type, number, 0] with no parameters;
@@ -38,7 +19,7 @@ namespace Server
         {
             var data = new List<byte>();
 
-            if (bit_type == (int)BIT_TYPE_RS.BIT)
+            if (bit_type == (int)BitType.normal)
             {
                 // Find returns null when no RS test has this bit_id, and the next line then
                 // throws, so bit_id must name an entry in DataStore.BITList.

@@ -7,7 +7,6 @@ using Infra.General_Classes;
 using Infra.Testing;
 using Infra;
 using System.Data.SqlClient;
-using LiteDBAccess;
 using Newtonsoft.Json;
 using log4net;
 
@@ -207,7 +206,7 @@ namespace Server
         /// <summary>
         /// Static, so the value is shared by every RsAPI instance.
         /// </summary>
-        public static List<ApiMessageCommandType> ApiMessages;
+        public static List<GlobalVariables.ApiMessageCommandType> ApiMessages;
 
         //=============================================================================
         private const int API_MSG_TYPE_RS_TELEMETRY_BUMPER_STATE = 4;
@@ -334,7 +333,7 @@ namespace Server
 
         //===========================================================================================
         public RsAPI(Infra.ConnectionType connection_type, string com_port = null)
-            : base(connection_type, DeviceType.PROTOCOL_DEVICE, RobotType.ROBOT_TYPE_RS, com_port)
+            : base(connection_type, DeviceType.Robot, RobotType.RS, com_port)
         {
             // Has to run in the constructor so that the response containers and shared
             // dictionaries exist before any message is handled.

@@ -124,13 +124,13 @@ namespace Server
             // These copies must stay after the decode block. They take the values just stored,
             // including the 0 used for any field the packet was too short to carry, so a short
             // packet resets the battery voltage and version fields to 0.
-            this.GlobalVariables.Robot_info.Battery_voltage = RobotResponse.Telemetry.Values[(int)API_MSG_ID_TELEMETRY_INDEX_ENUM.ACK_BATTERY_VOLT].Value;
-            this.GlobalVariables.Robot_info.Software_release_id = RobotResponse.Telemetry.Values[(int)API_MSG_ID_TELEMETRY_INDEX_ENUM.ACK_SOFT_VERSION_ID].Value;
-            this.GlobalVariables.Robot_info.Software_test_id = RobotResponse.Telemetry.Values[(int)API_MSG_ID_TELEMETRY_INDEX_ENUM.ACK_SOFTWARE_VERSIONE_TEST_ID].Value;
+            GlobalVariables.Robot_info.Battery_voltage = RobotResponse.Telemetry.Values[(int)API_MSG_ID_TELEMETRY_INDEX_ENUM.ACK_BATTERY_VOLT].Value;
+            GlobalVariables.Robot_info.Software_release_id = RobotResponse.Telemetry.Values[(int)API_MSG_ID_TELEMETRY_INDEX_ENUM.ACK_SOFT_VERSION_ID].Value;
+            GlobalVariables.Robot_info.Software_test_id = RobotResponse.Telemetry.Values[(int)API_MSG_ID_TELEMETRY_INDEX_ENUM.ACK_SOFTWARE_VERSIONE_TEST_ID].Value;
 
             // ModelID is stored before the lookup below because the lookup's predicate reads it
             // back from Robot_info.
-            this.GlobalVariables.Robot_info.ModelID = RobotResponse.Telemetry.Values[(int)API_MSG_ID_TELEMETRY_INDEX_ENUM.ACK_ROBOT_MODEL_ID].Value;
+            GlobalVariables.Robot_info.ModelID = RobotResponse.Telemetry.Values[(int)API_MSG_ID_TELEMETRY_INDEX_ENUM.ACK_ROBOT_MODEL_ID].Value;
 
             // When RobotModels is null, neither RobotModelObj nor RobotModel is touched and both
             // keep their earlier values.
@@ -139,12 +139,12 @@ namespace Server
                 // The lookup matches on Robot_info.BrandID, which this method never assigns; the
                 // brand byte decoded above goes only into ACK_BRAND_ID. If no record matches,
                 // RobotModelObj becomes null.
-                this.GlobalVariables.Robot_info.RobotModelObj = DataStore.RobotModels.FirstOrDefault(x => x.RobotType == RobotType.BOUNDARY_W_SIGNAL && x.ModelID == GlobalVariables.Robot_info.ModelID && x.Brand == GlobalVariables.Robot_info.BrandID);
+                GlobalVariables.Robot_info.RobotModelObj = DataStore.RobotModels.FirstOrDefault(x => x.RobotType == RobotType.RT && x.ModelID == GlobalVariables.Robot_info.ModelID && x.Brand == GlobalVariables.Robot_info.BrandID);
                 // When no record matches, RobotModel keeps whatever name it held before, so it can
                 // disagree with the ModelID just stored.
-                if (this.GlobalVariables.Robot_info.RobotModelObj != null)
+                if (GlobalVariables.Robot_info.RobotModelObj != null)
                 {
-                    this.GlobalVariables.Robot_info.RobotModel = this.GlobalVariables.Robot_info.RobotModelObj.Name;
+                    GlobalVariables.Robot_info.RobotModel = GlobalVariables.Robot_info.RobotModelObj.Name;
                 }
             }
         }

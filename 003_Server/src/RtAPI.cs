@@ -142,11 +142,10 @@ namespace Server
         private Dictionary<int, bool> calibrations_state;
 
         /// <summary>
-        /// This subclass always uses the no-encryption Rabbit mower device type and the MT robot
-        /// type; only the connection type and the port vary. Init_parameters runs after the base
-        /// constructor has finished.
+        /// This subclass always uses the robot device type and the RT robot type; only the connection
+        /// type and the port vary. Init_parameters runs after the base constructor has finished.
         /// </summary>
-        public RtAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.RabbitMowerNoEncryption, RobotType.MT, com_port)
+        public RtAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.Robot, RobotType.RT, com_port)
         {
             Init_parameters();
         }
@@ -158,19 +157,19 @@ namespace Server
         /// </summary>
         private void Init_parameters()
         {
-            RobotResponse = new RobotObjects.RobotResponse();
-            RobotResponse.EepromParameter.Values = new List<RobotObjects.RobotResponse.EEpromResponse.EEpromParameter>();
+            RobotResponse = new Infra.RobotObjects.RobotResponse();
+            RobotResponse.EepromParameter.Values = new List<Infra.RobotObjects.RobotResponse.EEpromResponse.EEpromParameter>();
             // The loop bound is the largest enum value, not the enum's count, so gaps in the
             // numbering still get a slot. For example, ids 0, 1 and 5 produce six entries.
             for (int i = 0; i <= Enum.GetValues(typeof(EepromParameterId)).Cast<int>().Max(); i++)
             {
                 if (Enum.IsDefined(typeof(EepromParameterId), i))
 
-                    RobotResponse.EepromParameter.Values.Add(new RobotObjects.RobotResponse.EEpromResponse.EEpromParameter(i, ((EepromParameterId)i).ToString()));
+                    RobotResponse.EepromParameter.Values.Add(new Infra.RobotObjects.RobotResponse.EEpromResponse.EEpromParameter(i, ((EepromParameterId)i).ToString()));
                 else
-                    RobotResponse.EepromParameter.Values.Add(new RobotObjects.RobotResponse.EEpromResponse.EEpromParameter(i, ""));
+                    RobotResponse.EepromParameter.Values.Add(new Infra.RobotObjects.RobotResponse.EEpromResponse.EEpromParameter(i, ""));
             }
-            RobotResponse.A2D.Values = new List<General_Classes.IDNameValue>();
+            RobotResponse.A2D.Values = new List<Infra.General_Classes.IDNameValue>();
             // This dictionary maps an analog name to its id. It only holds defined names, and Add
             // would throw if two enum members ever formatted to the same name.
             GlobalVariables.Analog_data_dictionary = new Dictionary<string, int>();
@@ -178,84 +177,84 @@ namespace Server
             {
                 if (Enum.IsDefined(typeof(A2dIndex), i))
                 {
-                    RobotResponse.A2D.Values.Add(new General_Classes.IDNameValue(i, ((A2dIndex)i).ToString()));
+                    RobotResponse.A2D.Values.Add(new Infra.General_Classes.IDNameValue(i, ((A2dIndex)i).ToString()));
                     // Only named analog channels are put into the name lookup. Unnamed slots are
                     // reachable by index only.
                     GlobalVariables.Analog_data_dictionary.Add(((A2dIndex)i).ToString(), i);
                 }
                 else
                 {
-                    RobotResponse.A2D.Values.Add(new General_Classes.IDNameValue(i, ""));
+                    RobotResponse.A2D.Values.Add(new Infra.General_Classes.IDNameValue(i, ""));
                 }
             }
-            RobotResponse.Telemetry.Values = new List<General_Classes.IDNameValue>();
+            RobotResponse.Telemetry.Values = new List<Infra.General_Classes.IDNameValue>();
             GlobalVariables.Telemetry_data_dictionary = new Dictionary<string, int>();
-            for (int i = 0; i <= Enum.GetValues(typeof(TelemetryIndex)).Cast<int>().Max(); i++)
+            for (int i = 0; i <= Enum.GetValues(typeof(API_MSG_ID_TELEMETRY_INDEX_ENUM)).Cast<int>().Max(); i++)
             {
-                if (Enum.IsDefined(typeof(TelemetryIndex), i))
+                if (Enum.IsDefined(typeof(API_MSG_ID_TELEMETRY_INDEX_ENUM), i))
                 {
-                    RobotResponse.Telemetry.Values.Add(new General_Classes.IDNameValue(i, ((TelemetryIndex)i).ToString()));
-                    GlobalVariables.Telemetry_data_dictionary.Add(((TelemetryIndex)i).ToString(), i);
+                    RobotResponse.Telemetry.Values.Add(new Infra.General_Classes.IDNameValue(i, ((API_MSG_ID_TELEMETRY_INDEX_ENUM)i).ToString()));
+                    GlobalVariables.Telemetry_data_dictionary.Add(((API_MSG_ID_TELEMETRY_INDEX_ENUM)i).ToString(), i);
                 }
                 else
                 {
-                    RobotResponse.Telemetry.Values.Add(new General_Classes.IDNameValue(i, ""));
+                    RobotResponse.Telemetry.Values.Add(new Infra.General_Classes.IDNameValue(i, ""));
                 }
             }
             // Unlike the other tables, the self-test list skips undefined ids. Its positions
             // therefore match enum order only while the values stay contiguous from zero.
-            RobotResponse.BIT.Values = new List<Testing.BIT>();
+            RobotResponse.BIT.Values = new List<Infra.Testing.BIT>();
             for (int i = 0; i <= Enum.GetValues(typeof(BitNormalType)).Cast<int>().Max(); i++)
             {
                 if (Enum.IsDefined(typeof(BitNormalType), i))
-                    RobotResponse.BIT.Values.Add(new Testing.BIT());
+                    RobotResponse.BIT.Values.Add(new Infra.Testing.BIT());
             }
 
             // Every id from 0 to the largest MiscellaneousType value is added, including undefined
             // ones. Those get the numeric string that ToString returns for an unnamed enum value.
-            RobotResponse.Miscellaneous.Types = new List<RobotObjects.RobotResponse.MiscellaneousResponse.MiscellaneousParameter>();         
+            RobotResponse.Miscellaneous.Types = new List<Infra.RobotObjects.RobotResponse.MiscellaneousResponse.MiscellaneousParameter>();         
             for (int i = 0; i <= Enum.GetValues(typeof(MiscellaneousType)).Cast<int>().Max(); i++)
             {
-                RobotResponse.Miscellaneous.Types.Add(new RobotObjects.RobotResponse.MiscellaneousResponse.MiscellaneousParameter(API_MSG_TYPE_RT_TELEMETRY_WIRE_LEFT_LINEAR_AMPLITUDE, ((MiscellaneousType)i).ToString(), i));
+                RobotResponse.Miscellaneous.Types.Add(new Infra.RobotObjects.RobotResponse.MiscellaneousResponse.MiscellaneousParameter(API_MSG_TYPE_RT_TELEMETRY_WIRE_LEFT_LINEAR_AMPLITUDE, ((MiscellaneousType)i).ToString(), i));
             }
 
-            RobotResponse.SpecialInformation.Types = new List<RobotObjects.RobotResponse.SpecialInformationResponse.SpecialInformationParameter>();
+            RobotResponse.SpecialInformation.Types = new List<Infra.RobotObjects.RobotResponse.SpecialInformationResponse.SpecialInformationParameter>();
             // This loop creates 100 entries, taken from the left linear amplitude offset, and each
             // entry is given that same offset.
             for (int i = 0; i < API_MSG_TYPE_RT_TELEMETRY_WIRE_LEFT_LINEAR_AMPLITUDE; i++)
             {
-                RobotResponse.SpecialInformation.Types.Add(new RobotObjects.RobotResponse.SpecialInformationResponse.SpecialInformationParameter(API_MSG_TYPE_RT_TELEMETRY_WIRE_LEFT_LINEAR_AMPLITUDE));
+                RobotResponse.SpecialInformation.Types.Add(new Infra.RobotObjects.RobotResponse.SpecialInformationResponse.SpecialInformationParameter(API_MSG_TYPE_RT_TELEMETRY_WIRE_LEFT_LINEAR_AMPLITUDE));
             }
 
             // The string values start empty and are filled in from robot responses. Undefined ids
             // keep an empty name, so their slots stay unnamed.
-            RobotResponse.EepromString.Values = new List<General_Classes.IDNameStringValue>();
+            RobotResponse.EepromString.Values = new List<Infra.General_Classes.IDNameStringValue>();
             GlobalVariables.Eeprom_string_dictionary = new Dictionary<string, int>();
             for (int i = 0; i <= Enum.GetValues(typeof(EepromStringId)).Cast<int>().Max(); i++)
             {
                 if (Enum.IsDefined(typeof(EepromStringId), i))
                 {
-                    RobotResponse.EepromString.Values.Add(new General_Classes.IDNameStringValue(i, ((EepromStringId)i).ToString(),""));
+                    RobotResponse.EepromString.Values.Add(new Infra.General_Classes.IDNameStringValue(i, ((EepromStringId)i).ToString(),""));
                     GlobalVariables.Eeprom_string_dictionary.Add(((EepromStringId)i).ToString(), i);
                 }
                 else
                 {
-                    RobotResponse.EepromString.Values.Add(new General_Classes.IDNameStringValue(i, "", ""));
+                    RobotResponse.EepromString.Values.Add(new Infra.General_Classes.IDNameStringValue(i, "", ""));
                 }
             }
             
-            RobotResponse.RobotConfiguration.Values = new List<General_Classes.IDNameValue>();
+            RobotResponse.RobotConfiguration.Values = new List<Infra.General_Classes.IDNameValue>();
             // The configuration table uses the same padding as the others, so a list index equals
             // the configuration id.
             for (int i = 0; i <= Enum.GetValues(typeof(RobotConfigurationParameters)).Cast<int>().Max(); i++)
             {
                 if (Enum.IsDefined(typeof(RobotConfigurationParameters), i))
                 {
-                    RobotResponse.RobotConfiguration.Values.Add(new General_Classes.IDNameValue(i, ((RobotConfigurationParameters)i).ToString()));
+                    RobotResponse.RobotConfiguration.Values.Add(new Infra.General_Classes.IDNameValue(i, ((RobotConfigurationParameters)i).ToString()));
                 }
                 else
                 {
-                    RobotResponse.RobotConfiguration.Values.Add(new General_Classes.IDNameValue(i, ""));
+                    RobotResponse.RobotConfiguration.Values.Add(new Infra.General_Classes.IDNameValue(i, ""));
                 }
             }
 

@@ -1220,7 +1220,7 @@ namespace Server
         /// Init_parameters must run before any Analyze method, because those methods index into the
         /// lists it creates.
         /// </summary>
-        public RxAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.VELTEVEX, RobotType.Indoor, com_port)
+        public RxAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.Robot, RobotType.RX, com_port)
         {
             Init_parameters();
         }
@@ -1774,7 +1774,7 @@ namespace Server
             List<Byte> packet = new List<Byte>();
             if (bit_type == (byte)BitType.normal)
             {
-                Current_bit = DataStore.BITList.Find(x => x.Robot == RobotType.Indoor && x.Bitid == bit_id);
+                Current_bit = DataStore.BITList.Find(x => x.Robot == RobotType.RX && x.Bitid == bit_id);
                 // The stored test is reset before reuse, so no earlier result or output remains.
                 Current_bit.Clear();
                 packet.Add(bit_type);
@@ -1816,7 +1816,7 @@ namespace Server
             }
             else
             {
-                Current_bit = DataStore.BITList.Find(x => x.Robot == RobotType.Indoor && x.Bitid == bit_id);
+                Current_bit = DataStore.BITList.Find(x => x.Robot == RobotType.RX && x.Bitid == bit_id);
                 packet.Add(bit_type);
                 packet.Add((byte)Current_bit.Bitnumber);
             }

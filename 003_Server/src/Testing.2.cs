@@ -83,9 +83,9 @@ namespace Server
                     }
                     else
                     {
-                        // This only turns on the ATE lights for a pass. The Fail light type is
+                        // This only turns on the green ATE light for a pass. The red light is
                         // used by every other end state.
-                        Manager.ATE_traffic_lights_control(TrafficLightType.ATE, 3, 2, 1, true, null);
+                        Manager.ATE_traffic_lights_control(TrafficLightType.Green, 3, 2, 1, true, null);
                         Current_test.Total_test_time.Stop();
                         TestEndMessage = new TestMessage(Current_test.Current_command.PassUserMessage, Current_test.Current_command.PassImagePath, DialogsUserButton.Ok, DialogsUserButton.No);
                         Current_test.TestErrorMessage = "Test Passed";
@@ -97,10 +97,10 @@ namespace Server
                     // The failing command is copied so it can be kept as FailCommand. PrintLabel
                     // and Save_test_results later read its Current_param.
                     Current_test.FailCommand = new TestCommand(Current_test.Current_command);
-                    // This takes the first parameter with a Failed result. If none matches,
+                    // This takes the first parameter with a Fail result. If none matches,
                     // Current_param becomes null, and the later reads of FailCommand.Current_param
                     // depend on it being set.
-                    TestCommandParam failedParam = Current_test.FailCommand.TestCommandParams.Find(a => a.Result_state == TestState.Failed);
+                    TestCommandParam failedParam = Current_test.FailCommand.TestCommandParams.Find(a => a.Result_state == TestState.Fail);
                     Current_test.FailCommand.Current_param = failedParam;
                     if (Current_test.Current_command.IsBIT)
                     {
@@ -137,40 +137,40 @@ namespace Server
                         else if (Current_test.Current_command.FailUserMessage != null && Current_test.Current_command.FailUserMessage != "")
                             Current_test.TestErrorMessage = Current_test.Current_command.FailUserMessage;
                     }
-                    Manager.ATE_traffic_lights_control(TrafficLightType.Fail, 3, 2, 1, true, null);
+                    Manager.ATE_traffic_lights_control(TrafficLightType.Red, 3, 2, 1, true, null);
                     TestEndMessage = new TestMessage(Current_test.Current_command.FailUserMessage, Current_test.Current_command.FailImagePath, DialogsUserButton.Ok, DialogsUserButton.No);
 
                     break;
                 case TestState.DeviceNotResponse:
                     Current_test.TestErrorMessage = DEVICE_NOT_RESPONSE_MESSAGE;
-                    Manager.ATE_traffic_lights_control(TrafficLightType.Fail, 3, 2, 1, true, null);
+                    Manager.ATE_traffic_lights_control(TrafficLightType.Red, 3, 2, 1, true, null);
                     break;
                 case TestState.TestCanceled:
                     Current_test.TestErrorMessage = TEST_CANCELED_MESSAGE;
-                    Manager.ATE_traffic_lights_control(TrafficLightType.Fail, 3, 2, 1, true, null);
+                    Manager.ATE_traffic_lights_control(TrafficLightType.Red, 3, 2, 1, true, null);
                     break;
                 case TestState.SaftyEvent:
                     Current_test.TestErrorMessage = SAFTY_EVENT_MESSAGE;
                     TestEndMessage = new TestMessage(SAFTY_EVENT_MESSAGE, "", DialogsUserButton.Ok, DialogsUserButton.No);
-                    Manager.ATE_traffic_lights_control(TrafficLightType.Fail, 3, 2, 1, true, null);
+                    Manager.ATE_traffic_lights_control(TrafficLightType.Red, 3, 2, 1, true, null);
                     break;
                 case TestState.TestExpection:
                     Current_test.TestErrorMessage = TEST_EXCEPTION_MESSAGE;
                     TestEndMessage = new TestMessage(TEST_EXCEPTION_MESSAGE, "", DialogsUserButton.Ok, DialogsUserButton.No);
-                    Manager.ATE_traffic_lights_control(TrafficLightType.Fail, 3, 2, 1, true, null);
+                    Manager.ATE_traffic_lights_control(TrafficLightType.Red, 3, 2, 1, true, null);
                     break;
                 case TestState.TestStoped:
                 case TestState.BITStoped:
                     Current_test.TestErrorMessage = STOP_BUTTON_PRESSED_MESSAGE;
-                    Manager.ATE_traffic_lights_control(TrafficLightType.Fail, 3, 2, 1, true, null);
+                    Manager.ATE_traffic_lights_control(TrafficLightType.Red, 3, 2, 1, true, null);
                     break;
                 case TestState.TestTimedout:
                     Current_test.TestErrorMessage = TEST_TIMEOUT_REACHED_MESSAGE;
-                    Manager.ATE_traffic_lights_control(TrafficLightType.Fail, 3, 2, 1, true, null);
+                    Manager.ATE_traffic_lights_control(TrafficLightType.Red, 3, 2, 1, true, null);
                     break;
                 case TestState.Unknown:
                     Current_test.TestErrorMessage = TEST_UNKNOWN_MESSAGE;
-                    Manager.ATE_traffic_lights_control(TrafficLightType.Fail, 3, 2, 1, true, null);
+                    Manager.ATE_traffic_lights_control(TrafficLightType.Red, 3, 2, 1, true, null);
                     break;
                 #endregion
             }
@@ -323,7 +323,7 @@ namespace Server
                 // Releases anything waiting on the BIT timeout event so it does not block after
                 // the test ends.
                 BitTimeoutAutoResetEvent.Set();
-                Manager.bit_test_stop(RobotType.RRD, false);
+                Manager.bit_test_stop(RobotType.None, false);
                 CloseInteraction();
                 CameraHelper.StopDevice(MachineInfo.SecondaryCameraName);
                 EventManager.TestingEventAggregator.GetEvent<TestCanceledEvent>().Publish(new TestCanceledEventArgs(Current_test, Current_test.Current_command, Current_test.Current_command.Current_param, IsSubTest));
@@ -343,9 +343,9 @@ namespace Server
                 {
                     // First with a predicate throws when no RRD device is in the list. That lands
                     // in the empty catch, and the robot null check below never sees null.
-                    var robot = Current_test.DeviceList.First<TestDevice>(d => d.TestDeviceType == Infra.DeviceType.RRD);
+                    var robot = Current_test.DeviceList.First<TestDevice>(d => d.TestDeviceType == Infra.DeviceType.Robot);
                     Manager.Get_robot_telemetry(false, 500);
-                    Manager.Robot_api.RobotSendRobotConfiguration(true, 500, DeviceType.RRD);
+                    Manager.Robot_api.RobotSendRobotConfiguration(true, 500, DeviceType.Robot);
 
                     // defs sn
                     GlobalVariables.Robot_info.RobotSerialNumber = "";
@@ -372,8 +372,8 @@ namespace Server
 
                     // The ERP map is updated only when its key already exists. It is never added
                     // here.
-                    if (GlobalVariables.ERPRobotInfo.ContainsKey(ERPRobot.ERPRobot))
-                        GlobalVariables.ERPRobotInfo[ERPRobot.ERPRobot] = GlobalVariables.Robot_info.RobotSerialNumber;
+                    if (GlobalVariables.ERPRobotInfo.ContainsKey(ERPRobot.Robot))
+                        GlobalVariables.ERPRobotInfo[ERPRobot.Robot] = GlobalVariables.Robot_info.RobotSerialNumber;
                 }
                 else
                     Current_test.RobotInfo = new RobotInfoType();
@@ -434,9 +434,9 @@ namespace Server
         /// <param name="command"></param>
         static async Task CheckInternalCommand(TestCommand command)
         {
-            if (command.InternalCommandId.HasValue)
+            if (command.InternalCommandId != 0)
             {
-                TestCommand internalCommand = Current_test.TestCommands.Find(internal_command => internal_command.CommandId == command.InternalCommandId.Value);
+                TestCommand internalCommand = Current_test.TestCommands.Find(internal_command => internal_command.CommandId == command.InternalCommandId);
                 if (internalCommand != null)
                     await RunInternalCommand(command, internalCommand);
             }
@@ -457,7 +457,7 @@ namespace Server
 
             // Run next command
             await CommandStarted(internalCommand);
-            await RunCommand(internalCommand, true);
+            await SendCommand(internalCommand, true);
             await GetCommandResults(internalCommand);
 
             // Command results Analyzing
@@ -497,7 +497,7 @@ namespace Server
         /// </summary>
         static bool PrintLabel()
         {
-            GlobalVariables.VELTEVEXProductionLabel label = new GlobalVariables.VELTEVEXProductionLabel();
+            GlobalVariables.MTDProductionLabel label = new GlobalVariables.MTDProductionLabel();
 
             label.Test = "[" + Current_test.TestId.ToString() + "] " + Current_test.Name + " V" + Current_test.Version.ToString();
             label.RobotSerialNumber = Current_test.RobotInfo.RobotSerialNumber;
@@ -509,7 +509,7 @@ namespace Server
             label.Date = DateTime.Now.ToString("dd/MM/yyyy HH:mm");
             label.Command = "[" + Current_test.FailCommand.CommandId.ToString() + "] " + Current_test.FailCommand.CommandName + " " + Current_test.FailCommand.Current_param.ParamName + " = " + Current_test.FailCommand.Current_param.TestResult.GetValueString();
 
-            LabelPrinter.PrintVELTEVEXProductionLabel(label);
+            LabelPrinter.PrintMTDProductionLabel(label);
             return false;
         }
         /// <summary>
@@ -518,7 +518,7 @@ namespace Server
         /// <returns></returns>
         static async Task<bool> Save_test_results()
         {
-            await OpenInteraction(InteractionTypeEnum.TestResults, InteractionTypeEnum.CircleSpin, "Saving Result", null, false, 30000);
+            await OpenInteraction(InteractionTypeEnum.None, InteractionTypeEnum.None, "Saving Result", null, false, 30000);
             // This skips saving only when all three conditions hold: saving is disabled, it is a
             // subtest, and the mode is not Regular.
             if (!MachineInfo.SaveTestResults && IsSubTest && Current_test.Test_mode != TestMode.Regular)
@@ -530,8 +530,8 @@ namespace Server
             testResult.ClientVersionId = 2; // Server Version
             testResult.UTCTime = DateTime.UtcNow;
             testResult.LocalTime = DateTime.Now;
-            testResult.TestStatus = Current_test.Test_state == TestState.Passed ? TestStatuses.Pass : TestStatuses.Fail;
-            TestDevice Robot = Current_test.DeviceList.ToList().Find(device => device.TestDeviceType == DeviceType.RRD);
+            testResult.TestStatus = Current_test.Test_state == TestState.Passed ? TestStatuses.Pass : TestStatuses.Failed;
+            TestDevice Robot = Current_test.DeviceList.ToList().Find(device => device.TestDeviceType == DeviceType.Robot);
             // Maps the connection type through GetHashCode, which for an enum is its underlying
             // value.
             testResult.ConnectionType = Robot == null ? default(TestConnectionType) : (TestConnectionType)Robot.ConnectionType.GetHashCode();
@@ -546,7 +546,7 @@ namespace Server
             testResult.BatteryVoltage = Current_test.RobotInfo.Battery_voltage;
             testResult.RequiredLoops = Current_test.RequiredLoops;
             testResult.RunningLoops = Current_test.LoopID;
-            testResult.TestFailCause = TestFailCauses.None;
+            testResult.TestFailCause = TestFailCauses.NotSet;
 
             // Only performed commands are sent, in CommandId order. Each one gets its own failure
             // record if it did not pass.
@@ -628,7 +628,7 @@ namespace Server
             }
 
             // The label is printed after the upload whatever the upload result.
-            ServiceResponse<int> RESTresult = RESTAccessor.EnterTestResults(testResult);
+            var RESTresult = RESTAccessor.EnterTestResults(testResult);
 
             if (MachineInfo.LabelPrinterEnable && Current_test.Test_mode == TestMode.Regular)
                 PrintLabel();

@@ -19,7 +19,7 @@ using System.Windows.Threading;
 using Infra;
 using Infra.Events;
 using Infra.General_Classes;
-using static Infra.GlobalVariables;
+using static Server.GlobalVariables;
 
 namespace Server
 {
@@ -35,20 +35,20 @@ namespace Server
                 // false.
                 testAppStatistics.AppStatisticsData.Pass = success;
                 // Client and project are stored as hash codes, not names.
-                testAppStatistics.AppStatisticsData.ClientID = GlobalVariables.ClientData.Client.GetHashCode();
-                testAppStatistics.AppStatisticsData.ProjectID = GlobalVariables.ClientData.Project.GetHashCode();
-                testAppStatistics.AppStatisticsData.AppVersion = GlobalVariables.ClientData.Version.MinorRevision;
+                testAppStatistics.AppStatisticsData.ClientID = Infra.GlobalVariables.ClientData.Client.GetHashCode();
+                testAppStatistics.AppStatisticsData.ProjectID = Infra.GlobalVariables.ClientData.Project.GetHashCode();
+                testAppStatistics.AppStatisticsData.AppVersion = Infra.GlobalVariables.ClientData.Version.MinorRevision;
                 // TryParse leaves 0 when the dealer number or user ID is not a number, so
                 // statistics are still written.
-                Int32.TryParse(Manager.Connected_Veltevex_Session.ConnectedUser.Body.DealerNumber.ToString(), out testAppStatistics.AppStatisticsData.DealerID);
-                Int32.TryParse(Manager.Connected_Veltevex_Session.ConnectedUser.Body.UserId, out testAppStatistics.AppStatisticsData.UserID);
+                Int32.TryParse(Manager.Connected_Mtd_Session.ConnectedUser.Body.DealerNumber.ToString(), out testAppStatistics.AppStatisticsData.DealerID);
+                Int32.TryParse(Manager.Connected_Mtd_Session.ConnectedUser.Body.UserId, out testAppStatistics.AppStatisticsData.UserID);
                 testAppStatistics.AppStatisticsData.Region = Windows.System.UserProfile.GlobalizationPreferences.HomeGeographicRegion;
                 if (Manager.UserInfo != null)
                     testAppStatistics.AppStatisticsData.UserName = Manager.UserInfo.Email;
                 testAppStatistics.AppStatisticsData.UserType = Manager.GetUserType().GetHashCode();
 
                 //If the test uses a robot device.
-                if (Current_test.DeviceList.ToList().Find(d => d.DeviceType == DeviceType.ROBOT) != null)
+                if (Current_test.DeviceList.ToList().Find(d => d.DeviceType == DeviceType.Robot) != null)
                 {
                     //Robot type
                     testAppStatistics.AppStatisticsData.RobotType = GlobalVariables.Robot_info.RobotType.GetHashCode();
@@ -103,7 +103,7 @@ namespace Server
 
             // A dialog blocks only when it has an OK button; with just a cancel button it is shown
             // without waiting.
-            bool isBlocking = command.OkButton != DialogButton.NONE;
+            bool isBlocking = command.OkButton != Infra.Dialog.DialogsUserButton.None;
 
             return await OpenInteraction(command, isBlocking);
         }
@@ -139,10 +139,10 @@ namespace Server
 
             // A timed-out blocking dialog throws instead of returning false, so callers must catch
             // TimeoutException.
-            if (response == InteractionTypeEnum.TIMEOUT)
+            if (response == InteractionTypeEnum.TimeOut)
                 //Testing TimeOut Exception
                 throw new TimeoutException();
-            else if (okButton != InteractionTypeEnum.NONE)
+            else if (okButton != InteractionTypeEnum.None)
             {
                 // When an OK button exists, any answer other than OK, cancel included, gives false
                 // without cancelling the test.
@@ -151,7 +151,7 @@ namespace Server
                 else
                     return false;
             }
-            else if (cancelButton != InteractionTypeEnum.NONE && response == cancelButton)
+            else if (cancelButton != InteractionTypeEnum.None && response == cancelButton)
             {
                 //Canceled by User
                 CancellationTokenSource.Cancel();
@@ -184,13 +184,13 @@ namespace Server
         {
 
             //Cancel button clicked
-            if (response == InteractionTypeEnum.CANCEL)
+            if (response == InteractionTypeEnum.Cancel)
             {
                 // Cancel stops the test.
                 TestStoped();
             }
 
-            if (response == InteractionTypeEnum.OK)
+            if (response == InteractionTypeEnum.Ok)
             {
                 //Testing emulation of OK_Button press.
                 Manager.Robot_fake_button_press((byte)Manager.Get_index_of_enum_value("FakeButtonPressType", "button_ok"));
@@ -234,7 +234,7 @@ namespace Server
                     if (CobotCommandState == TestState.PASS)
                     {
                         if (cobotCommand.CobotCommand.SendOkButton)
-                            UserInteractionResponse(InteractionTypeEnum.OK);
+                            UserInteractionResponse(InteractionTypeEnum.Ok);
 
                         Logger.Log.InfoFormat("Cobot Command Performed - CobotCommand: {0}, retries {1}", cobotCommand.CobotCommandID, attempt);
 
@@ -281,7 +281,7 @@ namespace Server
                         // The command is set to WAIT_FOR_CYCLE before it is run so it is taken as
                         // ready to run again even if it ran before.
                         internalBitCommand.Command_state = TestState.WAIT_FOR_CYCLE;
-                        await RunCommand(internalBitCommand, true);
+                        await SendCommand(internalBitCommand, true);
                     }
 
                     if (messageChanged && bitMessage.Show_message)
@@ -298,7 +298,7 @@ namespace Server
                         await OpenInteraction(okButton, cancelButton, bitMessage.Message, bitMessage.Image_path, false, timeout);
                     }
                     else
-                        UserInteractionResponse(InteractionTypeEnum.OK);
+                        UserInteractionResponse(InteractionTypeEnum.Ok);
 
                 }
             }
@@ -384,12 +384,12 @@ namespace Server
 
                     switch (bitResultDefinition.BIT_output_analize_function)
                     {
-                        case BITResultsDefinition.BITOutputAnalizeFunction.STRING:
+                        case BITResultsDefinition.BITOutputAnalizeFunction.Record:
                             bit.BITResults.Add(new TestResult<string>(groupName));
                             break;
-                        case BITResultsDefinition.BITOutputAnalizeFunction.BIG_THAN_OR_SMALLER_THAN:
-                        case BITResultsDefinition.BITOutputAnalizeFunction.OUT_OF_INTERVAL:
-                        case BITResultsDefinition.BITOutputAnalizeFunction.IN_INTERVAL:
+                        case BITResultsDefinition.BITOutputAnalizeFunction.Min:
+                        case BITResultsDefinition.BITOutputAnalizeFunction.Max:
+                        case BITResultsDefinition.BITOutputAnalizeFunction.BetweenThresholds:
                             double? minThreshold = null, maxThreshold = null;
                             // Index 0 is not read as a threshold; the value must be above 0 and
                             // inside the actual input list, otherwise the bound stays null.
@@ -411,7 +411,7 @@ namespace Server
 
                             bit.BITResults.Add(new TestResult<double>(groupName, minThreshold, maxThreshold));
                             break;
-                        case BITResultsDefinition.BITOutputAnalizeFunction.ERROR_FLAG:
+                        case BITResultsDefinition.BITOutputAnalizeFunction.BooleanRecord:
                             bit.BITResults.Add(new TestResult<TestState>(groupName));
                             break;
                         default:
@@ -453,7 +453,7 @@ namespace Server
                 TestCommandParams = new List<TestCommandParam> { new TestCommandParam { SamplingTimeout = bITCobotCommand.CobotCommand.Timeout, TestResult = new TestResult<bool>("Cobot Program " + bITCobotCommand.CobotCommand.SynodorProgramName) } },
                 PassNextCommand = -1,
                 FailNextCommand = (-1).ToString(),
-                TestDevice = Manager.Devices[(int)DeviceType.COBOT].TestDevice
+                TestDevice = Manager.Devices[(int)DeviceType.Cobot].TestDevice
             };
             return await RunInternalCommand(Current_test.Current_command, testCommand);
         }
@@ -481,9 +481,9 @@ namespace Server
                     bool match = false;
                     switch (errorgroup.ErrorType)
                     {
-                        case ErrorGroup.ErrorTypeEnum.OUTPUT:
+                        case ErrorGroup.ErrorTypeEnum.SpecificResults:
                             int res;
-                            // An OUTPUT group matches when the result value parses as an integer
+                            // A SpecificResults group matches when the result value parses as an integer
                             // equal to one of the group's error IDs.
                             if (Int32.TryParse(command.Current_param.TestResult.GetValueString(), out res) &&
                                 errorgroup.Errors.Find(a => a.ID == res) != null)
@@ -491,20 +491,20 @@ namespace Server
                                 match = true;
                             }
                             break;
-                        case ErrorGroup.ErrorTypeEnum.CALC:
-                            // A CALC group always matches, so any lower priority group after it is
+                        case ErrorGroup.ErrorTypeEnum.OutOfLimit:
+                            // An OutOfLimit group always matches, so any lower priority group after it is
                             // never reached.
                             match = true;
                             break;
-                        case ErrorGroup.ErrorTypeEnum.TIMEOUT:
+                        case ErrorGroup.ErrorTypeEnum.Timeout:
                             if (command.ErrorType == TestCommand.TestCommandErrorType.CommandTimeout)
                             {
                                 match = true;
                             }
                             break;
-                        case ErrorGroup.ErrorTypeEnum.CANCELED:
-                            // CANCELED groups match on a command timeout, the same test as
-                            // TIMEOUT.
+                        case ErrorGroup.ErrorTypeEnum.Canceled:
+                            // Canceled groups match on a command timeout, the same test as
+                            // Timeout.
                             if (command.ErrorType == TestCommand.TestCommandErrorType.CommandTimeout)
                             {
                                 match = true;

@@ -83,12 +83,12 @@ namespace Server
                         // samples.
                         await Task.Delay(command.TestCommandParams[i].SamplingDelay);
                         // A retry sends the command to the device again before the next sample.
-                        // The flag is cleared first, so a failure inside RunCommand cannot cause a
+                        // The flag is cleared first, so a failure inside SendCommand cannot cause a
                         // resend loop unless the result checks below set it again.
                         if (retry_command)
                         {
                             retry_command = false;
-                            await RunCommand(command, false);
+                            await SendCommand(command, false);
                         }
 
                         // Recovery is attempted before sampling, so the sample is read from the
@@ -280,7 +280,7 @@ namespace Server
                                             //get version
                                             if (command.CmdParamsDic.ContainsKey(0))
                                             {
-                                                softwareVersion = DataStore.SoftwareVersions.Find(s => ((s.ReleaseId == command.CmdParamsDic[(int)GlobalVariables.ERPDefaultDictionary.Test_release_id]) && (s.TestId == command.CmdParamsDic[(int)GlobalVariables.ERPDefaultDictionary.Test_id])));
+                                                softwareVersion = DataStore.SoftwareVersions.Find(s => ((s.SoftwareVersionRelease == command.CmdParamsDic[(int)GlobalVariables.ERPDefaultDictionary.Test_release_id]) && (s.SoftwareVersionTest == command.CmdParamsDic[(int)GlobalVariables.ERPDefaultDictionary.Test_id])));
                                             }
                                             else
                                             {
@@ -347,12 +347,12 @@ namespace Server
                                                 // refreshed only when telemetry is available.
                                                 if (ProgrammingResult.TelemeteryRecived || GetTelemetryActivity.Execute(10))
                                                 {
-                                                    GlobalVariables.ERPRobotInfo[ERPRobot.GL865_version_id] = GlobalVariables.Robot_info.Software_test_id.ToString();
-                                                    GlobalVariables.ERPRobotInfo[ERPRobot.Monitor_release_id] = GlobalVariables.Robot_info.Monitor_release_id.ToString();
-                                                    GlobalVariables.ERPRobotInfo[ERPRobot.Monitor_test_id] = GlobalVariables.Robot_info.Monitor_test_id.ToString();
-                                                    GlobalVariables.ERPRobotInfo[ERPRobot.User_Software_id] = GlobalVariables.Robot_info.UI_software_id.ToString();
-                                                    GlobalVariables.ERPRobotInfo[ERPRobot.BLE_Software_id] = GlobalVariables.Robot_info.BLE_software_id.ToString();
-                                                    GlobalVariables.ERPRobotInfo[ERPRobot.Robot_configuration_string] = Manager.Get_robot_configuration_result(command.TestDevice, Manager.Get_index_of_enum_value("RobotConfigurationParameters", "mainboard_version", "")).ToString();
+                                                    GlobalVariables.ERPRobotInfo[ERPRobot.SwVersion] = GlobalVariables.Robot_info.Software_test_id.ToString();
+                                                    GlobalVariables.ERPRobotInfo[ERPRobot.MonitorSWMain] = GlobalVariables.Robot_info.Monitor_release_id.ToString();
+                                                    GlobalVariables.ERPRobotInfo[ERPRobot.MonitorSWTest] = GlobalVariables.Robot_info.Monitor_test_id.ToString();
+                                                    GlobalVariables.ERPRobotInfo[ERPRobot.UISWMain] = GlobalVariables.Robot_info.UI_software_id.ToString();
+                                                    GlobalVariables.ERPRobotInfo[ERPRobot.BLEVer] = GlobalVariables.Robot_info.BLE_software_id.ToString();
+                                                    GlobalVariables.ERPRobotInfo[ERPRobot.MainboardVersion] = Manager.Get_robot_configuration_result(command.TestDevice, Manager.Get_index_of_enum_value("RobotConfigurationParameters", "mainboard_version", "")).ToString();
                                                     Manager.Publish(new ERPRobotInfoEvent(GlobalVariables.ERPRobotInfo), true);
                                                 }
                                             }
@@ -465,10 +465,10 @@ namespace Server
                                                 // earlier value, and that value is copied into robot
                                                 // info below.
                                                 if (Manager.Eeprom_string_get(command.TestDevice, bs_mac_index, true, null))
-                                                    GlobalVariables.ERPRobotInfo[ERPRobot.BS_mac_address] = Manager.Get_eeprom_string_result(command.TestDevice, bs_mac_index);
-                                                Current_test.RobotInfo.BSMacAddres = GlobalVariables.ERPRobotInfo[ERPRobot.BS_mac_address];
-                                                Current_test.RobotInfo.GSMInfo.Region = GlobalVariables.ERPPartInfo[ERPPart.Region];
-                                                Current_test.RobotInfo.PRD = GlobalVariables.ERPPartInfo[ERPPart.PRD];
+                                                    GlobalVariables.ERPRobotInfo[ERPRobot.DSMACAddress] = Manager.Get_eeprom_string_result(command.TestDevice, bs_mac_index);
+                                                Current_test.RobotInfo.BSMacAddres = GlobalVariables.ERPRobotInfo[ERPRobot.DSMACAddress];
+                                                Current_test.RobotInfo.GSMInfo.Region = GlobalVariables.ERPPartInfo[ERPPart.Gsm_region];
+                                                Current_test.RobotInfo.PRD = GlobalVariables.ERPPartInfo[ERPPart.Part_number];
                                                 // Uses the same "No" rule as the EEPROM write above,
                                                 // so HaveGSM matches the value written.
                                                 Current_test.RobotInfo.GSMInfo.HaveGSM = GlobalVariables.ERPPartInfo[ERPPart.GSM] != "No";
@@ -723,8 +723,8 @@ namespace Server
                                     string barcode_result = null;
                                     switch (command.TestDevice.TestDeviceType)
                                     {
-                                        case DeviceType.Robotest:
-                                        case DeviceType.cPand:
+                                        case DeviceType.Robot:
+                                        case DeviceType.Robot2:
                                             // The API message id is turned into a function name,
                                             // and the name selects how the sample is read.
                                             var functionName = Manager.Get_api_message_id(command.ApimessageId, command.TestDevice.TestDeviceType, null);
@@ -826,7 +826,7 @@ namespace Server
                                                     if (command.Bit_results.GSMTypeEnum != GSMType.None)
                                                     {
                                                         //Verify GSM Enabled for Robot Type Cobot
-                                                        if (GlobalVariables.ClientData.Client == ClientType.Cobot && !Current_test.RobotInfo.GSMInfo.HaveGSM)
+                                                        if (Infra.GlobalVariables.ClientData.Client == ClientType.Cobot && !Current_test.RobotInfo.GSMInfo.HaveGSM)
                                                         {
                                                             command.TestCommandParams[i].TestResult.SetValue(false);
                                                             command.TestCommandParams[i].TestResult.AddFailReason("GSM is not enabled.");
@@ -861,7 +861,7 @@ namespace Server
                                                         string temSIM_IMSI = "";
                                                         string tempSIM_CCID = "";
 
-                                                        if (command.Bit_results.GSMTypeEnum == GSMType.Internal)
+                                                        if (command.Bit_results.GSMTypeEnum == GSMType.Quectel)
                                                         {
                                                             if (command.Bit_results.OutputParametersList.Count() >= 10)
                                                             {
@@ -945,7 +945,7 @@ namespace Server
                                                         // to the serial number.
                                                         Current_test.RobotInfo.GSMInfo.SimID = temSIM_IMSI;
 
-                                                        GlobalVariables.ERPRobotInfo[ERPRobot.Sim_ID] = temSIM_IMSI;
+                                                        GlobalVariables.ERPRobotInfo[ERPRobot.SIMID] = temSIM_IMSI;
                                                         GlobalVariables.ERPRobotInfo[ERPRobot.Sim_Imsi] = tempSIM_CCID;
                                                         Manager.Publish(new ERPRobotInfoEvent(GlobalVariables.ERPRobotInfo), true);
                                                         tempSIM_CCID = null;
@@ -1016,13 +1016,13 @@ namespace Server
                                                     // them. Other indexes only set the value.
                                                     if (Manager.Get_index_of_enum_value("EepromStringId", "API_EEPROM_STRING_ID_MAINBOARD_SERIAL_NUMBER", "") == command.CmdParamsDic[0])
                                                     {
-                                                        GlobalVariables.ERPRobotInfo[ERPRobot.Main_board_serial_number] = str;
+                                                        GlobalVariables.ERPRobotInfo[ERPRobot.MainboardSN] = str;
                                                         Current_test.RobotInfo.MainboardSerialNumber = str;
                                                         Manager.Publish(new ERPRobotInfoEvent(GlobalVariables.ERPRobotInfo), true);
                                                     }
                                                     else if (Manager.Get_index_of_enum_value("EepromStringId", "API_EEPROM_STRING_ID_ROBOT_SERIAL_NUMBER", "") == command.CmdParamsDic[0])
                                                     {
-                                                        GlobalVariables.ERPRobotInfo[ERPRobot.Robot_serial_number] = str;
+                                                        GlobalVariables.ERPRobotInfo[ERPRobot.Robot] = str;
                                                         Current_test.RobotInfo.RobotSerialNumber = str;
                                                         Manager.Publish(new ERPRobotInfoEvent(GlobalVariables.ERPRobotInfo), true);
                                                     }
@@ -1050,7 +1050,7 @@ namespace Server
                                                     // Writes the value currently returned for the debug
                                                     // bitmap parameter back to the device, waiting up to
                                                     // 1000 ms. The result of the write is not checked.
-                                                    if (Information.MachineInfo.RestoreDebugsAfterFactoryDefault)
+                                                    if (Infra.Information.MachineInfo.RestoreDebugsAfterFactoryDefault)
                                                     {
                                                         var debugs = Manager.Get_index_of_enum_value("EepromParameterId", "API_EEPROM_PARAM_ID_DEBUG_MISC_BITMAP", "");
                                                         var debugsValue = Manager.Get_eeprom_param_result(command.TestDevice, debugs);
@@ -1065,7 +1065,7 @@ namespace Server
                                             }
                                             functionName = null;
                                             break;
-                                        case DeviceType.Modbus:
+                                        case DeviceType.Ate:
                                             var functionHadle = Manager.Get_api_message_id(command.ApimessageId, command.TestDevice.TestDeviceType, null);
                                             switch (functionHadle)
                                             {
@@ -1098,7 +1098,7 @@ namespace Server
                                             }
                                             functionHadle = null;
                                             break;
-                                        case DeviceType.Datalogic:
+                                        case DeviceType.Docking_station:
 
                                             var functionGetBarcode = Manager.Get_api_message_id(command.ApimessageId, command.TestDevice.TestDeviceType, null);
                                             // Only "Miscellaneous" sets a value. Other functions
@@ -1111,7 +1111,7 @@ namespace Server
                                             }
                                             functionGetBarcode = null;
                                             break;
-                                        case DeviceType.Multimeter:
+                                        case DeviceType.MultimeterU1232A:
                                             var functionMultimeter = command.ApimessageId;
                                             switch (functionMultimeter)
                                             {
@@ -1126,7 +1126,7 @@ namespace Server
                                                     break;
                                             }
                                             break;
-                                        case DeviceType.CurrentMeter:
+                                        case DeviceType.Mulitimeter:
                                             var functionCurrentMeter = command.ApimessageId;
                                             switch (functionCurrentMeter)
                                             {
@@ -1146,7 +1146,7 @@ namespace Server
                                                     break;
                                             }
                                             break;
-                                        case DeviceType.CurrentMeter2:
+                                        case DeviceType.Mulitimeter2:
                                             var functionCurrentMeter2 = command.ApimessageId;
                                             switch (functionCurrentMeter2)
                                             {
@@ -1161,7 +1161,7 @@ namespace Server
                                                     break;
                                             }
                                             break;
-                                        case DeviceType.Jalvemex:
+                                        case DeviceType.GsmJalvemex:
                                             var functionJalvemex = command.ApimessageId;
                                             barcode_result = "";
 
@@ -1402,7 +1402,7 @@ namespace Server
                                     if (!string.IsNullOrEmpty(command.RetryMessage))
                                     {
                                         // With a retry message, the user can decline the retry.
-                                        bool user_inputs_result2 = await OpenInteraction(InteractionTypeEnum.UserMessage, InteractionTypeEnum.SkipFailedTest, command.RetryMessage, command.FailImagePath, true, null);
+                                        bool user_inputs_result2 = await OpenInteraction(InteractionTypeEnum.Retry, InteractionTypeEnum.Skip, command.RetryMessage, command.FailImagePath, true, null);
                                         if (!user_inputs_result2)
                                         {
                                             SamplingTimeStopwatch.Stop();

@@ -13,6 +13,7 @@ using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
 using Server.Activities.Robot;
 using Server.API;
+using Server.Device_Types;
 using Server.Events;
 using Server.Properties;
 using System;
@@ -192,7 +193,7 @@ namespace Server
                                     // ERP results count as failed when they are null, empty, or
                                     // carry a non-"0" ERROR_CODE. Indexing ERROR_CODE on a
                                     // non-empty map without that key throws.
-                                    if (GlobalVariables.ERPPartInfo == null || GlobalVariables.ERPPartInfo.Count == 0 || GlobalVariables.ERPPartInfo[ERPPart.ERROR_CODE] != "0")
+                                    if (GlobalVariables.ERPPartInfo == null || GlobalVariables.ERPPartInfo.Count == 0 || GlobalVariables.ERPPartInfo[ERPPart.ErrorNumber] != "0")
                                     {
                                         command.Current_param.TestResult.AddFailReason("Failed to communicate with ERP system.");
                                         ret = false;
@@ -214,7 +215,7 @@ namespace Server
                                     bool ret2 = true;
                                     // The same failure rule as part info: null, empty, or an
                                     // ERROR_CODE other than "0".
-                                    if (GlobalVariables.ERPRobotInfo == null || GlobalVariables.ERPRobotInfo.Count == 0 || GlobalVariables.ERPRobotInfo[ERPRobot.ERROR_CODE] != "0")
+                                    if (GlobalVariables.ERPRobotInfo == null || GlobalVariables.ERPRobotInfo.Count == 0 || GlobalVariables.ERPRobotInfo[ERPRobot.ErrorNumber] != "0")
                                     {
                                         command.Current_param.TestResult.AddFailReason("Failed to communicate with ERP system.");
                                         ret2 = false;
@@ -264,7 +265,7 @@ namespace Server
                                         {
                                             // ERP is queried only when the HAVE_GSM field is not
                                             // already cached from an earlier step.
-                                            if (GlobalVariables.ERPPartInfo == null || !GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.HAVE_GSM) || GlobalVariables.ERPPartInfo[ERPPart.HAVE_GSM] == "")
+                                            if (GlobalVariables.ERPPartInfo == null || !GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.GSM) || GlobalVariables.ERPPartInfo[ERPPart.GSM] == "")
                                             {
 
                                                 // Up to 3 tries, 100 ms apart. A non-null reply ends
@@ -283,9 +284,9 @@ namespace Server
                                             // This assumes a non-null ERP map holds both
                                             // ERROR_CODE and HAVE_GSM. A reply missing either key
                                             // throws here.
-                                            if (GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo[ERPPart.ERROR_CODE] == "0")
+                                            if (GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo[ERPPart.ErrorNumber] == "0")
                                             {
-                                                regular_res = GlobalVariables.ERPPartInfo[ERPPart.HAVE_GSM] == "No" ? 0 : 1;
+                                                regular_res = GlobalVariables.ERPPartInfo[ERPPart.GSM] == "No" ? 0 : 1;
                                             }
                                             else
                                             {
@@ -524,7 +525,7 @@ namespace Server
                                     break;
 
                                 case TestingProcedures.Traffic_Lights_Control:
-                                    TrafficLightType light = TrafficLightType.Garden;
+                                    TrafficLightType light = TrafficLightType.Off;
                                     // Defaults used when a parameter is missing: red 1, green 2,
                                     // yellow 3.
                                     int red = 1, green = 2, yellow = 3;
@@ -575,17 +576,17 @@ namespace Server
                                             Logger.Log.Info($"Begin to capture picture of step {Current_test.LoopID}");
                                             CameraHelper.InitDevice(MachineInfo.SecondaryCameraName);
                                             int timeout = command.ResponseTimeout == null ? 10000 : (int)command.ResponseTimeout;
-                                            Image img = CameraHelper.CaptureFrame(MachineInfo.SecondaryCameraName, timeout);
-                                            Image img_Left = ImageHelper.CropImage(img, CaptureOptions.IROutLeft);
+                                            Bitmap img = CameraHelper.CaptureFrame(MachineInfo.SecondaryCameraName, timeout);
+                                            Bitmap img_Left = ImageHelper.CropImage(img, CaptureOptions.CropLeft);
                                             img_Left = ImageHelper.MaskImage(img_Left, LeftMask);
-                                            ImageHelper.SaveImageToPath(img_Left, $"C:\\TMP\\Left\\LFrame{Current_test.LoopID}.jpg", ImageFormat.Jpeg, CaptureOptions.Unknown);
-                                            Image img_right = ImageHelper.CropImage(img, CaptureOptions.IROutRight);
+                                            ImageHelper.SaveImageToPath(img_Left, $"C:\\TMP\\Left\\LFrame{Current_test.LoopID}.jpg", ImageFormat.Jpeg, CaptureOptions.NoCrop);
+                                            Bitmap img_right = ImageHelper.CropImage(img, CaptureOptions.CropRight);
                                             img_right = ImageHelper.MaskImage(img_right, RightMask);
                                             // The right region is flipped horizontally after
                                             // masking. RightMask therefore applies to the frame as
                                             // captured, not to the mirrored image.
                                             img_right = ImageHelper.FlipImageHorizontal(img_right);
-                                            ImageHelper.SaveImageToPath(img_right, $"C:\\TMP\\Right\\RFrame{Current_test.LoopID}.jpg", ImageFormat.Jpeg, CaptureOptions.Unknown);
+                                            ImageHelper.SaveImageToPath(img_right, $"C:\\TMP\\Right\\RFrame{Current_test.LoopID}.jpg", ImageFormat.Jpeg, CaptureOptions.NoCrop);
                                             command.AckRecived = File.Exists($"C:\\TMP\\Left\\LFrame{Current_test.LoopID}.jpg") && File.Exists($"C:\\TMP\\Right\\RFrame{Current_test.LoopID}.jpg");
 
                                         }
@@ -629,7 +630,7 @@ namespace Server
                             switch (command.TestDevice.TestDeviceType)
                             {
                                 case DeviceType.Robot:
-                                case DeviceType.Jig1:
+                                case DeviceType.Robot2:
 
                                     string device_api_message_id = Manager.Get_api_message_id(command.ApimessageId,command.TestDevice.TestDeviceType);
                                     switch (device_api_message_id)
@@ -857,13 +858,13 @@ namespace Server
                                         // step acks and ends without running the test.
                                         case "Bit":
 
-                                            BIT Bit_res = new BIT(command.Bit);
+                                            BIT Bit_res = new BIT(DataStore.BITList.Find(a => a.Robot == command.TestDevice.DeviceRobotType && a.Bitid == command.ApimessageType));
                                             Bit_res.RecivedErrors = new List<IDMessage>();
                                             command.Bit_results = Bit_res;
                                             command.IsBIT = true;
                                             RecivedBIT = null;
 
-                                            if (command.Bit_results.GSMTypeEnum != GSMType.No)
+                                            if (command.Bit_results.GSMTypeEnum != GSMType.None)
                                             {
                                                 // ERP is queried only with a non-empty serial
                                                 // number. Otherwise any part info cached from an
@@ -873,7 +874,7 @@ namespace Server
                                                     GlobalVariables.ERPPartInfo = PriorityAPI.Get_part_info(Current_test.RobotInfo.RobotSerialNumber);
 
                                                 }
-                                                if (GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.HAVE_GSM) && GlobalVariables.ERPPartInfo[ERPPart.HAVE_GSM] == "No")
+                                                if (GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.GSM) && GlobalVariables.ERPPartInfo[ERPPart.GSM] == "No")
                                                 {
                                                     command.AckRecived = true;
                                                     command.Command_state = TestState.End;
@@ -887,9 +888,9 @@ namespace Server
                                                 // Expected values are written into CmdParamsDic only
                                                 // when ERP answered with ERROR_CODE "0". An existing
                                                 // key is overwritten and a missing one is added.
-                                                if (command.CmdParamsDic != null && GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo[ERPPart.ERROR_CODE] == "0")
+                                                if (command.CmdParamsDic != null && GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo[ERPPart.ErrorNumber] == "0")
                                                 {
-                                                    if (command.Bit_results.GSMTypeEnum == GSMType.Type_2G)
+                                                    if (command.Bit_results.GSMTypeEnum == GSMType.Quectel)
                                                     {
 
                                                         if (GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.NB))
@@ -901,11 +902,11 @@ namespace Server
                                                             else
                                                                 command.CmdParamsDic.Add((int)BITParam.NB_and_NB2, nb_and_nb2);
                                                         }
-                                                        if (GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.MARKET))
+                                                        if (GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.Gsm_region))
                                                         {
                                                             // The market selects the expected network value:
                                                             // "EU" gives 972 and any other market gives 148.
-                                                            int High_low = GlobalVariables.ERPPartInfo[ERPPart.MARKET] == "EU" ? 972 : 148;
+                                                            int High_low = GlobalVariables.ERPPartInfo[ERPPart.Gsm_region] == "EU" ? 972 : 148;
                                                             if (command.CmdParamsDic.ContainsKey((int)BITParam.network_low_high))
                                                                 command.CmdParamsDic[(int)BITParam.network_low_high] = High_low;
                                                             else
@@ -914,12 +915,12 @@ namespace Server
 
 
                                                     }
-                                                    else if (command.Bit_results.GSMTypeEnum == GSMType.Type_2_4G)
+                                                    else if (command.Bit_results.GSMTypeEnum == GSMType.Jalvemex)
                                                     {
-                                                        if (GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.MARKET))
+                                                        if (GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.Gsm_region))
                                                         {
                                                             // "EU" gives 8935 and any other market gives 8901.
-                                                            int global_NA = GlobalVariables.ERPPartInfo[ERPPart.MARKET] == "EU" ? 8935 : 8901;
+                                                            int global_NA = GlobalVariables.ERPPartInfo[ERPPart.Gsm_region] == "EU" ? 8935 : 8901;
                                                             // For LM2500_US with BIT number 24, the value goes
                                                             // under the global_US key. Every other combination
                                                             // uses global_NA.
@@ -943,7 +944,7 @@ namespace Server
                                                 // An ERP failure is recorded as a fail reason but
                                                 // does not stop the test from being sent. The test
                                                 // then runs with the parameters it already had.
-                                                if (GlobalVariables.ERPPartInfo == null || GlobalVariables.ERPPartInfo.Count == 0 || GlobalVariables.ERPPartInfo[ERPPart.ERROR_CODE] != "0")
+                                                if (GlobalVariables.ERPPartInfo == null || GlobalVariables.ERPPartInfo.Count == 0 || GlobalVariables.ERPPartInfo[ERPPart.ErrorNumber] != "0")
                                                 {
                                                     command.Current_param.TestResult.AddFailReason("Failed to communicate with ERP system.");
 
@@ -968,17 +969,17 @@ namespace Server
 
                                 // ATE rig messages. CheckInternalCommand runs once before dispatch
                                 // for every ATE message.
-                                case DeviceType.ATE:
+                                case DeviceType.Ate:
                                     // -----------------------------ATE API----------------------------//  
                                     await CheckInternalCommand(command);
                                     var ate_api_message = Manager.Get_api_message_id(command.ApimessageId, command.TestDevice.TestDeviceType);
                                     switch (ate_api_message)
                                     {
                                         case "Bit":
-                                                // The test definition is matched by number, sub-type
-                                                // and device type. If nothing matches, Find returns
-                                                // null and the next line throws.
-                                                command.Bit_results = DataStore.BITList.Find(a => (int)a.BitNumberEnum == command.ApimessageId && a.BitTypeEnum == (BITType) command.SubApimessageType && a.DeviceTypeEnum == command.TestDevice.DeviceTypeEnum);
+                                                // The test definition is matched by number and the
+                                                // device's robot type. If nothing matches, Find
+                                                // returns null and the next line throws.
+                                                command.Bit_results = DataStore.BITList.Find(a => a.Bitnumber == command.ApimessageId && a.Robot == command.TestDevice.DeviceRobotType);
                                                 command.IsBIT = true;
                                                 command.Bit_results.RecivedErrors = new List<IDMessage>();
                                                 RecivedBIT = null;
@@ -1105,20 +1106,20 @@ namespace Server
 
                                     break;
 
-                                case DeviceType.Pt1Cover:
+                                case DeviceType.Docking_station:
                                     string cover_api_message = Manager.Get_api_message_id(command.ApimessageId, command.TestDevice.TestDeviceType);
                                     if (cover_api_message == "Miscellaneous")
                                         command.AckRecived = Manager.Miscellaneous_send(command.TestDevice, command.ApimessageType, command.CommandParametersByte, true, command.ResponseTimeout);
                                     break;
 
-                                case DeviceType.USB_Listener:
+                                case DeviceType.USBDevice:
                                     command.AckRecived = true;
                                     break;
 
                                 // The message id selects the check: 1 checks the reading in
                                 // amperes, and 2 or 3 check it in milliamperes. Any other id
                                 // leaves the step without an ack.
-                                case DeviceType.Multimeter:
+                                case DeviceType.Mulitimeter:
                                     // -----------------------------Multi meter API----------------------------//  
                                     switch (command.ApimessageId)
                                     {
@@ -1132,7 +1133,7 @@ namespace Server
                                     }
                                     break;
 
-                                case DeviceType.Multimeter_2:
+                                case DeviceType.Mulitimeter2:
                                     switch (command.ApimessageId)
                                     {
                                         case 1:
@@ -1145,26 +1146,25 @@ namespace Server
                                     }
                                     break;
 
-                                case DeviceType.GSM_Jalvemex:
+                                case DeviceType.GsmJalvemex:
                                     command.AckRecived = Manager.Gsm_jalvemex_api.CheckGsmResponse();
 
                                     break;
 
-                                case DeviceType.Nordic:
+                                case DeviceType.BLE5:
                                     break;
 
                                 case DeviceType.Cobot:
                                     // -----------------------------Cobot API----------------------------//  
-                                    var api_message_id_cobot = (ApiMessageId)command.ApimessageId;
+                                    var api_message_id_cobot = (CobotAPI.ApiMessageId)command.ApimessageId;
 
                                     switch (api_message_id_cobot)
                                     {
 
-                                        case ApiMessageId.PerformProgram:
-                                            // The program is chosen by matching its first
-                                            // parameter name to the device serial number.
-                                            CobotCommand program_to_run = DataStore.CobotCommandList.Find((a) => a.Type == (int)CobotCommandType.ExecuteProgram
-                                            && a.TestCommandParams[0].ParamName == command.TestDevice.DeviceSerialNumber);
+                                        case CobotAPI.ApiMessageId.PerformProgram:
+                                            // The program is the cobot command whose ID the
+                                            // command carries in parameter 0.
+                                            CobotCommand program_to_run = DataStore.CobotCommandList.Find(a => a.ID == command.CmdParamsDic[0]);
 
 
                                             if (program_to_run != null)
@@ -1183,11 +1183,11 @@ namespace Server
                                                     else
                                                         cobotOperationState = await Manager.Cobot_api.StartProgram(program_to_run.SynodorProgramName, time_out);
 
-                                                    if (cobotOperationState != CobotOperationState.Running)
+                                                    if (cobotOperationState != CobotOperationState.InProcess)
                                                         break;
                                                     await Task.Delay(200);
                                                 }
-                                                command.AckRecived = cobotOperationState == CobotOperationState.Completed;
+                                                command.AckRecived = cobotOperationState == CobotOperationState.OperationFinished;
                                                 Manager.Cobot_api.ResetAlarm();
 
 
@@ -1198,10 +1198,9 @@ namespace Server
 
                                         // Same lookup as PerformProgram, but StartProgram is
                                         // called once, with no retry while Running.
-                                        case ApiMessageId.PerformProgramASYNC:
+                                        case CobotAPI.ApiMessageId.PerformProgramASYNC:
 
-                                            program_to_run = DataStore.CobotCommandList.Find((a) => a.Type == (int)CobotCommandType.ExecuteProgramASYNC
-                                            && a.TestCommandParams[0].ParamName == command.TestDevice.DeviceSerialNumber);
+                                            program_to_run = DataStore.CobotCommandList.Find(a => a.ID == command.CmdParamsDic[0]);
 
 
                                             if (program_to_run != null)
@@ -1211,7 +1210,7 @@ namespace Server
                                                     cobotOperationState = await Manager.Cobot_api.StartProgram(program_to_run.SeltaLixProgramName, time_out);
                                                 else
                                                     cobotOperationState = await Manager.Cobot_api.StartProgram(program_to_run.SynodorProgramName, time_out);
-                                                command.AckRecived = cobotOperationState == CobotOperationState.Completed;
+                                                command.AckRecived = cobotOperationState == CobotOperationState.OperationFinished;
                                                 Manager.Cobot_api.ResetAlarm();
 
 
@@ -1220,19 +1219,17 @@ namespace Server
 
 
 
-                                        case ApiMessageId.CobotProcedure:
+                                        case CobotAPI.ApiMessageId.CobotProcedure:
 
-                                            // The procedure is matched on its second parameter
-                                            // value against parameter 0. A non-numeric ParamValue
-                                            // throws inside Find, and a missing parameter 0 throws
-                                            // as well.
-                                            CobotCommand cobot_procedure_to_run = DataStore.CobotCommandList.Find(a => a.Type == (int)CobotCommandType.RunCobotProcedure
-                                                                                 && Int32.Parse(a.TestCommandParams[1].ParamValue) == (int)command.CmdParamsDic[0]);
-                                            CobotProcedures procedure = CobotProcedures.NotSet;
+                                            // The procedure is the cobot command whose ID the
+                                            // command carries in parameter 0; a missing parameter
+                                            // 0 throws inside Find.
+                                            CobotCommand cobot_procedure_to_run = DataStore.CobotCommandList.Find(a => a.ID == command.CmdParamsDic[0]);
+                                            CobotAPI.CobotProcedures procedure;
 
                                             // ApimessageType must name a CobotProcedures value.
                                             // Otherwise nothing runs and the step does not ack.
-                                            if (cobot_procedure_to_run != null && Enum.TryParse<CobotProcedures>(command.ApimessageType.ToString(), out procedure))
+                                            if (cobot_procedure_to_run != null && Enum.TryParse<CobotAPI.CobotProcedures>(command.ApimessageType.ToString(), out procedure))
                                             {
                                                 switch (procedure)
                                                 {
@@ -1241,7 +1238,7 @@ namespace Server
                                                     // checked for exactly 100. The first program state
                                                     // other than Completed stops the loop without an
                                                     // ack.
-                                                    case CobotProcedures.ReachMaxMowingDeckHight:
+                                                    case CobotAPI.CobotProcedures.ReachMaxMowingDeckHight:
 
                                                         int MowingDeckHightVerifyMin = 100;
                                                         int MowingDeckHightVerifySec = 20;
@@ -1269,10 +1266,10 @@ namespace Server
                                                                 cobotprogram1 = cobot_procedure_to_run.SynodorProgramName;
 
                                                             var cobotProgramState = await Manager.Cobot_api.StartProgram(cobotprogram1, time_out1);
-                                                            if (cobotProgramState == CobotOperationState.Completed)
+                                                            if (cobotProgramState == CobotOperationState.OperationFinished)
                                                             {
                                                                 var temp = await Manager.Cobot_api.ProgramFinshed(time_out2);
-                                                                if (temp == CobotOperationState.Completed)
+                                                                if (temp == CobotOperationState.OperationFinished)
                                                                 {
                                                                     Manager.Cobot_api.ResetAlarm();
                                                                     MowingDeckHightVerify = (int)Manager.Get_robot_telemetry_by_index(110, true, true);
@@ -1292,7 +1289,7 @@ namespace Server
 
                                                     // The same loop as the max case, but it acks only
                                                     // when telemetry 110 equals exactly 15.
-                                                    case CobotProcedures.ReachMinMowingDeckHight:
+                                                    case CobotAPI.CobotProcedures.ReachMinMowingDeckHight:
 
                                                         int MowingDeckHightVerifyMax = 15;
                                                         int MowingDeckHightVerifySec2 = 20;
@@ -1315,10 +1312,10 @@ namespace Server
                                                                 cobotprogram2 = cobot_procedure_to_run.SynodorProgramName;
 
                                                             var cobotProgramState = await Manager.Cobot_api.StartProgram(cobotprogram2, time_out3);
-                                                            if (cobotProgramState == CobotOperationState.Completed)
+                                                            if (cobotProgramState == CobotOperationState.OperationFinished)
                                                             {
                                                                 var temp = await Manager.Cobot_api.ProgramFinshed(time_out4);
-                                                                if (temp == CobotOperationState.Completed)
+                                                                if (temp == CobotOperationState.OperationFinished)
                                                                 {
                                                                     Manager.Cobot_api.ResetAlarm();
                                                                     MowingDeckHightVerify2 = (int)Manager.Get_robot_telemetry_by_index(110, true, true);
@@ -1342,7 +1339,7 @@ namespace Server
                                                     // at or below it the fine program "EOLMDHCalMin"
                                                     // runs. A reading of 0 before the loop skips it and
                                                     // the step fails.
-                                                    case CobotProcedures.CalibrateMinMowingDeckHight:
+                                                    case CobotAPI.CobotProcedures.CalibrateMinMowingDeckHight:
                                                         int CalibrateMowingDeckHightCounter = 0;
                                                         int CalibrateMowingDeckHightReg355 = 0;
                                                         int CalibrateMowingDeckHightReg355Prev = 0;
@@ -1366,8 +1363,7 @@ namespace Server
                                                             string coboto_calib;
                                                             if (CalibrateMowingDeckHightReg355 > MinVal)
                                                             {
-                                                                cobot_procedure_to_run = DataStore.CobotCommandList.Find(a => a.Type == (int)CobotCommandType.RunCobotProcedure
-                                                                                     && Int32.Parse(a.TestCommandParams[1].ParamValue) == (int)command.CmdParamsDic[0]);
+                                                                cobot_procedure_to_run = DataStore.CobotCommandList.Find(a => a.ID == command.CmdParamsDic[0]);
                                                                 if (GlobalVariables.Robot_info.BrandID == 2)
                                                                     coboto_calib = cobot_procedure_to_run.SeltaLixProgramName;
                                                                 else
@@ -1378,10 +1374,10 @@ namespace Server
                                                                 coboto_calib = "EOLMDHCalMin";
 
                                                             var cobotProgramState = await Manager.Cobot_api.StartProgram(coboto_calib, time_out5);
-                                                            if (cobotProgramState == CobotOperationState.Completed)
+                                                            if (cobotProgramState == CobotOperationState.OperationFinished)
                                                             {
                                                                 var temp = await Manager.Cobot_api.ProgramFinshed(time_out6);
-                                                                if (temp == CobotOperationState.Completed)
+                                                                if (temp == CobotOperationState.OperationFinished)
                                                                 {
                                                                     Manager.Cobot_api.ResetAlarm();
                                                                     // A 50 ms pause after resetting the alarm, before
@@ -1413,7 +1409,7 @@ namespace Server
                                                     // sensor 166 up toward 3000, runs the configured
                                                     // program below 3000 and "EOLMDHCalMax" at or above
                                                     // it, and stops once a step rises no more than 30.
-                                                    case CobotProcedures.CalibrateMaxMowingDeckHight:
+                                                    case CobotAPI.CobotProcedures.CalibrateMaxMowingDeckHight:
 
                                                         int CalibrateMowingDeckHightCounter2 = 0;
                                                         int CalibrateMowingDeckHightReg3552 = 0;
@@ -1436,8 +1432,7 @@ namespace Server
                                                             string cobotprogram3;
                                                             if (CalibrateMowingDeckHightReg3552 < MinVal2)
                                                             {
-                                                                cobot_procedure_to_run = DataStore.CobotCommandList.Find(a => a.Type == (int)CobotCommandType.RunCobotProcedure
-                                                                                     && Int32.Parse(a.TestCommandParams[1].ParamValue) == (int)command.CmdParamsDic[0]);
+                                                                cobot_procedure_to_run = DataStore.CobotCommandList.Find(a => a.ID == command.CmdParamsDic[0]);
 
                                                                 if (GlobalVariables.Robot_info.BrandID == 2)
                                                                     cobotprogram3 = cobot_procedure_to_run.SeltaLixProgramName;
@@ -1449,10 +1444,10 @@ namespace Server
                                                                 cobotprogram3 = "EOLMDHCalMax";
 
                                                             var cobotProgramState = await Manager.Cobot_api.StartProgram(cobotprogram3, time_out7);
-                                                            if (cobotProgramState == CobotOperationState.Completed)
+                                                            if (cobotProgramState == CobotOperationState.OperationFinished)
                                                             {
                                                                 var temp = await Manager.Cobot_api.ProgramFinshed(time_out8);
-                                                                if (temp == CobotOperationState.Completed)
+                                                                if (temp == CobotOperationState.OperationFinished)
                                                                 {
                                                                     Manager.Cobot_api.ResetAlarm();
                                                                     await Task.Delay(50);
@@ -1488,25 +1483,24 @@ namespace Server
 
                                             break;
 
-                                        case ApiMessageId.ResetAlarms:
+                                        case CobotAPI.ApiMessageId.ResetAlarms:
                                             command.AckRecived = Manager.Cobot_api.ResetAlarm();
 
                                             break;
 
 
-                                        case ApiMessageId.OverrideSpeed:
+                                        case CobotAPI.ApiMessageId.OverrideSpeed:
                                             // The cobot speed override is always set to 55.
                                             command.AckRecived = Manager.Cobot_api.OverrideSpeed(55);
 
                                             break;
 
-                                        case ApiMessageId.ExecuteProgram:
+                                        case CobotAPI.ApiMessageId.ExecuteProgram:
                                             // The alarm is reset both before and after the send.
                                             // The step acks after a fixed 200 ms, whether or not
                                             // the program ran.
                                             Manager.Cobot_api.ResetAlarm();
-                                            CobotCommand program_to_execute = DataStore.CobotCommandList.Find((a) => a.Type == (int)CobotCommandType.ExecuteProgram
-                                            && a.TestCommandParams[0].ParamName == command.TestDevice.DeviceSerialNumber);
+                                            CobotCommand program_to_execute = DataStore.CobotCommandList.Find(a => a.ID == command.CmdParamsDic[0]);
 
                                             if (program_to_execute != null)
                                             {

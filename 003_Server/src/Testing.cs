@@ -26,7 +26,6 @@ using Infra.DatabaseObjects;
 using Infra.Workflows;
 using Server.API;
 using Infra.Interfaces;
-using Infra.Enums;
 
 namespace Server
 {
@@ -179,12 +178,12 @@ namespace Server
 
             TestDevice RobotDevice = Current_test.DeviceList.FirstOrDefault(d => d.DeviceType == DeviceType.Robot);
 
-            GlobalVariables.ERPRobotInfo[ERPRobot.Software_Release_ID] = GlobalVariables.Robot_info.Software_test_id.ToString();
-            GlobalVariables.ERPRobotInfo[ERPRobot.Monitor_Release_ID] = GlobalVariables.Robot_info.Monitor_release_id.ToString();
-            GlobalVariables.ERPRobotInfo[ERPRobot.Monitor_Test_ID] = GlobalVariables.Robot_info.Monitor_test_id.ToString();
-            GlobalVariables.ERPRobotInfo[ERPRobot.User_interface_Release_ID] = GlobalVariables.Robot_info.UI_software_id.ToString();
-            GlobalVariables.ERPRobotInfo[ERPRobot.BLE_Release_ID] = GlobalVariables.Robot_info.BLE_software_id.ToString();
-            GlobalVariables.ERPRobotInfo[ERPRobot.Main_Board_ID] = GlobalVariables.Robot_info.Mainboard_version.ToString();
+            GlobalVariables.ERPRobotInfo[ERPRobot.SwVersion] = GlobalVariables.Robot_info.Software_test_id.ToString();
+            GlobalVariables.ERPRobotInfo[ERPRobot.MonitorSWMain] = GlobalVariables.Robot_info.Monitor_release_id.ToString();
+            GlobalVariables.ERPRobotInfo[ERPRobot.MonitorSWTest] = GlobalVariables.Robot_info.Monitor_test_id.ToString();
+            GlobalVariables.ERPRobotInfo[ERPRobot.UISWMain] = GlobalVariables.Robot_info.UI_software_id.ToString();
+            GlobalVariables.ERPRobotInfo[ERPRobot.BLEVer] = GlobalVariables.Robot_info.BLE_software_id.ToString();
+            GlobalVariables.ERPRobotInfo[ERPRobot.MainboardVersion] = GlobalVariables.Robot_info.Mainboard_version.ToString();
 
             Manager.Publish(new ERPPartInfoEvent(GlobalVariables.ERPPartInfo), true);
             Manager.Publish(new ERPRobotInfoEvent(GlobalVariables.ERPRobotInfo), true);
@@ -451,7 +450,7 @@ namespace Server
             // debug sequence has run.
             if (origTest.Test_mode == TestMode.Testing) //Open user message at the end of the test
             {
-                await OpenInteraction(InteractionTypeEnum.Continue, InteractionTypeEnum.SkipTest, TestEndMessage.User_message, "");
+                await OpenInteraction(InteractionTypeEnum.Continue, InteractionTypeEnum.Skip, TestEndMessage.User_message, "", false, null);
             }
 
             EventManager.TestingEventAggregator.GetEvent<TestEndEvent>().Publish(new TestEndEventArgs(origTest));
@@ -472,7 +471,7 @@ namespace Server
         {
             try
             {
-                Manager.ATE_traffic_lights_control(TrafficLightType.Type_2, 3, 2, 1); //Trafic Lights
+                Manager.ATE_traffic_lights_control(TrafficLightType.Yellow, 3, 2, 1); //Trafic Lights
 
                 //To throw events
                 TestFailure = new TestFailure();
@@ -496,7 +495,7 @@ namespace Server
                 while (Current_test.Test_state == TestState.Running)
                 {
                     await CommandStarted(Current_test.Current_command);
-                    await RunCommand(Current_test.Current_command);
+                    await SendCommand(Current_test.Current_command, true);
                     await GetCommandResults(Current_test.Current_command);
                     await CommandResultsAnalyzing(Current_test.Current_command);
                     await CommandEnded(Current_test.Current_command);
@@ -540,7 +539,7 @@ namespace Server
             // A disabled command, or a cobot command on a machine without an enabled cobot, is
             // marked Skipped with its ack set. This lets the result and next-command steps pass
             // through without waiting on a device.
-            if (!command.Command_enable || (command.TestDevice != null &&  command.TestDevice.TestDeviceType == DeviceType.CoBot &&  (!Infra.Information.MachineInfo.HaveCobot || !Infra.Information.MachineInfo.CobotEnabled)))
+            if (!command.Command_enable || (command.TestDevice != null &&  command.TestDevice.TestDeviceType == DeviceType.Cobot &&  (!Infra.Information.MachineInfo.HaveCobot || !Infra.Information.MachineInfo.CobotEnabled)))
             {
                 command.Command_enable = false;
                 command.Command_state = TestState.Skipped;
@@ -719,14 +718,14 @@ namespace Server
                     }
                     else
                     {
-                        await OpenInteraction(command, command.PassUserMessage, command.PassImagePath);
+                        await OpenInteraction(command, command.PassUserMessage, command.PassImagePath, command.OkButton != Infra.Dialog.DialogsUserButton.None);
                         Current_test.Current_command = FindCommand(Current_test.LoopID, command.PassNextCommand);
                     }
                     return;
 
                 case TestState.Pass:
                     Current_test.ClearFailReason();
-                    await OpenInteraction(command, command.PassUserMessage, command.PassImagePath);
+                    await OpenInteraction(command, command.PassUserMessage, command.PassImagePath, command.OkButton != Infra.Dialog.DialogsUserButton.None);
                     Current_test.Current_command = FindCommand(Current_test.LoopID, command.PassNextCommand);
                     break;
 

@@ -96,7 +96,7 @@ namespace Server
                     Logger.Log.Debug("ManagementEventWatchers started for USB ports!");
                 }
             }
-            catch (ManagementException err) { Infra.DebugExceptionCategory.Bug(Logger.Log, "Ops!...", err); }
+            catch (ManagementException err) { DebugExceptionCategory.Bug(Logger.Log, "Ops!...", err); }
 
             Logger.Log.InfoFormat("Available USB Devices {0}", available_ports);
         }
@@ -191,7 +191,7 @@ namespace Server
                             // Closes this instance's port even when the removed port is a
                             // different one.
                             SerialPortStream.Close();
-                            Infra.Testing.DeviceDisconnected = true;
+                            Testing.DeviceDisconnected = true;
                             Logger.Log.DebugFormat("USB port {0} Removed", ports_diff[0]);
                         }
                     }
@@ -209,7 +209,7 @@ namespace Server
                             Manager.RobotConnectionManager.PortInserted();
 
                             bool is_open = Try_open();
-                            Infra.Testing.DeviceDisconnected = false;
+                            Testing.DeviceDisconnected = false;
                             Logger.Log.DebugFormat(string.Format("USB port {0} Added, Is open {1}",ports_diff[0],SerialPortStream.IsOpen));
                         }
                     }
@@ -226,7 +226,7 @@ namespace Server
         {
             switch (device_type)
             {
-                case DeviceType.ROBOT:
+                case DeviceType.Robot:
                     switch (robot_type)
                     {
                         case RobotType.Seth:
@@ -405,6 +405,11 @@ namespace Server
 
             }
             catch (Exception err) { Logger.Log.ErrorFormat("Send to {0} packet {2} fail - {1}", SerialPortStream.PortName, err.Message, packet_to_send); return false; }
+        }
+
+        public override bool Write(int ID, int unit, int startAdress, int lenght, string dataToSend)
+        {
+            throw new NotSupportedException();
         }
 
         public override bool Is_buffer_empty()

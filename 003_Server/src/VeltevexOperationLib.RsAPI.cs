@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Infra.Testing;
 using System.Linq;
 using System.Threading;
-using Infra.Enums;
 using log4net;
 using System.Runtime.InteropServices;
 using System.Data;
@@ -287,15 +286,15 @@ namespace Server
                 try
                 {
                     // GetHashCode on an enum yields its underlying integer, so this passes the
-                    // numeric code of BITType.normal.
+                    // numeric code of BITType.Normal.
                     cmd_list.Add(new GlobalVariables.ApiMessageCommandType(
-                        BITType.normal.ToString(),
-                        BITType.normal.GetHashCode(),
+                        BITType.Normal.ToString(),
+                        BITType.Normal.GetHashCode(),
                         null,
                         new List<GlobalVariables.ApiMessageParameterType>()
                         {
                             new GlobalVariables.ApiMessageParameterType(
-                                BITType.normal.ToString(),
+                                BITType.Normal.ToString(),
                                 GlobalVariables.ApiMessageParameterType.ParameterType.Short,
                                 GlobalVariables.ApiMessageParameterType.ParameterOptions.Table,
                                 bit.Actual_input_parameters.Select(param => param.Name).ToList(),

@@ -95,14 +95,14 @@ namespace Server
                     // "Received data" means at least one test was mapped. An empty but successful
                     // response is reported the same way as a failure.
                     if (DataStore.TestList != null && DataStore.TestList.Count > 0)
-                        SentDataStatusEvent(new DataStatusEventArgs(success: true, receivedDataFromServer: true, ex: Manager.Connection_test(false)));
+                        SentDataStatusEvent(new DataStatusEventArgs(initd: true, isConnected: true, testResult: Manager.Connection_test(false)));
                     else
-                        SentDataStatusEvent(new DataStatusEventArgs(success: true, receivedDataFromServer: false, ex: Manager.Connection_test(false)));
+                        SentDataStatusEvent(new DataStatusEventArgs(initd: true, isConnected: false, testResult: Manager.Connection_test(false)));
                 }
             }
             catch (Exception)
             {
-                SentDataStatusEvent(new DataStatusEventArgs(success: true, receivedDataFromServer: false, ex: Manager.Connection_test(false)));
+                SentDataStatusEvent(new DataStatusEventArgs(initd: true, isConnected: false, testResult: Manager.Connection_test(false)));
             }
         }
 
@@ -113,7 +113,7 @@ namespace Server
         {
             try
             {
-                var response = WebAPIAccess.RESTAccessor.GetLatestProductsVersions(GlobalVariables.ClientData.Client);
+                var response = WebAPIAccess.RESTAccessor.GetLatestProductsVersions(Infra.GlobalVariables.ClientData.Client);
                 // The list is replaced before the loop. If mapping throws partway, DataStore keeps
                 // only the versions mapped so far.
                 DataStore.SoftwareVersions = new List<Infra.RobotObjects.SoftwareVersion>();
@@ -125,7 +125,7 @@ namespace Server
             }
             catch (Exception)
             {
-                SentDataStatusEvent(new DataStatusEventArgs(success: true, receivedDataFromServer: false, ex: Manager.Connection_test(false)));
+                SentDataStatusEvent(new DataStatusEventArgs(initd: true, isConnected: false, testResult: Manager.Connection_test(false)));
             }
         }
 

@@ -4,7 +4,7 @@ using Infra.Interfaces;
 using Infra.RobotObjects;
 using MtdDownloadOperations;
 using Server.Events;
-using Server.MtdFilesClient;
+using Server.VeltevexFilesClient;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +18,7 @@ namespace Server
     {
         private const string SERVER_LOGS = "C:\\MTD\\FeedbackLogs\\";
         private static int NumberOfCreations;
-        private MtdFileServiceClient ConnecttoDownload;
+        private VeltevexFileServiceClient ConnecttoDownload;
         private Infra.UserInteractions.ProgressInteraction ProgressInteraction;
         private string PersonalServerRoot;
 
@@ -47,15 +47,15 @@ namespace Server
             ProgressInteraction = progressInteraction;
 
             if (useLongTimeout)
-                ConnecttoDownload = new MtdFileServiceClient("LongTimeout");
+                ConnecttoDownload = new VeltevexFileServiceClient("LongTimeout");
             else
-                ConnecttoDownload = new MtdFileServiceClient("MainConnect");
+                ConnecttoDownload = new VeltevexFileServiceClient("MainConnect");
         }
         public WcfAPI()
         {
             if (MtdDownloadOperations.Logger.Log == null)
                 MtdDownloadOperations.Logger.Log = Logger.Log;
-            ConnecttoDownload = new MtdFileServiceClient("MainConnect");
+            ConnecttoDownload = new VeltevexFileServiceClient("MainConnect");
         }
 
 

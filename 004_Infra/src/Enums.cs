@@ -65,7 +65,9 @@ namespace Infra
         [Description("2ohm")]
         Two_ohm = 2,
         [Description("3ohm")]
-        Three_ohm = 3
+        Three_ohm = 3,
+        [Description("Non standard")]
+        non_standard = 0,
     }
 
     public enum ATEGardenLength
@@ -122,7 +124,8 @@ namespace Infra
     {
         Normal = 1,
         Failure = 2,
-        Final_test = 3
+        Final_test = 3,
+        INPUT
     }
 
     public enum CaptureOptions
@@ -167,6 +170,8 @@ namespace Infra
         USB = 4,
         [Description("Cobot"), Browsable(false)]
         CobotMaster = 5,
+        [Description("Bluetooth and USB"), Browsable(false)]
+        BluetoothAndUsb = 6,
     }
     public enum DashBoardPeriod
     {
@@ -221,6 +226,26 @@ namespace Infra
         BLE5,
         Robot2,
         MultimeterU1232A,
+        CHARGER,
+        BODY,
+        TREADMILL_91,
+        TREADMILL_92,
+        KNEE_ORTHOSES,
+        BIKE_TABLE,
+        Technosense,
+        RBHS,
+        Bullseye,
+        Brooks_Smart,
+        Falcon_Vac_Controller,
+        Autogamma_Scanner,
+        ANT,
+        Bluetooth,
+        Analyser,
+        PC,
+        USBDevice,
+        Miscellaneous,
+        PeriPcb,
+        Odrive,
     }
 
     /// <summary>
@@ -253,7 +278,16 @@ namespace Infra
         [Description("GPS Exist")]
         Gps,
         [Description("GSM Exist")]
-        GSM
+        GSM,
+        Cpu_InPartNum,
+        Cpu_InSerial,
+        Cpu_Mode_Ref,
+        Cpu_Mode_Out_Num,
+        Cpu_Out_PartNum,
+        Charger_Serial,
+        NB,
+        is_refurbished,
+        refurbished_reason,
     }
 
     /// <summary>
@@ -334,6 +368,32 @@ namespace Infra
         SIMID,
         [Description("IMEI")]
         IMEI,
+        ROBOT_SERIAL_NUMBER,
+        PACKET_NUMBER,
+        MODE_REF,
+        MAINBOARD_SERIAL,
+        MAINBOARD_SW_VERSION,
+        BATTERY_MODULE_SERIAL,
+        SOFTWARE_VER_ID,
+        BLE_SOFTWARE_VERSION_ID,
+        MONITOR_RELEASE_SOFTWARE_ID,
+        MONITOR_TEST_SOFTWARE_ID,
+        CPU_INPUT_PART_NUMBER,
+        CPU_INPUT_SERIAL_NUMBER,
+        CPU_VERSION_ID,
+        CPU_SWVERSION_ID,
+        CHARGER_SERIAL,
+        BSSN,
+        PART_NUM_NEW,
+        PART_NUM_OLD,
+        ROBOTYPE,
+        USER_NAME,
+        DATE,
+        TIME,
+        ERP_ERROR_NUMBER,
+        MAINBOARD_REPLACEMENT,
+        CLIENT_SW_FOR_PRIORITY,
+        Sim_Imsi,
     }
 
     public enum GSMMode
@@ -420,7 +480,8 @@ namespace Infra
         Mainboard_replacement,
         Test,
         Frontboard_Replacement,
-        Application_loaded
+        Application_loaded,
+        Undefined
     }
 
     /// <summary>
@@ -507,6 +568,36 @@ namespace Infra
         RT = 5,
         RQ = 6,
         None = Unknown,
+        Ate = 7,
+        XT = 9,
+        Hybrid = 10,
+        G = 11,
+        PRO = 12,
+        ERGO = 13,
+        Seth = 14,
+        PF400 = 15,
+        H624 = 16,
+        H922 = 17,
+        AutoGamma = 18,
+        HORIZON = 19,
+        TERMINATOR = 20,
+        SAVO = 21,
+        TOKA = 22,
+        OROCHI = 23,
+        M2 = 24,
+        LM2500_US = 25,
+        RX2 = 26,
+        Mega3 = 27,
+        MK1 = 28,
+        Mega = 29,
+        DDRideOn = 30,
+        JetXL = 31,
+        InstrumentRack = 32,
+        Cpop = 33,
+        Prs = 34,
+        Batmobile = 35,
+        Bat08The24V7AH = 36,
+        Drarilor = 37,
     }
 
     public enum StopReasons
@@ -528,12 +619,16 @@ namespace Infra
     }
 
     /// <summary>
-    /// State of a test, a command or a parameter result. The second names are the same states as
-    /// the code spells them in places.
+    /// State of a test, a command or a parameter result. Pass and Fail are a command's or a
+    /// parameter's result, which moves on to its next command; Passed and Failed end the test.
+    /// Pass is 1, the value a state result reads as passed. The second names are the same states
+    /// as the code spells them in places.
     /// </summary>
     public enum TestState
     {
-        None,
+        None = 0,
+        Pass = 1,
+        Fail = 2,
         Init,
         Pending,
         Running,
@@ -553,9 +648,7 @@ namespace Infra
         WAIT_FOR_CYCLE,
         End,
         Unknown,
-        Pass = Passed,
-        PASS = Passed,
-        Fail = Failed,
+        Deminimized,
         TestFailed = Failed,
         Testing = Running,
         Run = Running,
@@ -570,6 +663,7 @@ namespace Infra
         TestExpection = Exception,
         Error = Exception,
         DONE = End,
+        PASS = Pass,
     }
 
     public enum UserConfirmVersionType

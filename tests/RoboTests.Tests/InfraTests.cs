@@ -78,14 +78,14 @@ namespace RoboTests.Tests
         {
             var result = new TestResult<TestState>("Flag");
             result.SetValue(1);
-            Assert.Equal(TestState.Passed, result.Value);
+            Assert.Equal(TestState.Pass, result.Value);
             Assert.True(result.Pass);
 
             result.SetValue(short.MaxValue);
             Assert.Equal(TestState.Skipped, result.Value);
 
             result.SetValue(0);
-            Assert.Equal(TestState.Failed, result.Value);
+            Assert.Equal(TestState.Fail, result.Value);
             Assert.False(result.Pass);
         }
 

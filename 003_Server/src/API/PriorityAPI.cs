@@ -132,7 +132,7 @@ namespace Server.API
             erpRobotInfo[ERPRobot.ROBOTYPE] = robotInfo.RobotType.ToString();
             erpRobotInfo[ERPRobot.PART_NUM_NEW] = erpPartInfo[ERPPart.Cpu_Mode_Out_Num];
             erpRobotInfo[ERPRobot.PART_NUM_OLD] = erpPartInfo[ERPPart.Cpu_Out_PartNum];
-            erpRobotInfo[ERPRobot.CLIENT_SW_FOR_PRIORITY] = GlobalVariables.ClientData.Version.ToString();
+            erpRobotInfo[ERPRobot.CLIENT_SW_FOR_PRIORITY] = Infra.GlobalVariables.ClientData.Version.ToString();
             erpRobotInfo[ERPRobot.MAINBOARD_REPLACEMENT] = "Mainboard Replacement";
             erpRobotInfo[ERPRobot.BLE_SOFTWARE_VERSION_ID] = robotInfo.BLE_software_id.ToString();
             erpRobotInfo[ERPRobot.MONITOR_RELEASE_SOFTWARE_ID] = robotInfo.Monitor_release_id.ToString();
@@ -477,7 +477,7 @@ namespace Server.API
             if (procedure != null)
                 Priority_result_dictionary[ERPRobot.MAINBOARD_REPLACEMENT] = procedure;
 
-            Priority_result_dictionary[ERPRobot.CLIENT_SW_FOR_PRIORITY] = GlobalVariables.ClientData.Version.ToString();
+            Priority_result_dictionary[ERPRobot.CLIENT_SW_FOR_PRIORITY] = Infra.GlobalVariables.ClientData.Version.ToString();
             Priority_result_dictionary[ERPRobot.DATE] = DateTime.Now.ToString("ddMMyy");
             Priority_result_dictionary[ERPRobot.TIME] = DateTime.Now.ToString("HHmm");
         }
@@ -496,7 +496,7 @@ namespace Server.API
             if (procedure != null)
                 Priority_result_dictionary[ERPRobot.MAINBOARD_REPLACEMENT] = procedure;
 
-            Priority_result_dictionary[ERPRobot.CLIENT_SW_FOR_PRIORITY] = GlobalVariables.ClientData.Version.ToString();
+            Priority_result_dictionary[ERPRobot.CLIENT_SW_FOR_PRIORITY] = Infra.GlobalVariables.ClientData.Version.ToString();
         }
 
 

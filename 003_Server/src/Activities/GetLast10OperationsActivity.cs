@@ -1,4 +1,5 @@
 using Infra;
+using Infra.Events;
 using Infra.GlobalVariables;
 using Infra.RobotObjects;
 using System;
@@ -116,7 +117,7 @@ namespace Server.Activities
 
             if (row.Param_value > 0 && valnum.Param_value > 0)
             {
-                RobotMessage dataRow = Infra.GlobalVariables.DataStore.RobotMessages.FirstOrDefault(a => a.MessageID == (int)valnum.Param_value && a.RobotType == _robotType && a.RobotMessageTypeID == Infra.RobotMessageType.ErrorMessage);
+                RobotMessage dataRow = DataStore.RobotMessages.FirstOrDefault(a => a.MessageID == (int)valnum.Param_value && a.RobotType == _robotType && a.RobotMessageTypeID == Infra.RobotMessageType.ErrorMessage);
 
                 if(dataRow == null)
                     return message;

@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading;
 using Timer = System.Timers.Timer;
 
-using Server.Device_Types;
+using static Server.Device_Types.CobotAPI;
 
 namespace Server.Communication_Types
 {
@@ -95,8 +95,8 @@ namespace Server.Communication_Types
         }
 
         /// <summary>
-        /// Marks status Closed, starts polling, then waits for one reply; with no reply within the
-        /// timeout the result is Closed.
+        /// Marks status NotResponding, starts polling, then waits for one reply; with no reply
+        /// within the timeout the result is NotResponding.
         /// </summary>
         public CobotOperationState GetOperationStatus(int timout = 500)
         {
@@ -110,7 +110,7 @@ namespace Server.Communication_Types
                 return CobotTranslator.CobotOperationStatus;
             }
 
-            return CobotOperationState.Closed;
+            return CobotOperationState.NotResponding;
         }
 
         private void CobotOperationStatusHandler(object sender, System.Timers.ElapsedEventArgs e)
@@ -343,6 +343,49 @@ namespace Server.Communication_Types
         {
             MBmaster.WriteSingleRegister(7, 0, (ushort)offset, packet_to_send);
             return true;
+        }
+
+        /// <summary>
+        /// Opening the link is connecting the Modbus master.
+        /// </summary>
+        public override bool Open(int max_connection_retry = 3, bool send_user_message = false)
+        {
+            return Connect();
+        }
+
+        public override bool Try_open()
+        {
+            return Is_open() || Open();
+        }
+
+        /// <summary>
+        /// Text goes to registers and coils through Write(ID, unit, startAdress, lenght, dataToSend).
+        /// </summary>
+        public override bool Write(string packet_to_send)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Replies come as Modbus events to CobotTranslator; no bytes are buffered here.
+        /// </summary>
+        public override bool Is_buffer_empty()
+        {
+            return true;
+        }
+
+        public override byte Read_byte()
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void Discard_in_buffer()
+        {
+        }
+
+        public override int Bytes_to_read()
+        {
+            return 0;
         }
     }
 

@@ -1,5 +1,6 @@
 using System.Text;
 using Infra;
+using static Server.Device_Types.CobotAPI;
 
 namespace Server.Communication_Types
 {
@@ -83,14 +84,14 @@ namespace Server.Communication_Types
         }
 
         /// <summary>
-        /// Resets status to Closed so a caller can tell that no reply arrived yet.
+        /// Resets status to NotResponding so a caller can tell that no reply arrived yet.
         /// </summary>
         public void Init()
         {
             Info = string.Empty;
             this.ASCII = string.Empty;
             Data = string.Empty;
-            CobotOperationStatus = CobotOperationState.Closed;
+            CobotOperationStatus = CobotOperationState.NotResponding;
         }
 
         /// <summary>
@@ -117,7 +118,7 @@ namespace Server.Communication_Types
                     }
                     else
                     {
-                        CobotOperationStatus = CobotOperationState.Cobot_is_working;
+                        CobotOperationStatus = CobotOperationState.InProcess;
                     }
                 }
                 else
@@ -126,7 +127,7 @@ namespace Server.Communication_Types
                     IdleCount++;
                     if (IdleCount < 10) //cobot may hav async error i experienced 3-4 random value 0 
                     {
-                        CobotOperationStatus = CobotOperationState.Cobot_is_working;
+                        CobotOperationStatus = CobotOperationState.InProcess;
                     }
                     else
                     {

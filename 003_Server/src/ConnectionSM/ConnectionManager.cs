@@ -52,7 +52,7 @@ namespace Server.ConnectionSM
         }
         private void InitStates()
         {
-            _idleState = new States.IdleState(Connection);
+            _idleState = new States.IdleState(Connection, null);
             // The machine starts in the idle state; the idle state gets the machine through a
             // setter because it is created before the machine exists.
             _connectionSM = new Stateless.StateMachine<States.IState, Triggers>(_idleState);
@@ -194,7 +194,7 @@ namespace Server.ConnectionSM
             // connected and recovering may disconnect. Those are the only states with a Disconnect
             // transition.
             if (_connectionSM.State.CurrentState == Infra.DeviceConnectionState.Connected ||
-                _connectionSM.State.CurrentState == Infra.DeviceConnectionState.Recovering)
+                _connectionSM.State.CurrentState == Infra.DeviceConnectionState.Recover)
             {
                 _connectionSM.FireAsync(Triggers.Disconnect);
                 return true;

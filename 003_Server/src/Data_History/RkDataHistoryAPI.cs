@@ -16,7 +16,7 @@ namespace Server.Data_History
         /// The fully qualified table that both query overloads select from, set in the constructor.
         /// </summary>
         public string Operation_data_final_table_name;
-        public RobotType Robot_type = RobotType.PRIRATIA_Series_5;
+        public RobotType Robot_type = RobotType.RK;
         public List<OperationInfo> Operation_info_list;
         private OperationInfo Operation_info;
         /// <summary>
@@ -228,10 +228,10 @@ namespace Server.Data_History
                     // found reason marks the operation as stuck.
                     if (Operation_info.General.Operation_stop_reason != null && Operation_info.General.Operation_stop_reason.MessageID != 0 && Operation_info.General.Operation_stop_reason.MessageID != 55)
                     {
-                        Operation_info.General.Operation_status = RobotOperationStatus.stuck;
+                        Operation_info.General.Operation_status = GlobalVariables.RobotOperationStatus.stuck;
                     }
                     else
-                        Operation_info.General.Operation_status = RobotOperationStatus.Return_to_base;
+                        Operation_info.General.Operation_status = GlobalVariables.RobotOperationStatus.Return_to_base;
 
                     Operation_info_list.Add(Operation_info);
                 }
@@ -455,7 +455,7 @@ namespace Server.Data_History
                     // Zone 0's area ID is bits 3..7 of Param 22. If the catalog has no match for
                     // this robot series, the whole raw short is stored as text instead of the
                     // maximum area.
-                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == Get_bit_from_short_value((short)row["Param 22"], 3, 7) && a.RobotType == RobotType.PRIRATIA_Series_5);
+                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == Get_bit_from_short_value((short)row["Param 22"], 3, 7) && a.RobotType == RobotType.RK);
                     if (area != null)
                         Operation_info.Robot.Zone_settings.Zones_area[0] = ((OperationZonesAreaBase)area).AreaSquareMeterMax.ToString();
                     else
@@ -540,7 +540,7 @@ namespace Server.Data_History
                 {
                     // Zones 1 to 5 use their column's whole value as the area ID. Zones 0 and 6
                     // take only a bit field.
-                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 23"] && a.RobotType == RobotType.PRIRATIA_Series_5);
+                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 23"] && a.RobotType == RobotType.RK);
                     if (area != null)
                         Operation_info.Robot.Zone_settings.Zones_area[1] = ((OperationZonesAreaBase)area).AreaSquareMeterMax.ToString();
                     else
@@ -580,7 +580,7 @@ namespace Server.Data_History
             {
                 if (row["Param 24"] != DBNull.Value)
                 {
-                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 24"] && a.RobotType == RobotType.PRIRATIA_Series_5);
+                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 24"] && a.RobotType == RobotType.RK);
                     if (area != null)
                         Operation_info.Robot.Zone_settings.Zones_area[2] = ((OperationZonesAreaBase)area).AreaSquareMeterMax.ToString();
                     else
@@ -620,7 +620,7 @@ namespace Server.Data_History
             {
                 if (row["Param 25"] != DBNull.Value)
                 {
-                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 25"] && a.RobotType == RobotType.PRIRATIA_Series_5);
+                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 25"] && a.RobotType == RobotType.RK);
                     if (area != null)
                         Operation_info.Robot.Zone_settings.Zones_area[3] = ((OperationZonesAreaBase)area).AreaSquareMeterMax.ToString();
                     else
@@ -666,7 +666,7 @@ namespace Server.Data_History
             {
                 if (row["Param 26"] != DBNull.Value)
                 {
-                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 26"] && a.RobotType == RobotType.PRIRATIA_Series_5);
+                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 26"] && a.RobotType == RobotType.RK);
                     if (area != null)
                         Operation_info.Robot.Zone_settings.Zones_area[4] = ((OperationZonesAreaBase)area).AreaSquareMeterMax.ToString();
                     else
@@ -708,7 +708,7 @@ namespace Server.Data_History
             {
                 if (row["Param 27"] != DBNull.Value)
                 {
-                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 27"] && a.RobotType == RobotType.PRIRATIA_Series_5);
+                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == (short)row["Param 27"] && a.RobotType == RobotType.RK);
                     if (area != null)
                         Operation_info.Robot.Zone_settings.Zones_area[5] = ((OperationZonesAreaBase)area).AreaSquareMeterMax.ToString();
                     else
@@ -752,7 +752,7 @@ namespace Server.Data_History
                 {
                     // Zone 6's area ID is bits 0..4 of Param 28. The fallback stores the whole
                     // column, including the schedule bits.
-                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == Get_bit_from_short_value((short)row["Param 28"], 0, 4) && a.RobotType == RobotType.PRIRATIA_Series_5);
+                    OperationZonesArea area = DataStore.AllZonesAreas.Find(a => a.ZonesAreaID == Get_bit_from_short_value((short)row["Param 28"], 0, 4) && a.RobotType == RobotType.RK);
                     if (area != null)
                         Operation_info.Robot.Zone_settings.Zones_area[6] = ((OperationZonesAreaBase)area).AreaSquareMeterMax.ToString();
                     else
@@ -795,7 +795,7 @@ namespace Server.Data_History
             // Shunt reasons are decoded from Params 348 and 349 as a list of SHUNT_REASON
             // messages. The as-cast leaves the list null if the extracted value is not a
             // List<RobotMessage>.
-            RtRobotMessageListAttribute rtRobotMessageListAttribute = new RtRobotMessageListAttribute("Param 348", "Param 349", RobotMessageType.SHUNT_REASON, RobotType.PRIRATIA_Series_5);
+            RtRobotMessageListAttribute rtRobotMessageListAttribute = new RtRobotMessageListAttribute("Param 348", "Param 349", RobotMessageType.SHUNT_REASON, RobotType.RK);
             object shuntReasons = rtRobotMessageListAttribute.ExtractValue(row);
             Operation_info.Depart.Shunt_reasons = shuntReasons as List<RobotMessage>;
         }
@@ -1069,16 +1069,16 @@ namespace Server.Data_History
                     if (Operation_info.Operation_start.Start_automatic == true)
                     {
                         if (Operation_info.Operation_start.Start_from_base == true)
-                            Operation_info.Operation_start.Start_mode = RobotOperationStartMode.Auto_from_base;
+                            Operation_info.Operation_start.Start_mode = GlobalVariables.RobotOperationStartMode.Auto_from_base;
                         else
-                            Operation_info.Operation_start.Start_mode = RobotOperationStartMode.Auto_from_base;
+                            Operation_info.Operation_start.Start_mode = GlobalVariables.RobotOperationStartMode.Auto_from_base;
                     }
                     else
                     {
                         if (Operation_info.Operation_start.Start_from_base == true)
-                            Operation_info.Operation_start.Start_mode = RobotOperationStartMode.Manual_from_base;
+                            Operation_info.Operation_start.Start_mode = GlobalVariables.RobotOperationStartMode.Manual_from_base;
                         else
-                            Operation_info.Operation_start.Start_mode = RobotOperationStartMode.Manual_from_lawn;
+                            Operation_info.Operation_start.Start_mode = GlobalVariables.RobotOperationStartMode.Manual_from_lawn;
                     }
                 }
 
@@ -1357,7 +1357,7 @@ namespace Server.Data_History
                     if (goto_reason != null)
                         Operation_info.Base_search.Go_to_base_reason = goto_reason;
                     else
-                        Operation_info.Base_search.Go_to_base_reason = new RobotMessage(RobotType.PRIRATIA_Series_5, Operation_info.Base_search.GoToBaseReasonID.ToString(), Operation_info.Base_search.GoToBaseReasonID);
+                        Operation_info.Base_search.Go_to_base_reason = new RobotMessage(RobotType.RK, Operation_info.Base_search.GoToBaseReasonID.ToString(), Operation_info.Base_search.GoToBaseReasonID);
                 }
 
                 if (row["Param 180"] != DBNull.Value)

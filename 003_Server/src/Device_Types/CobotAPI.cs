@@ -19,7 +19,7 @@ namespace Server.Device_Types
     {
         public AutoResetEvent Incoming_auto_reset_event;
         public AutoResetEvent ProgramSentAutoResetEvent;
-        public CobotAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.CobotBase, RobotType.RB1Base20)
+        public CobotAPI(ConnectionType connection_type, string com_port = null) : base(connection_type, DeviceType.Cobot, RobotType.None)
         {
             // Both events start signalled, so a waiter that arrives before any program has been
             // sent is released at once instead of blocking.
@@ -31,9 +31,9 @@ namespace Server.Device_Types
         }
 
         /// <summary>
-        /// Sends the program only when the cobot reports Ready. It then polls until Busy shows up
-        /// within the timeout and returns success. Otherwise it returns the last state read, which
-        /// can be Timeout, Busy or whatever the final poll gave.
+        /// Sends the program only when the cobot reports Idle. It then polls until InProcess shows
+        /// up within the timeout and returns OperationFinished. Otherwise it returns the last state
+        /// read, which can be NotResponding, InProcess or whatever the final poll gave.
         /// </summary>
         public async Task<CobotOperationState> StartProgram(string programmName, int timeout = 2000)
         {
@@ -43,33 +43,33 @@ namespace Server.Device_Types
             IsCobotBusy = ((CobotMaster)Communication_device).GetOperationStatus(timeout);
             switch (IsCobotBusy)
             {
-                case CobotOperationState.Timeout:
+                case CobotOperationState.NotResponding:
                     Logger.Log.InfoFormat("Cobot not responding, timeout = {0}", timeout);
                     break;
-                case CobotOperationState.Ready:
+                case CobotOperationState.Idle:
                     // The bool result of ProgramSend is ignored. A failed write still goes on to
-                    // the Busy polling and ends by returning the last polled state.
+                    // the InProcess polling and ends by returning the last polled state.
                     ProgramSend(programmName);                                       
                     Logger.Log.Info("Cobot Program Send " + programmName);
                     CobotLogCategory.Cobot(Logger.Log, "Cobot Program Send " + programmName);
                     System.Diagnostics.Stopwatch stopwatch =  new System.Diagnostics.Stopwatch();                    
                     stopwatch.Restart();
-                    // Seeing Busy after a Ready start is taken as proof that the cobot picked up
+                    // Seeing InProcess after an Idle start is taken as proof that the cobot picked up
                     // the program. With timeout 2000 and a 10 ms delay there are at most about 200
                     // polls, fewer if reads are slow.
                     while (stopwatch.ElapsedMilliseconds <= timeout)
                     {                        
                         IsCobotBusy = ((CobotMaster)Communication_device).GetOperationStatus(timeout);
-                        if (IsCobotBusy == CobotOperationState.Busy)
+                        if (IsCobotBusy == CobotOperationState.InProcess)
                         {
                             Logger.Log.Info("Cobot Program Sent successfully");
                             CobotLogCategory.Cobot(Logger.Log, "Cobot Program Sent successfully");
-                            return CobotOperationState.success;
+                            return CobotOperationState.OperationFinished;
                         }     
                         await Task.Delay(10);
                     }                   
                     break;
-                case CobotOperationState.Busy:
+                case CobotOperationState.InProcess:
                     Logger.Log.Info("Cobot Busy, requsted program " + programmName);                   
                     break;
                 default:
@@ -79,9 +79,9 @@ namespace Server.Device_Types
         }
 
         /// <summary>
-        /// Waits for the cobot to return to Ready, which marks the program as done. A timeout
-        /// returns Busy no matter which state was actually seen last, so callers can only tell
-        /// success from "not finished".
+        /// Waits for the cobot to return to Idle, which marks the program as done
+        /// (OperationFinished). A timeout returns InProcess no matter which state was actually seen
+        /// last, so callers can only tell success from "not finished".
         /// </summary>
         public async Task<CobotOperationState> ProgramFinshed(int timeout = 10000)
         {            
@@ -93,17 +93,17 @@ namespace Server.Device_Types
             do
             {
                 IsCobotBusy = ((CobotMaster)Communication_device).GetOperationStatus(timeout);
-                if (IsCobotBusy == CobotOperationState.Ready)
+                if (IsCobotBusy == CobotOperationState.Idle)
                 {
                     Logger.Log.Info("Cobot Program finshed");
                     CobotLogCategory.Cobot(Logger.Log, "Cobot Program finshed");
-                    return CobotOperationState.success;                    
+                    return CobotOperationState.OperationFinished;                    
                 }
                 await Task.Delay(10);
             } while (stopwatch.ElapsedMilliseconds <= timeout);
             Logger.Log.Info($"Cobot Program failed - {IsCobotBusy}");
             CobotLogCategory.Cobot(Logger.Log, $"Cobot Program failed - {IsCobotBusy}");
-            return CobotOperationState.Busy;
+            return CobotOperationState.InProcess;
         }
 
         /// <summary>
@@ -205,6 +205,21 @@ namespace Server.Device_Types
         public bool Connect()
         {
             return ((CobotMaster)Communication_device).Connect();
+        }
+
+        /// <summary>
+        /// Replies arrive through the master's Modbus events, so there is no byte stream to handle.
+        /// </summary>
+        public override void IncomingCommunicationHandler(byte[] message)
+        {
+        }
+
+        public override void Incoming_communication_handler()
+        {
+        }
+
+        public override void Outgoing_communication_handler()
+        {
         }
 
         public bool ResetConnection(string ip)

@@ -3,7 +3,6 @@ using Infra.Testing;
 using System.Collections.Generic;
 using Infra.ConnectionObjects;
 using Infra.DatabaseObjects;
-using Infra.Enums;
 using Infra.Interfaces;
 using Infra.RobotObjects;
 using Infra.UserInteractions;

@@ -227,7 +227,7 @@ namespace Server.Helpers
             try
             {
                 SQLAppStatisticTableType appStatisticTableType = new SQLAppStatisticTableType();
-                DataRow appStatisticRow = BuildAppStatisticsRow(appStatisticTableType, factoryDefaultProcessDetail.AppStatisticsData, ProcessType.FactoryDefault);
+                DataRow appStatisticRow = BuildAppStatisticsRow(appStatisticTableType, factoryDefaultProcessDetail.AppStatisticsData, ProcessType.Factory_default);
                 DataRow factoryDefaultProcessDetailrow = appStatisticTableType.TVP_FactoryDefaultProcessDetail.NewRow();
                 factoryDefaultProcessDetailrow["FactoryDefaultType"] = factoryDefaultProcessDetail.FactoryDefaultType;
                 // Underscores in the name are replaced by spaces before it is stored, so "A_B"
@@ -271,7 +271,7 @@ namespace Server.Helpers
             try
             {
                 SQLAppStatisticTableType appStatisticTableType = new SQLAppStatisticTableType();
-                DataRow appStatisticRow = BuildAppStatisticsRow(appStatisticTableType, mainboardReplacementProcessDetail.AppStatisticsData, ProcessType.MainboardReplacement);
+                DataRow appStatisticRow = BuildAppStatisticsRow(appStatisticTableType, mainboardReplacementProcessDetail.AppStatisticsData, ProcessType.Mainboard_replacement);
                 DataRow mainboardReplacementProcessDetailrow = appStatisticTableType.TVP_MainboardReplacementProcessDetail.NewRow();
                 mainboardReplacementProcessDetailrow["MainboardSerialNumber"] = mainboardReplacementProcessDetail.MainboardSerialNumber;
                 mainboardReplacementProcessDetailrow["MainboardVersion"] = mainboardReplacementProcessDetail.MainboardVersion;
@@ -324,7 +324,7 @@ namespace Server.Helpers
             try
             {
                 SQLAppStatisticTableType appStatisticTableType = new SQLAppStatisticTableType();
-                DataRow appStatisticRow = BuildAppStatisticsRow(appStatisticTableType, frontboardReplacementProcessDetail.AppStatisticsData, ProcessType.FrontboardReplacement);
+                DataRow appStatisticRow = BuildAppStatisticsRow(appStatisticTableType, frontboardReplacementProcessDetail.AppStatisticsData, ProcessType.Frontboard_Replacement);
                 DataRow frontboardReplacementProcessDetailrow = appStatisticTableType.TVP_FrontboardReplacementProcessDetail.NewRow();
                 frontboardReplacementProcessDetailrow["BLEName"] = frontboardReplacementProcessDetail.BLEName;
                 return Upload_frontboard_replacement_result(appStatisticTableType, appStatisticRow, frontboardReplacementProcessDetailrow);

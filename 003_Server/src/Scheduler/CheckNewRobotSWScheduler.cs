@@ -34,10 +34,9 @@ namespace Server.Scheduler
                         // A failed read just returns, leaving the timer to try again next tick.
                         GetSWVersionResult swVersionResult =
                             GetSWVersionActivity.Execute(
-                                cancelToken: new CancellationToken(),
+                                cancellationToken: new CancellationToken(),
                                 robotInfo: RobotInfo,
-                                robotType: Infra.RobotType.kVoid,
-                                robotConnectionCallback: null);
+                                robotType: Infra.RobotType.Unknown);
                         if (swVersionResult.Success == false)
                         {
                             return;
@@ -45,11 +44,9 @@ namespace Server.Scheduler
 
                         CheckForSWUpdateResult checkForSWUpdateResult =
                             CheckForSWUpdateActivity.Execute(
-                                cancelToken: new CancellationToken(),
+                                cancellationToken: new CancellationToken(),
                                 robotInfo: RobotInfo,
-                                robotSW: swVersionResult.SoftwareVersion,
-                                clientInteraction: false,
-                                isManualTools: false);
+                                softwareVersion: swVersionResult.SoftwareVersion);
 
                         if (checkForSWUpdateResult.Success == false)
                         {

@@ -41,7 +41,7 @@ namespace Server.Scheduler
                     try
                     {
                         bool disconnected = true;
-                        if (DeviceKeepAliveHandler(true, 2000) == RobotType.NoDevice)
+                        if (DeviceKeepAliveHandler(true, 2000) == RobotType.Unknown)
                         {
                             disconnected = false;
                             // Any retry that sees a device, or a stopped timer, counts as still
@@ -49,7 +49,7 @@ namespace Server.Scheduler
                             // NoDevice.
                             for (int i = 0; i < 3; i++)
                             {
-                                if (!Timer.Enabled || DeviceKeepAliveHandler(true, 500) != RobotType.NoDevice)
+                                if (!Timer.Enabled || DeviceKeepAliveHandler(true, 500) != RobotType.Unknown)
                                 {
                                     disconnected = true;
                                     break;

@@ -8,9 +8,7 @@ using Infra.DatabaseObjects;
 using Infra.GlobalVariables;
 using Infra.RobotObjects;
 using Infra.Workflows;
-using Server.Logic;
 using Infra.UserInteractions;
-using Infra.Logger;
 using Infra.Events;
 using Prism.Events;
 using Server.Events;
@@ -50,7 +48,7 @@ namespace Server.Scheduler
             if (ClientType == DTO.ClientType.Zalvefen)
                 ServerLocalPath = ZALVEFEN_SERVER_PATH;
             else
-            if (ClientType == DTO.ClientType.Mover_Control || ClientType== DTO.ClientType.Zalvefen_Tests)
+            if (ClientType == DTO.ClientType.Robotests || ClientType== DTO.ClientType.Robotests2)
                 ServerLocalPath = ROBOTESTS_SERVER_PATH;
         }
 
@@ -96,7 +94,7 @@ namespace Server.Scheduler
         {
             try
             {
-                MtdDownloadOperations.Logger.Log = Infra.Logger.Logger.Log;
+                MtdDownloadOperations.Logger.Log = Logger.Log;
                 WcfAPI transport = new WcfAPI(true, null);
                 transport.OnFileDownloaded += Dounloader_OnFileDownloaded;
                 var localFilesPath = DirectoryHelper.ProgramDataPath;

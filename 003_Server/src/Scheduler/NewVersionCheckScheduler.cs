@@ -5,6 +5,7 @@ using Infra;
 using System.Data;
 using Infra.Helpers;
 using Infra.Events;
+using Infra.Events.General;
 using Infra.UserInteractions;
 using Server.Events.Notify;
 using System.Threading.Tasks;
@@ -86,21 +87,20 @@ namespace Server.Scheduler
                     if (SynchronizationContext.Current == null)
                     {
                         var OpenThisDialog = new MessageInteraction(
-                                title: $"New Version({lastVersion}) found!",
-                                body: "Press OK to Download and install the new version",
-                                yellowButtonString: "");
-                        var interactionType = InteractionTypeEnum.Yellow;
+                                header: $"New Version({lastVersion}) found!",
+                                message: "Press OK to Download and install the new version");
+                        var interactionType = InteractionTypeEnum.Ok;
 
                         var resultInteraction = 
                             GlobalVariables.UserIntrcationService.OpenMessageDialog(
-                                isMultiuseDialog: true, 
-                                messageInteraction: OpenThisDialog, 
-                                interactionsType: interactionType,  
-                                checkBoxAction: null, 
-                                secondCloseAction: null).Result;
+                                block: true, 
+                                msgInteraction: OpenThisDialog, 
+                                buttons: interactionType,  
+                                handler: null, 
+                                timeOutHandler: null).Result;
 
-                        // Any answer other than the yellow button ends the process.
-                        if (resultInteraction == InteractionTypeEnum.Yellow)
+                        // Any answer other than the OK button ends the process.
+                        if (resultInteraction == InteractionTypeEnum.Ok)
                         {
                             var tokenSource = new CancellationTokenSource();
                             CancellationToken ct = tokenSource.Token;
@@ -121,7 +121,7 @@ namespace Server.Scheduler
                 else
                 {
                     string body = $"{Infra.GlobalVariables.ClientData.Client}({Infra.GlobalVariables.ClientData.Project}).{lastVersion} avaliable!";                 
-                    Manager.EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(body, buttonTrigger: "Install."));
+                    Manager.EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(body, false, true, "Install.", ""));
                 }
             }
         }

@@ -7,9 +7,7 @@ using Infra;
 using Infra.DatabaseObjects;
 using Infra.GlobalVariables;
 using Infra.Workflows;
-using Server.Logic;
 using Infra.UserInteractions;
-using Infra.Logger;
 using Infra.Events;
 using Prism.Events;
 using Server.Events;
@@ -25,7 +23,7 @@ namespace Server.Scheduler
     public class RobotLastTenOperationScheduler : SchedulerBase
     {
         RobotInfoType RobotInfo;
-        List<EEpromParameter> RobotEepromList;
+        List<RobotResponse.EEpromResponse.EEpromParameter> RobotEepromList;
         RobotAPI RobotApi;
         public RobotLastTenOperationScheduler(RobotAPI robotApi, RobotInfoType robotInfo, int interval = 1000) : base(interval)
         {
@@ -170,7 +168,7 @@ namespace Server.Scheduler
             var parameterType = RobotEepromList.Single(x => x.Name == $"API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_TYPE_{index}");
             var parameterNum = RobotEepromList.Single(x => x.Name == $"API_EEPROM_PARAM_ID_SYSTEM_OPERATION_STOP_EVENT_NUMBER_{index}");
 
-            var message = new RobotMessage(RobotType.General, "No Data", 0);
+            var message = new RobotMessage(RobotType.None, "No Data", 0);
 
             // Both type and number must be positive; a zero in either, or no matching message for
             // this robot type, yields the "No Data" placeholder.
@@ -211,7 +209,7 @@ namespace Server.Scheduler
                 Date = new DateTime(21, 2, 14),
                 StopReason = Infra.StopReasons.Mechanical,
                 FailureCount = 11,
-                Zone = Zones.Bond1,
+                Zone = Zones.Zone1,
             };
             var mockRow3 = new RobotOperationDataRow()
             {
@@ -219,7 +217,7 @@ namespace Server.Scheduler
                 Date = new DateTime(21, 2, 13),
                 StopReason = Infra.StopReasons.Mechanical,
                 FailureCount = 12,
-                Zone = Zones.Load,
+                Zone = Zones.Zone2,
             };
             var mockRow4 = new RobotOperationDataRow()
             {
@@ -227,7 +225,7 @@ namespace Server.Scheduler
                 Date = new DateTime(21, 2, 12),
                 StopReason = Infra.StopReasons.Mechanical,
                 FailureCount = 13,
-                Zone = Zones.PR1,
+                Zone = Zones.Zone3,
             };
 
             pack.Add(mockRow1);

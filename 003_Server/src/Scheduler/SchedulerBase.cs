@@ -1,6 +1,5 @@
 using Infra;
 using Infra.GlobalVariables;
-using Infra.Logger;
 using Infra.RobotObjects;
 using System;
 using System.Collections.Generic;

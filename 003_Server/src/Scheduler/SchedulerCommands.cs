@@ -12,7 +12,6 @@ using System;
 using Newtonsoft.Json;
 using WebAPIAccess;
 using DTO.Create;
-using Infra.Logger;
 
 namespace Server.Scheduler
 {
@@ -223,7 +222,7 @@ namespace Server.Scheduler
             NewTestResult testResult = new NewTestResult()
             {
                 Workstation = new DTO.Read.WorkStation()
-                    {WorkStationName = "DevStation", WorkStationGroup = DTO.WorkStationGroups.Rnd, WorkStationId = 15, Type = DTO.WorkStationType.HardwarePrototype},
+                    {WorkStationName = "DevStation", WorkStationGroup = DTO.WorkStationGroups.RND, WorkStationId = 15, Type = DTO.WorkStationType.Development},
                 ClientVersionId = 2,
                 UTCTime = DateTime.UtcNow,
                 LocalTime = DateTime.Now,

@@ -68,9 +68,9 @@ namespace Server.Scheduler
 
         public static void PauseAll()
         {
-            // Copies the values with ToList and filters by Started, so only running schedulers are
+            // Copies the values with ToList and filters by Running, so only running schedulers are
             // paused. Stopped ones stay stopped and are not revived by ContinueAll.
-            foreach (var item in Schedulers.Values.ToList().FindAll(a => a.Status == ScheduleStatus.Started))
+            foreach (var item in Schedulers.Values.ToList().FindAll(a => a.Status == ScheduleStatus.Running))
             {
                 item.Pause();
             }

@@ -4,12 +4,13 @@ using System.Diagnostics;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using MtdDownloadOperations;
+using Server.MtdFilesClient;
 
 namespace Server.VeltevexFilesClient
 {
     [DebuggerStepThrough]
     [GeneratedCodeAttribute ( "System.ServiceModel", "4.0.0.0" )]
-    public class VeltevexFileServiceClient : ClientBase<IVeltevexFileService>, IVeltevexFileService
+    public class VeltevexFileServiceClient : ClientBase<IMtdFileService>, IMtdFileService
     {
 
         public VeltevexFileServiceClient()
@@ -40,22 +41,22 @@ namespace Server.VeltevexFilesClient
             return Channel.StatusOfClient(hostname, connected);
         }
 
-        public VeltevexFolder AllAboutDirectory(string name)
+        public MtdFolder AllAboutDirectory(string name)
         {
             return Channel.AllAboutDirectory(name);
         }
 
-        public VeltevexFile GetFileContentSegment(VeltevexFile bigFile)
+        public MtdFile GetFileContentSegment(MtdFile bigFile)
         {
             return Channel.GetFileContentSegment(bigFile);
         }
 
-        public VeltevexFile GetFileContent(VeltevexFile fileToDownload)
+        public MtdFile GetFileContent(MtdFile fileToDownload)
         {
             return Channel.GetFileContent(fileToDownload);
         }
 
-        public bool SaveFileContent(VeltevexFile fileToUpload)
+        public bool SaveFileContent(MtdFile fileToUpload)
         {
             return Channel.SaveFileContent(fileToUpload);
         }

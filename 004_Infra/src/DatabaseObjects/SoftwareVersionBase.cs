@@ -10,6 +10,7 @@ namespace Infra.DatabaseObjects
     public class SoftwareVersionBase
     {
         public int SoftwareVersionsID { get; set; }
+        public int SoftwareVersionHistoryID { get; set; }
         public RobotType RobotType { get; set; }
         public int ClientID { get; set; }
         public int ProjectID { get; set; }
@@ -45,6 +46,7 @@ namespace Infra.DatabaseObjects
             bool Flag(string name) => Column(name) != null && Convert.ToBoolean(Column(name));
 
             SoftwareVersionsID = Number("SoftwareVersionsID");
+            SoftwareVersionHistoryID = Number("SoftwareVersionHistoryID");
             RobotType = (RobotType)Number("RobotType");
             ClientID = Number("ClientID");
             ProjectID = Number("ProjectID");

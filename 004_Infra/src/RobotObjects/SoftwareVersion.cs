@@ -15,6 +15,9 @@ namespace Infra.RobotObjects
         public bool Force { get; set; }
         public bool UILoaderVersionUpdated { get; set; }
         public string SoftwareVersionPath { get; set; }
+        public int? RomCRC { get; set; }
+        public RobotCpuMemorySize CPUMemorySize { get; set; }
+        public bool IncludeNewEEproms { get; set; }
 
         public SoftwareVersion()
         {

@@ -20,7 +20,9 @@ namespace Infra.Testing
             OutOfLimit,
             BelowThresholds,
             AboveThresholds,
-            SpecificResults
+            SpecificResults,
+            Timeout,
+            Canceled
         }
 
         public ErrorTypeEnum ErrorType;

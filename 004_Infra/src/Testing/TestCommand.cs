@@ -59,6 +59,7 @@ namespace Infra.Testing
         public bool Command_enable { get; set; }
         public bool Command_performed { get; set; }
         public bool AckRecived { get; set; }
+        public bool Pass { get; set; }
         public TestState Command_state { get; set; }
         public TestState Internal_test_result { get; set; }
         public TestCommandErrorType ErrorType { get; set; }
@@ -69,7 +70,7 @@ namespace Infra.Testing
         public string Response_time { get; set; }
         public DateTime CommandStartTime { get; set; }
         public DateTime CommandEndTime { get; set; }
-        public TimeSpan Duration => CommandEndTime - CommandStartTime;
+        public TimeSpan Duration { get; set; }
         #endregion
 
         public TestCommand()
@@ -110,11 +111,19 @@ namespace Infra.Testing
         /// </summary>
         public void Init(List<TestDevice> testDevices)
         {
+            Start(testDevices);
+            EndInit();
+            ClearResults();
+        }
+
+        /// <summary>
+        /// Takes the command's device from the devices available now, as the command starts.
+        /// </summary>
+        public void Start(List<TestDevice> testDevices)
+        {
             var device = testDevices?.Find(d => d.TestDeviceID == TestDeviceID);
             if (device != null)
                 TestDevice = device;
-            EndInit();
-            ClearResults();
         }
 
         #region ISupportInitialize

@@ -13,6 +13,12 @@ namespace Infra.Testing
         public RobotType DeviceRobotType { get => RobotType; set => RobotType = value; }
         public string DeviceSerialNumber { get; set; }
         public ConnectionType ConnectionType { get; set; }
+        public string Device_name { get => DeviceName; set => DeviceName = value; }
+        /// <summary>
+        /// The port the station reaches the device on, and whether it is connected now.
+        /// </summary>
+        public string Port { get; set; }
+        public bool Connected { get; set; }
 
         public TestDevice()
         {
@@ -26,6 +32,7 @@ namespace Infra.Testing
             DeviceName = testDevice.DeviceName;
             DeviceSerialNumber = testDevice.DeviceSerialNumber;
             ConnectionType = testDevice.ConnectionType;
+            Port = testDevice.Port;
         }
     }
 }

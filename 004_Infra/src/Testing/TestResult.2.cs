@@ -15,7 +15,7 @@ namespace Infra.Testing
             if (value is TestState state)
             {
                 if (state != TestState.Skipped)
-                    Pass = state == TestState.Passed;
+                    Pass = state == TestState.Pass;
             }
             else if (value is bool flag)
                 Pass = flag;

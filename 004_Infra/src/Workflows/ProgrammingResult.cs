@@ -75,7 +75,8 @@ namespace Infra.Workflows
             [Description("An unexpected error has occurred. You should escalate this to Tier 3 support.")] BootNotResponding,
             [Description("Communication with the robot has been lost. Verify the connection and try again.")] PortNotAvailable,
             [Description("An unexpected error has occurred. You should escalate this to Tier 3 support.")] UnsupportedFileType,
-            [Description("An unexpected error has occurred. You should escalate this to Tier 3 support.")] MissingFile
+            [Description("An unexpected error has occurred. You should escalate this to Tier 3 support.")] MissingFile,
+            [Description("")] HardwareDisqualified
         };
 
         #region Properties

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SolnoTo;
 using Server.Workflows;
-using Infra.Enums;
 using Prism.Events;
 using static Infra.Events.EventManager;
 using DalneRel;

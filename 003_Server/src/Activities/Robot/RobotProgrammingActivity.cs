@@ -52,7 +52,7 @@ namespace Server.Activities.Robot
             _activityProgress = new ProgressInteraction() { Minimum = 0, Maximum = 100 };
             _activityMessage = new MessageInteraction();
 
-            GlobalVariables.UserIntrcationService.OpenProgressbarDialog(false, _activityMessage, InteractionTypeEnum.Progress, _activityProgress);
+            GlobalVariables.UserIntrcationService.OpenProgressbarDialog(false, _activityMessage, InteractionTypeEnum.None, _activityProgress);
 
             try
             {
@@ -109,11 +109,11 @@ namespace Server.Activities.Robot
             if (_result.GetStageStatus(stage))
                 return false;
 
-            string toLogDesc = string.IsNullOrEmpty(Global_Functions.Global.GetDescription(stage)) ? stage.ToString() : Global_Functions.Global.GetDescription(stage);
+            string toLogDesc = string.IsNullOrEmpty(Infra.Global_Functions.Global.GetDescription(stage)) ? stage.ToString() : Infra.Global_Functions.Global.GetDescription(stage);
             WriteToLog(toLogDesc + " - Started.");
             _result.StartStage(stage);
 
-            ProcessUpdateHandler(Global_Functions.Global.GetDescription(stage));
+            ProcessUpdateHandler(Infra.Global_Functions.Global.GetDescription(stage));
 
             return true;
         }
@@ -122,7 +122,7 @@ namespace Server.Activities.Robot
         {
             _activityProgress.IsProgress = false;
 
-            string toLogDesc = string.IsNullOrEmpty(Global_Functions.Global.GetDescription(stage)) ? stage.ToString() : Global_Functions.Global.GetDescription(stage);
+            string toLogDesc = string.IsNullOrEmpty(Infra.Global_Functions.Global.GetDescription(stage)) ? stage.ToString() : Infra.Global_Functions.Global.GetDescription(stage);
             WriteToLog(toLogDesc + " - Finished.");
 
             _result.StageEnd(stage);
@@ -205,7 +205,7 @@ namespace Server.Activities.Robot
                 if (stopWatch.ElapsedMilliseconds > waitForPortMsTimeOut)
                 {
                     WriteToLog("Port " + _portName + " is not available");
-                    _result.Error = ProgrammingResult.Errors.ErrorAvailablePorts;
+                    _result.Error = ProgrammingResult.Errors.PortNotAvailable;
                     break;
                 }
                 Thread.Sleep(200);
@@ -217,17 +217,17 @@ namespace Server.Activities.Robot
 
         private static void SWFileDownload()
         {
-            if (!StartStage(ProgrammingResult.ProcessStages.FileDownload))
+            if (!StartStage(ProgrammingResult.ProcessStages.SWFileDownload))
                 return;
             if (_result == null || _result.SoftwareVersion == null)
             {
                 WriteToLog("Null software version");
-                _result.Error = ProgrammingResult.Errors.ErrorFileMissing;
+                _result.Error = ProgrammingResult.Errors.MissingFile;
             }
             if (string.IsNullOrEmpty(_result.SoftwareVersion.FileName))
             {
                 WriteToLog("File Name missing " + _result.SoftwareVersion.FileName);
-                _result.Error = ProgrammingResult.Errors.ErrorFileMissing;
+                _result.Error = ProgrammingResult.Errors.MissingFile;
             }
             if (_result.SoftwareVersion.Manual)
             {
@@ -235,7 +235,7 @@ namespace Server.Activities.Robot
             }
             else
             {
-                _fileInfo = new FileInfo(DirectoryHelper.LocalVELTEVEXSoftVersions + "\\" + _result.SoftwareVersion.SoftwareVersionName);
+                _fileInfo = new FileInfo(DirectoryHelper.LocalMTDSoftVersions + "\\" + _result.SoftwareVersion.SoftwareVersionName);
 
                 if (!_fileInfo.Exists || _fileInfo.Length == 0)
                 {
@@ -243,18 +243,18 @@ namespace Server.Activities.Robot
                     ProcessUpdateHandler("Downloading a new software version");
                     WcfAPI wcfManager = new WcfAPI();
                     string serverMTDSWVersionsPath = DirectoryHelper.ServerVELTEVEXSoftVersions;
-                    List<VeltevexFile> files = wcfManager.GetVELTEVEXFiles(_result.SoftwareVersion.SoftwareVersionName, serverMTDSWVersionsPath);
+                    List<MtdFile> files = wcfManager.GetMTDFiles(_result.SoftwareVersion.SoftwareVersionName, serverMTDSWVersionsPath);
                     wcfManager.DownloadFile(_fileInfo.DirectoryName, files);
                     _fileInfo.Refresh();
                     if (files.Count == 0 || !_fileInfo.Exists || _fileInfo.Length == 0)
                     {
                         WriteToLog($"Failed to download File, file exists = {_fileInfo.Exists} , Size = {_fileInfo.Length}");
-                        _result.Error = ProgrammingResult.Errors.ErrorFileDownload;
+                        _result.Error = ProgrammingResult.Errors.FileDownloadFaild;
                     }
                 }
             }
 
-            StageEnd(ProgrammingResult.ProcessStages.FileDownload);
+            StageEnd(ProgrammingResult.ProcessStages.SWFileDownload);
         }
 
         private static void CheckBattery()
@@ -269,17 +269,17 @@ namespace Server.Activities.Robot
             if (!GetTelemetryActivity.Execute(10))
             {
                 WriteToLog("Get telemetry not responding");
-                _result.Error = ProgrammingResult.Errors.ErrorGetTelemetry;
+                _result.Error = ProgrammingResult.Errors.RobotNotResponding;
             }
 
-            // Factory users skip the voltage check. Other users with a RobotKit are stopped below
+            // Factory users skip the voltage check. Other users with an RK are stopped below
             // 18000, in the same units that Battery_voltage reports.
             if (!Manager.CheckUserTypeValidation(UserType.Factory))
             {
-                if (_workflowArgs.RobotInfo.Connected && _workflowArgs.RobotInfo.RobotType == RobotType.RobotKit && _workflowArgs.RobotInfo.Battery_voltage < 18000)
+                if (_workflowArgs.RobotInfo.Connected && _workflowArgs.RobotInfo.RobotType == RobotType.RK && _workflowArgs.RobotInfo.Battery_voltage < 18000)
                 {
                     WriteToLog($"Low battery voltage - {_workflowArgs.RobotInfo.Battery_voltage}");
-                    _result.Error = ProgrammingResult.Errors.ErrorBatteryVoltage;
+                    _result.Error = ProgrammingResult.Errors.LowBattery;
                 }
             }
 
@@ -288,7 +288,7 @@ namespace Server.Activities.Robot
 
         private static void EnterProgrammingMode()
         {
-            if (!StartStage(ProgrammingResult.ProcessStages.EnterProgMode))
+            if (!StartStage(ProgrammingResult.ProcessStages.EnterProgrammingMode))
                 return;
 
             ProcessUpdateHandler("Programming a new software version", _fileInfo.Name, true, DialogsUserButton.Ok, DialogsUserButton.Ok);
@@ -320,13 +320,13 @@ namespace Server.Activities.Robot
                 if (closePortSW.ElapsedMilliseconds > 5000)
                 {
                     WriteToLog("Closing communication port failed.");
-                    _result.Error = ProgrammingResult.Errors.ErrorClosePort;
+                    _result.Error = ProgrammingResult.Errors.ClosingCommunicationPortFailed;
                 }
                 Thread.Sleep(50);
             }
             WriteToLog("Communication port Close");
 
-            StageEnd(ProgrammingResult.ProcessStages.EnterProgMode);
+            StageEnd(ProgrammingResult.ProcessStages.EnterProgrammingMode);
         }
 
         private static void UpdateProgrammingProcess(string state, double percent)
@@ -347,18 +347,18 @@ namespace Server.Activities.Robot
             if (_workflowArgs.Result.RobotType == RobotType.Unknown)
                 _workflowArgs.Result.RobotType = _workflowArgs.RobotInfo.RobotType;
 
-            if (_workflowArgs.Result.RobotType == RobotType.RobotTablet)
+            if (_workflowArgs.Result.RobotType == RobotType.RT)
             {
                 await RTProgramming();
             }
-            else if (_workflowArgs.Result.RobotType == RobotType.RobotKit)
+            else if (_workflowArgs.Result.RobotType == RobotType.RK)
             {
                 await RKProgramming();
             }
             else
             {
                 WriteToLog($"Unsupported robot type = {_workflowArgs.RobotInfo.RobotType}");
-                _result.Error = ProgrammingResult.Errors.ErrorRobotType;
+                _result.Error = ProgrammingResult.Errors.UnsupportedRobot;
             }
             StageEnd(ProgrammingResult.ProcessStages.Programming);
         }
@@ -389,7 +389,7 @@ namespace Server.Activities.Robot
                         if (!file.Exists)
                         {
                             WriteToLog("Missing file " + file.FullName + ".");
-                            _result.Error = ProgrammingResult.Errors.FileMissing;
+                            _result.Error = ProgrammingResult.Errors.MissingFile;
                         }
 
                         rksDataBytes = File.ReadAllBytes(file.FullName).ToList();
@@ -425,7 +425,7 @@ namespace Server.Activities.Robot
                             if (!file.FullName.Contains("bootloader_main"))
                             {
                                 WriteToLog("Unsupported file type, Path = " + file.FullName + ", Extension = " + Path.GetExtension(file.FullName));
-                                _result.Error = ProgrammingResult.Errors.ErrorFileType;
+                                _result.Error = ProgrammingResult.Errors.UnsupportedFileType;
                             }
                         }
 
@@ -451,7 +451,7 @@ namespace Server.Activities.Robot
                 default:
                     {
                         WriteToLog("Unsupported file type, Path = " + file.FullName + ", Extension = " + Path.GetExtension(file.FullName));
-                        _result.Error = ProgrammingResult.Errors.ErrorFileType;
+                        _result.Error = ProgrammingResult.Errors.UnsupportedFileType;
                         break;
                     }
             }
@@ -463,7 +463,7 @@ namespace Server.Activities.Robot
         {
             switch (connectionType)
             {
-                case ConnectionType.UartCom:
+                case ConnectionType.Serial_port:
                     {
                         (_workflowArgs.RobotAPI.Communication_device as ComPort).Parity_configuration_to_even(false);
                         (_workflowArgs.RobotAPI.Communication_device as ComPort).Update_port_name(_portName);
@@ -482,23 +482,23 @@ namespace Server.Activities.Robot
                     }
                 case ConnectionType.BLE:
                     {
-                        (_workflowArgs.RobotAPI.Communication_device as BLELib.BLE).Connect(_portName);
-                        if (!await (_workflowArgs.RobotAPI.Communication_device as BLELib.BLE).Start_rt_rx_programming())
+                        (_workflowArgs.RobotAPI.Communication_device as BLE).Connect(_portName);
+                        if (!await (_workflowArgs.RobotAPI.Communication_device as BLE).Start_rt_rx_programming())
                         {
                             WriteToLog($"Failed to Enter Boot Mode");
-                            _result.Error = ProgrammingResult.Errors.EnterBootModeError;
+                            _result.Error = ProgrammingResult.Errors.EnterBootModeFailed;
                         }
                         break;
                     }
                 // Wi-Fi needs no boot-mode step here.
-                case ConnectionType.Wifi:
+                case ConnectionType.Http_client:
                     {
                         break;
                     }
                 default:
                     {
                         WriteToLog("Unsupported Connection Type = " + _workflowArgs.RobotAPI.ConnectInfo.Connection_type);
-                        _result.Error = ProgrammingResult.Errors.CommmunicationError;
+                        _result.Error = ProgrammingResult.Errors.UnsupportedConnectionType;
                         break;
                     }
             }
@@ -539,15 +539,15 @@ namespace Server.Activities.Robot
             if (!await StmsoftwareProgrammer.EndProgramming(_portName, 57600))
             {
                 WriteToLog("Failed to exit boot mode");
-                _result.Error = ProgrammingResult.Errors.ExitBootModeError;
+                _result.Error = ProgrammingResult.Errors.ExitBootModeFailed;
             }
 
-            // Result values ordered after status_flashing_succeeded count as failures. Boot-mode
+            // Result values ordered after Success count as failures. Boot-mode
             // exit is attempted first, so the programming error is recorded only after that.
-            if (result > STMSoftwareProgrammer.STMoftwareProgrammerResultType.status_flashing_succeeded)
+            if (result > STMSoftwareProgrammer.STMoftwareProgrammerResultType.Success)
             {
                 WriteToLog($"Programming Failed = {result}");
-                _result.Error = ProgrammingResult.Errors.StmProgrammingError;
+                _result.Error = ProgrammingResult.Errors.ProgrammingFailed;
             }
         }
 
@@ -558,13 +558,13 @@ namespace Server.Activities.Robot
             if (_fileInfo.Name.Contains("bootloader_main"))
             {
                 // bootloader_main images can only be flashed over BLE. Any other connection type
-                // sets CommmunicationError.
-                if (!(_workflowArgs.RobotAPI.Communication_device is BLELib.BLE))
+                // sets UnsupportedConnectionType.
+                if (!(_workflowArgs.RobotAPI.Communication_device is BLE))
                 {
                     WriteToLog($"Unsupported Connection Type = {_workflowArgs.RobotAPI.ConnectInfo.Connection_type}");
-                    _result.Error = ProgrammingResult.Errors.CommmunicationError;
+                    _result.Error = ProgrammingResult.Errors.UnsupportedConnectionType;
                 }
-                if (!(_workflowArgs.RobotAPI.Communication_device as BLELib.BLE).Start_dfu())
+                if (!(_workflowArgs.RobotAPI.Communication_device as BLE).Start_dfu())
                 {
                     WriteToLog("Bootloader Not Responding, Start DFU failed.");
                     _result.Error = ProgrammingResult.Errors.RobotNotResponding;
@@ -577,10 +577,10 @@ namespace Server.Activities.Robot
                 STMSoftwareProgrammer.STMoftwareProgrammerResultType result;
                 // The raw bootloader is sent without verification, unlike the RT path.
                 result = StmsoftwareProgrammer.Programm(rksDataBytes.ToArray(), false);
-                if (result > STMSoftwareProgrammer.STMoftwareProgrammerResultType.status_flashing_succeeded)
+                if (result > STMSoftwareProgrammer.STMoftwareProgrammerResultType.Success)
                 {
                     WriteToLog($"Programming Failed = {result}");
-                    _result.Error = ProgrammingResult.Errors.StmProgrammingError;
+                    _result.Error = ProgrammingResult.Errors.ProgrammingFailed;
                 }
             }
             else
@@ -588,12 +588,12 @@ namespace Server.Activities.Robot
                 using (RkSoftwareProgrammer softwareProgrammer = new RkSoftwareProgrammer(ref _workflowArgs.RobotAPI.Communication_device, UpdateProgrammingProcess))
                 {
                     List<Packer.Fw_file> fw_info = Packer.Unpack_fw_info(rksDataBytes.ToArray());
-                    // An RKS file that yields no firmware entries sets RksProgrammingError and
+                    // An RKS file that yields no firmware entries sets RKSParsingFailed and
                     // aborts before the robot is sent to its bootloader.
                     if (fw_info.Count == 0)
                     {
                         WriteToLog("fail to parse the RKS file.");
-                        _result.Error = ProgrammingResult.Errors.RksProgrammingError;
+                        _result.Error = ProgrammingResult.Errors.RKSParsingFailed;
                     }
 
                     if (Manager.Get_connection_type() != ConnectionType.BLE)
@@ -602,13 +602,13 @@ namespace Server.Activities.Robot
                     List<byte> parmeters = new List<byte>();
                     // Over Wi-Fi the bootloader request carries one extra byte, true. Other
                     // connection types send it with no parameters.
-                    if (Manager.Get_connection_type() == ConnectionType.Wifi) parmeters.Add(Convert.ToByte(true));
+                    if (Manager.Get_connection_type() == ConnectionType.Http_client) parmeters.Add(Convert.ToByte(true));
                     // Disconnection handling is told to ignore the drop, because the robot leaves
                     // its application once the bootloader request arrives.
                     Manager.RobotConnectionManager.IgnorDisconnections(true);
                     for (int i = 0; i < 3; i++) // sending few timse for the case the com_driver in not open attr to the nonresponding problem
                     {
-                        _workflowArgs.RobotAPI.Robot_send_api_message(RobotAPIMessageCodes.rk712_go_to_bootloader_mode, parmeters);
+                        _workflowArgs.RobotAPI.Robot_send_api_message((int)RkAPI.ApiMessageId.switch_to_boot_mode, parmeters);
                         Thread.Sleep(100);
                     }
                     _workflowArgs.RobotAPI.Communication_device.Set_programmer_mode(true);
@@ -645,24 +645,24 @@ namespace Server.Activities.Robot
                                     // sw_version adds one line per target, such as "<target>
                                     // V<version> - <result>", and the trimmed text becomes
                                     // ProgrammingStatus.
-                                    sw_version = sw_version + System.Environment.NewLine + Global_Functions.Global.GetDescription((GlobalVariables.PackerFile.PackerTargetType)fw_file.target) + " V" + _result.SoftwareVersion.SoftwareVersionTest;
+                                    sw_version = sw_version + System.Environment.NewLine + Infra.Global_Functions.Global.GetDescription((GlobalVariables.PackerFile.PackerTargetType)fw_file.target) + " V" + _result.SoftwareVersion.SoftwareVersionTest;
                                     _result.ProcessDetails.ControllerNewVersion = _result.SoftwareVersion.SoftwareVersionTest;
                                     break;
                                 }
                             case GlobalVariables.PackerFile.PackerTargetType.Monitor:
                                 {
-                                    sw_version = sw_version + System.Environment.NewLine + Global_Functions.Global.GetDescription((GlobalVariables.PackerFile.PackerTargetType)fw_file.target) + " V" + _result.SoftwareVersion.MonitorVersion;
+                                    sw_version = sw_version + System.Environment.NewLine + Infra.Global_Functions.Global.GetDescription((GlobalVariables.PackerFile.PackerTargetType)fw_file.target) + " V" + _result.SoftwareVersion.MonitorVersion;
                                     _result.ProcessDetails.MonitorNewVersion = _result.SoftwareVersion.MonitorVersion;
                                     break;
                                 }
                             case GlobalVariables.PackerFile.PackerTargetType.UI_loader:
                                 {
-                                    sw_version = sw_version + System.Environment.NewLine + Global_Functions.Global.GetDescription((GlobalVariables.PackerFile.PackerTargetType)fw_file.target) + " V" + _result.SoftwareVersion.UIBootloaderVersion;
+                                    sw_version = sw_version + System.Environment.NewLine + Infra.Global_Functions.Global.GetDescription((GlobalVariables.PackerFile.PackerTargetType)fw_file.target) + " V" + _result.SoftwareVersion.UIBootloaderVersion;
                                     break;
                                 }
                             case GlobalVariables.PackerFile.PackerTargetType.UI_app:
                                 {
-                                    sw_version = sw_version + System.Environment.NewLine + Global_Functions.Global.GetDescription((GlobalVariables.PackerFile.PackerTargetType)fw_file.target) + " V" + _result.SoftwareVersion.UIVersion;
+                                    sw_version = sw_version + System.Environment.NewLine + Infra.Global_Functions.Global.GetDescription((GlobalVariables.PackerFile.PackerTargetType)fw_file.target) + " V" + _result.SoftwareVersion.UIVersion;
                                     _result.ProcessDetails.UINewVersion = _result.SoftwareVersion.UIVersion;
                                     break;
                                 }
@@ -678,23 +678,23 @@ namespace Server.Activities.Robot
                         else
                             progResult = softwareProgrammer.Download_to_flash_buffer(fw_file, rksDataBytes.ToArray(), _result.SoftwareVersion.Force, true, _result.SoftwareVersion);
 
-                        sw_version += " - " + Global_Functions.Global.GetDescription(progResult);
+                        sw_version += " - " + Infra.Global_Functions.Global.GetDescription(progResult);
                         switch ((GlobalVariables.PackerFile.PackerTargetType)fw_file.target)
                         {
                             case GlobalVariables.PackerFile.PackerTargetType.Controller:
                                 {
 
-                                    _result.ProcessDetails.ControllerResult = Global_Functions.Global.GetDescription(progResult);
+                                    _result.ProcessDetails.ControllerResult = Infra.Global_Functions.Global.GetDescription(progResult);
                                     break;
                                 }
                             case GlobalVariables.PackerFile.PackerTargetType.Monitor:
                                 {
-                                    _result.ProcessDetails.MonitorResult = Global_Functions.Global.GetDescription(progResult);
+                                    _result.ProcessDetails.MonitorResult = Infra.Global_Functions.Global.GetDescription(progResult);
                                     break;
                                 }
                             case GlobalVariables.PackerFile.PackerTargetType.UI_app:
                                 {
-                                    _result.ProcessDetails.UIResult = Global_Functions.Global.GetDescription(progResult);
+                                    _result.ProcessDetails.UIResult = Infra.Global_Functions.Global.GetDescription(progResult);
                                     break;
                                 }
                         }
@@ -734,7 +734,7 @@ namespace Server.Activities.Robot
                         {
                             WriteToLog(item.Key.ToString() + " failed due to " + item.Value.ToString());
                         }
-                        _result.Error = ProgrammingResult.Errors.StmProgrammingError;
+                        _result.Error = ProgrammingResult.Errors.ProgrammingFailed;
                     }
                 }
             }
@@ -742,16 +742,16 @@ namespace Server.Activities.Robot
 
         private static async Task ExitProgrammingMode()
         {
-            if (!StartStage(ProgrammingResult.ProcessStages.ExitProgMode))
+            if (!StartStage(ProgrammingResult.ProcessStages.ExitProgrammingMode))
                 return;
 
             // For these four errors the method returns before StageEnd, before the schedulers are
             // resumed and before the robot is reconnected. Any other error, including a low
             // battery or a missing port, still takes the reconnect path.
-            if (_result.Error == ProgrammingResult.Errors.StmProgrammingError || 
-                _result.Error == ProgrammingResult.Errors.CommmunicationError || 
+            if (_result.Error == ProgrammingResult.Errors.ProgrammingFailed || 
+                _result.Error == ProgrammingResult.Errors.UnsupportedConnectionType || 
                 _result.Error == ProgrammingResult.Errors.RobotNotResponding || 
-                _result.Error == ProgrammingResult.Errors.RksProgrammingError)
+                _result.Error == ProgrammingResult.Errors.RKSParsingFailed)
                 return;
 
             WriteToLog("Continue all schedulers");
@@ -773,11 +773,11 @@ namespace Server.Activities.Robot
             if (!await Manager.Wait_for_robot_response(false, 45000, _cancellationToken))
             {
                 WriteToLog("Robot Responding Failed");
-                _result.Error = ProgrammingResult.Errors.ErrorRobotResponding;
+                _result.Error = ProgrammingResult.Errors.WaitForRobotFailed;
             }
-            if (_workflowArgs.RobotInfo.RobotType == RobotType.RobotKit)
+            if (_workflowArgs.RobotInfo.RobotType == RobotType.RK)
             {
-                // Only RobotKit robots get their clock set to the PC's local time. A failure is
+                // Only RK robots get their clock set to the PC's local time. A failure is
                 // only logged and does not set an error.
                 _result.ProcessDetails.SetDateTimeSuccess = _workflowArgs.RobotAPI.Set_robot_date_time(DateTime.Now, true);
                 if (!_result.ProcessDetails.SetDateTimeSuccess.Value)
@@ -785,7 +785,7 @@ namespace Server.Activities.Robot
                     WriteToLog("Set Robot Date and Time failed");
                 }
             }
-            StageEnd(ProgrammingResult.ProcessStages.ExitProgMode);
+            StageEnd(ProgrammingResult.ProcessStages.ExitProgrammingMode);
         }
     }
 }

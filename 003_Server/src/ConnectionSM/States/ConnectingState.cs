@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Infra;
 using Infra.Events;
 using log4net.Repository.Hierarchy;
-using Logger = Infra.Logger;
 
 namespace Server.ConnectionSM.States
 {

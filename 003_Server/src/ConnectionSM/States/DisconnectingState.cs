@@ -36,23 +36,23 @@ namespace Server.ConnectionSM.States
 
                     _connectionData.Logger.InfoFormat($"disconnection procces start.");
                     // The globals are reset first, so the change event published in finally
-                    // reports ILLEGAL and an empty port.
-                    GlobalVariables.Robot_info.RobotType = RobotType.ILLEGAL;
+                    // reports Unknown and an empty port.
+                    GlobalVariables.Robot_info.RobotType = RobotType.Unknown;
                     GlobalVariables.Robot_info.Connected = false;
 
                     _connectionData.Device.Communication_device.Close();
 
                     if (_connectionData.Device.ConnectInfo.Connection_type == Infra.ConnectionType.BLE)
                     {
-                        if (_connectionData.Device.Communication_device is Infra.BLE)
-                            (_connectionData.Device.Communication_device as Infra.BLE).Disconnect();
+                        if (_connectionData.Device.Communication_device is BLE)
+                            (_connectionData.Device.Communication_device as BLE).Disconnect();
 
                     }
 
                     _connectionData.Logger.InfoFormat($"Robot disconnected.");
                 }
                 catch (Exception ex)
-                { DebugExceptionCategory.Bug(Infra.Logger.Log, "disconnection procces failed", ex); }
+                { DebugExceptionCategory.Bug(Logger.Log, "disconnection procces failed", ex); }
                 finally
                 {
                     EventManager.RobotInfoEventAggregator.GetEvent<ConnectedRobotChangeEvent>().Publish(new ConnectedRobotChangeEventArgs(GlobalVariables.Robot_info.RobotType, _connectionData.Device.ConnectInfo.Connection_type, GlobalVariables.Robot_info, _connectionData.Device.TestDevice,""));

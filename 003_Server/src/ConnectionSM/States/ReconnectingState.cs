@@ -11,7 +11,7 @@ namespace Server.ConnectionSM.States
     {
         public ReconnectingState(ConnectionData connectionData, StateMachine<IState, Triggers> stateMachine) : base(connectionData, stateMachine)
         {
-            CurrentState = DeviceConnectionState.ReconnectingOnConnectionFail;
+            CurrentState = DeviceConnectionState.Reconnecting;
         }
 
         /// <summary>

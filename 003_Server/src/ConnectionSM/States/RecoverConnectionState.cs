@@ -10,7 +10,7 @@ namespace Server.ConnectionSM.States
     {
         public RecoverConnectionState(ConnectionData connectionData, StateMachine<IState, Triggers> stateMachine) : base(connectionData, stateMachine)
         {
-            CurrentState = DeviceConnectionState.RecoveringLostSignal;
+            CurrentState = DeviceConnectionState.Recover;
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Infra;
 using Infra.Events;
 using log4net.Repository.Hierarchy;
-using Logger = Infra.Logger;
 
 namespace Server.ConnectionSM.States
 {
@@ -24,7 +23,7 @@ namespace Server.ConnectionSM.States
             Stateless.StateMachine<IState, Triggers> stateMachine) : base(connectionData, stateMachine)
         {
             _timeCallBack = new TimerCallback(ProcessTimerEvent);
-            CurrentState = DeviceConnectionState.Searching;
+            CurrentState = DeviceConnectionState.SearchDevice;
         }
 
 
@@ -68,7 +67,7 @@ namespace Server.ConnectionSM.States
                     switch (_connectionData.Device.ConnectInfo.Connection_type)
                     {
                         case ConnectionType.USB:
-                        case ConnectionType.CS:
+                        case ConnectionType.Serial_port:
                             List<string> ports = new List<string>();
                             
                             //get all available ports names in the computer
@@ -117,7 +116,7 @@ namespace Server.ConnectionSM.States
                                         return;
                                     }
 
-                                    if (_connectionData.FoundRobotType != RobotType.ILLEGAL)
+                                    if (_connectionData.FoundRobotType != RobotType.Unknown)
                                     {
                                         _connectionData.Logger.InfoFormat($"Robot found, Robot type = {_connectionData.FoundRobotType}, Port = {portName}");
                                         // The trigger is fired before the port name is stored, and
@@ -175,7 +174,7 @@ namespace Server.ConnectionSM.States
                                 }
 
                                 Thread.Sleep(150);
-                                if (_connectionData.FoundRobotType != RobotType.ILLEGAL)
+                                if (_connectionData.FoundRobotType != RobotType.Unknown)
                                 {
                                     Logger.Log.Info(string.Format("Robot found , BLE Name {0}, Robot Type = {1}",
                                         _connectionData.Device.ConnectInfo.Name, _connectionData.FoundRobotType));

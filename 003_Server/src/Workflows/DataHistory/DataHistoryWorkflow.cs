@@ -228,8 +228,8 @@ namespace Server.Workflows.DataHistory
             // decides the reader GetData uses.
             Result.RobotType = Manager.Check_robot_type_vs_priority(WorkflowArgs.RobotSerialNumber);
 
-            // True for Flora, Juno and Vesta. The Zeus clause is or-ed in separately.
-            if (!(Result.RobotType != RobotType.Flora && Result.RobotType != RobotType.Juno && Result.RobotType != RobotType.Vesta) || Result.RobotType == RobotType.Zeus)
+            // True for RS, RC and RX. The RQ clause is or-ed in separately.
+            if (!(Result.RobotType != RobotType.RS && Result.RobotType != RobotType.RC && Result.RobotType != RobotType.RX) || Result.RobotType == RobotType.RQ)
             {
                 WriteToLog($"Unsupported Robot Type - {Result.RobotType}");
                 Result.Error = DataHistoryResult.Errors.UnsupportedRobotType;
@@ -239,7 +239,7 @@ namespace Server.Workflows.DataHistory
         }
         /// <summary>
         /// The cloud path reads the operations over REST for the date range. The local path
-        /// analyses them per robot type, and only Ceres and Rhea have a local reader here.
+        /// analyses them per robot type, and only RK and RT have a local reader here.
         /// </summary>
         private static async Task GetData()
         {
@@ -255,7 +255,7 @@ namespace Server.Workflows.DataHistory
             }
             else
             { 
-                if (Result.RobotType == RobotType.Ceres)
+                if (Result.RobotType == RobotType.RK)
                 {
                     // Get_robot_operations fills Operation_info_list, which is then analysed with
                     // the same cancellation token.
@@ -263,10 +263,10 @@ namespace Server.Workflows.DataHistory
                     dataHistoryHelper.Get_robot_operations(WorkflowArgs.CancellationToken, WorkflowArgs.StartDate, WorkflowArgs.EndDate);
                     Result.Operations = await OperationDataAnalyzing(WorkflowArgs.CancellationToken, dataHistoryHelper.Operation_info_list);
                 }
-                else if (Result.RobotType == RobotType.Rhea)
+                else if (Result.RobotType == RobotType.RT)
                 {
-                    // Rhea uses the RT reader with its own data name and an explicit robot type.
-                    var dataHistoryHelper = new RtDataHistoryAPI(WorkflowArgs.RobotSerialNumber, "OperationData_RT", RobotType.Rhea);
+                    // RT uses the RT reader with its own data name and an explicit robot type.
+                    var dataHistoryHelper = new RtDataHistoryAPI(WorkflowArgs.RobotSerialNumber, "OperationData_RT", RobotType.RT);
                     dataHistoryHelper.Get_robot_operations(WorkflowArgs.CancellationToken, WorkflowArgs.StartDate, WorkflowArgs.EndDate);
                     Result.Operations = await OperationDataAnalyzing(WorkflowArgs.CancellationToken, dataHistoryHelper.Operation_info_list);
                 }
@@ -624,9 +624,9 @@ namespace Server.Workflows.DataHistory
                     operationData.OperationData.Scheduler.PerformedDailyCycle = operation.Robot.Program_settings.Day_result.Performed;
                     operationData.OperationData.ZonesSettings = new List<ZoneSettings>();
 
-                    // Rhea records get three zone entries that carry only the zone and its entry
+                    // RT records get three zone entries that carry only the zone and its entry
                     // distance. The main zone's entry point is always 0.
-                    if (operationData.OperationData.RobotType == RobotType.Rhea)
+                    if (operationData.OperationData.RobotType == RobotType.RT)
                     {
                         //zone0
                         var zone = new ZoneSettings();
@@ -649,7 +649,7 @@ namespace Server.Workflows.DataHistory
 
                         operationData.OperationData.ZonesSettings.Add(zone);
                     }
-                    else if(operationData.OperationData.RobotType == RobotType.Ceres)
+                    else if(operationData.OperationData.RobotType == RobotType.RK)
                     {
                         //zone0
                         var zone = new ZoneSettings();

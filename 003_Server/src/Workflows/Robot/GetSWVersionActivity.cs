@@ -28,7 +28,7 @@ namespace Server.Workflows.Robot
         /// selection wins, then a connected robot's reported type and board, then the robotType
         /// argument. Failures are reported through Result.Error rather than thrown.
         /// </summary>
-        public static Infra.Programming.GetSWVersionResult Execute(CancellationToken cancellationToken, Infra.RobotObjects.RobotInfoType robotInfo, Infra.RobotType robotType = RobotType.NA, SoftwareVersion softwareVersion = null)
+        public static Infra.Programming.GetSWVersionResult Execute(CancellationToken cancellationToken, Infra.RobotObjects.RobotInfoType robotInfo, Infra.RobotType robotType = RobotType.Unknown, SoftwareVersion softwareVersion = null)
         {
             RobotInfo = robotInfo;
             Result = new Infra.Programming.GetSWVersionResult();
@@ -104,7 +104,7 @@ namespace Server.Workflows.Robot
                         CancellationToken.ThrowIfCancellationRequested();
                         // Get robot type
                         RobotInfo.RobotType = GetRobotTypeActivity.Execute(10);
-                        if (RobotInfo.RobotType == RobotType.NA)
+                        if (RobotInfo.RobotType == RobotType.Unknown)
                         {
                             Logger.Log.Debug("Get robot type not responding");
                             Result.Error = GetSWVersionResult.Errors.FailedGetTelemetry;
@@ -118,20 +118,20 @@ namespace Server.Workflows.Robot
                             Logger.Log.Debug(string.Format("Zero mainboard version {0}", RobotInfo.Mainboard_version));
                             // Client and project are compared by GetHashCode, so ClientID and
                             // ProjectID in the table must hold the same hash values.
-                            Result.SoftwareVersion = DataStore.SoftwareVersions.Find(swv => ((swv.ClientID == GlobalVariables.ClientData.Client.GetHashCode()) && (swv.ProjectID == GlobalVariables.ClientData.Project.GetHashCode()) && (swv.RobotType == RobotInfo.RobotType)) && swv.MainboardVersionsList.Contains(swv.MainboardVersionsList.Max()));
+                            Result.SoftwareVersion = DataStore.SoftwareVersions.Find(swv => ((swv.ClientID == Infra.GlobalVariables.ClientData.Client.GetHashCode()) && (swv.ProjectID == Infra.GlobalVariables.ClientData.Project.GetHashCode()) && (swv.RobotType == RobotInfo.RobotType)) && swv.MainboardVersionsList.Contains(swv.MainboardVersionsList.Max()));
                         }
                         else
                         {
                             // A known board revision must appear in the entry's
                             // MainboardVersionsList. For example, board 3 matches an entry listing
                             // {2, 3} but not one listing {4}.
-                            Result.SoftwareVersion = DataStore.SoftwareVersions.Find(swv => ((swv.ClientID == GlobalVariables.ClientData.Client.GetHashCode()) && (swv.ProjectID == GlobalVariables.ClientData.Project.GetHashCode()) && (swv.RobotType == RobotInfo.RobotType)) && swv.MainboardVersionsList.Contains(RobotInfo.Mainboard_version));
+                            Result.SoftwareVersion = DataStore.SoftwareVersions.Find(swv => ((swv.ClientID == Infra.GlobalVariables.ClientData.Client.GetHashCode()) && (swv.ProjectID == Infra.GlobalVariables.ClientData.Project.GetHashCode()) && (swv.RobotType == RobotInfo.RobotType)) && swv.MainboardVersionsList.Contains(RobotInfo.Mainboard_version));
                         }
                         CancellationToken.ThrowIfCancellationRequested();
                     }
-                    else if (robotType != RobotType.NA)
+                    else if (robotType != RobotType.Unknown)
                     {
-                        Result.SoftwareVersion = DataStore.SoftwareVersions.Find(swv => ((swv.ClientID == GlobalVariables.ClientData.Client.GetHashCode()) && (swv.ProjectID == GlobalVariables.ClientData.Project.GetHashCode()) && (swv.RobotType == robotType)) && swv.MainboardVersionsList.Contains(swv.MainboardVersionsList.Max()));
+                        Result.SoftwareVersion = DataStore.SoftwareVersions.Find(swv => ((swv.ClientID == Infra.GlobalVariables.ClientData.Client.GetHashCode()) && (swv.ProjectID == Infra.GlobalVariables.ClientData.Project.GetHashCode()) && (swv.RobotType == robotType)) && swv.MainboardVersionsList.Contains(swv.MainboardVersionsList.Max()));
                     }
                     else
                     {

@@ -94,8 +94,8 @@ namespace Server.Workflows.RobotWorkflows
                                 Logger.Log.Info(string.Format("Zero monitor version {0} , {1}", RobotInfo.Monitor_release_id, RobotInfo.Monitor_test_id));
                                 Result.Error = CheckForSWUpdateResult.Errors.FailedZeroMonitorVersion;
                             }
-                            // Only Service robots are required to report a UI version.
-                            if ((RobotInfo.RobotType == RobotType.Service) && (RobotInfo.UI_software_id == 0))
+                            // Only RK robots are required to report a UI version.
+                            if ((RobotInfo.RobotType == RobotType.RK) && (RobotInfo.UI_software_id == 0))
                             {
                                 Logger.Log.Info(string.Format("Zero UI version {0}", RobotInfo.UI_software_id));
                                 Result.Error = CheckForSWUpdateResult.Errors.FailedZeroUIVersion;
@@ -103,8 +103,8 @@ namespace Server.Workflows.RobotWorkflows
                         }
 
                         CancellationToken.ThrowIfCancellationRequested();
-                        // Check UI boot loader version (allways for Service)
-                        if (RobotInfo.RobotType == RobotType.Service)
+                        // Check UI boot loader version (allways for RK)
+                        if (RobotInfo.RobotType == RobotType.RK)
                         {
                             // Equal UI bootloader versions mark the UI loader as current. This
                             // flag stops the UI loader check below from firing.

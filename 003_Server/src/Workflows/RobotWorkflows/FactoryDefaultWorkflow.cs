@@ -196,18 +196,18 @@ namespace Server.Workflows.RobotWorkflows
             // filled in are kept.
             try
             {
-                Result.ProcessDetails.AppStatisticsData.ClientID = GlobalVariables.ClientData.Client.GetHashCode();
-                Result.ProcessDetails.AppStatisticsData.ProjectID = GlobalVariables.ClientData.Project.GetHashCode();
+                Result.ProcessDetails.AppStatisticsData.ClientID = Infra.GlobalVariables.ClientData.Client.GetHashCode();
+                Result.ProcessDetails.AppStatisticsData.ProjectID = Infra.GlobalVariables.ClientData.Project.GetHashCode();
                 // Takes the last three characters of the version string, so "1.2.345" gives 345.
                 // If they don't parse, the value becomes 0, and a string shorter than three
                 // characters throws into the catch below.
-                int.TryParse(GlobalVariables.ClientData.Version.ToString().Substring(GlobalVariables.ClientData.Version.ToString().Length - 3), out int appVersion);
+                int.TryParse(Infra.GlobalVariables.ClientData.Version.ToString().Substring(Infra.GlobalVariables.ClientData.Version.ToString().Length - 3), out int appVersion);
                 Result.ProcessDetails.AppStatisticsData.AppVersion = appVersion;
                 // TryParse leaves the value at 0 when it fails, so a non-numeric dealer or user ID
                 // is recorded as 0 rather than stopping the process.
-                int.TryParse(Manager.Connected_Veltevex_Session.ConnectedUser.Body.DealerNumber.ToString(), out int dealerNumber);
+                int.TryParse(Manager.Connected_Mtd_Session.ConnectedUser.Body.DealerNumber.ToString(), out int dealerNumber);
                 Result.ProcessDetails.AppStatisticsData.DealerID = dealerNumber;
-                int.TryParse(Manager.Connected_Veltevex_Session.ConnectedUser.Body.UserId, out int userID);
+                int.TryParse(Manager.Connected_Mtd_Session.ConnectedUser.Body.UserId, out int userID);
                 Result.ProcessDetails.AppStatisticsData.UserID = userID;
                 Result.ProcessDetails.AppStatisticsData.Region = Windows.System.UserProfile.GlobalizationPreferences.HomeGeographicRegion;
                 Result.ProcessDetails.AppStatisticsData.UserName = Manager.UserInfo.Email;
@@ -337,8 +337,8 @@ namespace Server.Workflows.RobotWorkflows
             if (!StartStage(FactoryDefaultResult.ProcessStages.SetDateTime))
                 return;
 
-            // PDC robots skip the clock update.
-            if (WorkflowArgs.RobotInfo.RobotType == RobotType.PDC)
+            // RT robots skip the clock update.
+            if (WorkflowArgs.RobotInfo.RobotType == RobotType.RT)
                 return;
 
             var DateTimeResult = Manager.Robot_api.Set_robot_date_time(DateTime.Now, true, 500);

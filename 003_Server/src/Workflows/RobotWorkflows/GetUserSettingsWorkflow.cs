@@ -39,7 +39,7 @@ namespace Server.Workflows.RobotWorkflows
             catch (OperationCanceledException oce)
             {
                 Logger.Log.Warn("Operation Canceled. " + oce.Message);
-                Result.Error = UserSettingsResult.Errors.Cancellation;
+                Result.Error = UserSettingsResult.Errors.Canceled;
             }
             catch (Infra.Exceptions.WorkflowAbortException wae)
             {
@@ -66,16 +66,16 @@ namespace Server.Workflows.RobotWorkflows
 
             // The scheduler may have been stopped or paused by the caller, so it is started here
             // when stopped.
-            if (SchedulerManager.GetStatus(SchedulerType.RobotSettingsScheduler.ToString()) == ScheduleStatus.Stopped)
-                SchedulerManager.Start(SchedulerType.RobotSettingsScheduler.ToString(), 0);
+            if (SchedulerManager.GetStatus(SchedulerManager.RobotSettingsSchedulerKey) == ScheduleStatus.Stopped)
+                SchedulerManager.Start(SchedulerManager.RobotSettingsSchedulerKey, 0);
 
             System.Threading.Thread.Sleep(500);
             // Waits up to 20000 ms. A timeout only records the error and continues, so the direct
             // read still runs.
-            if (!SchedulerManager.WaitForFinish(SchedulerType.RobotSettingsScheduler.ToString(), 20000))
+            if (!SchedulerManager.WaitForFinish(SchedulerManager.RobotSettingsSchedulerKey, 20000))
             {
                 Logger.Log.Warn("Robot settings didnt recived");
-                Result.Error = UserSettingsResult.Errors.RobotSettingsNoRecived;
+                Result.Error = UserSettingsResult.Errors.RobotSettingsFailed;
             }
         }
 
@@ -88,7 +88,7 @@ namespace Server.Workflows.RobotWorkflows
             if (Result.UserSettings == null || !Result.UserSettings.Success())
             {
                 Logger.Log.Warn("Get robot features failed");
-                Result.Error = UserSettingsResult.Errors.UserSettingsGetFailed;
+                Result.Error = UserSettingsResult.Errors.RobotSettingsFailed;
             }
         }
     }

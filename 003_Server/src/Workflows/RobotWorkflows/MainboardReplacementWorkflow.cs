@@ -230,10 +230,10 @@ namespace Server.Workflows.RobotWorkflows
                 int.TryParse(Infra.GlobalVariables.ClientData.Version.ToString().Substring(Infra.GlobalVariables.ClientData.Version.ToString().Length - 3), out int appVersion);
                 Result.ProcessDetails.AppStatisticsData.AppVersion = appVersion;
 
-                int.TryParse(Manager.Connected_Veltevex_Session.ConnectedUser.Body.DealerNumber.ToString(), out int dealerId);
+                int.TryParse(Manager.Connected_Mtd_Session.ConnectedUser.Body.DealerNumber.ToString(), out int dealerId);
                 Result.ProcessDetails.AppStatisticsData.DealerID = dealerId;
 
-                int.TryParse(Manager.Connected_Veltevex_Session.ConnectedUser.Body.UserId, out int userId);
+                int.TryParse(Manager.Connected_Mtd_Session.ConnectedUser.Body.UserId, out int userId);
                 Result.ProcessDetails.AppStatisticsData.UserID = userId;
 
                 Result.ProcessDetails.AppStatisticsData.Region = GlobalizationPreferences.HomeGeographicRegion;
@@ -448,10 +448,10 @@ namespace Server.Workflows.RobotWorkflows
             // 1500 is passed straight to the ERP part lookup.
             GlobalVariables.ERPPartInfo = PriorityAPI.Get_part_info(RobotSerialNumber, 1500);
 
-            // A null or empty reply, or a Status other than "0", means the ERP call failed.
-            if (!(GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo.Count > 0) || GlobalVariables.ERPPartInfo[ERPPart.Status] != "0")
+            // A null or empty reply, or an ErrorNumber other than "0", means the ERP call failed.
+            if (!(GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo.Count > 0) || GlobalVariables.ERPPartInfo[ERPPart.ErrorNumber] != "0")
             {
-                WriteToLog("Get ERP Data Failed. Error = " + GlobalVariables.ERPPartInfo[ERPPart.ErpResult]);
+                WriteToLog("Get ERP Data Failed. Error = " + GlobalVariables.ERPPartInfo[ERPPart.ErrorMsg]);
                 Result.Error = MainboardReplacementResult.Errors.ERPFailed;
             }
 
@@ -460,15 +460,15 @@ namespace Server.Workflows.RobotWorkflows
             GlobalVariables.ERPRobotInfo = new Dictionary<ERPRobot, string>();
             GlobalVariables.ERPRobotInfo = PriorityAPI.Get_robot_info_details(RobotSerialNumber);
 
-            if (!(GlobalVariables.ERPRobotInfo != null && GlobalVariables.ERPRobotInfo.Count > 0) || GlobalVariables.ERPRobotInfo[ERPRobot.Status] != "0")
+            if (!(GlobalVariables.ERPRobotInfo != null && GlobalVariables.ERPRobotInfo.Count > 0) || GlobalVariables.ERPRobotInfo[ERPRobot.ErrorNumber] != "0")
             {
-                WriteToLog("Get ERP Data Failed. Error = " + GlobalVariables.ERPPartInfo[ERPPart.ErpResult]);
+                WriteToLog("Get ERP Data Failed. Error = " + GlobalVariables.ERPPartInfo[ERPPart.ErrorMsg]);
                 Result.Error = MainboardReplacementResult.Errors.ERPFailed;
             }
 
-            // Only a Doa value of exactly "P" counts as passing end-of-line testing. A missing key
+            // Only a TestResult value of exactly "P" counts as passing end-of-line testing. A missing key
             // fails too.
-            if (!GlobalVariables.ERPRobotInfo.ContainsKey(ERPRobot.Doa) || GlobalVariables.ERPRobotInfo[ERPRobot.Doa] != "P")
+            if (!GlobalVariables.ERPRobotInfo.ContainsKey(ERPRobot.TestResult) || GlobalVariables.ERPRobotInfo[ERPRobot.TestResult] != "P")
             {
                 WriteToLog("Robot not passed the EOL.");
                 Result.ProcessDetails.EOLPass = false;
@@ -508,7 +508,7 @@ namespace Server.Workflows.RobotWorkflows
             // The ERP value must parse as an unsigned integer and the EEPROM write must succeed.
             // Either failure aborts, so modelId is only used below once it is valid. The same
             // pattern applies to the software and brand IDs.
-            if (!uint.TryParse(GlobalVariables.ERPPartInfo[ERPPart.ModelId], out uint modelId) || !Manager.Robot_api.RobotSendEepromParamSet(index, modelId))
+            if (!uint.TryParse(GlobalVariables.ERPPartInfo[ERPPart.Model_id], out uint modelId) || !Manager.Robot_api.RobotSendEepromParamSet(index, modelId))
             {
                 WriteToLog("Set Model ID Failed.");
                 Result.Error = MainboardReplacementResult.Errors.ModelIdWrite;
@@ -526,7 +526,7 @@ namespace Server.Workflows.RobotWorkflows
 
             var index = Manager.Get_index_of_enum_value("EepromParameterId", "API_EEPROM_PARAM_ID_SOFTWARE_CONFIGURATION");
 
-            if (!uint.TryParse(GlobalVariables.ERPPartInfo[ERPPart.SwId], out uint swId) || !Manager.Robot_api.RobotSendEepromParamSet(index, swId))
+            if (!uint.TryParse(GlobalVariables.ERPPartInfo[ERPPart.Software_id], out uint swId) || !Manager.Robot_api.RobotSendEepromParamSet(index, swId))
             {
                 WriteToLog("Set Software ID Failed.");
                 Result.Error = MainboardReplacementResult.Errors.SoftwareIdWrite;
@@ -544,7 +544,7 @@ namespace Server.Workflows.RobotWorkflows
 
             var index = Manager.Get_index_of_enum_value("EepromParameterId", "API_EEPROM_PARAM_ID_ROBOT_BRAND_ID");
 
-            if (!uint.TryParse(GlobalVariables.ERPPartInfo[ERPPart.BrandId], out uint brandId) || !Manager.Robot_api.RobotSendEepromParamSet(index, brandId))
+            if (!uint.TryParse(GlobalVariables.ERPPartInfo[ERPPart.Brand_id], out uint brandId) || !Manager.Robot_api.RobotSendEepromParamSet(index, brandId))
             {
                 WriteToLog("Set Brand ID Failed.");
                 Result.Error = MainboardReplacementResult.Errors.BrandIdWrite;
@@ -560,12 +560,12 @@ namespace Server.Workflows.RobotWorkflows
         {
             if (!StartStage(MainboardReplacementResult.ProcessStages.GSMConfig)) return;
 
-            // Missing ERP data or an empty Gsm value aborts with GsmDataMissed.
-            if (GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.Gsm) && GlobalVariables.ERPPartInfo[ERPPart.Gsm] != "")
+            // Missing ERP data or an empty GSM value aborts with GsmDataMissed.
+            if (GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo.ContainsKey(ERPPart.GSM) && GlobalVariables.ERPPartInfo[ERPPart.GSM] != "")
             {
 
                 // Only the exact text "No" disables GSM. Any other non-empty value enables it.
-                var setGSM = GlobalVariables.ERPPartInfo[ERPPart.Gsm] == "No" ? 0 : 1;
+                var setGSM = GlobalVariables.ERPPartInfo[ERPPart.GSM] == "No" ? 0 : 1;
 
                 var index = Manager.Get_index_of_enum_value("EepromParameterId", "API_EEPROM_PARAM_ID_ENABLE_GSM");
 
@@ -611,7 +611,7 @@ namespace Server.Workflows.RobotWorkflows
         }
 
         /// <summary>
-        /// Only RobotType.Robot gets a software factory default. Other types keep both flags true
+        /// Only RobotType.RK gets a software factory default. Other types keep both flags true
         /// and pass this stage.
         /// </summary>
         private static async Task FactoryDefault()
@@ -621,7 +621,7 @@ namespace Server.Workflows.RobotWorkflows
             var factoryDefault = true;
             var robotResponding = true;
 
-            if (WorkflowArgs.RobotInfo.RobotType == RobotType.Robot)
+            if (WorkflowArgs.RobotInfo.RobotType == RobotType.RK)
             {
                 factoryDefault = await Manager.Robot_factory_default(FactoryDefaultType.Factory_default_software, true, 5000);
 
@@ -668,7 +668,7 @@ namespace Server.Workflows.RobotWorkflows
         {
             if (!StartStage(MainboardReplacementResult.ProcessStages.SetBLEName)) return;
 
-            if (WorkflowArgs.RobotInfo.RobotType == RobotType.Robot)
+            if (WorkflowArgs.RobotInfo.RobotType == RobotType.RK)
             {
                 // Waits up to 35000 ms for the name. An empty result aborts the workflow.
                 var ble_name = Manager.RobotBLENameValidation(35000);
@@ -682,7 +682,7 @@ namespace Server.Workflows.RobotWorkflows
                 
                 // Over Bluetooth the port is renamed to the new BLE name, and the robot must
                 // answer within 20 s on it.
-                if (Manager.Robot_api.Communication_device.ConnectionType == ConnectionType.bluetooth)
+                if (Manager.Robot_api.Communication_device.ConnectionType == ConnectionType.BLE)
                 {
                     Manager.Robot_api.Communication_device.Update_port_name(ble_name);
                     await Manager.Wait_for_robot_response(false, 20000, CancellationToken);
@@ -723,7 +723,7 @@ namespace Server.Workflows.RobotWorkflows
 
                     Thread.Sleep(waiting_time);
 
-                } while (!await Manager.Wait_for_robot_response(waiting_time: waiting_time) && GlobalVariables.Robot_info.RobotType != RobotType.R1W);
+                } while (!await Manager.Wait_for_robot_response(max_waiting_time: waiting_time) && GlobalVariables.Robot_info.RobotType != RobotType.RK);
 
                 Thread.Sleep(waiting_time);
 
@@ -754,7 +754,7 @@ namespace Server.Workflows.RobotWorkflows
 
                     Thread.Sleep(waiting_time);
 
-                } while (!await Manager.Wait_for_robot_response(waiting_time: waiting_time) && GlobalVariables.Robot_info.RobotType != RobotType.R1W);
+                } while (!await Manager.Wait_for_robot_response(max_waiting_time: waiting_time) && GlobalVariables.Robot_info.RobotType != RobotType.RK);
 
                 Thread.Sleep(waiting_time);
 
@@ -784,7 +784,7 @@ namespace Server.Workflows.RobotWorkflows
 
                     Thread.Sleep(waiting_time);
 
-                } while (!await Manager.Wait_for_robot_response(waiting_time: waiting_time) && GlobalVariables.Robot_info.RobotType != RobotType.R1W);
+                } while (!await Manager.Wait_for_robot_response(max_waiting_time: waiting_time) && GlobalVariables.Robot_info.RobotType != RobotType.RK);
             }
 
             StageEnd(MainboardReplacementResult.ProcessStages.SetBLEName);
@@ -813,8 +813,8 @@ namespace Server.Workflows.RobotWorkflows
         {
             if (!StartStage(MainboardReplacementResult.ProcessStages.ClearCalibrations)) return;
 
-            // Only RobotType.Robot has calibrations cleared. Other types just end the stage.
-            if (WorkflowArgs.RobotInfo.RobotType == RobotType.Robot)
+            // Only RobotType.RK has calibrations cleared. Other types just end the stage.
+            if (WorkflowArgs.RobotInfo.RobotType == RobotType.RK)
             {
 
                 var resultBump = false;

@@ -73,13 +73,13 @@ namespace Server.Workflows.RobotWorkflows
 
                 Result.TelemeteryRecived = GetTelemetryActivity.Execute(10);
 
-                SchedulerManager.Start(SchedulerType.RobotSettingsScheduler.ToString(), 0);
-                SchedulerManager.Start(SchedulerType.CheckNewRobotSWScheduler.ToString(), 0);
+                SchedulerManager.Start(SchedulerManager.RobotSettingsSchedulerKey, 0);
+                SchedulerManager.Start(SchedulerManager.CheckNewRobotSWSchedulerKey, 0);
             }
             catch (OperationCanceledException oce)
             {
                 WriteToLog("Operation Canceled - " + oce.Message);
-                Result.Error = ProgrammingResult.Errors.Cancellation;
+                Result.Error = ProgrammingResult.Errors.Canceled;
             }
             catch (WorkflowAbortException wae)
             {
@@ -210,15 +210,15 @@ namespace Server.Workflows.RobotWorkflows
         {
             try
             {
-                Result.ProcessDetails.AppStatisticsData.ClientID = GlobalVariables.ClientData.Client.GetHashCode();
-                Result.ProcessDetails.AppStatisticsData.ProjectID = GlobalVariables.ClientData.Project.GetHashCode();
+                Result.ProcessDetails.AppStatisticsData.ClientID = Infra.GlobalVariables.ClientData.Client.GetHashCode();
+                Result.ProcessDetails.AppStatisticsData.ProjectID = Infra.GlobalVariables.ClientData.Project.GetHashCode();
                 // Takes the last three characters of the version string as a number; if they are
                 // not all digits, TryParse leaves appVersion at 0.
-                int.TryParse(GlobalVariables.ClientData.Version.ToString().Substring(GlobalVariables.ClientData.Version.ToString().Length - 3), out int appVersion);
+                int.TryParse(Infra.GlobalVariables.ClientData.Version.ToString().Substring(Infra.GlobalVariables.ClientData.Version.ToString().Length - 3), out int appVersion);
                 Result.ProcessDetails.AppStatisticsData.AppVersion = appVersion;
-                int.TryParse(Manager.Connected_Veltevex_Session.ConnectedUser.Body.DealerNumber.ToString(), out int dealerID);
+                int.TryParse(Manager.Connected_Mtd_Session.ConnectedUser.Body.DealerNumber.ToString(), out int dealerID);
                 Result.ProcessDetails.AppStatisticsData.DealerID = dealerID;
-                int.TryParse(Manager.Connected_Veltevex_Session.ConnectedUser.Body.UserId, out int userId);
+                int.TryParse(Manager.Connected_Mtd_Session.ConnectedUser.Body.UserId, out int userId);
                 Result.ProcessDetails.AppStatisticsData.UserID = userId;
                 Result.ProcessDetails.AppStatisticsData.Region = GlobalizationPreferences.HomeGeographicRegion;
                 Result.ProcessDetails.AppStatisticsData.UserName = Manager.UserInfo.Email;
@@ -263,7 +263,7 @@ namespace Server.Workflows.RobotWorkflows
                     if (DialogsUserButton == DialogsUserButton.Yes)
                     {
                         WriteToLog("BLE programming denied by the user.");
-                        Result.Error = ProgrammingResult.Errors.ProgrammingBLEDenied;
+                        Result.Error = ProgrammingResult.Errors.BLEProgrammingDenied;
                     }
                 }
             }
@@ -285,7 +285,7 @@ namespace Server.Workflows.RobotWorkflows
             if (DialogsUserButton == DialogsUserButton.No)
             {
                 WriteToLog("Brick mode programming denied by the user.");
-                Result.Error = ProgrammingResult.Errors.ProgrammingBrickModeDenied;
+                Result.Error = ProgrammingResult.Errors.BrickModeDenied;
             }
             // Reached only on approval, because a "No" above has already aborted through
             // ThrowError.
@@ -295,48 +295,48 @@ namespace Server.Workflows.RobotWorkflows
             if (DialogsUserButton == DialogsUserButton.No)
             {
                 WriteToLog("Brick mode programming denied by the user.");
-                Result.Error = ProgrammingResult.Errors.ProgrammingBrickModeDenied;
+                Result.Error = ProgrammingResult.Errors.BrickModeDenied;
             }
 
-            List<string> robotTypes = new List<string>() { RobotType.Raven.GetDescription(), RobotType.Tracker.GetDescription() };
+            List<string> robotTypes = new List<string>() { RobotType.RK.GetDescription(), RobotType.RT.GetDescription() };
             string userSelection = GetUserSelection("Choose a platform.", robotTypes);
             if (string.IsNullOrEmpty(userSelection))
             {
                 WriteToLog("Brick mode programming denied by the user.");
-                Result.Error = ProgrammingResult.Errors.ProgrammingBrickModeDenied;
+                Result.Error = ProgrammingResult.Errors.BrickModeDenied;
             }
             List<string> ConnectionTypeList = new List<string>();
             // Lookup by description, so the list entries must match the enum descriptions exactly.
-            Result.RobotType = userSelection.GetEnumFromDescription<RobotType>();
+            Result.RobotType = Global.GetEnumFromDescription<RobotType>(userSelection);
             Result.ProcessDetails.AppStatisticsData.RobotType = Result.RobotType.GetHashCode();
             switch (Result.RobotType)
             {
-                case RobotType.Raven:
-                    ConnectionTypeList.Add(ConnectionType.RS232.GetDescription());
+                case RobotType.RK:
+                    ConnectionTypeList.Add(ConnectionType.Serial_port.GetDescription());
                     ConnectionTypeList.Add(ConnectionType.BLE.GetDescription());
                     break;
-                case RobotType.Tracker:
-                    ConnectionTypeList.Add(ConnectionType.TCP.GetDescription());
+                case RobotType.RT:
+                    ConnectionTypeList.Add(ConnectionType.Http_client.GetDescription());
                     ConnectionTypeList.Add(ConnectionType.BLE.GetDescription());
                     break;
                 default:
                     WriteToLog("Unsupported robot type = " + WorkflowArgs.RobotInfo.RobotType.ToString());
-                    Result.Error = ProgrammingResult.Errors.RobotTypeNotSupported;
+                    Result.Error = ProgrammingResult.Errors.UnsupportedRobot;
                     break;
             }
             userSelection = GetUserSelection("Choose the type of connection.", ConnectionTypeList);
             if (string.IsNullOrEmpty(userSelection))
             {
                 WriteToLog("Brick mode programming denied by the user.");
-                Result.Error = ProgrammingResult.Errors.ProgrammingBrickModeDenied;
+                Result.Error = ProgrammingResult.Errors.BrickModeDenied;
             }
-            Result.ConnectionType = userSelection.GetEnumFromDescription<ConnectionType>();
+            Result.ConnectionType = Global.GetEnumFromDescription<ConnectionType>(userSelection);
             Result.ProcessDetails.AppStatisticsData.ConnectionType = Result.ConnectionType.GetHashCode();
             string portsSelelction = "";
             switch (Result.ConnectionType)
             {
-                case ConnectionType.RS232:
-                case ConnectionType.TCP:
+                case ConnectionType.Serial_port:
+                case ConnectionType.Http_client:
                     portsSelelction = "Choose a port.";
                     break;
                 case ConnectionType.BLE:
@@ -344,7 +344,7 @@ namespace Server.Workflows.RobotWorkflows
                     break;
                 default:
                     WriteToLog("Unsupported Connection type = " + Result.ConnectionType.ToString());
-                    Result.Error = ProgrammingResult.Errors.ConnectionTypeNotSupported;
+                    Result.Error = ProgrammingResult.Errors.UnsupportedConnectionType;
                     break;
             }
             // The connection type is set before listing ports so that the right device is
@@ -355,25 +355,25 @@ namespace Server.Workflows.RobotWorkflows
             if (string.IsNullOrEmpty(userSelection))
             {
                 WriteToLog("Brick mode programming denied by the user.");
-                Result.Error = ProgrammingResult.Errors.ProgrammingBrickModeDenied;
+                Result.Error = ProgrammingResult.Errors.BrickModeDenied;
             }
             Result.PortName = userSelection;
             if (string.IsNullOrEmpty(Result.PortName))
             {
                 WriteToLog("Port " + Result.PortName + " is not available");
-                Result.Error = ProgrammingResult.Errors.UnvailablePort;
+                Result.Error = ProgrammingResult.Errors.PortNotAvailable;
             }
             switch (Result.RobotType)
             {
-                case RobotType.Raven:
+                case RobotType.RK:
                     WorkflowArgs.RobotAPI = new RkAPI(Result.ConnectionType, Result.PortName);
                     break;
-                case RobotType.Tracker:
+                case RobotType.RT:
                     WorkflowArgs.RobotAPI = new RtAPI(Result.ConnectionType, Result.PortName);
                     break;
                 default:
                     WriteToLog("Unsupported robot type = " + WorkflowArgs.RobotInfo.RobotType.ToString());
-                    Result.Error = ProgrammingResult.Errors.RobotTypeNotSupported;
+                    Result.Error = ProgrammingResult.Errors.UnsupportedRobot;
                     break;
             }
 
@@ -420,7 +420,7 @@ namespace Server.Workflows.RobotWorkflows
                 WriteToLog("SW update not required.");
                 // "Not required" also uses the Error path, so an up-to-date robot ends the run
                 // here.
-                Result.Error = ProgrammingResult.Errors.CheckForSWUpdateNotRequired;
+                Result.Error = ProgrammingResult.Errors.UpToDate;
             }
 
             Result.ProcessDetails.ManualProgramming = WorkflowArgs.Result.SoftwareVersion.Manual;
@@ -432,7 +432,7 @@ namespace Server.Workflows.RobotWorkflows
                 if (DialogsUserButton == DialogsUserButton.No)
                 {
                     WriteToLog("Programming a new version denied by the user.");
-                    Result.Error = ProgrammingResult.Errors.ProgrammingNewVersionDeny;
+                    Result.Error = ProgrammingResult.Errors.ProgrammingRejected;
                 }
             }
 
@@ -451,7 +451,7 @@ namespace Server.Workflows.RobotWorkflows
             if (DialogsUserButton == DialogsUserButton.No)
             {
                 WriteToLog("Save setting denied by the user.");
-                Result.Error = ProgrammingResult.Errors.GetUserSettingsDenied;
+                Result.Error = ProgrammingResult.Errors.SaveSettingsDenied;
             }
 
             Result.GetUserSettingsResult = await GetUserSettingsWorkflow.Execute(CancellationToken, WorkflowArgs.RobotAPI, WorkflowArgs.RobotInfo.RobotType);
@@ -467,7 +467,7 @@ namespace Server.Workflows.RobotWorkflows
                 {
                     WriteToLog("The user stop the process.");
                     Result.GetUserSettingsError = Result.GetUserSettingsResult.Error;
-                    Result.Error = ProgrammingResult.Errors.GetUserSettingsNotSucceck;
+                    Result.Error = ProgrammingResult.Errors.GetUserSettingsFail;
                 }
             }
 
@@ -478,9 +478,9 @@ namespace Server.Workflows.RobotWorkflows
         {
             if (!StartStage(ProgrammingResult.ProcessStages.Programming)) return;
 
-            // Clears PrepareProgramming so the programming activity runs that sub-stage again
-            // instead of skipping it.
-            WorkflowArgs.Result.ClearProcessStages(ProgrammingResult.ProcessStages.PrepareProgramming);
+            // Clears CheckAvailablePort onwards so the programming activity runs its sub-stages
+            // again instead of skipping them.
+            WorkflowArgs.Result.ClearProcessStages(ProgrammingResult.ProcessStages.CheckAvailablePort);
             WorkflowArgs.ThrowExeptions = true;
             // Replaces Result with the activity's result; the ThrowError handler stays attached to
             // the old object, so later Error assignments on the new one do not go through that
@@ -506,7 +506,7 @@ namespace Server.Workflows.RobotWorkflows
             if (!await Manager.Wait_for_robot_response(false, 30000, CancellationToken))
             {
                 WriteToLog("the robot is not Responding.");
-                Result.Error = ProgrammingResult.Errors.RobotDidNoReponse;
+                Result.Error = ProgrammingResult.Errors.RobotNotResponding;
             }
             StageEnd(ProgrammingResult.ProcessStages.FactoryDefault);
         }
@@ -515,8 +515,8 @@ namespace Server.Workflows.RobotWorkflows
         {
             if (!StartStage(ProgrammingResult.ProcessStages.SetDateTime)) return;
 
-            // Only Raven robots get their clock set; a failure is logged and does not abort.
-            if (WorkflowArgs.RobotInfo.RobotType == RobotType.Raven)
+            // Only RK robots get their clock set; a failure is logged and does not abort.
+            if (WorkflowArgs.RobotInfo.RobotType == RobotType.RK)
             {
                 Result.ProcessDetails.SetDateTimeSuccess = WorkflowArgs.RobotAPI.Set_robot_date_time(DateTime.Now, true);
 

@@ -68,7 +68,7 @@ namespace Server.Workflows.RobotWorkflows
 
 					// Setting Error here raises PropertyChanged again only if the handler is still
 					// attached. The handler detaches itself after its first throw.
-					Result.Error = UserSettingsResult.Errors.Cancelled;
+					Result.Error = UserSettingsResult.Errors.Canceled;
 				}
 				catch (WorkflowAbortException wae)
 				{
@@ -130,7 +130,7 @@ namespace Server.Workflows.RobotWorkflows
             if (!Result.UserSettings.Success())
             {
                 Logger.Log.Info("Set user settings failed");
-                Result.Error = UserSettingsResult.Errors.SetUserSettingsFailure;
+                Result.Error = UserSettingsResult.Errors.UserSettingsFailed;
             }
         }
 
@@ -181,7 +181,7 @@ namespace Server.Workflows.RobotWorkflows
             if (!await Manager.Wait_for_robot_response(false, 20000, CancellationToken))
             {
                 Logger.Log.Info("Robot Responding Failed");
-                Result.Error = UserSettingsResult.Errors.NotResponding;
+                Result.Error = UserSettingsResult.Errors.WaitForRobotFailed;
             }
         }
     }

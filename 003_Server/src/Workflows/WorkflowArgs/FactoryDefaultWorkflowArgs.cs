@@ -1,3 +1,4 @@
+using Infra;
 using Infra.RobotObjects;
 using Infra.Workflows;
 using System.Threading;
