@@ -6,7 +6,7 @@ using Server.Interfaces;
 using Zebra.Sdk.Comm;
 using Zebra.Sdk.Printer;
 using Zebra.Sdk.Printer.Discovery;
-using Server.GlobalVariables;
+using static Server.GlobalVariables;
 
 namespace LabelPrinter
 {

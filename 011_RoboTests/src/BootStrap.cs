@@ -1,6 +1,7 @@
 using System.Reflection;
 using Infra.Helpers;
 using log4net;
+using MtdDownloadOperations;
 using SolnoTo;
 using DatabaseAccessors = Server.DatabaseAccessors;
 using Logger = Server.Logger;
@@ -98,7 +99,7 @@ namespace RoboTests
 			// Example: Client "A" and Project "B" give the owner "A (B)".
 			var owner = $"{Infra.GlobalVariables.ClientData.Client} ({Infra.GlobalVariables.ClientData.Project})";
 			Server.Manager.Connected_Mtd_Session =
-				new MtdCredentials(Logger.Log, new CusomerTag() { ApplicationOwner = owner, ApplicationType = DTO.ClientType.Argus });
+				new MtdCredentials(Logger.Log, new CusomerTag() { ApplicationOwner = owner, ApplicationType = DTO.ClientType.Robotests });
 			// Depends on CurrentUser, which Run assigns first.
 			Server.Manager.Connected_Mtd_Session.AppPersonal.ProfileForRestart =
 				Infra.GlobalVariables.ClientData.User.CurrentUser;

@@ -9,7 +9,7 @@ namespace RoboTests.Tests
     public class WebAPIAccessTests
     {
         // RESTAccessor reads its base address once, so all its tests share one server.
-        static readonly LocalHttpServer Server = new LocalHttpServer();
+        internal static readonly LocalHttpServer Server = new LocalHttpServer();
 
         static WebAPIAccessTests()
         {

@@ -83,9 +83,9 @@ namespace RoboTests.ViewModels
       SetCasterPWMCommand = new RelayCommand(SetCasterPWM);
 
       // Defaults shown in the view; they reach the rig only when ChangeLawmSettings runs.
-      SelectedGardenType = ATEGardenType.Single;
-      SelectedGardenLength = ATEGardenLength.Garden50;
-      SelectedWireThickness = ATEWireThickness.Liner;
+      SelectedGardenType = ATEGardenType.A;
+      SelectedGardenLength = ATEGardenLength.Five_hundred_meter;
+      SelectedWireThickness = ATEWireThickness.One_ohm;
       CasterPWM = 0;
     }
 
@@ -93,19 +93,19 @@ namespace RoboTests.ViewModels
     {
       // Charge in and out drive the CobotLifter piston, the same piston the cobot one-time setup
       // switches.
-      AteAPI.PneumaticPistons pneumatic_piston = AteAPI.PneumaticPistons.CobotLifter;
+      AteAPI.PneumaticPistons pneumatic_piston = AteAPI.PneumaticPistons.Pneumatic_pistons_6;
       Server.Manager.Switch_pneumatic_pistons(ATE, pneumatic_piston, true);
     }
 
     private void ChargeOut()
     {
-      var pneumatic_piston = AteAPI.PneumaticPistons.CobotLifter;
+      var pneumatic_piston = AteAPI.PneumaticPistons.Pneumatic_pistons_6;
       Server.Manager.Switch_pneumatic_pistons(ATE, pneumatic_piston, false);
     }
 
     private async void BSReset()
     {
-      await Server.Manager.ATEBSReset(ATE, AteAPI.HighAmperRelays.MotorPower, 1000, true);
+      await Server.Manager.ATEBSReset(ATE, AteAPI.HighAmperRelays.Relay_5, 1000, true);
     }
 
     /// <summary>
@@ -114,13 +114,13 @@ namespace RoboTests.ViewModels
     /// </summary>
     private async void LiftUp()
     {
-      AteAPI.PneumaticPistons pneumatic_piston = AteAPI.PneumaticPistons.RobotLifter;
+      AteAPI.PneumaticPistons pneumatic_piston = AteAPI.PneumaticPistons.Pneumatic_pistons_5;
       Server.Manager.Switch_pneumatic_pistons(ATE, pneumatic_piston, true);
     }
 
     private async void LiftDown()
     {
-      AteAPI.PneumaticPistons pneumatic_piston = AteAPI.PneumaticPistons.RobotLifter;
+      AteAPI.PneumaticPistons pneumatic_piston = AteAPI.PneumaticPistons.Pneumatic_pistons_5;
       Server.Manager.Switch_pneumatic_pistons(ATE, pneumatic_piston, false);
     }
 
@@ -131,7 +131,7 @@ namespace RoboTests.ViewModels
 
     private async void BSSelect(bool open)
     {
-      AteAPI.PneumaticPistons pneumatic_piston = AteAPI.PneumaticPistons.BollardSensor;
+      AteAPI.PneumaticPistons pneumatic_piston = AteAPI.PneumaticPistons.Pneumatic_pistons_4;
       // The bound command parameter decides the state: true switches the bollard sensor piston on,
       // false switches it off.
       Server.Manager.Switch_pneumatic_pistons(ATE, pneumatic_piston, open);

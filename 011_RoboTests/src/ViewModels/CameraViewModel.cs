@@ -1,3 +1,4 @@
+using Infra;
 using System.Linq;
 using System.Windows.Controls;
 

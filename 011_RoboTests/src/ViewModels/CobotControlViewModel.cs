@@ -109,7 +109,7 @@ namespace RoboTests.ViewModels
 
     private async void OneTimeSetupHandler()
     {
-      var pneumatic_piston = AteAPI.PneumaticPistons.CobotLifter;
+      var pneumatic_piston = AteAPI.PneumaticPistons.Pneumatic_pistons_6;
 
       // The lifter is switched on before the program starts and off only after the awaited program
       // returns.

@@ -1,3 +1,4 @@
+using Infra;
 using System;
 using System.IO;
 using System.Linq;

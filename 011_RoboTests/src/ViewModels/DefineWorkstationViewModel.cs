@@ -1,3 +1,4 @@
+using Infra;
 using GalaSoft.MvvmLight.CommandWpf;
 using DTO;
 using DTO.Read;
@@ -19,8 +20,8 @@ namespace RoboTests.ViewModels
     public RelayCommand FindWorkstationsCommand { get; set; }
     public RelayCommand AttachMachineCommand { get; set; }
     private ICollectionView _filteredStationsView;
-    private WorkStationType _workstationTypeFilter = WorkStationType.WorkStationType_Normal;
-    private WorkStationGroups _workstationGroupFilter = WorkStationGroups.WorkStationGroup_FirstSlot;
+    private WorkStationType _workstationTypeFilter = WorkStationType.NotSet;
+    private WorkStationGroups _workstationGroupFilter = WorkStationGroups.NotSet;
 
     public WorkStationType WorkstationTypeFilter
     {
@@ -81,7 +82,7 @@ namespace RoboTests.ViewModels
       // With no selection the command does nothing and shows no message.
       if (SelectedItem != null)
       {
-        ServiceResponse<int> detachResponse;
+        WebAPIAccess.ServiceResponse<int> detachResponse;
         detachResponse = RESTAccessor.AttachWorkStation(SelectedItem.WorkStationId,MachineName);
         if (detachResponse.Success)
         {

@@ -1,3 +1,4 @@
+using Infra;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Infra.Testing;

@@ -152,7 +152,7 @@ namespace UIResources.Services
                 popupVM.StartTimeOut(async () =>
                 {
                     popupVM.StopTimeOut();
-                    result = InteractionTypeEnum.Timeout;
+                    result = InteractionTypeEnum.TimeOut;
 
                     autolResetEvent.Set();
                     timeOutHandler?.Invoke();
@@ -495,7 +495,7 @@ namespace UIResources.Services
                 popupVM.StartTimeOut(async () =>
                 {
                     popupVM.StopTimeOut();
-                    result = InteractionTypeEnum.Timeout;
+                    result = InteractionTypeEnum.TimeOut;
 
                     autolResetEvent.Set();
                     if (!block)

@@ -11,7 +11,7 @@ using Server;
 using static Server.Manager;
 using System.Windows.Navigation;
 using Infra;
-using Server.Logger;
+using static Server.Logger;
 using Infra.Events;
 using Infra.Helpers;
 using Server.Scheduler;
@@ -60,7 +60,7 @@ namespace UIResources.UserControls
             registeredUser.ExpireDate = expire.ToString();
             registeredUser.ApplicationKind = serverUser.UserType.ToString();
                        
-            Connected_Veltevex_Session.SaveToRegistry(registeredUser);
+            Connected_Mtd_Session.SaveToRegistry(registeredUser);
         }
 
         #endregion
@@ -93,20 +93,20 @@ namespace UIResources.UserControls
 
             var aa = new VisibilitySelector();
             Dictionary<string, bool> vis_mapper = null;
-            if(Connected_Veltevex_Session.AppPersonal.ProfileForRestart != UserType.User)
+            if(Connected_Mtd_Session.AppPersonal.ProfileForRestart != UserType.User)
             {
-                vis_mapper = aa.GenerateProfile(Connected_Veltevex_Session.AppPersonal.ProfileForRestart);
-                Manager.User_type = Connected_Veltevex_Session.AppPersonal.ProfileForRestart;
+                vis_mapper = aa.GenerateProfile(Connected_Mtd_Session.AppPersonal.ProfileForRestart);
+                Manager.User_type = Connected_Mtd_Session.AppPersonal.ProfileForRestart;
 
-                if((Connected_Veltevex_Session.AppPersonal.ProfileForRestart == UserType.Admin && Connected_Veltevex_Session.ConnectedUser.UserType > UserType.Admin)
-                    || ((Connected_Veltevex_Session.AppPersonal.ProfileForRestart == UserType.Shift_Manager || Connected_Veltevex_Session.AppPersonal.ProfileForRestart == UserType.Operator) && Connected_Veltevex_Session.ConnectedUser.UserType > UserType.Shift_Manager))
+                if((Connected_Mtd_Session.AppPersonal.ProfileForRestart == UserType.Admin && Connected_Mtd_Session.ConnectedUser.UserType > UserType.Admin)
+                    || ((Connected_Mtd_Session.AppPersonal.ProfileForRestart == UserType.Shift_Manager || Connected_Mtd_Session.AppPersonal.ProfileForRestart == UserType.Operator) && Connected_Mtd_Session.ConnectedUser.UserType > UserType.Shift_Manager))
                 {
                     vis_mapper["ChangeAccount"] = true;
                 }
             }
             else
             {
-                vis_mapper = aa.GenerateProfile(Connected_Veltevex_Session.ConnectedUser.UserType);
+                vis_mapper = aa.GenerateProfile(Connected_Mtd_Session.ConnectedUser.UserType);
                 Manager.User_type = veltevexUser.UserType;
             }
 
@@ -131,7 +131,7 @@ namespace UIResources.UserControls
 
         private  void bg()
         {
-            var registered_user = Manager.Connected_Veltevex_Session.Activaited();
+            var registered_user = Manager.Connected_Mtd_Session.Activaited();
 
             if (registered_user == null)
             {
@@ -140,18 +140,18 @@ namespace UIResources.UserControls
                 return;
             }
           
-            var veltevex_user = Connected_Veltevex_Session.Connect(registered_user);
+            var veltevex_user = Connected_Mtd_Session.Connect(registered_user);
           
             if(veltevex_user != null)
             {
                 if (veltevex_user.Success)
                 {
                     SaveToRegistry(registered_user, veltevex_user);
-                    GlobalVariables.ClientData.User.MaxPermissionUser = veltevex_user.UserType;
+                    Infra.GlobalVariables.ClientData.User.MaxPermissionUser = veltevex_user.UserType;
                     if (veltevex_user.UserType != UserType.User)
-                        GlobalVariables.ClientData.User.ElapsedDays = veltevex_user.ExpireInDays;
-                    if (GlobalVariables.ClientData.User.CurrentUser == UserType.User || GlobalVariables.ClientData.User.CurrentUser > GlobalVariables.ClientData.User.MaxPermissionUser)
-                        GlobalVariables.ClientData.User.CurrentUser = GlobalVariables.ClientData.User.MaxPermissionUser;
+                        Infra.GlobalVariables.ClientData.User.ElapsedDays = veltevex_user.ExpireInDays;
+                    if (Infra.GlobalVariables.ClientData.User.CurrentUser == UserType.User || Infra.GlobalVariables.ClientData.User.CurrentUser > Infra.GlobalVariables.ClientData.User.MaxPermissionUser)
+                        Infra.GlobalVariables.ClientData.User.CurrentUser = Infra.GlobalVariables.ClientData.User.MaxPermissionUser;
                     EventManager.AppInfoEventAggregator.GetEvent<StatusEvent>().Publish(new StatusEventArgs(null));
                     ShowMainWindow(veltevex_user);
                 }
@@ -171,8 +171,8 @@ namespace UIResources.UserControls
                 if(prev > DateTime.Now)
                 {
                     Log.Fatal($"{registered_user} allowed to work offline until {prev}!");
-                    LogInResponse user = registered_user.ToOfflineCustomer(Connected_Veltevex_Session);
-                    Connected_Veltevex_Session.ConnectedUser = user;
+                    LogInResponse user = registered_user.ToOfflineCustomer(Connected_Mtd_Session);
+                    Connected_Mtd_Session.ConnectedUser = user;
                     ShowMainWindow(user);
                 }
                   

@@ -1,0 +1,39 @@
+using System.Windows;
+using Infra;
+using Infra.Information;
+using RoboTests.ViewModels;
+using Server;
+
+namespace RoboTests
+{
+    /// <summary>
+    /// The station's main window, opened by the splash page once the operator is signed in. It
+    /// brings up the devices kept on this machine and the client, then gives each view its view
+    /// model; device views get the device the Manager holds.
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+            Server.GlobalVariables.UserIntrcationService = new UIResources.Services.UserInteractionService(Interaction);
+            Testing.LabelPrinter = new LabelPrinter.ZebraPrinterAPI();
+
+            foreach (var device in new ViewModelBase().GetLocalDevices())
+                Manager.Add_new_device(device.DeviceType, device.ConnectionType, device.RobotType, device.Port, device);
+            Manager.Client_up();
+
+            TestProperties.DataContext = new TestPropertiesViewModel();
+            TestResultView.DataContext = new TestResultViewViewModel();
+            ResultDetail.DataContext = new ResultDetailViewModel();
+            GeneralInfo.DataContext = new GeneralInfoViewModel();
+            Debug.DataContext = new DebugViewModel();
+            DefineWorkstation.DataContext = new DefineWorkstationViewModel();
+            RobotControl.DataContext = new RobotControlViewModel(Manager.Devices[(int)DeviceType.Robot]?.TestDevice);
+            ATEControl.DataContext = new ATEControlViewModel(Manager.Devices[(int)DeviceType.Ate]?.TestDevice);
+            CobotControl.DataContext = new CobotControlViewModel(Manager.Devices[(int)DeviceType.Cobot]?.TestDevice);
+            MultimeterControl.DataContext = new MultimeterControlViewModel(Manager.Devices[(int)DeviceType.Mulitimeter]?.TestDevice);
+            Camera.DataContext = new CameraViewModel(MachineInfo.PrimaryCameraName);
+        }
+    }
+}

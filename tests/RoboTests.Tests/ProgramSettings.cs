@@ -1,0 +1,26 @@
+using System.Configuration;
+using Infra.Helpers;
+using Xunit;
+
+// The program keeps its settings and logger in static state, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RoboTests.Tests
+{
+    /// <summary>
+    /// Fills the program's settings from the program's App.config (the test assembly's config), as
+    /// ConfigurationHelper.Init does on Windows; Mono's System.Configuration lacks the member Init
+    /// reads them through.
+    /// </summary>
+    internal static class ProgramSettings
+    {
+        public static void Load()
+        {
+            foreach (var key in ConfigurationManager.AppSettings.AllKeys)
+                if (!ConfigurationHelper.AppSettings.ContainsKey(key))
+                    ConfigurationHelper.InsertConfigValue(key, ConfigurationManager.AppSettings[key]);
+            if (Server.Logger.Log == null)
+                Server.Logger.Log = log4net.LogManager.GetLogger(typeof(ProgramSettings));
+        }
+    }
+}
