@@ -724,7 +724,7 @@ namespace Server
                                     switch (command.TestDevice.TestDeviceType)
                                     {
                                         case DeviceType.Robot:
-                                        case DeviceType.Robot2:
+                                        case DeviceType.cPand:
                                             // The API message id is turned into a function name,
                                             // and the name selects how the sample is read.
                                             var functionName = Manager.Get_api_message_id(command.ApimessageId, command.TestDevice.TestDeviceType, null);
@@ -1098,7 +1098,7 @@ namespace Server
                                             }
                                             functionHadle = null;
                                             break;
-                                        case DeviceType.Docking_station:
+                                        case DeviceType.Datalogic:
 
                                             var functionGetBarcode = Manager.Get_api_message_id(command.ApimessageId, command.TestDevice.TestDeviceType, null);
                                             // Only "Miscellaneous" sets a value. Other functions

@@ -630,7 +630,7 @@ namespace Server
                             switch (command.TestDevice.TestDeviceType)
                             {
                                 case DeviceType.Robot:
-                                case DeviceType.Robot2:
+                                case DeviceType.Jig1:
 
                                     string device_api_message_id = Manager.Get_api_message_id(command.ApimessageId,command.TestDevice.TestDeviceType);
                                     switch (device_api_message_id)
@@ -1106,7 +1106,7 @@ namespace Server
 
                                     break;
 
-                                case DeviceType.Docking_station:
+                                case DeviceType.Pt1Cover:
                                     string cover_api_message = Manager.Get_api_message_id(command.ApimessageId, command.TestDevice.TestDeviceType);
                                     if (cover_api_message == "Miscellaneous")
                                         command.AckRecived = Manager.Miscellaneous_send(command.TestDevice, command.ApimessageType, command.CommandParametersByte, true, command.ResponseTimeout);

@@ -246,6 +246,10 @@ namespace Infra
         Miscellaneous,
         PeriPcb,
         Odrive,
+        Jig1,
+        Pt1Cover,
+        cPand,
+        Datalogic,
     }
 
     /// <summary>
