@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Windows;
 using Infra;
 using Infra.Information;
@@ -8,8 +9,8 @@ namespace RoboTests
 {
     /// <summary>
     /// The station's main window, opened by the splash page once the operator is signed in. It
-    /// brings up the devices kept on this machine and the client, then gives each view its view
-    /// model; device views get the device the Manager holds.
+    /// brings up the devices kept on this machine, gives each view its view model (device views
+    /// get the device the Manager holds), then brings up the client.
     /// </summary>
     public partial class MainWindow : Window
     {
@@ -21,11 +22,12 @@ namespace RoboTests
 
             foreach (var device in new ViewModelBase().GetLocalDevices())
                 Manager.Add_new_device(device.DeviceType, device.ConnectionType, device.RobotType, device.Port, device);
-            Manager.Client_up();
 
             TestProperties.DataContext = new TestPropertiesViewModel();
             TestResultView.DataContext = new TestResultViewViewModel();
-            ResultDetail.DataContext = new ResultDetailViewModel();
+            var resultDetail = new ResultDetailViewModel();
+            resultDetail.Init();
+            ResultDetail.DataContext = resultDetail;
             GeneralInfo.DataContext = new GeneralInfoViewModel();
             Debug.DataContext = new DebugViewModel();
             DefineWorkstation.DataContext = new DefineWorkstationViewModel();
@@ -34,6 +36,10 @@ namespace RoboTests
             CobotControl.DataContext = new CobotControlViewModel(Manager.Devices[(int)DeviceType.Cobot]?.TestDevice);
             MultimeterControl.DataContext = new MultimeterControlViewModel(Manager.Devices[(int)DeviceType.Mulitimeter]?.TestDevice);
             Camera.DataContext = new CameraViewModel(MachineInfo.PrimaryCameraName);
+
+            // After the view models subscribe, so they get the data events; off the UI thread, as
+            // it tests the connections to the servers.
+            Task.Run(Manager.Client_up);
         }
     }
 }
