@@ -64,6 +64,8 @@ namespace RoboTests
 			DatabaseAccessors.InitCommonRemoteDatabaseAccessors();
 			DatabaseAccessors.InitClientRemoteDatabaseAccessors(null);
 			DatabaseAccessors.InitStatisticsDatabaseAccessors();
+			DatabaseAccessors.InitSWGeneralDatabaseAccessors();
+			DatabaseAccessors.InitDataHistoryDatabaseAccessors();
 			DatabaseAccessors.InitAutomationDocumentDatabaseAccessors();
 			DatabaseAccessors.InitDocumentDataBaseAPI();
 		}

@@ -42,6 +42,7 @@ namespace RoboTests.Tests
 
             Assert.Equal("Private", Assert.Single(DataStore.PrivateTestList).Name);
             Assert.NotNull(DatabaseAccessors.DocumentDataBaseAPI);
+            Assert.NotNull(DatabaseAccessors.DataHistoryDataBaseAPI);
             Assert.Equal(17, DataStore.TablesToBalance.Count);
             Assert.NotNull(Manager.Connected_Mtd_Session);
             Assert.Equal(DTO.ClientType.Robotests, Infra.GlobalVariables.ClientData.Client);
