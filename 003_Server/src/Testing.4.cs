@@ -1320,10 +1320,10 @@ namespace Server
                                                 case CobotAPI.ApiMessageId.PerformProgram:
                                                 case CobotAPI.ApiMessageId.OverrideSpeed:
                                                 case CobotAPI.ApiMessageId.ExecuteProgram:
-                                                    // Waits for the program to end. Only Idle counts as
-                                                    // success.
+                                                    // Waits for the program to end. Only OperationFinished
+                                                    // counts as success.
                                                     cobotOperationState = await Manager.Cobot_api.ProgramFinshed(command.TestCommandParams[i].SamplingTimeout.Value);
-                                                    var success = cobotOperationState == CobotOperationState.Idle;
+                                                    var success = cobotOperationState == CobotOperationState.OperationFinished;
                                                     command.TestCommandParams[i].TestResult.SetValue(success);
                                                     if (!success)
                                                     {

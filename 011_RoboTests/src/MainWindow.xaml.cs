@@ -17,6 +17,7 @@ namespace RoboTests
         public MainWindow()
         {
             InitializeComponent();
+            Manager.UserInfo = new SolnoTo.ConnectedMtdUserInfo(Manager.Connected_Mtd_Session);
             Server.GlobalVariables.UserIntrcationService = new UIResources.Services.UserInteractionService(Interaction);
             Testing.LabelPrinter = new LabelPrinter.ZebraPrinterAPI();
 
