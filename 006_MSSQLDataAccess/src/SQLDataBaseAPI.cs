@@ -358,8 +358,9 @@ namespace MSSQLDataAccess
         /// </summary>
         /// <param name="queryString"> Query row which will be used </param>
         /// <param name="timeout"> Timeout connection </param>
+        /// <param name="parameters"> Values of the query's @ parameters, by name </param>
         /// <returns> Data Table </returns>
-        public DataTable SendQuery(string queryString, int timeout = 240)
+        public DataTable SendQuery(string queryString, int timeout = 240, Dictionary<string, object> parameters = null)
         {
             ConnectionObject connObj = null;
             DataTable table = null;
@@ -367,6 +368,9 @@ namespace MSSQLDataAccess
             {
                 connObj = Connect();
                 connObj.DataAdapter.SelectCommand.CommandText = queryString;
+                if (parameters != null)
+                    foreach (var parameter in parameters)
+                        connObj.DataAdapter.SelectCommand.Parameters.AddWithValue(parameter.Key, parameter.Value);
                 connObj.DataAdapter.SelectCommand.CommandTimeout = timeout;
                 connObj.SetDataTable();
                 table = connObj.DataTable.Copy();

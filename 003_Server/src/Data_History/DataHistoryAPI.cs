@@ -44,8 +44,8 @@ namespace Server.Data_History
         public void Get_robot_operations(int operation_count = -1)
         {
             string count = operation_count == -1 ? "" : string.Format("TOP ({0})", operation_count);
-            string serial_number = (Robot_serial_number ?? string.Empty).Replace("'", "''");
-            DataTable dt = DatabaseAccessors.DataHistoryDataBaseAPI.SendQuery("SELECT " + count + " * FROM " + Operation_data_final_table_name + " Where [Robot Serial Number]= '" + serial_number + "' Order By [Operation Id] DESC", 30);
+            DataTable dt = DatabaseAccessors.DataHistoryDataBaseAPI.SendQuery("SELECT " + count + " * FROM " + Operation_data_final_table_name + " Where [Robot Serial Number] = @serial Order By [Operation Id] DESC", 30,
+                new Dictionary<string, object> { { "@serial", Robot_serial_number ?? string.Empty } });
             if (dt == null)
             {
                 Logger.Log.Warn("No data from DB loaded for table " + Operation_data_final_table_name + " ");

@@ -15,7 +15,7 @@ namespace Infra.Interfaces
         DataTable GetTable(string tableName, List<string> sortByColumnsName = null);
         bool RunQuery(string queryString);
         Dictionary<string, object> RunStoredProcedure(string procedure_name, Dictionary<string, object> parameters, List<string> outputs);
-        DataTable SendQuery(string queryString, int timeout = 240);
+        DataTable SendQuery(string queryString, int timeout = 240, Dictionary<string, object> parameters = null);
         void UpdateCellValue(string tableName, string columnName, string cellValue, List<string> columnIdName, List<string> rowId);
         bool IsConnected();
         int AddRow(string table_name, string[] columns, string[] values, bool convert_empty_to_null = true, bool avoid_duplicates = false, List<int> Keys_columns_ids = null);
