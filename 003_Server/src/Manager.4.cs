@@ -677,22 +677,15 @@ namespace Server
 
             InitTypes();
 
-            if (CommonDataBaseAPI.IsConnected())
+            if (Infra.GlobalVariables.ClientData.Client == ClientType.TestDesigner)
             {
-                if (Infra.GlobalVariables.ClientData.Client == ClientType.TestDesigner)
-                {
-                    SchedulerManager.Start("NewVersionCheckScheduler");
-                }
-                else
-                {
-                    //else any client should be notified once
-                    SchedulerManager.CallOnce("NewVersionCheckScheduler");
-                }
-
-
+                SchedulerManager.Start("NewVersionCheckScheduler");
             }
             else
-                Logger.Log.Info("Work online only");
+            {
+                //else any client should be notified once
+                SchedulerManager.CallOnce("NewVersionCheckScheduler");
+            }
 
             Logger.Log.InfoFormat("{0}:{1}  Version - {2}", Infra.GlobalVariables.ClientData.Client.ToString(), Infra.GlobalVariables.ClientData.Client, Infra.GlobalVariables.ClientData.Version);
 

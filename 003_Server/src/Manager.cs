@@ -218,7 +218,8 @@ namespace Server
             SchedulerManager.Add("RobotUserMessageScheduler", new RobotUserMessageScheduler(GlobalVariables.Robot_info, GetRobotUserMessage, 5000));
             SchedulerManager.Add("UserSettingsScheduler", 
                 new UserSettingsScheduler(Robot_api, GlobalVariables.Robot_info, GetUserSettingsWorkflow.Execute, 5000));
-            SchedulerManager.Add("BalanceLocalDatabaseScheduler", new BalanceWebAPIDataScheduler(20000));
+            SchedulerManager.Add("BalanceLocalDatabaseScheduler", new BalanceLocalDatabaseScheduler(20000));
+            SchedulerManager.Add("BalanceWebAPIDataScheduler", new BalanceWebAPIDataScheduler(20000));
             SchedulerManager.Add("UploadTestResultScheduler", new WebAPIUploadTestResultScheduler(10000));
             SchedulerManager.Add("NewVersionCheckScheduler", new WebAPIVersionCheckScheduler(120000));
             SchedulerManager.Add("CheckNewRobotSWScheduler", new CheckNewRobotSWScheduler(GlobalVariables.Robot_info, 1000));

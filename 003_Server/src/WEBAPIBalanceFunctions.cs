@@ -41,7 +41,17 @@ namespace Server
                     cfg.CreateMap<Bit, Infra.Testing.BIT>();
                     cfg.CreateMap<TestCommand, Infra.Testing.TestCommand>();
                     cfg.CreateMap<TestCommandParam, Infra.Testing.TestCommandParam>();
-                    cfg.CreateMap<ProductSWVersion, Infra.RobotObjects.SoftwareVersion>();
+                    // The controller's major and minor versions are its release and test ids; of the
+                    // monitor and the UI only the minor version is kept, the one the robot reports.
+                    cfg.CreateMap<ProductSWVersion, Infra.RobotObjects.SoftwareVersion>()
+                        .ForMember(dest => dest.SoftwareVersionName, x => x.MapFrom(src => src.Name))
+                        .ForMember(dest => dest.SoftwareVersionPath, x => x.MapFrom(src => src.DownloadLink))
+                        .ForMember(dest => dest.SoftwareVersionRelease, x => x.MapFrom(src => src.ControllerMajorVersion))
+                        .ForMember(dest => dest.SoftwareVersionTest, x => x.MapFrom(src => src.ControllerMinorVersion))
+                        .ForMember(dest => dest.MonitorVersion, x => x.MapFrom(src => src.MonitorMinorVersion))
+                        .ForMember(dest => dest.UIVersion, x => x.MapFrom(src => src.UiminorVersion))
+                        .ForMember(dest => dest.ControllerBootloaderVersion, x => x.MapFrom(src => src.ControllerBootVersion))
+                        .ForMember(dest => dest.UIBootloaderVersion, x => x.MapFrom(src => src.UibootVersion));
                     cfg.CreateMap<TestDevice, Infra.Testing.TestDevice>();
                 });
                 _objectMapper = new Mapper(config);
@@ -54,9 +64,9 @@ namespace Server
         /// <summary>
         /// Test devices are loaded before tests because each mapped test is initialised against
         /// DataStore.TestDeviceList. Any exception, including a failed request, is reported as
-        /// success with no data received from the server.
+        /// success with no data received from the server, and gives false.
         /// </summary>
-        public static void DataStoreInitTests()
+        public static bool DataStoreInitTests()
         {
             try
             {
@@ -99,17 +109,20 @@ namespace Server
                     else
                         SentDataStatusEvent(new DataStatusEventArgs(initd: true, isConnected: false, testResult: Manager.Connection_test(false)));
                 }
+                return true;
             }
             catch (Exception)
             {
                 SentDataStatusEvent(new DataStatusEventArgs(initd: true, isConnected: false, testResult: Manager.Connection_test(false)));
             }
+            return false;
         }
 
         /// <summary>
-        /// On success no status event is published. Only a failure announces anything.
+        /// On success no status event is published. Only a failure announces anything, and gives
+        /// false.
         /// </summary>
-        public static void DataStoreInitRobotSoftwareVersions()
+        public static bool DataStoreInitRobotSoftwareVersions()
         {
             try
             {
@@ -122,11 +135,13 @@ namespace Server
                     var socVersionObj = _objectMapper.Map<Infra.RobotObjects.SoftwareVersion>(socVersion);
                     DataStore.SoftwareVersions.Add(socVersionObj);
                 }
+                return true;
             }
             catch (Exception)
             {
                 SentDataStatusEvent(new DataStatusEventArgs(initd: true, isConnected: false, testResult: Manager.Connection_test(false)));
             }
+            return false;
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace RoboTests.Tests
                     "{\"CommandId\":10,\"TestDeviceId\":3,\"TestDevice\":{\"TestDeviceId\":3},\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"}]}]}");
             });
 
-            WEBAPIBalanceFunctions.DataStoreInitTests();
+            Assert.True(WEBAPIBalanceFunctions.DataStoreInitTests());
             answered.Wait();
 
             var device = Assert.Single(DataStore.TestDeviceList);
@@ -38,6 +38,37 @@ namespace RoboTests.Tests
             var command = test.TestCommands.Single(c => c.CommandId == 20);
             Assert.Same(device, command.TestDevice);
             Assert.Equal(9, command.CmdParamsDic[1]);
+        }
+
+        [Fact]
+        public void Software_versions_are_loaded_from_the_server_with_their_names_paths_and_versions()
+        {
+            ProgramSettings.RunInProgram(LoadSoftwareVersions);
+        }
+
+        static void LoadSoftwareVersions()
+        {
+            BootStrapTests.StartProgram();
+            var rest = WebAPIAccessTests.Server;
+            // A refused request gives false, so the balance scheduler keeps retrying.
+            var refused = rest.Answer(500, "{}");
+            Assert.False(WEBAPIBalanceFunctions.DataStoreInitTests());
+            refused.Wait();
+            refused = rest.Answer(500, "{}");
+            Assert.False(WEBAPIBalanceFunctions.DataStoreInitRobotSoftwareVersions());
+            refused.Wait();
+
+            var answered = rest.Answer(200, "{\"Success\":true,\"Data\":[{\"Name\":\"RK 3.12\",\"DownloadLink\":\"MTDSoftwareVersions/RK/RK_3_12.rks\"," +
+                "\"ControllerMajorVersion\":3,\"ControllerMinorVersion\":12,\"MonitorMajorVersion\":1,\"MonitorMinorVersion\":7," +
+                "\"UimajorVersion\":2,\"UiminorVersion\":9,\"ControllerBootVersion\":18,\"UibootVersion\":5}]}");
+            Assert.True(WEBAPIBalanceFunctions.DataStoreInitRobotSoftwareVersions());
+
+            Assert.Equal("/api/DataBase/GetLatestProductsVersions?clientType=Robotests", answered.Result);
+            var version = Assert.Single(DataStore.SoftwareVersions);
+            Assert.Equal("RK 3.12", version.SoftwareVersionName);
+            Assert.Equal("MTDSoftwareVersions/RK/RK_3_12.rks", version.SoftwareVersionPath);
+            Assert.Equal(new[] { 3, 12, 7, 9, 18, 5 }, new[] { version.SoftwareVersionRelease, version.SoftwareVersionTest,
+                version.MonitorVersion, version.UIVersion, version.ControllerBootloaderVersion, version.UIBootloaderVersion });
         }
     }
 }

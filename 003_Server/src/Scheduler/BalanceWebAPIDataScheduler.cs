@@ -23,11 +23,10 @@ namespace Server.Scheduler
             {
                 try
                 {
-                    WEBAPIBalanceFunctions.DataStoreInitTests();
-                    WEBAPIBalanceFunctions.DataStoreInitRobotSoftwareVersions();
-                    // Reached only when both loads succeed; on an exception the timer keeps
-                    // retrying.
-                    Stop();
+                    bool testsLoaded = WEBAPIBalanceFunctions.DataStoreInitTests();
+                    // Stops only when both loads succeed; otherwise the timer keeps retrying.
+                    if (WEBAPIBalanceFunctions.DataStoreInitRobotSoftwareVersions() && testsLoaded)
+                        Stop();
                 }
                 catch (DatabaseValidaionException ex)
                 {

@@ -72,6 +72,14 @@ namespace Server.Scheduler
                 }
             }
 
+            AnnounceNewVersion(lastVersion, resultLink, isMandatory, firstTime);
+        }
+
+        /// <summary>
+        /// Also announces the release that WebAPIVersionCheckScheduler reads from the REST server.
+        /// </summary>
+        internal static void AnnounceNewVersion(Version lastVersion, string resultLink, bool isMandatory, bool firstTime)
+        {
             // Any version that differs, older or newer, counts as an update.
             if(lastVersion != null && lastVersion != RegistryHelper.GetAppVersion())
             {

@@ -32,6 +32,7 @@ namespace Server.Scheduler
         /// </summary>
         public override void Start(int duetime = 0)
         {
+            FinishedAutoResetEvent.Reset();
             ThreadPool.QueueUserWorkItem((state) => { 
             Thread.Sleep(duetime);
             strReceived = ParamReceived = DefaultReceived = false;

@@ -101,9 +101,9 @@ namespace Server.Scheduler
 
     public virtual void Start(int duetime = 0)
     {
+      FinishedAutoResetEvent.Reset();
       ThreadPool.QueueUserWorkItem(s =>
       {
-        FinishedAutoResetEvent.Reset();
         Thread.Sleep(duetime);
         Timer.Enabled = true;
         Status = ScheduleStatus.Running;
@@ -149,10 +149,7 @@ namespace Server.Scheduler
       try
       {
         this.Start();
-        var time = this.Timer.Interval;
-        this.Timer.Interval = 0;
         this.Timer.AutoReset = false;
-        this.Timer.Interval = time;
       }
       catch
       {

@@ -29,6 +29,7 @@ namespace Server.Scheduler
         public const string RobotLastTenOperationSchedulerKey = "RobotLastTenOperationScheduler";
         public const string UserSettingsSchedulerKey = "UserSettingsScheduler";
         public const string BalanceLocalDatabaseSchedulerKey = "BalanceLocalDatabaseScheduler";
+        public const string BalanceWebAPIDataSchedulerKey = "BalanceWebAPIDataScheduler";
         public const string UploadTestResultSchedulerKey = "UploadTestResultScheduler";
         public const string NewVersionCheckSchedulerKey = "NewVersionCheckScheduler";
         public const string CheckNewRobotSWSchedulerKey = "CheckNewRobotSWScheduler";

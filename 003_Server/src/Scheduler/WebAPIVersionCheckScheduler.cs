@@ -1,8 +1,4 @@
 using System;
-using Infra.Events;
-using Infra.Events.General;
-using Infra.Helpers;
-using Server.Events.Notify;
 
 namespace Server.Scheduler
 {
@@ -10,8 +6,9 @@ namespace Server.Scheduler
     {
         /// <summary>
         /// Asks the Web API for the latest release of this client. A version other than the
-        /// installed one is announced: the first time through NewVersionAvailableEvent, later as a
-        /// note with an "Install." action, as NewVersionCheckScheduler does from the database.
+        /// installed one is announced as NewVersionCheckScheduler does from the database: the
+        /// first time the operator is asked to download and install it, later as a note with an
+        /// "Install." action.
         /// </summary>
         private void CheckNewVersion()
         {
@@ -21,17 +18,7 @@ namespace Server.Scheduler
 
             var client = response.Data;
             var lastVersion = new Version(client.MajorVersion, client.MinorVersion, client.BuildVersion, client.RevisionVersion);
-            if (lastVersion == RegistryHelper.GetAppVersion())
-                return;
-
-            if (firstTime)
-                EventManager.AppInfoEventAggregator.GetEvent<NewVersionAvailableEvent>()
-                    .Publish(new NewVersionAvailableEventArgs(lastVersion.ToString(), client.DownloadLink, client.IsMandatory));
-            else
-            {
-                string body = $"{Infra.GlobalVariables.ClientData.Client}({Infra.GlobalVariables.ClientData.Project}).{lastVersion} avaliable!";
-                Manager.EventAggregator.GetEvent<AddWittedNoteEvent>().Publish(new AddWittedNoteEvent(body, false, true, "Install.", ""));
-            }
+            NewVersionCheckScheduler.AnnounceNewVersion(lastVersion, client.DownloadLink, client.IsMandatory, firstTime);
         }
     }
 }

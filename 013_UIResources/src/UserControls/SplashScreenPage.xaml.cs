@@ -114,6 +114,8 @@ namespace UIResources.UserControls
 
                 SchedulerManager.Start("BalanceLocalDatabaseScheduler", 0);
                 SchedulerManager.WaitForFinish("BalanceLocalDatabaseScheduler", 20000);
+                SchedulerManager.Start("BalanceWebAPIDataScheduler", 0);
+                SchedulerManager.WaitForFinish("BalanceWebAPIDataScheduler", 20000);
                                 
                 EventManager.AppInfoEventAggregator.GetEvent<StatusEvent>().Publish(new StatusEventArgs(null));
                 ConfigurationHelper.InsertVisibilityValues(vis_mapper);
