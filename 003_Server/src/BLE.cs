@@ -427,6 +427,9 @@ namespace Server
 						case RobotType.TERMINATOR:
 						case RobotType.SAVO:
 						case RobotType.TOKA:
+						case RobotType.RK:
+						case RobotType.RT:
+						case RobotType.Ate:
 							Update_port_baudrate(BLE_FOUR_PACKET_SIZE);
 							break;
 						case RobotType.OROCHI:
@@ -438,6 +441,7 @@ namespace Server
 					break;
 				case DeviceType.CHARGER:
 				case DeviceType.BODY:
+				case DeviceType.Ate:
 					Update_port_baudrate(BLE_FOUR_PACKET_SIZE);
 					break;
 				default:

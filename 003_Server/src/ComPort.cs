@@ -534,9 +534,10 @@ namespace Server
         /// <param name="robot_type">type of device robot/treadmill...</param>
         public override bool Update_port_parameters(string port_name, DeviceType device_type, RobotType robot_type)
         {
-            // Baud rate by device: XT/Hybrid 19200, G/PRO 57600, ERGO 115200, treadmills 57600,
-            // knee orthoses 2400, bike table 9600, Technosense 115200. Unknown types return false
-            // and leave the port unchanged.
+            // Baud rate by device: XT/Hybrid 19200, G/PRO and the RK/RT robots and the ATE 57600,
+            // ERGO 115200, treadmills 57600, knee orthoses and the multimeters 2400, bike table
+            // 9600, Technosense and the GSM modem 115200. Unknown types return false and leave the
+            // port unchanged.
             switch (device_type)
             {
                 case DeviceType.Robot:
@@ -547,6 +548,9 @@ namespace Server
                             return Update_port_parameters(port_name, 19200);
                         case RobotType.G:
                         case RobotType.PRO:
+                        case RobotType.RK:
+                        case RobotType.RT:
+                        case RobotType.Ate:
                             return Update_port_parameters(port_name, 57600);
                         case RobotType.ERGO:
                             return Update_port_parameters(port_name, 115200);
@@ -558,15 +562,19 @@ namespace Server
 
                 case DeviceType.TREADMILL_91:
                 case DeviceType.TREADMILL_92:
+                case DeviceType.Ate:
                     return Update_port_parameters(port_name, 57600);
 
                 case DeviceType.KNEE_ORTHOSES:
+                case DeviceType.Mulitimeter:
+                case DeviceType.Mulitimeter2:
                     return Update_port_parameters(port_name, 2400);
 
                 case DeviceType.BIKE_TABLE:
                     return Update_port_parameters(port_name, 9600);
 
                 case DeviceType.Technosense:
+                case DeviceType.Gsm:
                     return Update_port_parameters(port_name, 115200);
             }
             return false;

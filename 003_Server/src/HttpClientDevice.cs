@@ -159,7 +159,7 @@ namespace Server
             int i = 0;
             string response = string.Empty;
 
-            while (i < max_connection_retry && !Is_open())
+            while (i++ < max_connection_retry && !Is_open())
             {
                 MethodResult method_result = Http_get(string.Format("CreateRemoteSession?sn={0}&sender=toolkit&sessionid={1}&stationname={2}", Robot_serial_number, Session_id, Station_name));
 
@@ -186,8 +186,6 @@ namespace Server
                 else
                 {
                     Session_id = 0;
-
-                    i++;
 
                     Thread.Sleep(Http_request_retry_wait_time);
                 }
@@ -229,7 +227,7 @@ namespace Server
                         sb_packet.Append(packet_to_send[j + offset].ToString("X02"));
                     }
 
-                    while (i < MAX_CONNECTION_RETRY)
+                    while (i++ < MAX_CONNECTION_RETRY)
                     {
                         DateTime tic = DateTime.Now;
                         while (DateTime.Now.Subtract(tic).TotalMilliseconds < Http_request_retry_wait_time)
@@ -249,8 +247,6 @@ namespace Server
                                 return true;
 
                         }
-                        else
-                            i++;
                     }
                 }
 
@@ -363,9 +359,9 @@ namespace Server
         public override bool Is_buffer_empty()
         {
             if (Is_open() && Incomming_buffer.Count() > 0)
-                return true;
+                return false;
 
-            return false;
+            return true;
         }
 
         public override List<string> Get_ports_name()

@@ -156,8 +156,7 @@ namespace Server
 
             GlobalVariables.Robot_info = new RobotInfoType();
             // Runs before Start_application_date_time and the other fields are assigned, so the
-            // schedulers are built while those fields still hold their defaults. Robot_api is also
-            // still null at this point, so UserSettingsScheduler receives null.
+            // schedulers are built while those fields still hold their defaults.
             InitSchedulers();
             Start_application_date_time =
                 DateTime.Now.ToString("yyyy.MM.dd_HH.mm.ss.ffff");
@@ -222,6 +221,9 @@ namespace Server
             SchedulerManager.Add("UploadTestResultScheduler", new WebAPIUploadTestResultScheduler(10000));
             SchedulerManager.Add("NewVersionCheckScheduler", new WebAPIVersionCheckScheduler(120000));
             SchedulerManager.Add("CheckNewRobotSWScheduler", new CheckNewRobotSWScheduler(GlobalVariables.Robot_info, 1000));
+            // Subscribes the periodic schedulers (telemetry, analog, sleep, user messages, keep-alive)
+            // to the connected robot changes.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(PeriodicSchedulers).TypeHandle);
 
             // Only these two schedulers start here. The rest are registered but stay idle until
             // something starts them by name.

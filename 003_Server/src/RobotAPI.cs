@@ -283,6 +283,14 @@ namespace Server
                 default: break;
             }
             Communication_device.ConnectionType = connection_type;
+
+            // The framing loop reads what Bluetooth and HTTP put in the ring buffer; it is started
+            // once, as AteAPI starts it for its own.
+            if ((connection_type == ConnectionType.BLE || connection_type == ConnectionType.Http_client) && incoming_communication_buffer_handler_thread == null)
+            {
+                incoming_communication_buffer_handler_thread = new Thread(Incoming_communication_handler) { IsBackground = true, Name = "Robo In" };
+                incoming_communication_buffer_handler_thread.Start();
+            }
         }
 
         public RobotType Find_robot(string port, CancellationToken CancelToken)
@@ -355,13 +363,13 @@ namespace Server
 
                                 // A failed connect gets a 2.5 s grace period before the connection
                                 // state is checked.
-                                if (!((BLE)Manager.Robot_api.Communication_device).Connect(port))
+                                if (!((BLE)Communication_device).Connect(port))
                                     Thread.Sleep(2500);
 
                                 if (CancelToken.IsCancellationRequested)
                                     return RobotType.Unknown;
                                 
-                                if (!((BLE)Manager.Robot_api.Communication_device).Is_Connect())
+                                if (!((BLE)Communication_device).Is_Connect())
                                 {
                                     break;
                                 }
@@ -385,12 +393,13 @@ namespace Server
                                 }
                                 StopWatchTime.Stop();
                             }
-                            ((BLE)Manager.Robot_api.Communication_device).Disconnect();
+                            ((BLE)Communication_device).Disconnect();
                             break;
 
                         case ConnectionType.Http_client:
                             // Over HTTP any non-Unknown answer is accepted for whichever type is
-                            // being tried.
+                            // being tried. The remote session is opened first if it is not open.
+                            Communication_device.Try_open();
                             if (RobotSendRobotConfiguration(true, Communication_device.Robot_get_configuration_wait_time) != RobotType.Unknown)
                             {
                                 return found_robot;
@@ -1061,7 +1070,7 @@ namespace Server
         /// <returns></returns>
         public virtual bool RobotSendMiscellaneous(int parameter_id, List<byte> parameters, bool wait_for_ack = false, int max_waiting_time = 500)
         {
-            RobotPacketSend(RobotPreparePacketToSend((int)Manager.GetAPIMessageID("Miscellaneous"), parameters: parameters, parameter_id: parameter_id));
+            RobotPacketSend(RobotPreparePacketToSend((int)Manager.GetAPIMessageID("Miscellaneous", Device_type), parameters: parameters, parameter_id: parameter_id));
             if (wait_for_ack)
             {
                 RobotResponse.Miscellaneous.AutoResetEvent.Reset();

@@ -234,6 +234,9 @@ namespace Server
                             return Update_port_parameters(port_name, 19200);
                         case RobotType.H624:
                         case RobotType.H922:
+                        case RobotType.RK:
+                        case RobotType.RT:
+                        case RobotType.Ate:
                             return Update_port_parameters(port_name, 57600);
                         case RobotType.AutoGamma:
                             return Update_port_parameters(port_name, 115200);
@@ -242,12 +245,14 @@ namespace Server
 
                 case DeviceType.RBHS:
                 case DeviceType.Bullseye:
+                case DeviceType.Ate:
                     return Update_port_parameters(port_name, 57600);
 
                 case DeviceType.Brooks_Smart:
                     return Update_port_parameters(port_name, 2400);
 
                 case DeviceType.Falcon_Vac_Controller:
+                case DeviceType.MultimeterU1232A:
                     return Update_port_parameters(port_name, 9600);
 
                 case DeviceType.Autogamma_Scanner:

@@ -47,8 +47,9 @@ namespace Server.Scheduler
                 {
                     try
                     {
-                        // A default token means the call cannot be cancelled from here.
-                        getUserSettingsResult = await GetUserSettingsHandler(default(System.Threading.CancellationToken), RobotAPI,RobotInfo.RobotType);
+                        // A default token means the call cannot be cancelled from here. The robot is
+                        // the one connected now, not the one there was when this was built.
+                        getUserSettingsResult = await GetUserSettingsHandler(default(System.Threading.CancellationToken), Manager.Robot_api,RobotInfo.RobotType);
 
                         if (getUserSettingsResult.Success)
                         {

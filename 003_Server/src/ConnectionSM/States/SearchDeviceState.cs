@@ -119,12 +119,10 @@ namespace Server.ConnectionSM.States
                                     if (_connectionData.FoundRobotType != RobotType.Unknown)
                                     {
                                         _connectionData.Logger.InfoFormat($"Robot found, Robot type = {_connectionData.FoundRobotType}, Port = {portName}");
-                                        // The trigger is fired before the port name is stored, and
-                                        // the connecting state reads that name. Keep this order
-                                        // only if the async entry action cannot start before the
-                                        // assignment.
-                                        FireTrigger(Triggers.Success);
+                                        // The port name is stored before the trigger, because the
+                                        // connecting state reads it.
                                         _connectionData.ConnectionPortName = portName;
+                                        FireTrigger(Triggers.Success);
                                         return;
                                     }
 
@@ -139,8 +137,9 @@ namespace Server.ConnectionSM.States
                                 }
                             }
                             break;
-                        //------BLE Connection--------
+                        //------BLE or HTTP Connection--------
                         case ConnectionType.BLE:
+                        case ConnectionType.Http_client:
                             if (CancellationToken.IsCancellationRequested)
                             {
                                 FireTrigger(Triggers.Cancel);
@@ -148,8 +147,8 @@ namespace Server.ConnectionSM.States
                             }
 
                             // With an empty BLE name nothing is probed, and the loop spins until
-                            // the timeout runs out.
-                            if (!String.IsNullOrEmpty(_connectionData.Device.ConnectInfo.Name))
+                            // the timeout runs out. HTTP needs no name.
+                            if (!String.IsNullOrEmpty(_connectionData.Device.ConnectInfo.Name) || _connectionData.Device.ConnectInfo.Connection_type == ConnectionType.Http_client)
                             {
                                 _connectionData.FoundRobotType =
                                     (_connectionData.Device as RobotAPI).Find_robot(
@@ -178,8 +177,8 @@ namespace Server.ConnectionSM.States
                                 {
                                     Logger.Log.Info(string.Format("Robot found , BLE Name {0}, Robot Type = {1}",
                                         _connectionData.Device.ConnectInfo.Name, _connectionData.FoundRobotType));
-                                    FireTrigger(Triggers.Success);
                                     _connectionData.ConnectionPortName = _connectionData.Device.ConnectInfo.Name;
+                                    FireTrigger(Triggers.Success);
                                     return;
                                 }
                             }
