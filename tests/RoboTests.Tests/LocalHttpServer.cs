@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -25,10 +26,13 @@ namespace RoboTests.Tests
         }
 
         /// <summary>Answers the next request; gives back the path and query it asked for.</summary>
-        public async Task<string> Answer(int status, string json)
+        public Task<string> Answer(int status, string json) => Answer(status, path => json);
+
+        /// <summary>Answers the next request with the body its path and query call for.</summary>
+        public async Task<string> Answer(int status, Func<string, string> json)
         {
             var context = await _listener.GetContextAsync();
-            var body = Encoding.UTF8.GetBytes(json);
+            var body = Encoding.UTF8.GetBytes(json(context.Request.Url.PathAndQuery));
             context.Response.StatusCode = status;
             context.Response.ContentType = "application/json";
             context.Response.OutputStream.Write(body, 0, body.Length);

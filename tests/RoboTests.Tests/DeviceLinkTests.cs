@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Threading.Tasks;
+using Infra;
+using Server;
+using Xunit;
+
+namespace RoboTests.Tests
+{
+    /// <summary>
+    /// The links to the robot and the ATE below RobotAPI. RobotAPI itself does not load under Mono:
+    /// its constructor builds the debug filter, whose parameters hold WPF check boxes.
+    /// </summary>
+    public class DeviceLinkTests
+    {
+        static string Client(int status, int id = 0, string message = "") =>
+            $"<RemoteClient><status>{status}</status><id>{id}</id><message>{message}</message></RemoteClient>";
+
+        /// <summary>
+        /// An HTTP link whose remote server (a constant in HttpClientDevice, set again by each new
+        /// device) is a local one answering by request.
+        /// </summary>
+        static HttpClientDevice HttpLink(AutoResetEvent arrived, Func<string, string> reply)
+        {
+            ProgramSettings.Load();
+            var server = new LocalHttpServer();
+            Task.Run(async () => { while (true) await server.Answer(200, reply); });
+            var device = new HttpClientDevice(arrived);
+            typeof(HttpClientDevice).GetField("Remote_server", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.BaseAddress);
+            return device;
+        }
+
+        [Fact]
+        public void Http_link_opens_a_session_pushes_a_frame_and_pulls_the_robots_reply_into_the_ring_buffer()
+        {
+            var pushed = new ConcurrentQueue<string>();
+            var reply = Client(1, message: "AA0B");
+            var arrived = new AutoResetEvent(false);
+            var device = HttpLink(arrived, path =>
+            {
+                if (path.StartsWith("/CreateRemoteSession")) return Client(2, 7);
+                if (path.StartsWith("/RemoteClientPullData")) return Interlocked.Exchange(ref reply, Client(1));
+                pushed.Enqueue(path);
+                return Client(1);
+            });
+            try
+            {
+                Assert.True(device.Open(2));
+                Assert.True(device.Write(new byte[] { 0, 0xAA, 0x07, 0x1E, 0x0F, 0x0F, 0x0F, 0xC3 }, 1, 7));
+                Assert.StartsWith("/RemoteClientPushData?sessionid=7&message=AA071E0F0F0FC3&", pushed.Single());
+
+                Assert.True(arrived.WaitOne(5000));
+                Assert.True(SpinWait.SpinUntil(() => device.Receive_buffer_cyclic_index == 2, 5000));
+                Assert.Equal(new byte[] { 0xAA, 0x0B }, device.Incomming_buffer.Take(2));
+                Assert.False(device.Is_buffer_empty());
+            }
+            finally
+            {
+                device.Close();
+            }
+        }
+
+        [Fact]
+        public async Task Http_link_gives_up_when_the_server_refuses_the_session_or_the_frame()
+        {
+            int sessionStatus = 0;
+            var device = HttpLink(new AutoResetEvent(false), path =>
+                path.StartsWith("/CreateRemoteSession") ? Client(sessionStatus, 7) :
+                path.StartsWith("/RemoteClientPushData") ? Client(0) : Client(1));
+            try
+            {
+                var open = Task.Run(() => device.Open(3));
+                Assert.Same(open, await Task.WhenAny(open, Task.Delay(10000)));
+                Assert.False(await open);
+
+                sessionStatus = 2;
+                Assert.True(device.Open(3));
+                var write = Task.Run(() => device.Write(new byte[] { 0xAA, 0x07, 0x1E, 0x0F, 0x0F, 0x0F, 0xC3 }, 0, 7));
+                Assert.Same(write, await Task.WhenAny(write, Task.Delay(10000)));
+                Assert.False(await write);
+            }
+            finally
+            {
+                device.Close();
+            }
+        }
+
+        [Fact]
+        public void An_ATE_command_takes_the_ATE_message_id_when_no_robot_is_connected()
+        {
+            ProgramSettings.RunInProgram(AteCommandWithoutRobot);
+        }
+
+        static void AteCommandWithoutRobot()
+        {
+            BootStrapTests.StartProgram();
+            // Taken without its constructor, which Mono cannot run (see above).
+            var ate = (AteAPI)FormatterServices.GetUninitializedObject(typeof(AteAPI));
+            ate.Device_type = DeviceType.Ate;
+            ate.Outgoing_packets_queue = new Server.GlobalVariables.OutgoingPacketsQueue();
+            var robot = Manager.Devices[(int)DeviceType.Robot];
+            Manager.Devices[(int)DeviceType.Robot] = null;
+            Manager.Devices[(int)DeviceType.Ate] = ate;
+            try
+            {
+                Assert.True(ate.RobotSendMiscellaneous((int)AteAPI.MiscellaneousType.Open_leds, new List<byte> { 0x05 }));
+
+                var packet = ate.Outgoing_packets_queue.Dequeue(0).Values;
+                Assert.Equal((byte)AteAPI.ApiMessageId.Miscellaneous, packet[3]);
+                Assert.Equal(0x05, packet[8]);
+            }
+            finally
+            {
+                Manager.Devices[(int)DeviceType.Robot] = robot;
+                Manager.Devices[(int)DeviceType.Ate] = null;
+            }
+        }
+    }
+}
