@@ -14,8 +14,8 @@ namespace Infra
         }
 
         /// <summary>
-        /// The interaction button of the same name; a dialog button the interactions lack (Save,
-        /// Close, Update, Unknown) gives None.
+        /// The interaction button of the same name; a dialog button the interactions lack (Close,
+        /// Update, Unknown) gives None.
         /// </summary>
         public static InteractionTypeEnum ConvertDialogToInteraction(this DialogsUserButton button)
         {

@@ -455,6 +455,7 @@ namespace Infra
         TimeOut = 128,
         None = 256,
         ForecedClose = 512,
+        Save = 1024,
     }
 
     /// <summary>

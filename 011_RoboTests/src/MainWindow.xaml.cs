@@ -34,8 +34,8 @@ namespace RoboTests
             DefineWorkstation.DataContext = new DefineWorkstationViewModel();
             RobotControl.DataContext = new RobotControlViewModel(Manager.Devices[(int)DeviceType.Robot]?.TestDevice);
             ATEControl.DataContext = new ATEControlViewModel(Manager.Devices[(int)DeviceType.Ate]?.TestDevice);
-            CobotControl.DataContext = new CobotControlViewModel(Manager.Devices[(int)DeviceType.Cobot]?.TestDevice);
-            MultimeterControl.DataContext = new MultimeterControlViewModel(Manager.Devices[(int)DeviceType.Mulitimeter]?.TestDevice);
+            CobotControl.DataContext = new CobotControlViewModel(Manager.Devices[(int)DeviceType.Ate]?.TestDevice);
+            MultimeterControl.DataContext = new MultimeterControlViewModel(Manager.Devices[(int)DeviceType.MultimeterU1232A]?.TestDevice);
             Camera.DataContext = new CameraViewModel(MachineInfo.PrimaryCameraName);
 
             // After the view models subscribe, so they get the data events; off the UI thread, as

@@ -1,5 +1,6 @@
 // Stand-in for WPFMediaKit (not served here): the camera list and the WPF element that shows a
-// camera. No camera is attached, so the lists are empty and the element stays blank.
+// camera (VideoCaptureDevice). No camera is attached, so the lists are empty and the element stays
+// blank.
 using System.Linq;
 using System.Windows;
 using DirectShowLib;
@@ -14,5 +15,13 @@ namespace WPFMediaKit.DirectShow.Controls
 
     public class VideoCaptureElement : FrameworkElement
     {
+        public static readonly DependencyProperty VideoCaptureDeviceProperty =
+            DependencyProperty.Register(nameof(VideoCaptureDevice), typeof(DsDevice), typeof(VideoCaptureElement));
+
+        public DsDevice VideoCaptureDevice
+        {
+            get { return (DsDevice)GetValue(VideoCaptureDeviceProperty); }
+            set { SetValue(VideoCaptureDeviceProperty, value); }
+        }
     }
 }

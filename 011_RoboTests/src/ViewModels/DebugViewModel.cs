@@ -77,8 +77,8 @@ namespace RoboTests.ViewModels
         public DebugViewModel()
         {
             Publisher.Instance.Raise_custom_event += Process_event_core; //hack - registering server publisher event!!!
-            // The initial play or pause state comes from the DebugEnable setting.
-            _isDebugPlaying = RoboTests.Properties.Settings.Default.DebugEnable;
+            // The initial play or pause state comes from the signed-in profile's DebugEnable key.
+            _isDebugPlaying = Infra.Helpers.ConfigurationHelper.AppSettings.TryGetValue("DebugEnable", out string debugEnable) && bool.TryParse(debugEnable, out bool enable) && enable;
 
             ClearCommand = new RelayCommand(Clear);
             SaveCommand = new RelayCommand(Save);
@@ -131,11 +131,14 @@ namespace RoboTests.ViewModels
         private void PlayCommandHandler()
         {
             _isDebugPlaying = true;
+            // The robot raises DebugEvents only while its debug is enabled.
+            Manager.Robot_debug_enable(true);
             RefreshCanExecute();
         }
         private void PauseCommandHandler()
         {
             _isDebugPlaying = false;
+            Manager.Robot_debug_enable(false);
             RefreshCanExecute();
         }
         private void MaskCommandHandler(object parameter)

@@ -1,11 +1,14 @@
 using GalaSoft.MvvmLight.Command;
 using Infra;
+using Infra.Dialog;
+using Infra.Events;
 using Infra.Interfaces;
 using Infra.UserInteractions;
 using Server;
 using Server.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
@@ -14,6 +17,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using UIResources.CustomControls;
 using UIResources.ViewModels.PopupDialogViewModels;
+using Prism.Events;
 
 namespace UIResources.Services
 {
@@ -39,6 +43,42 @@ namespace UIResources.Services
         public UserInteractionService(InteractionDialog dialog)
         {
             _dialog = dialog;
+            // The questions of the connection states and the workflows: each asking thread waits
+            // on ContinueEvent, so they are answered on a pool thread.
+            Infra.Events.EventManager.UserInteractionAggregator.GetEvent<UserInteractionEvent>().Subscribe(AnswerQuestion, ThreadOption.BackgroundThread);
+            Infra.Events.EventManager.WorkflowsAggregator.GetEvent<WorkflowInteractionEvent>().Subscribe(AnswerQuestion, ThreadOption.BackgroundThread);
+            Infra.Events.EventManager.WorkflowsAggregator.GetEvent<WorkflowSelectionEvent>().Subscribe(AnswerSelection, ThreadOption.BackgroundThread);
+            Infra.Events.EventManager.WorkflowsAggregator.GetEvent<WorkflowInputEvent>().Subscribe(AnswerInput, ThreadOption.BackgroundThread);
+        }
+
+        /// <summary>
+        /// The question's buttons as pop-up buttons; the answer is the question's button that the
+        /// pressed one stands for (None when none does, e.g. on a timeout).
+        /// </summary>
+        static InteractionTypeEnum Buttons(WorkflowUpdateEventArgs e) => e.OKButton.ConvertDialogToInteraction() | e.CancelButton.ConvertDialogToInteraction() | e.SkipButton.ConvertDialogToInteraction();
+
+        static DialogsUserButton Answer(WorkflowUpdateEventArgs e, InteractionTypeEnum pressed) => new[] { e.OKButton, e.CancelButton, e.SkipButton }.FirstOrDefault(b => pressed != InteractionTypeEnum.None && b.ConvertDialogToInteraction() == pressed);
+
+        async void AnswerQuestion(WorkflowInteractionEventArgs e)
+        {
+            e.Result = Answer(e, await OpenMessageDialog(true, new MessageInteraction((e as UserInteractionEventArgs)?.Header ?? "", e.Message), Buttons(e)));
+            e.ContinueEvent.Set();
+        }
+
+        async void AnswerSelection(WorkflowSelectionEventArgs e)
+        {
+            var choice = await OpenChoiceInteraction(true, new MessageInteraction("", e.Message), Buttons(e), e.UserSelectionList);
+            e.UserSelection = choice.SelectedChoice;
+            e.Result = Answer(e, choice.Interaction);
+            e.ContinueEvent.Set();
+        }
+
+        async void AnswerInput(WorkflowInputEventArgs e)
+        {
+            var input = await OpenMessageWithInputDialog(new MessageInteraction("", e.Message), Buttons(e));
+            e.UserInput = input.Input;
+            e.Result = Answer(e, input.Interaction);
+            e.ContinueEvent.Set();
         }
          
         #region IUserInteractionService

@@ -87,6 +87,12 @@ namespace UIResources.UserControls
         
         private void ShowMainWindow(LogInResponse veltevexUser)
         {
+            // The signed-in role, on every way in: first sign-in, re-launch and offline start.
+            Infra.GlobalVariables.ClientData.User.MaxPermissionUser = veltevexUser.UserType;
+            if (veltevexUser.UserType != UserType.User)
+                Infra.GlobalVariables.ClientData.User.ElapsedDays = veltevexUser.ExpireInDays;
+            if (Infra.GlobalVariables.ClientData.User.CurrentUser == UserType.User || Infra.GlobalVariables.ClientData.User.CurrentUser > Infra.GlobalVariables.ClientData.User.MaxPermissionUser)
+                Infra.GlobalVariables.ClientData.User.CurrentUser = Infra.GlobalVariables.ClientData.User.MaxPermissionUser;
             Manager.Check_for_user_setting_exist();
            
             Manager.Validate_local_Folders();
@@ -147,11 +153,6 @@ namespace UIResources.UserControls
                 if (veltevex_user.Success)
                 {
                     SaveToRegistry(registered_user, veltevex_user);
-                    Infra.GlobalVariables.ClientData.User.MaxPermissionUser = veltevex_user.UserType;
-                    if (veltevex_user.UserType != UserType.User)
-                        Infra.GlobalVariables.ClientData.User.ElapsedDays = veltevex_user.ExpireInDays;
-                    if (Infra.GlobalVariables.ClientData.User.CurrentUser == UserType.User || Infra.GlobalVariables.ClientData.User.CurrentUser > Infra.GlobalVariables.ClientData.User.MaxPermissionUser)
-                        Infra.GlobalVariables.ClientData.User.CurrentUser = Infra.GlobalVariables.ClientData.User.MaxPermissionUser;
                     EventManager.AppInfoEventAggregator.GetEvent<StatusEvent>().Publish(new StatusEventArgs(null));
                     ShowMainWindow(veltevex_user);
                 }

@@ -70,6 +70,8 @@ namespace Server.Workflows.DataHistory
             catch (OperationCanceledException oce)
             {
                 Logger.Log.Info("Operation Canceled - " + oce.Message);
+                // Detached first, so setting the error here does not throw out of Execute.
+                Result.PropertyChanged -= ThrowError;
                 Result.Error = DataHistoryResult.Errors.ProcessAborted;
             }
             catch (WorkflowAbortException wae)
@@ -79,6 +81,7 @@ namespace Server.Workflows.DataHistory
             catch (Exception ex)
             {
                 DebugExceptionCategory.Bug(Logger.Log, "Programming Exception", ex);
+                Result.PropertyChanged -= ThrowError;
                 Result.Error = DataHistoryResult.Errors.UnknownError;
             }
             finally

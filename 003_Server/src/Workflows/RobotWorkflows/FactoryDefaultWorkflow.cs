@@ -69,6 +69,8 @@ namespace Server.Workflows.RobotWorkflows
             catch (OperationCanceledException ocex)
             {
                 WriteToLog($"Operation Canceled - {ocex.Message}");
+                // Detached first, so setting the error here does not throw out of Execute.
+                Result.PropertyChanged -= new PropertyChangedEventHandler(ThrowError);
                 Result.Error = FactoryDefaultResult.Errors.Canceled;
             }
             catch (WorkflowAbortException wae)
@@ -78,6 +80,7 @@ namespace Server.Workflows.RobotWorkflows
             catch (Exception ex)
             {
                 DebugExceptionCategory.Bug(Logger.Log, "Mainboard Replacement Exception", ex);
+                Result.PropertyChanged -= new PropertyChangedEventHandler(ThrowError);
                 Result.Error = FactoryDefaultResult.Errors.UnhandledExcpetion;
             }
             finally

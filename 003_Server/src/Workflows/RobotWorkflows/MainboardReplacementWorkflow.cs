@@ -83,9 +83,8 @@ namespace Server.Workflows.RobotWorkflows
             catch (OperationCanceledException ocex)
             {
                 WriteToLog("Operation Canceled - " + ocex.Message);
-                // ThrowError has already detached itself, or was never triggered on this path. So
-                // this assignment records the error without throwing again.
-                Result.Error = MainboardReplacementResult.Errors.Canceled;
+                // ThrowError still runs (failed reason) and detaches itself; its abort stays here.
+                try { Result.Error = MainboardReplacementResult.Errors.Canceled; } catch (WorkflowAbortException) { }
             }
             catch (WorkflowAbortException wae)
             {
@@ -95,7 +94,7 @@ namespace Server.Workflows.RobotWorkflows
             {
                 DebugExceptionCategory.Bug(Logger.Log, "Mainboard Replacement Exception", ex);
 
-                Result.Error = MainboardReplacementResult.Errors.ApplicationException;
+                try { Result.Error = MainboardReplacementResult.Errors.ApplicationException; } catch (WorkflowAbortException) { }
             }
             finally
             {

@@ -79,7 +79,8 @@ namespace Server.Workflows.RobotWorkflows
             catch (OperationCanceledException oce)
             {
                 WriteToLog("Operation Canceled - " + oce.Message);
-                Result.Error = ProgrammingResult.Errors.Canceled;
+                // ThrowError still runs (failed reason, progress unregistered); its abort stays here.
+                try { Result.Error = ProgrammingResult.Errors.Canceled; } catch (WorkflowAbortException) { }
             }
             catch (WorkflowAbortException wae)
             {
@@ -88,7 +89,7 @@ namespace Server.Workflows.RobotWorkflows
             catch (Exception ex)
             {
                 DebugExceptionCategory.Bug(Logger.Log, "Programming Exception", ex);
-                Result.Error = ProgrammingResult.Errors.Exception;
+                try { Result.Error = ProgrammingResult.Errors.Exception; } catch (WorkflowAbortException) { }
             }
             finally
             {

@@ -66,8 +66,8 @@ namespace Server.Workflows.RobotWorkflows
 				{
 					DebugExceptionCategory.Bug(Logger.Log, "Operation Canceled.", oce);
 
-					// Setting Error here raises PropertyChanged again only if the handler is still
-					// attached. The handler detaches itself after its first throw.
+					// Detached first, so setting the error here does not throw out of Execute.
+					Result.PropertyChanged -= ThrowError;
 					Result.Error = UserSettingsResult.Errors.Canceled;
 				}
 				catch (WorkflowAbortException wae)
@@ -78,6 +78,7 @@ namespace Server.Workflows.RobotWorkflows
 				{
 					DebugExceptionCategory.Bug(Logger.Log, "Mainboard Replacement Exception!", ex);
 
+					Result.PropertyChanged -= ThrowError;
 					Result.Error = UserSettingsResult.Errors.Exception;
 				}
 				finally

@@ -8,7 +8,7 @@ namespace RoboTests.Views.UserControls
     public partial class GeneralInfoUserControl : UserControl
     {
         /// <summary>
-        /// Only loads the XAML. The layout grid has no content yet.
+        /// Only loads the XAML, whose controls bind the view model set as DataContext by MainWindow.
         /// </summary>
         public GeneralInfoUserControl()
         {
