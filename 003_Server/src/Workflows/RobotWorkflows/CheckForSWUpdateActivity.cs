@@ -187,6 +187,8 @@ namespace Server.Workflows.RobotWorkflows
             catch (OperationCanceledException ex)
             {
                 Logger.Log.Info("Operation Canceled, " + ex.Message);
+                // Detached first, so setting the error here does not throw out of Execute.
+                Result.PropertyChanged -= ThrowError;
                 Result.Error = CheckForSWUpdateResult.Errors.Cancelled;
             }
             catch (WorkflowAbortException ex)
@@ -196,6 +198,7 @@ namespace Server.Workflows.RobotWorkflows
             catch (Exception ex)
             {
                 Logger.Log.Info("Exception = " + ex.Message);
+                Result.PropertyChanged -= ThrowError;
                 Result.Error = CheckForSWUpdateResult.Errors.Unknown;
             }
 
