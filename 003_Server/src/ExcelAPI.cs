@@ -160,9 +160,7 @@ namespace Server
                 int sheet_last_column = last_cell.Column;
 
                 // shift and vertical_adding are passed through unchanged.
-                Insert_table_to_excel(data_table, sheet_last_row, sheet_last_column, shift, vertical_adding, red_cells, orange_cells);
-
-                return true;
+                return Insert_table_to_excel(data_table, sheet_last_row, sheet_last_column, shift, vertical_adding, red_cells, orange_cells);
             }
             catch (Exception ex)
             {
@@ -198,14 +196,14 @@ namespace Server
                         {
                             if (orange_cells.Where(v => v.Key == row_number && v.Value == column_number).ToList().Count > 0)
                             {
-                                excel_worksheet_focus.Cells[row_number, column_number].Interior.Color = ColorTranslator.ToOle(Color.Orange);
+                                excel_worksheet_focus.Cells[row_number + 2, column_number + 1].Interior.Color = ColorTranslator.ToOle(Color.Orange);
                             }
                         }
                         if (red_cells != null)
                         {
                             if (red_cells.Where(v => v.Key == row_number && v.Value == column_number).ToList().Count > 0)
                             {
-                                excel_worksheet_focus.Cells[row_number, column_number + 1].Interior.Color = ColorTranslator.ToOle(Color.Red);
+                                excel_worksheet_focus.Cells[row_number + 2, column_number + 1].Interior.Color = ColorTranslator.ToOle(Color.Red);
                             }
                         }
                         column_number++;

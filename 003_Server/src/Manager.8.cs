@@ -684,11 +684,9 @@ namespace Server
         public static void Create_new_local_testing_file()
         {
             Local_testing_file_path = Application_local_folder_path + "Test Results\\";
-            Local_testing_file_columns = new List<string> { "Time" };
-            // Only the last assignment to Local_testing_file_columns takes effect, leaving the
-            // list as { "Time" }.
-            Local_testing_file_columns = new List<string> { "ExcelWritingTime" };
-            Local_testing_file_columns = new List<string> { "Time" };
+            DirectoryHelper.CreateDirectoryIfNotExists(Local_testing_file_path);
+            Local_testing_file_name = "Local testing - " + DateTime.Now.ToString("yyyy.MM.dd_HH.mm.ss");
+            Local_testing_file_columns = new List<string> { "Retries", "ExcelWritingTime", "Time" };
             // Row 1 is the header row, and data rows start at 2 because saving increments this
             // before writing.
             Local_testing_last_row = 1;
@@ -716,6 +714,7 @@ namespace Server
             {
                 ExpandedResultOfBIT bit_emergency = new ExpandedResultOfBIT();
                 Local_testing_last_row = bit_emergency.InsertRow(Local_testing_file_columns, Local_testing_excel, Local_testing_last_row, command);
+                Local_testing_excel.Save_excel(Local_testing_file_path, Local_testing_file_name);
                 return;
             }
             try
@@ -754,6 +753,7 @@ namespace Server
 
                     Local_testing_excel.Add_value(command.TestCommandParams[i].TestResult.GetValueString(), column_num, Local_testing_last_row);
                 }
+                Local_testing_excel.Save_excel(Local_testing_file_path, Local_testing_file_name);
 
                 stopWatch.Stop();
 

@@ -82,6 +82,7 @@ namespace Server
         public static string Ftp_server_pass;
         //Local Testing
         public static string Local_testing_file_path;
+        public static string Local_testing_file_name;
         public static List<string> Local_testing_file_columns;
         private static ExcelAPI Local_testing_excel;
         public static int Local_testing_last_row;
