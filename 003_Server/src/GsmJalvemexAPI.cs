@@ -799,7 +799,12 @@ namespace Server
 
         public override void IncomingCommunicationHandler(byte[] message)
         {
-           
+            foreach (byte incoming_byte in message)
+            {
+                Communication_device.Incomming_buffer[Communication_device.Receive_buffer_cyclic_index] = incoming_byte;
+                Communication_device.Receive_buffer_cyclic_index = (Communication_device.Receive_buffer_cyclic_index + 1) % CommunicationType.COM_INCOMING_BUFFER_BYTES_NUMBER_MAX;
+            }
+            Incoming_auto_reset_event.Set();
         }
 
         /// <summary>
