@@ -683,7 +683,7 @@ namespace Server
         /// </summary>
         public static void Create_new_local_testing_file()
         {
-            Local_testing_file_path = Application_local_folder_path + "Test Results\\";
+            Local_testing_file_path = Application_local_folder_path + "Test Results";
             DirectoryHelper.CreateDirectoryIfNotExists(Local_testing_file_path);
             Local_testing_file_name = "Local testing - " + DateTime.Now.ToString("yyyy.MM.dd_HH.mm.ss");
             Local_testing_file_columns = new List<string> { "Retries", "ExcelWritingTime", "Time" };

@@ -38,7 +38,7 @@ namespace RoboTests.Tests
                 Manager.Save_local_testing_file(Command(20, "Drive", "Speed", 3.5), 0, "Motors", "Forward");
                 Manager.Save_local_testing_file(Command(21, "Reverse", "Current", 1.25), 2, "Motors", "Back");
 
-                using (var package = new ExcelPackage(new FileInfo(Directory.GetFiles(folder, "*.xlsx", SearchOption.AllDirectories).Single())))
+                using (var package = new ExcelPackage(new FileInfo(Directory.GetFiles(Path.Combine(folder, "Test Results"), "*.xlsx").Single())))
                 {
                     var sheet = package.Workbook.Worksheets.First();
                     Assert.Equal(new object[] { "Retries", "ExcelWritingTime", "Time", @"Motors\Forward\Drive_Speed - 20_0", @"Motors\Back\Reverse_Current - 21_0" },
@@ -55,7 +55,7 @@ namespace RoboTests.Tests
         }
 
         [Fact]
-        public void Exported_table_colours_the_data_cell_it_is_given_and_keeps_the_row()
+        public void Exported_table_colours_the_data_cells_it_is_given_and_keeps_their_row()
         {
             ProgramSettings.RunInProgram(ExportTable);
         }
@@ -71,14 +71,14 @@ namespace RoboTests.Tests
             Directory.CreateDirectory(folder);
             try
             {
-                Assert.True(Manager.Export_to_excel(table, "Results", folder, "export", new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(0, 1) }));
+                Assert.True(Manager.Export_to_excel(table, "Results", folder, "export", new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(0, 1) }, new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(0, 0) }));
 
                 using (var package = new ExcelPackage(new FileInfo(folder + @"\export.xlsx")))
                 {
                     var sheet = package.Workbook.Worksheets["Results"];
                     Assert.Equal("Fail", sheet.Cells[2, 2].Value);
                     Assert.Equal(Color.Red.ToArgb().ToString("X8"), sheet.Cells[2, 2].Style.Fill.BackgroundColor.Rgb);
-                    Assert.Null(sheet.Cells[2, 1].Style.Fill.BackgroundColor.Rgb);
+                    Assert.Equal(Color.Orange.ToArgb().ToString("X8"), sheet.Cells[2, 1].Style.Fill.BackgroundColor.Rgb);
                 }
             }
             finally
