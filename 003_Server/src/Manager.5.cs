@@ -188,6 +188,9 @@ namespace Server
                         case RobotType.RK:
                             Robot_api = new RkAPI(connection_type, com_port);
                             break;
+                        case RobotType.RT:
+                            Robot_api = new RtAPI(connection_type, com_port);
+                            break;
                         default:
                             // An unsupported robot type returns before anything is stored, so
                             // Robot_api and the device slot keep their old values.
@@ -259,6 +262,7 @@ namespace Server
                     Cobot_api = new CobotAPI(ConnectionType.Serial_port, com_port);
                     Devices[(int)deviceType] = Cobot_api;
                     Devices[(int)deviceType].TestDevice = testDevice;
+                    Cobot_api.Connect();
                     break;
                 default:
                     break;

@@ -37,6 +37,7 @@ namespace RoboTests
             CobotControl.DataContext = new CobotControlViewModel(Manager.Devices[(int)DeviceType.Cobot]?.TestDevice);
             MultimeterControl.DataContext = new MultimeterControlViewModel(Manager.Devices[(int)DeviceType.Mulitimeter]?.TestDevice);
             Camera.DataContext = new CameraViewModel(MachineInfo.PrimaryCameraName);
+            DeviceConnection.DataContext = new DeviceConnectionViewModel();
 
             // After the view models subscribe, so they get the data events; off the UI thread, as
             // it tests the connections to the servers.

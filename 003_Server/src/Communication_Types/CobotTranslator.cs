@@ -16,7 +16,8 @@ namespace Server.Communication_Types
         public string ASCII { get; set; }
         public string Data { get; set; }
         public int InProcessCount { get; set; }
-        public int IdleCount { get; set; }
+        // A new link counts as settled idle, so the first idle reading after connecting reads Idle.
+        public int IdleCount { get; set; } = 10;
         public CobotOperationState CobotOperationStatus { get; set; }
 
         public override string ToString()
