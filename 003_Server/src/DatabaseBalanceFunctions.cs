@@ -371,7 +371,7 @@ namespace Server
         /// client, parameters are appended as they are. Other clients also create a typed
         /// TestResult and replace any parameter with the same ID.
         /// </summary>
-        private static void UpdateTestCommandWithTestCommandParams()
+        internal static void UpdateTestCommandWithTestCommandParams()
         {
             foreach (var param in DataStore.TestCommandParamList)
             {

@@ -98,8 +98,7 @@ namespace Server
                     // and Save_test_results later read its Current_param.
                     Current_test.FailCommand = new TestCommand(Current_test.Current_command);
                     // This takes the first parameter with a Fail result. If none matches,
-                    // Current_param becomes null, and the later reads of FailCommand.Current_param
-                    // depend on it being set.
+                    // Current_param becomes null.
                     TestCommandParam failedParam = Current_test.FailCommand.TestCommandParams.Find(a => a.Result_state == TestState.Fail);
                     Current_test.FailCommand.Current_param = failedParam;
                     if (Current_test.Current_command.IsBIT)
@@ -502,12 +501,12 @@ namespace Server
             label.Test = "[" + Current_test.TestId.ToString() + "] " + Current_test.Name + " V" + Current_test.Version.ToString();
             label.RobotSerialNumber = Current_test.RobotInfo.RobotSerialNumber;
             label.MainboardSerialNumber = Current_test.RobotInfo.MainboardSerialNumber;
-            // Format is min / measured / max, for example "10 / 12 / 15". This needs FailCommand
-            // and its Current_param, which are set only on the TestFailed path.
-            label.Tolerances = Current_test.FailCommand.Current_param.MinValue.ToString() + " / " + Current_test.FailCommand.Current_param.TestResult.GetValueString() + " / " + Current_test.FailCommand.Current_param.MaxValue.ToString();
+            // Format is min / measured / max, for example "10 / 12 / 15". FailCommand's
+            // Current_param is set only on the TestFailed path; without it these parts are empty.
+            label.Tolerances = Current_test.FailCommand.Current_param?.MinValue.ToString() + " / " + Current_test.FailCommand.Current_param?.TestResult.GetValueString() + " / " + Current_test.FailCommand.Current_param?.MaxValue.ToString();
             label.StationName = MachineInfo.WorkStation.WorkStationName;
             label.Date = DateTime.Now.ToString("dd/MM/yyyy HH:mm");
-            label.Command = "[" + Current_test.FailCommand.CommandId.ToString() + "] " + Current_test.FailCommand.CommandName + " " + Current_test.FailCommand.Current_param.ParamName + " = " + Current_test.FailCommand.Current_param.TestResult.GetValueString();
+            label.Command = "[" + Current_test.FailCommand.CommandId.ToString() + "] " + Current_test.FailCommand.CommandName + " " + Current_test.FailCommand.Current_param?.ParamName + " = " + Current_test.FailCommand.Current_param?.TestResult.GetValueString();
 
             LabelPrinter.PrintMTDProductionLabel(label);
             return false;
@@ -614,12 +613,12 @@ namespace Server
                 }
 
                 // The failure details always come from the test's single FailCommand, not from
-                // this command, so they need FailCommand to be set whenever any command failed.
+                // this command; without its Current_param (a stopped run) they stay empty.
                 if (!(bool)commandResult.Pass)
                 {
                     testFailure.FailMassage = Current_test.TestErrorMessage;
-                    testFailure.Value = Current_test.FailCommand.Current_param.TestResult.GetValueString();
-                    testFailure.Retries = Current_test.FailCommand.Current_param.Retry_count;
+                    testFailure.Value = Current_test.FailCommand.Current_param?.TestResult.GetValueString();
+                    testFailure.Retries = Current_test.FailCommand.Current_param?.Retry_count ?? 0;
                     testFailure.Pass = Current_test.FailCommand.Pass;
                     commandResult.TestFailure = testFailure;
                 }
@@ -635,7 +634,7 @@ namespace Server
 
             await CloseInteraction();
 
-            return RESTresult.Success;
+            return RESTresult?.Success == true;
         }
     }
 }

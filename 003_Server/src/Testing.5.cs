@@ -139,6 +139,12 @@ namespace Server
 
                         case CommandFunctions.USBListener_procedure:
                         case CommandFunctions.Miscellaneous_procedure_sub_test_do_not_repeat:
+                        // Their work is done in GetCommandResults.
+                        case CommandFunctions.UserMessage:
+                        case CommandFunctions.UserInteraction:
+                        case CommandFunctions.UserInteractionWithImage:
+                        case CommandFunctions.TestingHandler:
+                        case CommandFunctions.DeviceMessage:
                             command.AckRecived = true;
                             await CheckInternalCommand(command);
                             break;
@@ -858,7 +864,7 @@ namespace Server
                                         // step acks and ends without running the test.
                                         case "Bit":
 
-                                            BIT Bit_res = new BIT(DataStore.BITList.Find(a => a.Robot == command.TestDevice.DeviceRobotType && a.Bitid == command.ApimessageType));
+                                            BIT Bit_res = new BIT(command.Bit);
                                             Bit_res.RecivedErrors = new List<IDMessage>();
                                             command.Bit_results = Bit_res;
                                             command.IsBIT = true;

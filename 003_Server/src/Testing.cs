@@ -164,7 +164,6 @@ namespace Server
             {
                 GlobalVariables.ERPPartInfo.Add(part, "Not Set");
             }
-            GlobalVariables.ERPPartInfo = Server.API.PriorityAPI.Get_part_info(Current_test.RobotInfo.RobotSerialNumber);
             
             GlobalVariables.ERPRobotInfo = new Dictionary<ERPRobot, string>();
             // Every ERP robot field starts as "Not Set", and the release and board ids are filled
@@ -175,6 +174,7 @@ namespace Server
             }
 
             GetTestParameter();
+            GlobalVariables.ERPPartInfo = Server.API.PriorityAPI.Get_part_info(Current_test.RobotInfo.RobotSerialNumber);
 
             TestDevice RobotDevice = Current_test.DeviceList.FirstOrDefault(d => d.DeviceType == DeviceType.Robot);
 

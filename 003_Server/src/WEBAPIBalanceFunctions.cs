@@ -4,6 +4,7 @@ using Infra;
 using Infra.Events;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 
 
@@ -91,6 +92,9 @@ namespace Server
                         tst.Init(DataStore.TestDeviceList);
                         DataStore.TestList.Add(tst);
                     }
+                    // Each parameter gets its typed TestResult, as the SQL balance gives it.
+                    DataStore.TestCommandParamList = DataStore.TestList.SelectMany(t => t.TestCommands).SelectMany(c => c.TestCommandParams).ToList();
+                    DatabaseBalanceFunctions.UpdateTestCommandWithTestCommandParams();
 
                     // "Received data" means at least one test was mapped. An empty but successful
                     // response is reported the same way as a failure.

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -13,6 +14,8 @@ namespace RoboTests.Tests
     {
         readonly HttpListener _listener = new HttpListener();
         public string BaseAddress { get; }
+        /// <summary>The body of the last request answered.</summary>
+        public string Body { get; private set; }
 
         public LocalHttpServer()
         {
@@ -28,6 +31,7 @@ namespace RoboTests.Tests
         public async Task<string> Answer(int status, string json)
         {
             var context = await _listener.GetContextAsync();
+            Body = new StreamReader(context.Request.InputStream).ReadToEnd();
             var body = Encoding.UTF8.GetBytes(json);
             context.Response.StatusCode = status;
             context.Response.ContentType = "application/json";

@@ -54,6 +54,7 @@ namespace Infra.Testing
         public List<byte> CommandParametersByte { get; set; }
         public List<ErrorGroup> CommandErrorGroupList { get; set; }
         public List<BITUserMessage> InternalBitCommandList { get; set; }
+        public BIT Bit { get; set; }
         public BIT Bit_results { get; set; }
         public bool IsBIT { get; set; }
         public bool Command_enable { get; set; }
@@ -92,7 +93,7 @@ namespace Infra.Testing
         {
             foreach (var property in typeof(TestCommandBase).GetProperties().Where(p => p.CanWrite))
                 property.SetValue(this, property.GetValue(command));
-            foreach (var field in typeof(TestCommandBase).GetFields())
+            foreach (var field in typeof(TestCommandBase).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
                 field.SetValue(this, field.GetValue(command));
             TestDevice = command.TestDevice;
             TestCommandParams = command.TestCommandParams.Select(param => new TestCommandParam(param)).ToList();
@@ -117,13 +118,15 @@ namespace Infra.Testing
         }
 
         /// <summary>
-        /// Takes the command's device from the devices available now, as the command starts.
+        /// Takes the command's device from the devices available now, as the command starts, and
+        /// marks it Running, the state its sending, sampling and analysis steps wait for.
         /// </summary>
         public void Start(List<TestDevice> testDevices)
         {
             var device = testDevices?.Find(d => d.TestDeviceID == TestDeviceID);
             if (device != null)
                 TestDevice = device;
+            Command_state = TestState.Running;
         }
 
         #region ISupportInitialize

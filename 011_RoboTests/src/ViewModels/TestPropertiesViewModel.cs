@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Timers;
 
 using Infra.Events;
@@ -6,7 +7,7 @@ using Infra.General_Classes;
 using Infra.Testing;
 using Server;
 
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace RoboTests.ViewModels
 {
@@ -101,6 +102,8 @@ namespace RoboTests.ViewModels
                 OnPropertyChanged("Test");
             }
         }
+        public RelayCommand StartCommand { get; set; }
+        public RelayCommand StopCommand { get; set; }
         #endregion
         #region C'TOR
         public TestPropertiesViewModel()
@@ -115,6 +118,8 @@ namespace RoboTests.ViewModels
             Start_time = String.Empty;
             Test_duration = String.Empty;
             Stop_time = String.Empty;
+            StartCommand = new RelayCommand(Start, () => SelectedTest != null);
+            StopCommand = new RelayCommand(Manager.StopTest);
         }
         #endregion
         #region Register Events
@@ -122,6 +127,8 @@ namespace RoboTests.ViewModels
         {
             EventManager.TestingEventAggregator.GetEvent<TestLoopUpdateEvent>().Subscribe(HandleTestLoopUpdateEvent);
             EventManager.TestingEventAggregator.GetEvent<TestStartedEvent>().Subscribe(HandleTestStartedEvent);
+            EventManager.TestingEventAggregator.GetEvent<TestsPropertiesEvent>().Subscribe(HandleTestsPropertiesEvent);
+            EventManager.TestingEventAggregator.GetEvent<TestEndEvent>().Subscribe(e => TestEnd(e.Test));
         }
         #endregion
         #region Handle Registered Events
@@ -139,8 +146,26 @@ namespace RoboTests.ViewModels
         {
             Test = testStartedEvent.Test;
         }
+
+        /// <summary>
+        /// The tests the station received, the public ones and then the private ones, listed by
+        /// name.
+        /// </summary>
+        private void HandleTestsPropertiesEvent(TestsPropertiesEventArgs testsPropertiesEvent)
+        {
+            TestDevicelist = testsPropertiesEvent.TestDevices;
+            Tests = testsPropertiesEvent.Tests.Concat(testsPropertiesEvent.PrivateTests).ToDictionary(t => t, t => t.Name);
+        }
         #endregion
         #region public methods
+        /// <summary>
+        /// Runs the selected test; its end comes back through TestEndEvent.
+        /// </summary>
+        public void Start()
+        {
+            Manager.Start_test(SelectedTest, new System.Threading.CancellationTokenSource());
+            StartTest();
+        }
         public void StartTest()
         {
             test_timer.Enabled = true;

@@ -9,7 +9,7 @@ namespace RoboTests.Views
     public partial class TestPropertiesUserControl : UserControl
     {
         /// <summary>
-        /// Only loads the XAML. The layout grid has no content yet.
+        /// Only loads the XAML; its data context is the TestPropertiesViewModel.
         /// </summary>
         public TestPropertiesUserControl()
         {
