@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -14,6 +15,8 @@ namespace RoboTests.Tests
     {
         readonly HttpListener _listener = new HttpListener();
         public string BaseAddress { get; }
+        /// <summary>The body of the last request answered.</summary>
+        public string Body { get; private set; }
 
         public LocalHttpServer()
         {
@@ -32,6 +35,7 @@ namespace RoboTests.Tests
         public async Task<string> Answer(int status, Func<string, string> json)
         {
             var context = await _listener.GetContextAsync();
+            Body = new StreamReader(context.Request.InputStream).ReadToEnd();
             var body = Encoding.UTF8.GetBytes(json(context.Request.Url.PathAndQuery));
             context.Response.StatusCode = status;
             context.Response.ContentType = "application/json";
