@@ -81,7 +81,7 @@ namespace Server
             Session_id = 0;
             Incomming_buffer = new byte[COM_INCOMING_BUFFER_BYTES_NUMBER_MAX];
 
-            Remote_server = REMOTE_ACCESS_SERVER_PRODUCTION_APP;
+            Remote_server = Infra.Helpers.ConfigurationHelper.AppSettings.TryGetValue("REMOTE_ACCESS_SERVER", out var server) ? server : REMOTE_ACCESS_SERVER_PRODUCTION_APP;
 
             Http_request_retry_wait_time = HTTP_REQUEST_RETRY_WAIT_TIME;
             Is_app_zalvefen_connection = false;

@@ -406,7 +406,7 @@ namespace Server
         private bool ForbiddenFile(string oneF, List<SoftwareVersion> alloved_by_DB)
         {
 
-            SoftwareVersion allowedByDb = alloved_by_DB.Find((allovedF) => oneF.Contains(allovedF.SoftwareVersionName));
+            SoftwareVersion allowedByDb = alloved_by_DB.Find((allovedF) => allovedF.SoftwareVersionName != null && oneF.Contains(allovedF.SoftwareVersionName));
             return allowedByDb == null;
 
         }

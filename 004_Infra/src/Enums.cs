@@ -484,8 +484,7 @@ namespace Infra
         Mainboard_replacement,
         Test,
         Frontboard_Replacement,
-        Application_loaded,
-        Undefined
+        Application_loaded
     }
 
     /// <summary>

@@ -1,7 +1,9 @@
 using System.Reflection;
 using Infra.Helpers;
+using Infra.Information;
 using log4net;
 using MtdDownloadOperations;
+using Newtonsoft.Json;
 using SolnoTo;
 using DatabaseAccessors = Server.DatabaseAccessors;
 using Logger = Server.Logger;
@@ -23,6 +25,7 @@ namespace RoboTests
 			Infra.GlobalVariables.ClientData.User.CurrentUser = Properties.Settings.Default.CurrentUser;
 			InitLogger();
 			ConfigurationHelper.Init();
+			InitStationSettings();
 			InitDatabaseAccessors();
 			InitMTDCredentials();
 			InitTablesToBalance();
@@ -57,6 +60,25 @@ namespace RoboTests
 			// The first entries mark where each category log begins.
 			Server.CobotLogCategory.Cobot(Logger.Log, "********************Log started********************");
 			Server.RobotDebugCategory.RobotDebug(Logger.Log, "Are you ready to read bytes?");
+		}
+
+		/// <summary>
+		/// The station's rig from appSettings (a missing key leaves it off, an empty camera name
+		/// none), and the work station attached in Define workstation from the user settings.
+		/// </summary>
+		private void InitStationSettings()
+		{
+			bool Flag(string key) => ConfigurationHelper.AppSettings.TryGetValue(key, out var value) && bool.Parse(value);
+			string Name(string key) => ConfigurationHelper.AppSettings.TryGetValue(key, out var value) && value != "" ? value : null;
+			MachineInfo.HaveCobot = Flag("HaveCobot");
+			MachineInfo.CobotEnabled = Flag("CobotEnabled");
+			MachineInfo.WriteToLocalExcel = Flag("WriteToLocalExcel");
+			MachineInfo.LabelPrinterEnable = Flag("LabelPrinterEnable");
+			MachineInfo.PrimaryCameraName = Name("PrimaryCameraName");
+			MachineInfo.SecondaryCameraName = Name("SecondaryCameraName");
+			// Until a station is attached, the default station of MachineInfo stays.
+			if (!string.IsNullOrEmpty(Properties.Settings.Default.WorkStation))
+				MachineInfo.WorkStation = JsonConvert.DeserializeObject<DTO.Read.WorkStation>(Properties.Settings.Default.WorkStation);
 		}
 
 		private void InitDatabaseAccessors()

@@ -10,7 +10,7 @@ namespace Server.API
     public static class PriorityAPI
     {
         private static Dictionary<ERPRobot, string> Priority_result_dictionary;
-        private const string ROSS_URL = "http://erp-testers.example/RossTesters/default.aspx";
+        private static readonly string ROSS_URL = Infra.Helpers.ConfigurationHelper.AppSettings.TryGetValue("ROSS_URL", out var url) ? url : "http://erp-testers.example/RossTesters/default.aspx";
       
         static PriorityAPI()
         {

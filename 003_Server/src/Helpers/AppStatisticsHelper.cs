@@ -410,9 +410,7 @@ namespace Server.Helpers
             try
             {
                 SQLAppStatisticTableType appStatisticTableType = new SQLAppStatisticTableType();
-                // Application start-up is recorded with ProcessType.Undefined, because it is not a
-                // service process.
-                DataRow appStatisticrow = BuildAppStatisticsRow(appStatisticTableType, appicationLoadedDetail.AppStatisticsData, ProcessType.Undefined);
+                DataRow appStatisticrow = BuildAppStatisticsRow(appStatisticTableType, appicationLoadedDetail.AppStatisticsData, ProcessType.Application_loaded);
                 DataRow appicationLoadedDetailrow = appStatisticTableType.TVP_AppicationLoadedDetail.NewRow();
                 appicationLoadedDetailrow["PrimaryScreenWidth"] = appicationLoadedDetail.PrimaryScreenWidth;
                 appicationLoadedDetailrow["PrimaryScreenHeight"] = appicationLoadedDetail.PrimaryScreenHeight;

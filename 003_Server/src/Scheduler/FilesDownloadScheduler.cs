@@ -63,7 +63,7 @@ namespace Server.Scheduler
                 {
                     // Waits, with the timer still running, until the version table is loaded
                     // before comparing anything.
-                    if (DataStore.SoftwareVersions != null)
+                    if (DataStore.SoftwareVersions.Count > 0)
                     {
                         FilesToDonload = GetFilesToDownload();
                         SWFilesToDonload = GetSWFilesToDownload();

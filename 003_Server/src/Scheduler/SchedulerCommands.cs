@@ -155,6 +155,7 @@ namespace Server.Scheduler
 
         public WebAPIUploadTestResultScheduler(int interval = 10000) : base(interval)
         {
+            parameters.Add(nameof(ClientTestResultID), 0);
         }
 
         protected override void TimerHandler(object sender, ElapsedEventArgs e)
@@ -171,37 +172,30 @@ namespace Server.Scheduler
             if (Monitor.TryEnter(locker))
             {
                 Pause();
-                // If either database is missing or disconnected, nothing is loaded or deleted. The
-                // run still ends in Stop.
-                bool IsDataBaseCompliable = DatabaseAccessors.CommonDataBaseAPI != null && DatabaseAccessors.CommonDataBaseAPI.IsConnected()
-                    && DatabaseAccessors.ClientDataBaseAPI != null && DatabaseAccessors.ClientDataBaseAPI.IsConnected();
                 try
                 {
-                    if (IsDataBaseCompliable)
-                    {
-                        List<Infra.Testing.TestResult.ClientTestResult> testResults = DatabaseAccessors.DocumentDataBaseAPI.LoadDocuments<Infra.Testing.TestResult.ClientTestResult>("TestResults");
+                    List<Infra.Testing.TestResult.ClientTestResult> testResults = DatabaseAccessors.DocumentDataBaseAPI.LoadDocuments<Infra.Testing.TestResult.ClientTestResult>("TestResults");
 
-                        foreach (Infra.Testing.TestResult.ClientTestResult clientTest in testResults)
+                    foreach (Infra.Testing.TestResult.ClientTestResult clientTest in testResults)
+                    {
+                        try
                         {
-                            try
+                            // Aborted results are never uploaded, but they are still deleted
+                            // below.
+                            if (clientTest.Result != TestState.Aborted.ToString())
                             {
-                                // Aborted results are never uploaded, but they are still deleted
-                                // below.
-                                if (clientTest.Result != TestState.Aborted.ToString())
-                                {
-                                    RESTAccessor.EnterTestResults(ConvertFrom(clientTest));
-                                }
+                                var response = RESTAccessor.EnterTestResults(ConvertFrom(clientTest));
+                                // A record the server refused or never answered stays for the next run.
+                                if (response?.Success != true)
+                                    continue;
+                                ClientTestResultID = response.Data;
+                                parameters[nameof(ClientTestResultID)] = ClientTestResultID;
                             }
-                            catch(Exception ex)
-                            {
-                                Logger.Log.Error("Upload Error - " , ex);
-                            }
-                            finally
-                            {
-                                // Deletes in finally, so a record whose upload failed is also
-                                // removed and is not retried.
-                                DatabaseAccessors.DocumentDataBaseAPI.DeleteRecord<Infra.Testing.TestResult.ClientTestResult>("TestResults", clientTest.Id);
-                            }
+                            DatabaseAccessors.DocumentDataBaseAPI.DeleteRecord<Infra.Testing.TestResult.ClientTestResult>("TestResults", clientTest.Id);
+                        }
+                        catch(Exception ex)
+                        {
+                            Logger.Log.Error("Upload Error - " , ex);
                         }
                     }
                 }
@@ -221,8 +215,8 @@ namespace Server.Scheduler
         {
             NewTestResult testResult = new NewTestResult()
             {
-                Workstation = new DTO.Read.WorkStation()
-                    {WorkStationName = "DevStation", WorkStationGroup = DTO.WorkStationGroups.RND, WorkStationId = 15, Type = DTO.WorkStationType.Development},
+                Workstation = Infra.Information.MachineInfo.WorkStation,
+                TestStatus = clientTestResult.Result == TestState.Passed.ToString() ? DTO.TestStatuses.Pass : DTO.TestStatuses.Failed,
                 ClientVersionId = 2,
                 UTCTime = DateTime.UtcNow,
                 LocalTime = DateTime.Now,

@@ -2,7 +2,8 @@ namespace RoboTests.Properties
 {
     /// <summary>
     /// The station's user settings: the role the operator works in, the devices kept on this
-    /// machine (a JSON list of TestDevice) and whether debug playback starts on.
+    /// machine (a JSON list of TestDevice), whether debug playback starts on and the work station
+    /// attached to this machine (a JSON WorkStation).
     /// </summary>
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
     {
@@ -35,6 +36,14 @@ namespace RoboTests.Properties
         {
             get { return ((bool)(this["DebugEnable"])); }
             set { this["DebugEnable"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string WorkStation
+        {
+            get { return ((string)(this["WorkStation"])); }
+            set { this["WorkStation"] = value; }
         }
     }
 }

@@ -8,6 +8,8 @@ using System.Windows.Data;
 using WebAPIAccess;
 using System.Windows;
 using System;
+using Infra.Information;
+using Newtonsoft.Json;
 
 namespace RoboTests.ViewModels
 {
@@ -73,7 +75,7 @@ namespace RoboTests.ViewModels
     {
       // Filtering happens on the server. Changing a filter property does not re-query; the list
       // and its view are rebuilt only here.
-      Stations = RESTAccessor.GetAvailableWorkstations(WorkstationTypeFilter, WorkstationGroupFilter).Data;
+      Stations = RESTAccessor.GetAvailableWorkstations(WorkstationTypeFilter, WorkstationGroupFilter)?.Data;
       FilteredStationsView = CollectionViewSource.GetDefaultView(Stations);
     }
 
@@ -84,8 +86,12 @@ namespace RoboTests.ViewModels
       {
         WebAPIAccess.ServiceResponse<int> detachResponse;
         detachResponse = RESTAccessor.AttachWorkStation(SelectedItem.WorkStationId,MachineName);
-        if (detachResponse.Success)
+        if (detachResponse?.Success == true)
         {
+          // Kept in the user settings, read back at start by BootStrap.
+          MachineInfo.WorkStation = SelectedItem;
+          Properties.Settings.Default.WorkStation = JsonConvert.SerializeObject(SelectedItem);
+          Properties.Settings.Default.Save();
           // Re-query so the list reflects the server after the attach.
           FindWorkstations();
           MessageBox.Show("Station attached successfully");
