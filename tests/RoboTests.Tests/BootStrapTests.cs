@@ -1,4 +1,7 @@
+using System.Configuration;
 using System.Reflection;
+using Infra.Helpers;
+using Infra.Information;
 using Server;
 using Xunit;
 
@@ -22,6 +25,7 @@ namespace RoboTests.Tests
             var bootStrap = new BootStrap();
             void Step(string name) => typeof(BootStrap).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bootStrap, null);
             ProgramSettings.Load();
+            Step("InitStationSettings");
             Step("InitDatabaseAccessors");
             Step("InitMTDCredentials");
             DatabaseAccessors.AutomationDocumentDataBaseAPI.DeleteCollection("Tests");
@@ -46,6 +50,43 @@ namespace RoboTests.Tests
             Assert.Equal(17, DataStore.TablesToBalance.Count);
             Assert.NotNull(Manager.Connected_Mtd_Session);
             Assert.Equal(DTO.ClientType.Robotests, Infra.GlobalVariables.ClientData.Client);
+        }
+
+        [Fact]
+        public void Station_settings_from_the_config_and_the_attached_work_station_reach_MachineInfo()
+        {
+            ProgramSettings.RunInProgram(StationSettings);
+        }
+
+        static void StationSettings()
+        {
+            StartProgram();
+            var settingsType = typeof(BootStrap).Assembly.GetType("RoboTests.Properties.Settings");
+            var userSettings = settingsType.GetProperty("Default").GetValue(null);
+            var attached = settingsType.GetProperty("WorkStation");
+            void ReadAtStart() => typeof(BootStrap).GetMethod("InitStationSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new BootStrap(), null);
+            var station = MachineInfo.WorkStation;
+            ConfigurationHelper.AppSettings["HaveCobot"] = "True";
+            ConfigurationHelper.AppSettings["PrimaryCameraName"] = "Top camera";
+            attached.SetValue(userSettings, "{\"WorkStationId\":7,\"WorkStationName\":\"EOL 2\"}");
+            try
+            {
+                ReadAtStart();
+
+                Assert.True(MachineInfo.HaveCobot);
+                Assert.False(MachineInfo.CobotEnabled);
+                Assert.Equal("Top camera", MachineInfo.PrimaryCameraName);
+                Assert.Null(MachineInfo.SecondaryCameraName);
+                Assert.Equal("EOL 2", MachineInfo.WorkStation.WorkStationName);
+            }
+            finally
+            {
+                ConfigurationHelper.AppSettings["HaveCobot"] = ConfigurationManager.AppSettings["HaveCobot"];
+                ConfigurationHelper.AppSettings["PrimaryCameraName"] = ConfigurationManager.AppSettings["PrimaryCameraName"];
+                attached.SetValue(userSettings, "");
+                ReadAtStart();
+                MachineInfo.WorkStation = station;
+            }
         }
     }
 }

@@ -1,7 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Infra;
+using Infra.AppStatistics;
+using Infra.Interfaces;
+using Infra.Testing.TestResult;
 using Server;
+using Server.Helpers;
+using Server.Scheduler;
 using Xunit;
 
 namespace RoboTests.Tests
@@ -38,6 +48,99 @@ namespace RoboTests.Tests
             var command = test.TestCommands.Single(c => c.CommandId == 20);
             Assert.Same(device, command.TestDevice);
             Assert.Equal(9, command.CmdParamsDic[1]);
+        }
+
+        [Fact]
+        public void Upload_scheduler_hands_back_the_servers_id_and_keeps_a_record_the_server_refused()
+        {
+            ProgramSettings.RunInProgram(UploadStoredResults);
+        }
+
+        static void UploadStoredResults()
+        {
+            BootStrapTests.StartProgram();
+            var rest = WebAPIAccessTests.Server;
+            var store = DatabaseAccessors.DocumentDataBaseAPI;
+            List<ClientTestResult> Stored() => store.LoadDocuments<ClientTestResult>("TestResults");
+            // One run of the scheduler that Manager.Insert_client_test_result starts and then asks
+            // for ClientTestResultID; its closing Stop needs WPF's dispatcher, which Mono lacks.
+            Dictionary<string, object> Run(string answer)
+            {
+                store.InsertDocument("TestResults", new ClientTestResult { Result = "Passed", TestID = 1, ClientTestResultDetailsList = new List<ClientTestResultDetail>() });
+                var answered = rest.Answer(200, answer);
+                var scheduler = new WebAPIUploadTestResultScheduler();
+                var run = typeof(WebAPIUploadTestResultScheduler).GetMethod("TimerHandler", BindingFlags.NonPublic | BindingFlags.Instance);
+                try { run.Invoke(scheduler, new object[] { null, null }); }
+                catch (TargetInvocationException e) when (e.InnerException is FileNotFoundException) { }
+                Assert.True(answered.Wait(5000));
+                Assert.Equal("/api/DataBase/EnterTestResults", answered.Result);
+                return scheduler.GetParameters();
+            }
+            store.DeleteCollection("TestResults");
+
+            Assert.Equal(42, Run("{\"Success\":true,\"Data\":42}")["ClientTestResultID"]);
+            Assert.Empty(Stored());
+
+            Assert.Equal(0, Run("{\"Success\":false,\"Message\":\"Unknown test\"}")["ClientTestResultID"]);
+            Assert.Single(Stored());
+            store.DeleteCollection("TestResults");
+        }
+
+        [Fact]
+        public void Application_loaded_statistic_goes_to_the_database_as_Application_loaded()
+        {
+            ProgramSettings.RunInProgram(UploadApplicationLoaded);
+        }
+
+        static void UploadApplicationLoaded()
+        {
+            BootStrapTests.StartProgram();
+            var database = typeof(AppStatisticsHelper).GetField("_dataBaseAPI", BindingFlags.NonPublic | BindingFlags.Static);
+            var statistics = new StatisticsDatabase();
+            var kept = database.GetValue(null);
+            database.SetValue(null, statistics);
+            try
+            {
+                Assert.True(AppStatisticsHelper.UploadStatistics(new ApplicationLoadedDetail()));
+            }
+            finally
+            {
+                database.SetValue(null, kept);
+            }
+
+            Assert.Equal("usp_InsertAppicationLoadedStatistic", statistics.Procedure);
+            var row = ((DataTable)statistics.Parameters["TVP_AppStatistics"]).Rows[0];
+            Assert.Equal(((int)ProcessType.Application_loaded).ToString(), row["ProcessID"]);
+        }
+
+        /// <summary>
+        /// The statistics database as its stored procedures see it: keeps the last call and gives
+        /// back one value per output parameter.
+        /// </summary>
+        class StatisticsDatabase : IDataBaseAPI
+        {
+            public string Procedure;
+            public Dictionary<string, object> Parameters;
+
+            public Dictionary<string, object> RunStoredProcedure(string procedure_name, Dictionary<string, object> parameters, List<string> outputs)
+            {
+                Procedure = procedure_name;
+                Parameters = parameters;
+                return outputs.ToDictionary(o => o, o => (object)1);
+            }
+            public string GetDatabaseName() => throw new NotSupportedException();
+            public DataTable GetAllColumnNames(string tableName) => throw new NotSupportedException();
+            public int GetCurrentIdentity(string tableName) => throw new NotSupportedException();
+            public string GetIdentityColumnName(string tableName) => throw new NotSupportedException();
+            public DataTable GetTable(string tableName, List<string> sortByColumnsName = null) => throw new NotSupportedException();
+            public bool RunQuery(string queryString) => throw new NotSupportedException();
+            public DataTable SendQuery(string queryString, int timeout = 240, Dictionary<string, object> parameters = null) => throw new NotSupportedException();
+            public void UpdateCellValue(string tableName, string columnName, string cellValue, List<string> columnIdName, List<string> rowId) => throw new NotSupportedException();
+            public bool IsConnected() => true;
+            public int AddRow(string table_name, string[] columns, string[] values, bool convert_empty_to_null = true, bool avoid_duplicates = false, List<int> Keys_columns_ids = null) => throw new NotSupportedException();
+            public int UpdateRow(string table_name, string[] columns_names, string[] cells_values, List<string> columns_key_names = null, List<string> cells_key_values = null) => throw new NotSupportedException();
+            public Dictionary<string, object> RunMarsStoredProcedure(string procedure_name, Dictionary<string, object> parameters, List<string> outputs) => throw new NotSupportedException();
+            public string GetHashFromTable(string tableName, string columnName = null) => throw new NotSupportedException();
         }
     }
 }
