@@ -112,7 +112,7 @@ namespace Server
             Remote_client_pull_data_timer.Enabled = false;
             Discard_in_buffer();
 
-            while (i < 5)
+            while (i++ < 5)
             {
                 method_result = Http_get(string.Format("DropRemoteSession?sessionid={0}", Session_id));
 
@@ -130,7 +130,6 @@ namespace Server
                 }
                 else
                 {
-                    i++;
                     Thread.Sleep(Http_request_retry_wait_time);
                 }
             }

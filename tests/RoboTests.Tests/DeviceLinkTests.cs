@@ -22,8 +22,8 @@ namespace RoboTests.Tests
             $"<RemoteClient><status>{status}</status><id>{id}</id><message>{message}</message></RemoteClient>";
 
         /// <summary>
-        /// An HTTP link whose remote server (a constant in HttpClientDevice, set again by each new
-        /// device) is a local one answering by request.
+        /// An HTTP link whose remote server (the REMOTE_ACCESS_SERVER setting, read again by each
+        /// new device) is a local one answering by request.
         /// </summary>
         static HttpClientDevice HttpLink(AutoResetEvent arrived, Func<string, string> reply)
         {
@@ -66,12 +66,12 @@ namespace RoboTests.Tests
         }
 
         [Fact]
-        public async Task Http_link_gives_up_when_the_server_refuses_the_session_or_the_frame()
+        public async Task Http_link_gives_up_when_the_server_refuses_the_session_the_frame_or_the_drop()
         {
             int sessionStatus = 0;
             var device = HttpLink(new AutoResetEvent(false), path =>
                 path.StartsWith("/CreateRemoteSession") ? Client(sessionStatus, 7) :
-                path.StartsWith("/RemoteClientPushData") ? Client(0) : Client(1));
+                path.StartsWith("/RemoteClientPushData") || path.StartsWith("/DropRemoteSession") ? Client(0) : Client(1));
             try
             {
                 var open = Task.Run(() => device.Open(3));
@@ -86,7 +86,8 @@ namespace RoboTests.Tests
             }
             finally
             {
-                device.Close();
+                var close = Task.Run(() => device.Close());
+                Assert.Same(close, await Task.WhenAny(close, Task.Delay(10000)));
             }
         }
 
