@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
@@ -22,17 +21,16 @@ namespace RoboTests.Tests
             $"<RemoteClient><status>{status}</status><id>{id}</id><message>{message}</message></RemoteClient>";
 
         /// <summary>
-        /// An HTTP link whose remote server (the REMOTE_ACCESS_SERVER setting, read again by each
-        /// new device) is a local one answering by request.
+        /// An HTTP link whose remote server (the REMOTE_ACCESS_SERVER setting, read by each new
+        /// device) is a local one answering by request.
         /// </summary>
         static HttpClientDevice HttpLink(AutoResetEvent arrived, Func<string, string> reply)
         {
             ProgramSettings.Load();
             var server = new LocalHttpServer();
             Task.Run(async () => { while (true) await server.Answer(200, reply); });
-            var device = new HttpClientDevice(arrived);
-            typeof(HttpClientDevice).GetField("Remote_server", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.BaseAddress);
-            return device;
+            Infra.Helpers.ConfigurationHelper.AppSettings["REMOTE_ACCESS_SERVER"] = server.BaseAddress;
+            return new HttpClientDevice(arrived);
         }
 
         [Fact]
