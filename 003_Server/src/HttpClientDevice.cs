@@ -304,7 +304,9 @@ namespace Server
                     Session_id = 0;
 
                     Is_app_zalvefen_connection = is_app_robotool_mode;
-                    Update_server(Http_server_type);
+                    // A server set in REMOTE_ACCESS_SERVER is kept.
+                    if (!Infra.Helpers.ConfigurationHelper.AppSettings.ContainsKey("REMOTE_ACCESS_SERVER"))
+                        Update_server(Http_server_type);
                 }
                 else
                     Session_id = session_id;
@@ -353,6 +355,20 @@ namespace Server
             catch (Exception)
             {
             }
+        }
+
+        /// <summary>
+        /// The link is named by the robot's serial number.
+        /// </summary>
+        public override string Get_port_name()
+        {
+            return Robot_serial_number;
+        }
+
+        public override void Disconnect()
+        {
+            if (Is_open())
+                Close();
         }
 
         public override bool Is_buffer_empty()

@@ -247,9 +247,6 @@ namespace Server
                     Manager.M_U1232A = M_U1232A;
                     Devices[(int)deviceType] = M_U1232A;
                     M_U1232A.TestDevice = testDevice;
-                    // This replaces RobotConnectionManager with one that has no Device set, so
-                    // Connect and Disconnect then act without the robot.
-                    RobotConnectionManager = new ConnectionManager(Logger.Log);
                     break;
                 case DeviceType.Gsm:
                     Gsm_jalvemex_api = new GsmJalvemexAPI(connection_type, com_port);
@@ -291,11 +288,11 @@ namespace Server
 
         /// <summary>
         /// Slot 0 is assumed to be the robot; this puts Robot_api back there after the connection
-        /// type changes.
+        /// type changes. An HTTP robot's port is its serial number, which its link needs.
         /// </summary>
-        public static void SetConnectionType(ConnectionType connectionType)
+        public static void SetConnectionType(ConnectionType connectionType, string portName = "")
         {
-            Robot_api.Set_Connection_Type(connectionType, ""); //BLE or USB
+            Robot_api.Set_Connection_Type(connectionType, portName); //BLE, USB or HTTP
             Devices[0] = Robot_api;
         }
 

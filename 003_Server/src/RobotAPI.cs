@@ -276,7 +276,11 @@ namespace Server
                     break;
 
                 case ConnectionType.Http_client: //Http
+                    // An HTTP robot's port is its serial number, by which the server pairs the
+                    // session with this station.
                     Communication_device = new HttpClientDevice(Incoming_auto_reset_event);
+                    if (com_port != null)
+                        Communication_device.Update_port_parameters(com_port, Infra.Information.MachineInfo.WorkStation.WorkStationName, 0, true);
                     break;
 
                 // An unknown connection type leaves Communication_device as it was before.

@@ -218,6 +218,7 @@ namespace Server
                 command.FailedCount = 0;
                 command.ResponseTimeoutLeft = command.ResponseTimeout;
                 command.Command_performed = false;
+                command.Pass = false;
 
                 foreach (BITUserMessage bitMessage in command.InternalBitCommandList)
                 {

@@ -299,6 +299,11 @@ namespace Server
             return SerialPortStream.PortName;
         }
 
+        public override void Disconnect()
+        {
+            this.Close();
+        }
+
         /// <summary>
         /// Returns false without closing when the port's name is no longer in the device list, so
         /// the stream stays marked open after a pulled device.

@@ -77,6 +77,8 @@ namespace Server
                 // list is complete before tests are mapped.
                 if (testDevicesResponse != null && testDevicesResponse.Result.Success)
                 {
+                    // Filled in place, so the lists that hold it see the server's devices alone.
+                    DataStore.TestDeviceList.Clear();
                     foreach (var td in testDevicesResponse.Result.Data)
                     {
                         DataStore.TestDeviceList.Add(new Infra.Testing.TestDevice()

@@ -250,7 +250,7 @@ namespace Server
             Logger.Log.WarnFormat("Total {0} bytes in {1} files", GlobalVariables.TotalBytes(all), all.Count);
             if (all.Count == 0)
             {
-                OnFileDownloaded?.Invoke(this, new UpdateNewVersionEvent(GlobalVariables.ProcesState.init, 10d, " - no file on server!", null));
+                OnFileDownloaded?.Invoke(this, new UpdateNewVersionEvent(GlobalVariables.ProcesState.init, 10d, " - no file on server!", ProgressInteraction));
             }
             return all;
         }

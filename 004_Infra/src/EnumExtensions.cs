@@ -15,7 +15,7 @@ namespace Infra
 
         /// <summary>
         /// The interaction button of the same name; a dialog button the interactions lack (Close,
-        /// Update, Unknown) gives None.
+        /// Unknown) gives None.
         /// </summary>
         public static InteractionTypeEnum ConvertDialogToInteraction(this DialogsUserButton button)
         {

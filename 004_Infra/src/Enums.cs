@@ -456,6 +456,7 @@ namespace Infra
         None = 256,
         ForecedClose = 512,
         Save = 1024,
+        Update = 2048,
     }
 
     /// <summary>

@@ -90,6 +90,31 @@ namespace RoboTests.Tests
         }
 
         [Fact]
+        public void Http_robot_link_opens_its_session_with_the_serial_number_and_station_it_is_handed_and_disconnects_by_closing_it()
+        {
+            var asked = new ConcurrentQueue<string>();
+            HttpLink(new AutoResetEvent(false), path =>
+            {
+                asked.Enqueue(path);
+                return path.StartsWith("/CreateRemoteSession") ? Client(2, 7) : Client(1);
+            });
+            // Taken without its constructor (see above); the framing thread is not started.
+            var robot = (RkAPI)FormatterServices.GetUninitializedObject(typeof(RkAPI));
+            robot.ConnectInfo = new Infra.ConnectionObjects.ConnectInfo();
+            robot.incoming_communication_buffer_handler_thread = Thread.CurrentThread;
+
+            robot.Set_Connection_Type(ConnectionType.Http_client, "SN42");
+            var link = robot.Communication_device;
+
+            Assert.True(link.Open(1));
+            Assert.StartsWith("/CreateRemoteSession?sn=SN42&sender=toolkit&sessionid=0&stationname=" + Infra.Information.MachineInfo.WorkStation.WorkStationName + "&", asked.First());
+            Assert.Equal("SN42", link.Get_port_name());
+            link.Disconnect();
+            Assert.False(link.Is_open());
+            Assert.Contains(asked, p => p.StartsWith("/DropRemoteSession?sessionid=7&"));
+        }
+
+        [Fact]
         public void An_ATE_command_takes_the_ATE_message_id_when_no_robot_is_connected()
         {
             ProgramSettings.RunInProgram(AteCommandWithoutRobot);

@@ -19,7 +19,7 @@ namespace RoboTests.Tests
     public class ServerTests
     {
         [Fact]
-        public void Test_list_is_loaded_from_the_server_and_each_command_joined_to_its_device()
+        public void Test_list_is_loaded_from_the_server_once_per_pass_and_each_command_joined_to_its_device_and_BIT()
         {
             ProgramSettings.RunInProgram(LoadTestList);
         }
@@ -28,17 +28,23 @@ namespace RoboTests.Tests
         {
             BootStrapTests.StartProgram();
             var rest = WebAPIAccessTests.Server;
-            var answered = Task.Run(async () =>
+            // The web balance retries until tests and versions both arrive: each pass is answered
+            // alike.
+            for (int pass = 0; pass < 2; pass++)
             {
-                await rest.Answer(200, "{\"Success\":true,\"Data\":[{\"TestDeviceId\":3,\"DeviceType\":0,\"RobotType\":4,\"DeviceName\":\"Mower\"}]}");
-                return await rest.Answer(200, "{\"Success\":true,\"Data\":[{\"TestId\":1,\"Name\":\"Drive\"," +
-                    "\"TestVisibility\":{\"PlatformId\":4}," +
-                    "\"TestCommands\":[{\"CommandId\":20,\"TestDeviceId\":3,\"TestDevice\":{\"TestDeviceId\":3},\"CommandParameters\":\"[7,9]\",\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"}," +
-                    "{\"CommandId\":10,\"TestDeviceId\":3,\"TestDevice\":{\"TestDeviceId\":3},\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"}]}]}");
-            });
+                var answered = Task.Run(async () =>
+                {
+                    await rest.Answer(200, "{\"Success\":true,\"Data\":[{\"TestDeviceId\":3,\"DeviceType\":0,\"RobotType\":4,\"DeviceName\":\"Mower\"}]}");
+                    return await rest.Answer(200, "{\"Success\":true,\"Data\":[{\"TestId\":1,\"Name\":\"Drive\"," +
+                        "\"TestVisibility\":{\"PlatformId\":4}," +
+                        "\"TestCommands\":[{\"CommandId\":20,\"TestDeviceId\":3,\"TestDevice\":{\"TestDeviceId\":3},\"CommandParameters\":\"[7,9]\",\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"," +
+                        "\"Bit\":{\"Bitid\":3,\"Bitnumber\":42,\"TestName\":\"Motors BIT\",\"RobotConfiguration\":\"[1,2]\"}}," +
+                        "{\"CommandId\":10,\"TestDeviceId\":3,\"TestDevice\":{\"TestDeviceId\":3},\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"}]}]}");
+                });
 
-            Assert.True(WEBAPIBalanceFunctions.DataStoreInitTests());
-            answered.Wait();
+                Assert.True(WEBAPIBalanceFunctions.DataStoreInitTests());
+                answered.Wait();
+            }
 
             var device = Assert.Single(DataStore.TestDeviceList);
             Assert.Equal(DeviceType.Robot, device.DeviceType);
@@ -48,6 +54,10 @@ namespace RoboTests.Tests
             var command = test.TestCommands.Single(c => c.CommandId == 20);
             Assert.Same(device, command.TestDevice);
             Assert.Equal(9, command.CmdParamsDic[1]);
+            // A BIT step sends the copy of its BIT.
+            var bit = new Infra.Testing.BIT(command.Bit);
+            Assert.Equal(42, bit.Bitnumber);
+            Assert.Equal("Motors BIT", bit.TestName);
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace RoboTests.Tests
         }
 
         [Fact]
-        public void A_run_stopped_by_the_operator_ends_as_stopped_and_posts_its_result()
+        public void A_run_stopped_by_the_operator_after_a_passed_run_ends_as_stopped_and_posts_no_pass()
         {
             ProgramSettings.RunInProgram(StopARun);
         }
@@ -57,24 +57,28 @@ namespace RoboTests.Tests
         /// <summary>
         /// Loads from the REST server a test of two commands on the station PC: the operator
         /// confirms a dialog, then the station checks the operator's response and waits 100 ms.
-        /// Runs it as the Start button does, answers the result it posts, and gives back that
-        /// result once the test has ended.
+        /// Runs it as the Start button does (again when a test is given), answers the result it
+        /// posts, and gives back that result once the test has ended.
         /// </summary>
-        static JObject Run(bool pressStop, out Infra.Testing.Test test)
+        static JObject Run(bool pressStop, ref Infra.Testing.Test test)
         {
             BootStrapTests.StartProgram();
             var rest = WebAPIAccessTests.Server;
             string posted = null;
+            bool load = test == null;
             var answered = Task.Run(async () =>
             {
-                await rest.Answer(200, "{\"Success\":true,\"Data\":[{\"TestDeviceId\":7,\"DeviceType\":26,\"DeviceName\":\"PC\"}]}");
-                await rest.Answer(200, "{\"Success\":true,\"Data\":[{\"TestId\":11,\"Name\":\"Assembly\",\"TestVisibility\":{\"PlatformId\":4},\"TestCommands\":[" +
-                    "{\"TestCommandId\":101,\"TestId\":11,\"CommandId\":1,\"LoopId\":1,\"TestDeviceId\":7,\"TestDevice\":{\"TestDeviceId\":7},\"CommandFunctionId\":4,\"CommandName\":\"Cover\",\"UserMessage\":\"Is the cover closed?\"," +
-                    "\"PassNextCommand\":2,\"FailNextCommand\":\"-1\",\"MaxCommunicationRetry\":1,\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"," +
-                    "\"TestCommandParams\":[{\"TestCommandParamsId\":201,\"TestId\":11,\"CommandId\":1,\"LoopId\":1,\"ParamName\":\"answer\"}]}," +
-                    "{\"TestCommandId\":102,\"TestId\":11,\"CommandId\":2,\"LoopId\":1,\"TestDeviceId\":7,\"TestDevice\":{\"TestDeviceId\":7},\"CommandFunctionId\":12,\"ApimessageId\":26,\"CommandName\":\"Wait\",\"CommandDelay\":100," +
-                    "\"PassNextCommand\":-1,\"FailNextCommand\":\"-1\",\"MaxCommunicationRetry\":1,\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"," +
-                    "\"TestCommandParams\":[{\"TestCommandParamsId\":202,\"TestId\":11,\"CommandId\":2,\"LoopId\":1,\"ParamName\":\"response\"}]}]}]}");
+                if (load)
+                {
+                    await rest.Answer(200, "{\"Success\":true,\"Data\":[{\"TestDeviceId\":7,\"DeviceType\":26,\"DeviceName\":\"PC\"}]}");
+                    await rest.Answer(200, "{\"Success\":true,\"Data\":[{\"TestId\":11,\"Name\":\"Assembly\",\"TestVisibility\":{\"PlatformId\":4},\"TestCommands\":[" +
+                        "{\"TestCommandId\":101,\"TestId\":11,\"CommandId\":1,\"LoopId\":1,\"TestDeviceId\":7,\"TestDevice\":{\"TestDeviceId\":7},\"CommandFunctionId\":4,\"CommandName\":\"Cover\",\"UserMessage\":\"Is the cover closed?\"," +
+                        "\"PassNextCommand\":2,\"FailNextCommand\":\"-1\",\"MaxCommunicationRetry\":1,\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"," +
+                        "\"TestCommandParams\":[{\"TestCommandParamsId\":201,\"TestId\":11,\"CommandId\":1,\"LoopId\":1,\"ParamName\":\"answer\"}]}," +
+                        "{\"TestCommandId\":102,\"TestId\":11,\"CommandId\":2,\"LoopId\":1,\"TestDeviceId\":7,\"TestDevice\":{\"TestDeviceId\":7},\"CommandFunctionId\":12,\"ApimessageId\":26,\"CommandName\":\"Wait\",\"CommandDelay\":100," +
+                        "\"PassNextCommand\":-1,\"FailNextCommand\":\"-1\",\"MaxCommunicationRetry\":1,\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"," +
+                        "\"TestCommandParams\":[{\"TestCommandParamsId\":202,\"TestId\":11,\"CommandId\":2,\"LoopId\":1,\"ParamName\":\"response\"}]}]}]}");
+                }
                 await rest.Answer(200, "{\"Success\":true,\"Data\":1}");
                 posted = rest.Body;
             });
@@ -84,8 +88,11 @@ namespace RoboTests.Tests
             GlobalVariables.UserIntrcationService = new Operator { PressStop = pressStop };
             try
             {
-                WEBAPIBalanceFunctions.DataStoreInitTests();
-                test = DataStore.TestList.Single();
+                if (load)
+                {
+                    WEBAPIBalanceFunctions.DataStoreInitTests();
+                    test = DataStore.TestList.Single();
+                }
 
                 Manager.Start_test(test, new CancellationTokenSource());
 
@@ -96,7 +103,6 @@ namespace RoboTests.Tests
             finally
             {
                 EventManager.TestingEventAggregator.GetEvent<TestEndEvent>().Unsubscribe(onEnd);
-                DataStore.TestDeviceList.Clear();
             }
         }
 
@@ -106,9 +112,10 @@ namespace RoboTests.Tests
             UsbDiscoverer.AddPrinter(printer);
             Testing.LabelPrinter = new ZebraPrinterAPI();
             MachineInfo.LabelPrinterEnable = true;
+            Infra.Testing.Test test = null;
             try
             {
-                var result = Run(false, out var test);
+                var result = Run(false, ref test);
 
                 Assert.Equal(TestState.Passed, test.Test_state);
                 Assert.Equal("Test Passed", test.TestErrorMessage);
@@ -122,19 +129,29 @@ namespace RoboTests.Tests
             finally
             {
                 MachineInfo.LabelPrinterEnable = false;
+                DataStore.TestDeviceList.Clear();
             }
         }
 
         static void StopARun()
         {
-            var result = Run(true, out var test);
+            Infra.Testing.Test test = null;
+            try
+            {
+                Assert.Equal(1, (int)Run(false, ref test)["TestStatus"]);
+                var result = Run(true, ref test);
 
-            Assert.Equal(TestState.Stopped, test.Test_state);
-            Assert.Equal(Testing.STOP_BUTTON_PRESSED_MESSAGE, test.TestErrorMessage);
-            Assert.Equal(2, (int)result["TestStatus"]);
-            var command = Assert.Single(result["TestCommandResults"]);
-            Assert.Equal(101, (int)command["TestCommandId"]);
-            Assert.False((bool)command["Pass"]);
+                Assert.Equal(TestState.Stopped, test.Test_state);
+                Assert.Equal(Testing.STOP_BUTTON_PRESSED_MESSAGE, test.TestErrorMessage);
+                Assert.Equal(2, (int)result["TestStatus"]);
+                var command = Assert.Single(result["TestCommandResults"]);
+                Assert.Equal(101, (int)command["TestCommandId"]);
+                Assert.False((bool)command["Pass"]);
+            }
+            finally
+            {
+                DataStore.TestDeviceList.Clear();
+            }
         }
     }
 }

@@ -210,8 +210,6 @@ namespace Infra.Testing
                     bit = new BIT();
                 Bitid = bit.Bitid;
                 Robot = bit.Robot;
-                // Throws when the source's RobotConfigurationList is null, which is the case for a
-                // BIT on which Init has never run, so the catch ends the copy here.
                 RobotConfigurationList = new List<int>(bit.RobotConfigurationList);
                 Bitnumber = bit.Bitnumber;
                 TestName = bit.TestName;
@@ -353,15 +351,16 @@ namespace Infra.Testing
 
         #region Interfaces
 
-        /// <summary>
-        /// Empty ISupportInitialize members; all parsing is done by Init.
-        /// </summary>
         public void BeginInit()
         {
         }
 
+        /// <summary>
+        /// A BIT loaded from the database or the web service is finished by Init.
+        /// </summary>
         public void EndInit()
         {
+            Init();
         }
 
         #endregion Interfaces

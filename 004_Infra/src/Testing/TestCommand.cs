@@ -136,7 +136,8 @@ namespace Infra.Testing
         }
 
         /// <summary>
-        /// Unpacks the stored parameters, error groups and internal BIT messages.
+        /// Unpacks the stored parameters, error groups and internal BIT messages, and finishes the
+        /// command's BIT.
         /// </summary>
         public void EndInit()
         {
@@ -150,6 +151,7 @@ namespace Infra.Testing
                 CommandErrorGroupList = JsonConvert.DeserializeObject<List<ErrorGroup>>(_commandErrorGroup);
             if (!string.IsNullOrEmpty(InternalBitCommand))
                 InternalBitCommandList = JsonConvert.DeserializeObject<List<BITUserMessage>>(InternalBitCommand);
+            Bit?.EndInit();
             if (TestCommandParams == null)
                 TestCommandParams = new List<TestCommandParam>();
         }

@@ -54,7 +54,7 @@ namespace RoboTests.ViewModels
                 // A robot of this type that is already held keeps its connection manager; only
                 // its link changes.
                 if (device.DeviceType == DeviceType.Robot && Manager.Robot_api?.Robot_type == device.RobotType)
-                    Manager.SetConnectionType(device.ConnectionType);
+                    Manager.SetConnectionType(device.ConnectionType, device.Port);
                 else
                     Manager.Add_new_device(device.DeviceType, device.ConnectionType, device.RobotType, device.Port, device);
                 if (device.DeviceType == DeviceType.Robot)

@@ -505,8 +505,8 @@ namespace UIResources.Services
         }
 
         /// <summary>
-        /// choises must hold at least one entry, because the first one is preselected; an empty
-        /// list throws at choises[0].
+        /// The first choice is preselected; an empty list has none, and the answer goes back with
+        /// no choice.
         /// </summary>
         public async Task<ChoiceInteraction> OpenChoiceInteraction(bool block, MessageInteraction msgInteraction, InteractionTypeEnum buttons, List<string> choises)
         {
@@ -517,7 +517,7 @@ namespace UIResources.Services
             MsgInteraction = new MessageInteraction(msgInteraction);
             var cvm = new ChoiceViewModel();
             cvm.Choices.AddRange(choises);
-            cvm.SelectedChoice = choises[0];
+            cvm.SelectedChoice = choises.FirstOrDefault();
 
             popupVM = new PopupDialogViewModel(MsgInteraction.Header, msgInteraction.TimeOut); ;
 

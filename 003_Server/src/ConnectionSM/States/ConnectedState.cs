@@ -12,10 +12,10 @@ namespace Server.ConnectionSM.States
         public ConnectedState(ConnectionData connectionData,
             Stateless.StateMachine<IState, Triggers> stateMachine) : base(connectionData, stateMachine)
         {
-            // The keep-alive job is added once, when the state object is built. It is not started
-            // here; the connecting state sets its interval on exit, and this state stops it on
-            // exit.
-            Scheduler.SchedulerManager.Add("DeviceKeepAliveScheduler", new Scheduler.DeviceKeepAliveScheduler(GlobalVariables.Robot_info, Manager.Robot_get_type, LostConnectionAction, 2000));
+            // Each connection manager registers its own keep-alive job when its state object is
+            // built, replacing the one of an earlier manager. It is not started here; the
+            // connecting state sets its interval on exit, and this state stops it on exit.
+            Scheduler.SchedulerManager.Register("DeviceKeepAliveScheduler", new Scheduler.DeviceKeepAliveScheduler(GlobalVariables.Robot_info, Manager.Robot_get_type, LostConnectionAction, 2000));
             CurrentState = DeviceConnectionState.Connected;
         }
 
