@@ -371,6 +371,16 @@ namespace Server
                 Close();
         }
 
+        /// <summary>
+        /// The robot is reached through its session, so connecting opens the session when it is closed.
+        /// </summary>
+        public override bool Connect(string robot_name)
+        {
+            if (!Is_open())
+                Open(MAX_CONNECTION_RETRY, false);
+            return Is_open();
+        }
+
         public override bool Is_buffer_empty()
         {
             if (Is_open() && Incomming_buffer.Count() > 0)

@@ -47,9 +47,9 @@ namespace Server
                 short end_param_index = (short)Math.Min(first_param_index + 35, last_param_index);
                 bool ack;
                 if (get_default_params)
-                    ack = Robot_api.RobotSendEepromParamsGetDefault((short)first_param_index, end_param_index);
+                    ack = Robot_api.RobotSendEepromParamsGetDefault((short)first_param_index, end_param_index, true, 1000);
                 else
-                    ack = Robot_api.RobotSendGetEepromParams((short)first_param_index, end_param_index);
+                    ack = Robot_api.RobotSendGetEepromParams((short)first_param_index, end_param_index, true, 1000);
 
                 // A batch counts only when the robot acknowledged it and returned exactly the
                 // number of values asked for. A partial reply is treated as a failure and the same

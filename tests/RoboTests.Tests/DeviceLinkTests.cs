@@ -112,6 +112,10 @@ namespace RoboTests.Tests
             link.Disconnect();
             Assert.False(link.Is_open());
             Assert.Contains(asked, p => p.StartsWith("/DropRemoteSession?sessionid=7&"));
+            // Waiting for the robot connects through the link again.
+            Assert.True(link.Connect(link.Get_port_name()));
+            Assert.Equal(2, asked.Count(p => p.StartsWith("/CreateRemoteSession?sn=SN42&")));
+            link.Disconnect();
         }
 
         [Fact]

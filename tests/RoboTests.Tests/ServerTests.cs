@@ -38,7 +38,7 @@ namespace RoboTests.Tests
                     return await rest.Answer(200, "{\"Success\":true,\"Data\":[{\"TestId\":1,\"Name\":\"Drive\"," +
                         "\"TestVisibility\":{\"PlatformId\":4}," +
                         "\"TestCommands\":[{\"CommandId\":20,\"TestDeviceId\":3,\"TestDevice\":{\"TestDeviceId\":3},\"CommandParameters\":\"[7,9]\",\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"," +
-                        "\"Bit\":{\"Bitid\":3,\"Bitnumber\":42,\"TestName\":\"Motors BIT\",\"RobotConfiguration\":\"[1,2]\"}}," +
+                        "\"Bit\":{\"Bitid\":3,\"Bitnumber\":42,\"TestName\":\"Motors BIT\",\"RobotConfiguration\":\"[1,2]\",\"Gsmtype\":1}}," +
                         "{\"CommandId\":10,\"TestDeviceId\":3,\"TestDevice\":{\"TestDeviceId\":3},\"OkButtonText\":\"Ok\",\"CancelButtonText\":\"Cancel\"}]}]}");
                 });
 
@@ -58,6 +58,7 @@ namespace RoboTests.Tests
             var bit = new Infra.Testing.BIT(command.Bit);
             Assert.Equal(42, bit.Bitnumber);
             Assert.Equal("Motors BIT", bit.TestName);
+            Assert.Equal(GSMType.Quectel, bit.GSMTypeEnum);
         }
 
         [Fact]

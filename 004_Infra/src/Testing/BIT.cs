@@ -311,6 +311,8 @@ namespace Infra.Testing
                 BITInputTimeout = InputParametersList[this.BitinputTimeoutIndex.Value].Value * BIT.SMART_TEST_MAX_INPUT_PARAM;
             if (!String.IsNullOrEmpty(CobotCommands))
                 CobotCommandList = JsonConvert.DeserializeObject<List<BITCobotCommand>>(CobotCommands, JsonSettings);
+            if (this.Gsmtype.HasValue)
+                GSMTypeEnum = (GSMType)this.Gsmtype.Value;
         }
 
 
