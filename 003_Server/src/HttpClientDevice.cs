@@ -376,8 +376,7 @@ namespace Server
         /// </summary>
         public override bool Connect(string robot_name)
         {
-            if (!Is_open())
-                Open(MAX_CONNECTION_RETRY, false);
+            Try_open();
             return Is_open();
         }
 
