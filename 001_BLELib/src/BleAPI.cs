@@ -200,6 +200,7 @@ namespace BLELib
                 _id = id;
 
                 _connected.Reset();
+                _authenticated = false;
 
                 // ConnectAsync runs on its own thread and signals _connected only when a device
                 // was opened and authentication finished. Any exception before that point leaves
@@ -217,8 +218,7 @@ namespace BLELib
 
                 tr.Join(); 
 
-                // Nothing shown sets _authenticated to true, so this expression is false unless a
-                // subclass sets it.
+                // _authenticated is set once the second auth write succeeds.
                 Connected = signaled && _characteristicsConfigured && _authenticated;
 
                 // If a caller cleared NeedConnect while the attempt was running, the link is torn
@@ -339,9 +339,9 @@ namespace BLELib
                     await InitCharacteristicsAsync();
                 }
 
-                // This runs even when no matching service was found, in which case _auth is still
-                // null and the call throws.
-                await AuthenticateAsync();
+                // This is skipped when the auth characteristic was not resolved.
+                if (_auth != null)
+                    await AuthenticateAsync();
 
                 this._connected.Set();
             }
@@ -692,7 +692,7 @@ namespace BLELib
             IBuffer x2 = writer2.DetachBuffer();
 
             // This dereferences _auth without a null check, so if the auth characteristic was
-            // never resolved, this throws inside ConnectAsync and _connected is never set.
+            // never resolved, this throws and the caller's _connected is never set.
             var serviceResult2 = await _auth.WriteValueWithResultAsync(x2);
             if (serviceResult2.Status == GattCommunicationStatus.Success)
             {
@@ -710,6 +710,7 @@ namespace BLELib
             if (serviceResult2.Status == GattCommunicationStatus.Success)
             {
                 await Task.Delay(0);
+                _authenticated = true;
             }
         }
 
@@ -760,11 +761,10 @@ namespace BLELib
             bool write_ok = false;
             _writeFinished.Reset();
             finish_write = false;
-            // An async lambda in a Thread returns at its first await, so Join can finish before
-            // WriteAsync does. In that case write_ok may still be false when it is returned.
-            var tr = new Thread(async () =>
+            // The thread blocks on WriteAsync, so Join returns only after write_ok is assigned.
+            var tr = new Thread(() =>
             {
-                write_ok = await WriteAsync(data);
+                write_ok = WriteAsync(data).GetAwaiter().GetResult();
             });
             tr.Start();
             // The wait is capped at 2.5 s, but Join then blocks until the write thread ends
@@ -799,8 +799,8 @@ namespace BLELib
                     status = false;
 
                     // Each chunk gets up to 4 attempts, which matches MAX_WRITE_RETRY, and there
-                    // is no delay between them. If a chunk never succeeds, the loop stops, but the
-                    // method still returns true below.
+                    // is no delay between them. If a chunk never succeeds, the loop stops and the
+                    // method returns false.
                     for (int i = 4; i > 0; i--)
                     {
                         GattWriteResult res = null;
@@ -835,6 +835,12 @@ namespace BLELib
                         }
 
                     }
+                }
+
+                if (!status)
+                {
+                    this._writeFinished.Set();
+                    return false;
                 }
             }
             catch
