@@ -92,7 +92,14 @@ namespace Server.Activities.Robot
             {
                 // Runs on success, on cancellation and on abort. The schedulers paused in
                 // EnterProgrammingMode are resumed only by ExitProgrammingMode.
-                await ExitProgrammingMode();
+                try
+                {
+                    await ExitProgrammingMode();
+                }
+                catch (Exception e) when (!_workflowArgs.ThrowExeptions)
+                {
+                    WriteToLog("Exception = " + e.Message);
+                }
             }
             return _result;
         }
@@ -100,11 +107,12 @@ namespace Server.Activities.Robot
         /// <summary>
         /// Returns false for a stage the result already marks as done, so calling Execute again
         /// with the same ProgrammingResult skips the finished stages. Cancellation is checked
-        /// before that test, so it applies even to skipped stages.
+        /// before that test for every stage except ExitProgrammingMode, so it applies even to skipped stages.
         /// </summary>
         private static bool StartStage(ProgrammingResult.ProcessStages stage)
         {
-            _cancellationToken.ThrowIfCancellationRequested();
+            if (stage != ProgrammingResult.ProcessStages.ExitProgrammingMode)
+                _cancellationToken.ThrowIfCancellationRequested();
 
             if (_result.GetStageStatus(stage))
                 return false;
