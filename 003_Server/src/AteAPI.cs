@@ -383,11 +383,11 @@ namespace Server
 			data.Add((byte)wire_thicknes);
             data.Add(Convert.ToByte(open));
 
-			// With wait_for_ack false this returns true without sending anything.
+			// With wait_for_ack false the packet is sent without waiting for the acknowledge.
 			if (wait_for_ack)
 				return RobotSendMiscellaneous((int)MiscellaneousType.Ate_config_garden, data, true, max_waiting_time); 
 			else
-				return true; 
+				return RobotSendMiscellaneous((int)MiscellaneousType.Ate_config_garden, data, false, max_waiting_time); 
         }
 
         /// <summary>
@@ -524,11 +524,11 @@ namespace Server
         public bool capsize_garden(bool open, bool wait_for_ack = true, int max_waiting_time = 500)
         {
             List<byte> data = new List<byte> { Convert.ToByte(open) };
-            // With wait_for_ack false nothing is sent and the call returns true.
+            // With wait_for_ack false the packet is sent without waiting for the acknowledge.
             if (wait_for_ack)
                 return RobotSendMiscellaneous((int)MiscellaneousType.Inverse_garden, data, true, max_waiting_time); 
             else
-                return true; 
+                return RobotSendMiscellaneous((int)MiscellaneousType.Inverse_garden, data, false, max_waiting_time); 
         }
 
         public override void AnalyzeIncomingBITMessage(byte[] incoming_packet, int message_size, int packet_type, int message_id, int indication_byte_1, int indication_byte_2)
