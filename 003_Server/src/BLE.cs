@@ -129,14 +129,14 @@ namespace Server
 			try
 			{
 				bool ble_connected = false;
-				current_robot_name = robot_name;
 				if (ble_api.Connected)
 				{
-					return true;
+					return robot_name == current_robot_name;
 				}
+				current_robot_name = robot_name;
 
 				// An empty name is stored as the current robot before this check, and an existing
-				// connection returns true whatever name is asked for.
+				// connection returns true only for the name already connected.
 				if (robot_name == "")
 					return false;
 
