@@ -73,11 +73,10 @@ namespace Server
         {
             try
             {
-                // BytesToRead is read twice; if more bytes arrive between the two reads the count
-                // passed to Read can exceed the buffer size and Read throws, which the catch below
-                // swallows.
-                byte[] buffer = new byte[Serial_port.BytesToRead];
-                int bytesRead = Serial_port.Read(buffer, 0, Serial_port.BytesToRead);
+                // BytesToRead is read once, so the count passed to Read matches the buffer size.
+                int bytesToRead = Serial_port.BytesToRead;
+                byte[] buffer = new byte[bytesToRead];
+                int bytesRead = Serial_port.Read(buffer, 0, bytesToRead);
                 if (IncommingMessageHandler != null)
                 {
                     IncommingMessageHandler(buffer);
@@ -240,9 +239,10 @@ namespace Server
                 // Ports in the snapshot that have gone now.
                 List<string> before_change_serial_ports = All_ports.Except(SerialPort.GetPortNames().ToList()).ToList();
 
-                // Ports present now that were not in the snapshot. All_ports is not updated here,
-                // so the diff is always against the first snapshot.
+                // Ports present now that were not in the snapshot. All_ports is then refreshed,
+                // so the next diff is against the current ports.
                 List<string> after_change_serial_ports = SerialPort.GetPortNames().ToList().Except(All_ports).ToList();
+                All_ports = SerialPort.GetPortNames().ToList();
 
                 bool changed = false;
                 if (Ports_name == null) return;
@@ -313,7 +313,7 @@ namespace Server
             var Obsolete_ports = new List<ConnectInfo>();
 
             // port connection search 
-            Ports_name = available_port_names.Distinct().ToList();
+            Ports_name = available_port_names.Distinct().Where(x => Locked_comports == null || !Locked_comports.Contains(x)).ToList();
 
             foreach (string port in Ports_name)
             {
@@ -430,9 +430,10 @@ namespace Server
             if (!Serial_port.IsOpen) return true;
             try
             {
-                // If the device is gone the port is left open and false is returned.
+                // If the device is gone the port handle is released and false is returned.
                 if (Serial_port.PortName == "None" || Get_available_port_names(false).Where(x => x.Contains(Serial_port.PortName)).FirstOrDefault() == null)
                 {
+                    Serial_port.Close();
                     return false;
                 }
                 // Unread input is dropped before closing.
@@ -689,7 +690,7 @@ namespace Server
 
         /// <summary>
         /// Reads for at most 2000 ms; the returned array is always full buffer size, so callers
-        /// cannot tell how many bytes are real. Reads beyond the buffer size throw.
+        /// cannot tell how many bytes are real. Reading stops once the buffer is full.
         /// </summary>
         public override byte[] Read_all()
         {
@@ -701,9 +702,9 @@ namespace Server
             sw.Start();
             while (Serial_port.BytesToRead > 0 && sw.ElapsedMilliseconds < elapsed_time_max)
             {
-                num_bytes = Serial_port.BytesToRead;
-                Serial_port.Read(buffer, offset, num_bytes);
-                offset += num_bytes;
+                num_bytes = Math.Min(Serial_port.BytesToRead, buffer.Length - offset);
+                if (num_bytes <= 0) break;
+                offset += Serial_port.Read(buffer, offset, num_bytes);
 
             }
             sw.Restart();
