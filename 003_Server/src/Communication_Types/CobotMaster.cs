@@ -127,7 +127,7 @@ namespace Server.Communication_Types
             var unit = (byte)0;
 
             ushort lenght = 0;
-            Write(CobotMessageType.Write_multiple_register.GetHashCode(), unit, lenght, (ushort)startRegister, programName);
+            Write(CobotMessageType.Write_multiple_register.GetHashCode(), unit, (ushort)startRegister, lenght, programName);
             return true;
         }
 
