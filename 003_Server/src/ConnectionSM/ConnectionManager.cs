@@ -218,10 +218,12 @@ namespace Server.ConnectionSM
                 // left over from an earlier call cannot release the wait.
                 _idelStateAutoResetEvent = new AutoResetEvent(false);
                 _idelStateAutoResetEvent.Reset();
-                Disconnect();
-                // The wait has no timeout. If the machine is not connected or recovering,
-                // Disconnect returns false, no Idle state is published, and this blocks.
-                _idelStateAutoResetEvent.WaitOne();
+                // The wait has no timeout but ends if the token is cancelled. If the machine is not
+                // connected or recovering, Disconnect returns false, no Idle state is published,
+                // and the wait is skipped.
+                if (Disconnect())
+                    WaitHandle.WaitAny(new WaitHandle[] { _idelStateAutoResetEvent, cancellationToken.WaitHandle });
+                cancellationToken.ThrowIfCancellationRequested();
                 _connectedStateAutoResetEvent = new AutoResetEvent(false);
                 _connectedStateAutoResetEvent.Reset();
                 EventManager.RobotInfoEventAggregator.GetEvent<ChangeRobotPortEvent>().Publish(new ChangeRobotPortEventArgs(deviceName));
@@ -229,7 +231,10 @@ namespace Server.ConnectionSM
                 // Connect starts the search.
                 await Task.Delay(100);
                 Connect(cancellationToken);
-                _connectedStateAutoResetEvent.WaitOne();
+                // Idle instead of Connected means the connection was given up; it returns false
+                // like a cancellation.
+                if (WaitHandle.WaitAny(new WaitHandle[] { _connectedStateAutoResetEvent, _idelStateAutoResetEvent, cancellationToken.WaitHandle }) != 0)
+                    throw new OperationCanceledException();
                 return true;
             },cancellationToken);
             try
