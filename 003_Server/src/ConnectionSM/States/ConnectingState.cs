@@ -19,6 +19,11 @@ namespace Server.ConnectionSM.States
         /// </summary>
         private int keepAliveInterval = 2000;
 
+        /// <summary>
+        /// True only when the last entry completed the connection and fired Success.
+        /// </summary>
+        private volatile bool connectSucceeded = false;
+
         public ConnectingState(ConnectionData connectionData,
             Stateless.StateMachine<IState, Triggers> stateMachine) :
             base(connectionData, stateMachine)
@@ -37,6 +42,7 @@ namespace Server.ConnectionSM.States
             {
                 try
                 {
+                    connectSucceeded = false;
                     base.OnEntry();
                     if (_connectionData.Device != null)
                     {
@@ -158,12 +164,14 @@ namespace Server.ConnectionSM.States
                         if(_connectionData.FoundRobotType == RobotType.RK)
                         (_connectionData.Device as RobotAPI).debug_enable_disable(false);
                     }
+                    connectSucceeded = true;
                     FireTrigger(Triggers.Success);
                 }
                 catch (Exception e)
                 {
                     Logger.Log.Error("-----------Error connecting to Device------------", e);
                     // Fail returns to search, which then counts a new retry.
+                    connectSucceeded = false;
                     FireTrigger(Triggers.Fail);
                     Manager.Send_notifications("Retrying to connect to device");
                 }
@@ -176,6 +184,8 @@ namespace Server.ConnectionSM.States
         public override void OnExit()
         {
             base.OnExit();
+            if (!connectSucceeded)
+                return;
             EventManager.RobotInfoEventAggregator.GetEvent<ConnectedRobotChangeEvent>().Publish(new ConnectedRobotChangeEventArgs(_connectionData.FoundRobotType,_connectionData.Device.ConnectInfo.Connection_type, GlobalVariables.Robot_info, _connectionData.Device.TestDevice, _connectionData.ConnectionPortName));
             // Register is used for jobs that are created on each connection; the jobs started by
             // name below must already be registered elsewhere.
