@@ -33,8 +33,8 @@ namespace Server.ConnectionSM.States
             Logger.Log.Info($"On Entry = {this}");
             var eventArg = new DeviceConnectionStateEventArgs(CurrentState);
             EventManager.RobotInfoEventAggregator.GetEvent<DeviceConnectionStateEvent>().Publish(eventArg);
-            // Returns null, not a completed task; callers that await this directly would fail.
-            return null;
+            // Returns a completed task so callers can await this directly.
+            return Task.CompletedTask;
         }
 
         protected void FireTrigger(Triggers trigger)
@@ -49,9 +49,13 @@ namespace Server.ConnectionSM.States
             _mutexIsLocked = true;
 
             Logger.Log.Info($"{this} Fire Trigger = {trigger}");
-            // Not awaited; the transition runs on its own and any fault inside it is not observed
-            // here.
-            _stateMachine.FireAsync(trigger);
+            // Not awaited; the transition runs on its own, and a fault inside it is logged and
+            // reopens the trigger gate.
+            _stateMachine.FireAsync(trigger).ContinueWith(t =>
+            {
+                _mutexIsLocked = false;
+                Logger.Log.Error($"Trigger {trigger} from {CurrentState} failed: {t.Exception}");
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         public StateBase(ConnectionData connectionData, StateMachine<IState, Triggers> stateMachine)
