@@ -197,8 +197,8 @@ namespace Server.Data_History.Mapping
             }
             else
             {
-                // DBNull becomes false for bool and 0 for anything else. Setting the boxed int 0
-                // on a non-int property throws.
+                // DBNull becomes the default value of the property type, for example false for
+                // bool and 0 for int.
                 simpleProp.SetValue(popInstance, BuildDefaultValue(simpleProp.PropertyType));
             }
         }
@@ -207,7 +207,7 @@ namespace Server.Data_History.Mapping
         {
             if (propertyType == typeof(bool)) return false;
             if (propertyType == typeof(int)) return 0;
-            return 0;
+            return propertyType.IsValueType ? Activator.CreateInstance(propertyType) : null;
         }
 
         private MappingAttribute GetRelevantAlgorithm(IEnumerable<MappingAttribute> allAttributes, Type rootAttribute)
