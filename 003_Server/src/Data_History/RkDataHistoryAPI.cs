@@ -91,6 +91,7 @@ namespace Server.Data_History
         /// </summary>
         public List<OperationInfo> Get_robot_operations(int operation_count = -1)
         {
+            CancellationToken = System.Threading.CancellationToken.None;
             DataTable Operation_data = new DataTable();
             int timeout_for_sql_operation = 30;
 
@@ -195,7 +196,7 @@ namespace Server.Data_History
                 // This check sits outside the per-row try. A cancellation therefore escapes the
                 // whole method as OperationCanceledException instead of just skipping a row. The
                 // token used is the one stored by the date-range overload; the count overload
-                // leaves whatever token was stored earlier.
+                // resets it to None.
                 this.CancellationToken.ThrowIfCancellationRequested();
 
                 Operation_info = new OperationInfo();

@@ -26,7 +26,7 @@ namespace Server.Data_History
 
         /// <summary>
         /// Stored by the date-range overload and read while rows are mapped. The count overload
-        /// never sets it, so that path keeps whatever token was stored before.
+        /// resets it to None, so that path is not cancelled by a token stored before.
         /// </summary>
         private System.Threading.CancellationToken CancellationToken;
 
@@ -102,6 +102,7 @@ namespace Server.Data_History
         /// </summary>
         public List<OperationInfo> Get_robot_operations(int operation_count=-1)
         {
+            CancellationToken = System.Threading.CancellationToken.None;
             DataTable dt = new DataTable();
             int timeout = 30;
             Robot_data_exist = false;
