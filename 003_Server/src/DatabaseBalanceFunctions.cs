@@ -148,6 +148,7 @@ namespace Server
 
                 // The list is rebuilt from the document store rather than from objList, so it
                 // always passes through the same mapping and EndInit path as a normal local load.
+                collection.Clear();
                 var tempList = DatabaseAccessors.DocumentDataBaseAPI.LoadDocuments<T2>(collectionName);
                 foreach (T2 obj in tempList)
                 {
