@@ -836,7 +836,7 @@ namespace Server
                 if (Properties.Settings.Default.distance_format_feet)
                 {
                     string_dist = Convert_centimeter_to_inch(distance).ToString();
-                    if (string_dist.IndexOf(".") + 2 > 0)
+                    if (string_dist.IndexOf(".") > 0)
                     {
                         string_dist = string_dist.Substring(0, string_dist.IndexOf(".") + 2);
                     }
