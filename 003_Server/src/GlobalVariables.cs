@@ -1129,6 +1129,7 @@ namespace Server
                 ID = dataHistoryOperationList.ID;
                 StartTime = dataHistoryOperationList.StartTime;
                 OperationStatus = dataHistoryOperationList.OperationStatus;
+                OperationStatusDetailed = dataHistoryOperationList.OperationStatusDetailed;
                 StartMode = dataHistoryOperationList.StartMode;
             }
         }
@@ -1236,6 +1237,7 @@ namespace Server
                 Save_table_function = save_table_function;
                 Column_name_for_sorting = column_name_for_sorting;
                 Update = update;
+                ObjectToUpdate = objectToUpdate;
             }
         }
 
@@ -1610,12 +1612,12 @@ namespace Server
                         Logger.Log.Info(string.Format("Enqueue outgoing Packet NULL,new_value.Count = {0}, communication = {1}, new_priority = {2}", 
                             new_value.Count(), communication, new_priority));
                     }
+                    mutex.WaitOne();
                     m_items.Add(outgoingPacketsQueueItem);
+                    mutex.ReleaseMutex();
                     // The event is set after the add, so a sender woken by it finds the new item
                     // in the list.
                     m_outgoing_communication_auto_reset_event.Set();
-                    mutex.WaitOne(ROBOT_GET_MESSAGES_DEFAULT_TIME);
-                    mutex.ReleaseMutex();
                 }
                 catch (Exception e)
                 {
