@@ -112,9 +112,12 @@ namespace Server
         public static async Task File_download(string uri, string local_path,  string user_name, string password, CancellationToken token, Action<object, AsyncCompletedEventArgs> completedEvent = null, Action<object, DownloadProgressChangedEventArgs> progressEvent = null)
         {
             Download_complete = false;
+            bool complete = false;
+            AsyncCompletedEventArgs completedArgs = null;
             WebClient webClient = new WebClient();
             webClient.Credentials = new NetworkCredential(user_name, password);
             webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(Completed);
+            webClient.DownloadFileCompleted += (s, args) => { completedArgs = args; complete = true; };
             if (completedEvent != null)
             {
                 webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(completedEvent);
@@ -127,13 +130,16 @@ namespace Server
 
             webClient.DownloadFileAsync(new Uri(uri), local_path);
 
-            while (!Download_complete)
+            while (!complete)
             {
                 if (token.IsCancellationRequested)
                     webClient.CancelAsync();
 
                 Thread.Sleep(100);
             }
+
+            if (completedEvent == null && completedArgs != null && completedArgs.Error != null && !completedArgs.Cancelled)
+                throw completedArgs.Error;
         }
 
         private static void ProgressChanged(object sender, DownloadProgressChangedEventArgs e)
