@@ -58,7 +58,7 @@ namespace Server
                 System.Diagnostics.Stopwatch waiting_time = new System.Diagnostics.Stopwatch();
 
                 waiting_time.Start();
-                max_waiting_time -= 185000;
+                max_waiting_time -= 18500;
                 while (waiting_time.ElapsedMilliseconds < max_waiting_time)
                 {
                     message = Compare_robot_eeprom_bluetooth_name();
