@@ -108,7 +108,7 @@ namespace Server
             var Robot_api = ((RobotAPI)Devices[(int)device.TestDeviceType]);
             if (Robot_api == null)
                 return false;
-            if (Robot_api.Robot_send_api_message(api_message_id, parameters, 0, 0, wait_for_ack: true))
+            if (Robot_api.Robot_send_api_message(api_message_id, parameters, 0, 0, wait_for_ack: wait_for_ack, max_waiting_time: max_waiting_time.Value))
                 return true;
             else
                 return false;
@@ -577,7 +577,6 @@ namespace Server
             Settings.Default.Dealer_logo_image_path = new_settings.Dealer_logo_image_path;
 
             Settings.Default.Save();
-            Settings.Default.Upgrade();
         }
 
         public static void Set_server_settings(ServerSettingsInfo new_settings)
