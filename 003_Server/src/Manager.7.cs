@@ -274,11 +274,10 @@ namespace Server
                         bool ControllerLowerThan18 = GlobalVariables.Robot_info.Controller_bootloader_version < 18;
                         if (!ControllerLowerThan18)
                         {
-                            // This test is true whenever MustUpdateBootloaderVersion is set. The
-                            // controller-only branch below is then never taken on that flag, so a
-                            // robot at 18 or above is offered the UI update rather than a
-                            // controller error.
-                            if ((event_args_software_version.MustUpdateBootloaderVersion || GlobalVariables.Robot_info.Ui_bootloader_version < event_args_software_version.UIBootloaderVersion) ||
+                            // The UI update is offered when the flag is set and the UI bootloader
+                            // is behind, or when UI bootloader programming is forced. Otherwise a
+                            // controller bootloader that is behind gives a controller error.
+                            if ((event_args_software_version.MustUpdateBootloaderVersion && GlobalVariables.Robot_info.Ui_bootloader_version < event_args_software_version.UIBootloaderVersion) ||
                                 event_args_software_version.ForceUIBootloaderProgramming)
                             {
                                 update_required = true;
