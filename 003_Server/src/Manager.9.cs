@@ -567,9 +567,10 @@ namespace Server
             {
                 dataHistoryResult.Error = DataHistoryResult.Errors.AbortException;
             }
-            catch
+            catch (Exception exc)
             {
-
+                DebugExceptionCategory.Bug(Logger.Log, "Data history workflow failed", exc);
+                dataHistoryResult.Error = DataHistoryResult.Errors.UnknownError;
             }
             sw.Stop();
 
