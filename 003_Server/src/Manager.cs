@@ -244,14 +244,14 @@ namespace Server
         }
         /// <summary>
         /// Moves playback to the given index and sets the timer to that item's interval.
-        /// GetInterval is read through .Value without a HasValue check, so it throws when no
-        /// interval is available. Calling the elapsed handler directly shows the selected item at
-        /// once instead of after the next tick.
+        /// When GetInterval returns no value the timer keeps its previous interval. Calling the
+        /// elapsed handler directly shows the selected item at once instead of after the next tick.
         /// </summary>
         public static SystemViewRecordingItem SystemViewSetPoint(int index)
         {
             var ret = SystemViewRecording.SetSelectedItem(index);
-            SystemViewRecordingTimer.Interval = SystemViewRecording.GetInterval().Value.TotalMilliseconds;
+            if (SystemViewRecording.GetInterval().HasValue)
+                SystemViewRecordingTimer.Interval = SystemViewRecording.GetInterval().Value.TotalMilliseconds;
             PlaySystemViewRecordTimerElapsed(null, null);
             return ret;
         }
@@ -285,6 +285,7 @@ namespace Server
         /// </summary>
         public static bool SystemViewSaveRecording(string path)
         {
+            Action restoreViewModels = null;
             try
             {
                 // Overwrites EndDateTime with the current time, so the file name spans from start
@@ -298,9 +299,12 @@ namespace Server
                 //File partiotioning
                 JsonSerializerSettings jsonSerializerSettings = new JsonSerializerSettings();
                 jsonSerializerSettings.Formatting = Newtonsoft.Json.Formatting.None;
-                // Stores each ViewModel as its type's full name so it serializes as a string. This
-                // mutates the live preset items, not a copy.
+                // Stores each ViewModel as its type's full name so it serializes as a string. The
+                // live preset items are changed for the write and restored afterwards.
                 SystemViewRecording.SystemViewPreset = SystemViewPreset;
+                var presetItems = SystemViewRecording.SystemViewPreset.Items;
+                var originalViewModels = presetItems.Select(item => item.ViewModel).ToList();
+                restoreViewModels = () => { for (int j = 0; j < originalViewModels.Count; j++) presetItems[j].ViewModel = originalViewModels[j]; };
                 for (int i = 0; i < SystemViewRecording.SystemViewPreset.Items.Count; i++)
                 {
                     SystemViewRecording.SystemViewPreset.Items[i].ViewModel = SystemViewRecording.SystemViewPreset.Items[i].ViewModel.GetType().FullName;
@@ -341,6 +345,11 @@ namespace Server
             catch
             {
                 return false;
+            }
+            finally
+            {
+                if (restoreViewModels != null)
+                    restoreViewModels();
             }
             return true;
         }
