@@ -100,6 +100,10 @@ namespace Server
                             {
                                 undefined_debug_file_dates[i] = date_time.Add(undefined_debug_file_dates[i].TimeOfDay);
                             }
+                            else
+                            {
+                                undefined_debug_file_dates[i] = new DateTime().Add(undefined_debug_file_dates[i].TimeOfDay);
+                            }
                         }
                     }
 
@@ -112,7 +116,10 @@ namespace Server
                     }
 
                     if (time_span != null && time_span != new TimeSpan())
+                    {
+                        debugs_start_with_undefined = debugs_start_with_undefined.Where((d, k) => undefined_debug_file_dates[k].Date == date_time.Date).ToList();
                         undefined_debug_file_dates.RemoveAll(x => x.Date != date_time.Date);
+                    }
                 }
 
                 List<string> auto_stops = new List<string>();
@@ -169,7 +176,7 @@ namespace Server
 
                                 // Times of day only go forward, so a drop means the log passed
                                 // midnight; add counts the day rollovers applied below.
-                                if (date_time_temp_2 < last_date_time)
+                                if (date_time_temp_2.TimeOfDay < last_date_time.TimeOfDay)
                                 {
                                     add++;
                                 }
@@ -269,8 +276,8 @@ namespace Server
                 // it shows the line after it was repaired.
                 int index = log_data.IndexOf(item1);
 
-                // A "Robot S/N " first line takes its time from the next line, the "Date d/m/y
-                // hh:mm" line, plus ":00" seconds.
+                // A "Robot S/N " first line takes its time from the next line, the "Date d/M/yyyy
+                // HH:mm:ss" line, plus ":00" hundredths.
                 if (((log_data.IndexOf(item1) == 0) && (item1.StartsWith("Robot S/N "))))
                 {
                     try
@@ -292,7 +299,7 @@ namespace Server
                     {
                         String[] opt1 = log_data[1].Split(' ');
                         String[] opt2 = opt1[1].Split('/');
-                        // Header lines get :01, :02 and :03 after the date line's minute, so they
+                        // Header lines get :01, :02 and :03 after the date line's second, so they
                         // sort after it. The i++ skips their fixed_debugs entries, which no longer
                         // need repair.
                         log_data[1] = log_data[1] + " T*" + opt1[2] + ":01";
@@ -379,6 +386,7 @@ namespace Server
                     }
                     catch
                     {
+                        removed = true;
                         unfixed_debugs.Add(item1);
                         log_data.Remove(item1);
                     }
