@@ -196,14 +196,14 @@ namespace Server
             int second_digit = ((incomming_communication_buffer[5] & 7) << 4) | (incomming_communication_buffer[6] & 0xF);
             int status_second_digit_decimal_point_bit = (incomming_communication_buffer[7] >> 3) & 1;
             int first_digit = ((incomming_communication_buffer[7] & 7) << 4) | (incomming_communication_buffer[8] & 0xF);
-            // The two nibbles are ORed rather than shifted, so a code above 15 such as 16, 32, 64
-            // or 128 cannot come out of this, and several of the unit and prefix entries below are
-            // never matched.
-            int units_resolution = ((incomming_communication_buffer[10] & 0xF) | (incomming_communication_buffer[9] & 0xF));
-            int units = ((incomming_communication_buffer[12] & 0xF) | (incomming_communication_buffer[11] & 0xF));
+            // The two nibbles are combined into one byte, byte 10 (u, n, k, diode) over byte 11
+            // (m, %, M, beep) and byte 12 (F, Ohm, REL, HOLD) over byte 13 (A, V, Hz, BAT), so
+            // the codes above 15 in the unit and prefix entries below can be matched.
+            int units_resolution = (((incomming_communication_buffer[9] & 0xF) << 4) | (incomming_communication_buffer[10] & 0xF));
+            int units = (((incomming_communication_buffer[11] & 0xF) << 4) | (incomming_communication_buffer[12] & 0xF));
 
-            // A segment pattern that is not known decodes to 0xA, which is then weighted as 10 in
-            // Display_get_number rather than being rejected.
+            // A segment pattern that is not known (overload, blank) decodes to 0xA; such a frame
+            // clears the slot below instead of storing a value.
             digits.AddRange(new byte[] { Digit_get((byte)fourth_digit), Digit_get((byte)third_digit), Digit_get((byte)second_digit), Digit_get((byte)first_digit) }); ;
             decimal_points.AddRange(new bool[] { Convert.ToBoolean(status_fourth_digit_decimal_point_bit), Convert.ToBoolean(status_third_digit_decimal_point_bit), Convert.ToBoolean(status_second_digit_decimal_point_bit) });
             Measurement_number = Display_get_number(digits, Convert.ToBoolean(status_sign_bit), decimal_points);
@@ -239,6 +239,12 @@ namespace Server
                 default:
                     index = (int)Units_Id.None;
                     break;
+            }
+
+            if (digits.Contains((byte)0xA))
+            {
+                Measurement_valid[index] = false;
+                return;
             }
 
             // A slot is rewritten only when the value changes or the slot is not yet valid. mA is
