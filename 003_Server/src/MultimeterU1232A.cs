@@ -2,6 +2,7 @@ using Infra;
 using Infra.Multimeter;
 using RJCP.IO.Ports;
 using System;
+using System.Globalization;
 
 
 namespace Server
@@ -152,13 +153,13 @@ namespace Server
 		{
 			// A reading that does not parse as a double leaves the waiter unsignalled, so the
 			// caller times out and gets -1.
-			return Double.TryParse(incommingPacket, out MultimeterResponse.ReadValues.Value);
+			return Double.TryParse(incommingPacket, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MultimeterResponse.ReadValues.Value);
 
 		}
 
 		private bool AnalyzeReset(string incommingPacket)
 		{
-			return Double.TryParse(incommingPacket, out MultimeterResponse.Reset.Value);
+			return Double.TryParse(incommingPacket, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MultimeterResponse.Reset.Value);
 		}
 
 		private bool AnalyzeBattery(string incommingPacket)
@@ -179,12 +180,11 @@ namespace Server
 
 		public string GetIdentity(bool wait_for_ack = true, int max_waiting_time = 100)
 		{
+			// The event is reset before the command is written, so a very fast reply is not cleared.
+			MultimeterResponse.GetIdentity.AutoResetEvent.Reset();
 			Communication_device.Write(RobotPreparePacketToSend(APIMessages.GetIdentity));
 			if (wait_for_ack)
 			{
-				// The event is reset only after the command has been written, so a very fast reply
-				// may be cleared and the wait then times out.
-				MultimeterResponse.GetIdentity.AutoResetEvent.Reset();
 				if (MultimeterResponse.GetIdentity.AutoResetEvent.WaitOne(max_waiting_time))
 					return MultimeterResponse.GetIdentity.Value;
 			}
@@ -194,10 +194,10 @@ namespace Server
 		public double ReadValue(bool wait_for_ack = true, int max_waiting_time = 100)
 		{
 
+			MultimeterResponse.ReadValues.AutoResetEvent.Reset();
 			Communication_device.Write(RobotPreparePacketToSend(APIMessages.Read));
 			if (wait_for_ack)
 			{
-				MultimeterResponse.ReadValues.AutoResetEvent.Reset();
 				if (MultimeterResponse.ReadValues.AutoResetEvent.WaitOne(max_waiting_time))
 					return MultimeterResponse.ReadValues.Value;
 			}
@@ -207,10 +207,10 @@ namespace Server
 		}
 		public double Reset(bool wait_for_ack = true, int max_waiting_time = 100)
 		{
+			MultimeterResponse.Reset.AutoResetEvent.Reset();
 			Communication_device.Write(RobotPreparePacketToSend(APIMessages.Reset));
 			if (wait_for_ack)
 			{
-				MultimeterResponse.Reset.AutoResetEvent.Reset();
 				if (MultimeterResponse.Reset.AutoResetEvent.WaitOne(max_waiting_time))
 					return MultimeterResponse.Reset.Value;
 			}
@@ -219,10 +219,10 @@ namespace Server
 
 		public bool CheckBattery(bool wait_for_ack = true, int max_waiting_time = 100)
 		{
+			MultimeterResponse.BatteryOk.AutoResetEvent.Reset();
 			Communication_device.Write(RobotPreparePacketToSend(APIMessages.CheckBattery));
 			if (wait_for_ack)
 			{
-				MultimeterResponse.BatteryOk.AutoResetEvent.Reset();
 
 				if (MultimeterResponse.BatteryOk.AutoResetEvent.WaitOne(max_waiting_time))
 					return MultimeterResponse.BatteryOk.Value;
