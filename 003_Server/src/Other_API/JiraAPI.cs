@@ -90,6 +90,7 @@ namespace Server.Other_API
         {
 
             detect_list = new List<string>();
+            Get_jira_json_string();
            
             // With version=true the helper adds each entry to detect_list itself, so this loop
             // only advances through the text and never calls Add.
