@@ -148,8 +148,8 @@ namespace Server
             }
 
 
-            // Fields are joined with commas without quoting, so any value containing a comma, such
-            // as the Errors list, spreads across several CSV columns.
+            // Fields are joined with commas; a value containing a comma, quote or line break, such
+            // as the Errors list, is wrapped in quotes so it stays in one CSV column.
             var fileContent = new StringBuilder();
 
             var columnNames = resultsTable.Columns.Cast<DataColumn>().Select(column => column.ColumnName);
@@ -157,7 +157,8 @@ namespace Server
 
             foreach (DataRow row in resultsTable.Rows)
             {
-                var fields = row.ItemArray.Select(field => field.ToString());
+                var fields = row.ItemArray.Select(field => field.ToString())
+                    .Select(text => text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0 ? "\"" + text.Replace("\"", "\"\"") + "\"" : text);
                 fileContent.AppendLine(string.Join(",", fields));
             }
 
