@@ -150,11 +150,11 @@ namespace Server
                             sqlText = "Select " +
                                 "Top(1) * " +
                                 "FROM[SW_TEST_STATION_FT_RC_GSM_TESTER].[dbo].[Test Result] " +
-                                $"Where [Test Status:] =  'Pass' and" +
+                                $"Where [Test Status:] =  'Passed' and (" +
                                 $"[Sim 1 - 70 1 1] = '{tempNewProductionGSMData.SimID}' " +
                                 $"Or [Sim 1 - 70 2 1] = '{tempNewProductionGSMData.SimID}' " +
                                 $"Or [Imei 1 - 74 1 1] = '{tempNewProductionGSMData.IMEI}' " +
-                                $"Or [Imei 1 - 74 2 1] = '{tempNewProductionGSMData.IMEI}' " +
+                                $"Or [Imei 1 - 74 2 1] = '{tempNewProductionGSMData.IMEI}') " +
                                 " Order by [Test End Time:] DESC";
                             // Takes the newest matching tester record by end time.
                             tempDT = dataBaseAPI.SendQuery(sqlText, 240);
@@ -712,9 +712,9 @@ namespace Server
             {
                 StringBuilder sqlCommand = new StringBuilder();
 
-                // The quotes sit inside the format string, so the formatted value already comes
-                // out as a quoted literal.
-                string tempUTC = utcDateTime != null ? utcDateTime?.ToString("'yyyy - MM - dd HH: mm:ss: fff'") : "NULL",
+                // The quotes are added around the formatted value, so it goes out as a quoted
+                // literal.
+                string tempUTC = utcDateTime != null ? "'" + utcDateTime?.ToString("yyyy - MM - dd HH: mm:ss: fff") + "'" : "NULL",
                 tempGSMTypeID = GSMTypeID != null ? GSMTypeID.Value.ToString() ?? "" : "NULL",
                 tempGSMRegionID = GSMRegionID != null ? GSMRegionID.ToString() : "NULL";
 
