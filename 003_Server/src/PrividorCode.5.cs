@@ -599,13 +599,13 @@ namespace Server
         }
         else if (bitID == 24)
         {
-          // This checks the name at index 17 but reads from index 16 through 20. So the field
-          // called "SIM Id 1" is the second of the five taken.
+          // This checks the name at index 17 and reads from index 17 through 21. So the field
+          // called "SIM Id 1" is the first of the five taken.
           if (deserializedOutputParams[17].Name == "SIM Id 1")
           {
-            if (deserializedOutputParams[16].Value != -32768 && deserializedOutputParams[17].Value != -32768 &&
-              deserializedOutputParams[18].Value != -32768 && deserializedOutputParams[19].Value != -32768 && deserializedOutputParams[20].Value != -32768)
-              SimID = deserializedOutputParams[16].Value.ToString("0000") + deserializedOutputParams[17].Value.ToString("0000") + deserializedOutputParams[18].Value.ToString("0000") + deserializedOutputParams[19].Value.ToString("0000") + deserializedOutputParams[20].Value.ToString("0000");
+            if (deserializedOutputParams[17].Value != -32768 && deserializedOutputParams[18].Value != -32768 &&
+              deserializedOutputParams[19].Value != -32768 && deserializedOutputParams[20].Value != -32768 && deserializedOutputParams[21].Value != -32768)
+              SimID = deserializedOutputParams[17].Value.ToString("0000") + deserializedOutputParams[18].Value.ToString("0000") + deserializedOutputParams[19].Value.ToString("0000") + deserializedOutputParams[20].Value.ToString("0000") + deserializedOutputParams[21].Value.ToString("0000");
           }
         }
         // This runs when the layout for the bitID gave nothing or not exactly 20 characters. It
