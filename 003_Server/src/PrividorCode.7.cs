@@ -204,9 +204,12 @@ namespace Server
                                     if (GSMModuleTempTemp == null)
                                     {
                                         generateGSMSerialCounter++;
+                                        while (NewProductionGetPartID(dataBaseAPI, "E04TB" + generateGSMSerialCounter.ToString("00000000"), (int)DalneRelTypes.ModuleTypes.GSM) != 0)
+                                            generateGSMSerialCounter++;
                                         // Generated serials are "E04TB" plus an eight-digit
                                         // counter, e.g. counter 5 gives "E04TB00000005". The
-                                        // counter starts at zero on every call of this method.
+                                        // counter starts at zero on every call of this method
+                                        // and skips the serials already stored.
                                         MainboardSerialNumper = "E04TB" + generateGSMSerialCounter.ToString("00000000");
                                         Logger.Log.Info($"****************Generate new GSM Module GSMGeneratedID = {generateGSMSerialCounter}, GSMSerial = {MainboardSerialNumper}");
                                         GSMPartID = NewProductionAddPart(dataBaseAPI, MainboardSerialNumper, (int)Globals.PartType.Subassemblies, (int)DalneRelTypes.ModuleTypes.GSM, GSMStatus, BITPass, GSMTestUtcTime, GSMIMSI, GSMIMEI, null, 1, GSMRegionNew);
@@ -225,6 +228,8 @@ namespace Server
                         if (GSMModule == null)
                         {
                             generateGSMSerialCounter++;
+                            while (NewProductionGetPartID(dataBaseAPI, "E04TB" + generateGSMSerialCounter.ToString("00000000"), (int)DalneRelTypes.ModuleTypes.GSM) != 0)
+                                generateGSMSerialCounter++;
                             MainboardSerialNumper = "E04TB" + generateGSMSerialCounter.ToString("00000000");
                             Logger.Log.Info($"****************Generate new GSM Module GSMGeneratedID = {generateGSMSerialCounter}, GSMSerial = {MainboardSerialNumper}");
                             int _new_gsm_region;
@@ -441,7 +446,7 @@ namespace Server
                             }
                             // The first matching prefix group decides the module type. A serial
                             // matching no group is neither created nor linked.
-                            if (Module.StartsWith("BHF") || Module.StartsWith("B01") || Module.StartsWith("B02") || Module.StartsWith("B03") || Module.StartsWith("B04") || Module.StartsWith("B05") || Module.StartsWith("MTDBHP") || Module.StartsWith("C0d") || Module.StartsWith("HP") || Module.StartsWith("IES"))
+                            if (Module.StartsWith("BHF") || Module.StartsWith("B01") || Module.StartsWith("B02") || Module.StartsWith("B03") || Module.StartsWith("B04") || Module.StartsWith("B05") || Module.StartsWith("MTDBHP") || Module.StartsWith("C0D") || Module.StartsWith("HP") || Module.StartsWith("IES"))
                             {
                                 int CAPartID = NewProductionGetPartID(dataBaseAPI, Module, (int)DalneRelTypes.ModuleTypes.ChargeCable);
                                 if (CAPartID == 0)
