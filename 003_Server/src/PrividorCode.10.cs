@@ -98,7 +98,7 @@ namespace Server
 
                         string controllerStatus = "";
 
-                        foreach (NameValue nameValue in errorMessages)
+                        foreach (NameValue nameValue in errorMessages ?? new List<NameValue>())
                         {
                             // Every name is followed by ", ", so two errors give "A, B, " with a
                             // trailing separator; no errors give an empty string.

@@ -577,7 +577,7 @@ namespace Server
                             List<IDMessage> errors = Newtonsoft.Json.JsonConvert.DeserializeObject<List<IDMessage>>(ErrorMessages, selializersettings);
 
 
-                            foreach (var error in errors)
+                            foreach (var error in errors ?? new List<IDMessage>())
                             {
                                 try
                                 {
@@ -625,6 +625,11 @@ namespace Server
                         {
                             Logger.Log.Info("Timeout exception");
                             reTry = true;
+                        }
+                        else
+                        {
+                            DebugExceptionCategory.Bug(Logger.Log, "BUG Enter test result", e);
+                            dataBaseAPI.RunQuery("DELETE from " + productionDatabaseName + ".[dbo].[BITTempJSONTable]");
                         }
                     }
                 }
