@@ -126,6 +126,13 @@ namespace Server
             if (userSettings == null)
                 return new RKUserSettings();
 
+            userSettings.Zones.Success = false;
+            userSettings.ChildLock.Success = false;
+            userSettings.AntiTheft.Success = false;
+            userSettings.SignalType.Success = false;
+            userSettings.Scheduler.Success = false;
+            userSettings.GSM.Success = false;
+
             try
             {
                 // This value is the fixed pause after every send, before the confirmation slot is
@@ -172,16 +179,16 @@ namespace Server
             }
             catch (OperationCanceledException)
             {
-
+                Logger.Log.Error("Set user settings cancelled");
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                Logger.Log.Error("Set user settings failed " + e.Message);
             }
 
-            // Cancellation and any other exception are swallowed, so the same object comes back in
+            // Cancellation and any other exception are logged, and the same object comes back in
             // every case. Groups sent before the stop carry their confirmed result. Groups never
-            // reached keep whatever Success value the caller passed in.
+            // reached report Success = false.
             return userSettings;
         }
 

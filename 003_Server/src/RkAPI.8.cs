@@ -14,7 +14,7 @@ namespace Server
         /// Sends every user setting to the mower in a fixed order, one set_settings packet per
         /// setting, and marks each setting's Success flag. The same object is returned so the
         /// caller can see which settings were confirmed. Cancellation and any exception end the
-        /// sequence silently; settings not reached keep their previous Success value.
+        /// sequence and are logged; settings not reached report Success = false.
         /// </summary>
         public override async Task<UserSettingsBase> UserSettingsSet(UserSettingsBase baseUserSettings, CancellationToken cancellationToken, Action<string> ProcessUpdateHandler = null, int delay = 0, bool wait_for_ack = false, int max_waiting_time = 500)
         {
@@ -27,6 +27,9 @@ namespace Server
             // reflect the mower.
             if (userSettings == null)
                 return new RKUserSettings();
+
+            foreach (var setting in userSettings.GetType().GetProperties().Select(p => p.GetValue(userSettings)).OfType<UserSettingsBase.Setting>())
+                setting.Success = false;
 
             try
             {
@@ -179,7 +182,10 @@ namespace Server
                 // cancellation check.
                 await SetSettingsScheduler(userSettings, waitDelay, wait_for_ack, max_waiting_time);
             }
-            catch { }
+            catch (Exception e)
+            {
+                Logger.Log.Error("Set user settings failed " + e.Message);
+            }
 
             return userSettings;
         }
