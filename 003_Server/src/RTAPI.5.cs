@@ -644,10 +644,11 @@ namespace Server
 
         public override bool RobotSendRomMemoryTest(bool wait_for_ack = false, int max_waiting_time = 500)
         {
+            if (wait_for_ack)
+                RobotResponse.Miscellaneous.AutoResetEvent.Reset();
             RobotSendMiscellaneous((int)RtAPI.MiscellaneousType.rom_memory_check, new List<byte> { }, wait_for_ack: false, max_waiting_time: 500);
             if (wait_for_ack)
             {
-                RobotResponse.Miscellaneous.AutoResetEvent.Reset();
                 if (!RobotResponse.Miscellaneous.AutoResetEvent.WaitOne(max_waiting_time))
                     return false;
             }

@@ -324,6 +324,13 @@ namespace Server
         /// </summary>
         public override bool RobotSendRomMemoryTest(bool wait_for_ack = false, int max_waiting_time = 500)
         {
+            if (wait_for_ack)
+            {
+                // Clears any signal left over from an earlier test, so only a signal set after
+                // this point ends the wait.
+                RobotResponse.RomMemory.AutoResetEvent.Reset();
+            }
+
             RobotPacketSend(
                 RobotPreparePacketToSend(
                         (int)ApiMessageId.rom_memory_test, null, null, null),
@@ -332,10 +339,6 @@ namespace Server
             //this is needed if we want to wait for acknowledge. By default we don't wait.
             if (wait_for_ack)
             {
-                // Clears any signal left over from an earlier test, so only a signal set after
-                // this point ends the wait.
-                RobotResponse.RomMemory.AutoResetEvent.Reset();
-
                 // Returns false if no signal arrives within max_waiting_time.
                 if (!RobotResponse.RomMemory.AutoResetEvent.WaitOne(max_waiting_time))
                 {

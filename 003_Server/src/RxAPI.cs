@@ -2073,10 +2073,11 @@ namespace Server
         /// </summary>
         public override bool RobotSendRomMemoryTest(bool wait_for_ack = false, int max_waiting_time = 500)
         {
+            if (wait_for_ack)
+                RobotResponse.Miscellaneous.AutoResetEvent.Reset();
             RobotSendMiscellaneous((int)MiscellaneousType.rom_memory_partition_crc, new List<Byte>(), false);
             if (wait_for_ack)
             {
-                RobotResponse.Miscellaneous.AutoResetEvent.Reset();
                 if (!RobotResponse.Miscellaneous.AutoResetEvent.WaitOne(max_waiting_time))
                 {
                     return false;

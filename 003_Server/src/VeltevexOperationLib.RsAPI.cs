@@ -353,12 +353,12 @@ namespace Server
         /// </summary>
         public override bool RobotSendRomMemoryTest(bool wait_for_ack = false, int max_waiting_time = 500)
         {
+            // Clears any earlier signal so WaitOne returns only on a signal set after this point.
+            if (wait_for_ack)
+                RobotResponse.RomMemory.AutoResetEvent.Reset();
             RobotPacketSend(RobotPreparePacketToSend((byte)(ApiMessageId.rom_memory_test)), 5, false);
             if (wait_for_ack)
             {
-                // Clears any earlier signal so WaitOne returns only on a signal set after this
-                // point.
-                RobotResponse.RomMemory.AutoResetEvent.Reset();
                 if (!RobotResponse.RomMemory.AutoResetEvent.WaitOne(max_waiting_time)) return false;
             }
             return true;
