@@ -95,10 +95,11 @@ namespace Server
         public override bool RobotSendEepromParamSet(int param_id, uint param_value, bool wait_for_ack = false, int max_waiting_time = 3000)
         {
             List<byte> parameters = GlobalFunctions.Convert_long_value_to_byte_array(param_value).ToList();
+            if (wait_for_ack)
+                RobotResponse.EepromParameter.EepromParamsSetAutoResetEvent.Reset();
             RobotPacketSend(RobotPreparePacketToSend(Manager.GetAPIMessageID("Eeprom_param_set"), null, null, parameters, param_id, API_MSG_TYPE_RK_TELEMETRY_BATTERY_1_PERCENT, API_MSG_TYPE_RK_TELEMETRY_DRIVE_LEFT_SPEED));
             if (wait_for_ack)
             {
-                RobotResponse.EepromParameter.EepromParamsSetAutoResetEvent.Reset();
                 if (!RobotResponse.EepromParameter.EepromParamsSetAutoResetEvent.WaitOne(max_waiting_time))
                     return false;
             }
@@ -125,10 +126,11 @@ namespace Server
                 parameters.Add(b);
             }
 
+            if (wait_for_ack)
+                RobotResponse.EepromString.EepromStringSetAutoResetEvent.Reset();
             RobotPacketSend(RobotPreparePacketToSend(Manager.GetAPIMessageID("eeprom_string_set"), null, null, parameters, param_id, API_MSG_TYPE_RK_TELEMETRY_BATTERY_1_PERCENT, API_MSG_TYPE_RK_TELEMETRY_DRIVE_LEFT_SPEED));
             if (wait_for_ack)
             {
-                RobotResponse.EepromString.EepromStringSetAutoResetEvent.Reset();
                 if (!RobotResponse.EepromString.EepromStringSetAutoResetEvent.WaitOne(max_waiting_time))
                     return false;
             }

@@ -880,11 +880,12 @@ namespace Server
         public virtual bool RobotSendEepromParamSet(int param_id, uint param_value, bool wait_for_ack = false, int max_waiting_time = 3000)
         {
             List<byte> parameters = new List<byte>(GlobalFunctions.Convert_long_value_to_byte_array(param_value));
+            if (wait_for_ack)
+                RobotResponse.Acknowledge.AutoResetEvent.Reset();
             RobotPacketSend(RobotPreparePacketToSend((int)Manager.GetAPIMessageID("Eeprom_param_set"),
                                                         parameters: parameters, parameter_id: param_id, bitmap: 0xfe));
             if (wait_for_ack)
             {
-                RobotResponse.Acknowledge.AutoResetEvent.Reset();
                 if (false == RobotResponse.Acknowledge.AutoResetEvent.WaitOne(max_waiting_time))
                     return false;
             }
@@ -940,10 +941,11 @@ namespace Server
                 parameters.Add(val);
             }
 
+            if (wait_for_ack)
+                RobotResponse.Acknowledge.AutoResetEvent.Reset();
             RobotPacketSend(RobotPreparePacketToSend((int)Manager.GetAPIMessageID("eeprom_string_set"), parameters: parameters, parameter_id: param_id, bitmap: 0xfe));
             if (wait_for_ack)
             {
-                RobotResponse.Acknowledge.AutoResetEvent.Reset();
                 if (false == RobotResponse.Acknowledge.AutoResetEvent.WaitOne(max_waiting_time))
                     return false;
             }
