@@ -327,7 +327,7 @@ namespace Server
         {
             
             // Get number of following 16's 
-            int numberOfUshorts = (message_size - 8) / 2;
+            int numberOfUshorts = (message_size - 9 - 1) / 2;
             // The type byte is used directly as the index into Types, so every possible type must
             // have a slot.
             RobotResponse.SpecialInformation.Types[incoming_packet[8]].Type = incoming_packet[8];
