@@ -358,7 +358,7 @@ namespace Server
                     RobotResponse.Miscellaneous.Types[index].Values[19] = incoming_packet[API_PAYLOAD_INDEX + 6] & 0x0F;
                     break;
                 case RkAPI.MiscellaneousType.coprocessor_set_wire_signal_type:
-                    if (message_size > 11) RobotResponse.Miscellaneous.Types[index].Values[0] = (int)WriteResult.NotDone;
+                    if (message_size > 11) RobotResponse.Miscellaneous.Types[index].Values[0] = (int)WriteResult.Done;
                     else RobotResponse.Miscellaneous.Types[index].Values[0] = (int)WriteResult.NotDone;
                     break;
                 case RkAPI.MiscellaneousType.coprocessor_signal_type_control_on_off:
@@ -377,14 +377,14 @@ namespace Server
                     RobotResponse.Miscellaneous.Types[index].Values[0] = (int)WriteResult.NotDone;
                     break;
                 case RkAPI.MiscellaneousType.get_last_operation_data:
-                    RobotResponse.Miscellaneous.Types[index].Values[0] = (int)GlobalFunctions.Convert_byte_array_to_slong_value(incoming_packet, API_MESSAGE_TYPE_INDEX); // distance in meters
+                    RobotResponse.Miscellaneous.Types[index].Values[0] = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, API_PAYLOAD_INDEX); // distance in meters
                     RobotResponse.Miscellaneous.Types[index].Values[1] = GlobalFunctions.Convert_ushort_to_short(GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, API_PAYLOAD_INDEX + 2)); // heading in vector direction (+-=degrees/2)
                     RobotResponse.Miscellaneous.Types[index].Values[2] = GlobalFunctions.Convert_ushort_to_short(GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, API_PAYLOAD_INDEX + 4)); // current*10
                     RobotResponse.Miscellaneous.Types[index].Values[3] = GlobalFunctions.Convert_ushort_to_short(GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, API_PAYLOAD_INDEX + 6)); // speed in meters per sec (+-)
                     break;
                 case RkAPI.MiscellaneousType.disable_ds_voltage:
-                    RobotResponse.Miscellaneous.Types[index].Values[0] = incoming_packet[API_MESSAGE_TYPE_INDEX]; //turn_off_in_sec
-                    RobotResponse.Miscellaneous.Types[index].Values[1] = incoming_packet[API_MESSAGE_TYPE_INDEX + 1]; // ds_selected
+                    RobotResponse.Miscellaneous.Types[index].Values[0] = incoming_packet[API_PAYLOAD_INDEX]; //turn_off_in_sec
+                    RobotResponse.Miscellaneous.Types[index].Values[1] = incoming_packet[API_PAYLOAD_INDEX + 1]; // ds_selected
                     break;
                 case RkAPI.MiscellaneousType.get_ble_device_name:
                     RobotResponse.Miscellaneous.Types[index].Values[0] = (int)WriteResult.Done;
@@ -418,12 +418,12 @@ namespace Server
                     RobotResponse.Miscellaneous.Types[index].Values[10] = GlobalFunctions.Convert_ushort_to_short(GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, API_PAYLOAD_INDEX + 13)); //connecting_response_wait
 
                     // The device name follows the 15 fixed bytes. The loop reads bytes from
-                    // startIndex - 1 up to index message_size - 1 and stops at the end of the
+                    // startIndex up to index message_size - 1 and stops at the end of the
                     // packet.
                     int startIndex = API_PAYLOAD_INDEX + 15;
                     int length = message_size - 17;
                     string deviceName = "";
-                    for (int i = startIndex; i < message_size + 1 && i - 1 < incoming_packet.Length; i++)
+                    for (int i = startIndex + 1; i < message_size + 1 && i - 1 < incoming_packet.Length; i++)
                     {
                         deviceName += Convert.ToChar(incoming_packet[i - 1]).ToString();
                     }
