@@ -285,8 +285,17 @@ namespace Server
         {
             // The dictionary is replaced, not cleared, so ElementAt(0) always gives the newest
             // reply.
+            DfuMessage playlist2;
+            try
+            {
+                playlist2 = DfuMessage.Parser.ParseFrom(parameters.ToArray());
+            }
+            catch (InvalidProtocolBufferException ex)
+            {
+                Log.Fatal("Incoming read issue - " + ex.Message);
+                return;
+            }
             response_data = new Dictionary<DfuMessage.MessageTypeOneofCase, DfuMessage>();
-            var playlist2 = DfuMessage.Parser.ParseFrom(parameters.ToArray());
             response_data.Add(playlist2.MessageTypeCase, playlist2);
             // The reply event is raised before Error is updated. A waiter that wakes at once can
             // still read Error from the previous reply.
@@ -563,8 +572,8 @@ namespace Server
             // the target.
             while (!finished)
             {
-                // got_response is not cleared before the poll, so it still holds true from the
-                // previous exchange.
+                // got_response is cleared before the poll, so only a reply to this poll counts.
+                got_response = false;
                 Dfu_message.GetFwXstatus = new GetFwTransferStatus();
                 Dfu_message.GetFwXstatus.WhichFw = (FwType)file.target;
                 Dfu_message.GetFwXstatus.Type = TransferType.Fbuff;
@@ -635,7 +644,7 @@ namespace Server
                                 // Rewinds to one block before the last whole block. For example,
                                 // with block 4096 and offset 10000, the resume point is 4096*2 -
                                 // 4096 = 4096. UI app blocks are 32 times larger.
-                                Dfu_message.SetFwXstatus.Status.Offset = block_size * (fwXstatus.Offset / block_size) - block_size;
+                                Dfu_message.SetFwXstatus.Status.Offset = fwXstatus.Offset < block_size ? 0u : block_size * (fwXstatus.Offset / block_size) - block_size;
                             }
 
                             got_response = false;
@@ -796,7 +805,7 @@ namespace Server
                 }
                 else
                 {
-                    if (response_data.ElementAt(0).Value.Response.Val == ResponseType.Error) return ResultType.Download_to_target_failed;
+                    if (response_data.ElementAt(0).Value.Response?.Val == ResponseType.Error) return ResultType.Download_to_target_failed;
                     return ResultType.No_response;
                 }
             }
@@ -850,10 +859,10 @@ namespace Server
             int uploaded = 0;
             while (uploaded < file.size)
             {
-                // This compares against the fwXstatus saved by the flash-buffer loop, which does
-                // not change here, so ct rises on every pass. After more than 120 passes, about 84
-                // s plus reply time, the load fails.
-                if (old_offset != fwXstatus.Offset) old_offset = fwXstatus.Offset;
+                // This compares against the last offset reported by the target, so ct rises only
+                // on passes without progress. After more than 120 such passes, about 84 s plus
+                // reply time, the load fails.
+                if (old_offset != (uint)uploaded) old_offset = (uint)uploaded;
                 else ct++;
                 if (ct > 120) return ResultType.Download_to_target_failed;
                 double process = (uploaded * 100) / (double)file.size;
