@@ -15,7 +15,7 @@ namespace Server
         public override void AnalyzeIncomingBITMessage(byte[] incoming_packet, int message_size, int packet_type, int message_id, int indication_byte_1, int indication_byte_2)
         {
             // Without a loaded BIT list no result is recorded or handed to the manager.
-            if (DataStore.BITList == null)
+            if (DataStore.BITList == null || Current_bit == null)
                 return;
 
             var timestamp = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, 6);

@@ -12,7 +12,7 @@ namespace Server
         {
             // Without a loaded BIT list there is nothing to match the reply against, so the reply
             // is dropped and no result is reported.
-            if (DataStore.BITList == null)
+            if (DataStore.BITList == null || Current_bit == null)
                 return;
 
             // Byte 1 is the length byte and it counts the packet_type byte too. Removing that byte

@@ -14,7 +14,7 @@ namespace Server
         {
             Logger.Log.Error("RS Robot BIT Analyze");
 
-            if (DataStore.BITList is null)
+            if (DataStore.BITList is null || Current_bit is null)
                 return;
             // Byte 1 of the packet is taken as the parameter count plus one, so a value of 10
             // gives 9 parameters, which is more than 8 and marks the reply as a smart test.

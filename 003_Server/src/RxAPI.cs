@@ -1438,6 +1438,10 @@ namespace Server
         public override void AnalyzeIncomingBITMessage(Byte[] incoming_packet, int message_size, int packet_type, int message_id,
                                                  int indication_byte_1, int indication_byte_2)
         {
+            if (Current_bit == null)
+            {
+                return;
+            }
             int data_size = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, 6);
             Current_bit.RecivedErrorID = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, 12);
             Current_bit.TestPassed = (Current_bit.RecivedErrorID == 0x00);
@@ -1457,8 +1461,8 @@ namespace Server
                 }
             }
 
-            // Reached on every BIT reply, with or without outputs, so the handler always gets a
-            // result.
+            // Reached on every BIT reply for a pending test, with or without outputs, so the
+            // handler always gets a result.
             Manager.Test_result_handler(Current_bit);
         }
 
