@@ -170,8 +170,9 @@ namespace Server.Scheduler
             if (transport.ServerExists(true))
             {
                 filesToDoload = transport.CheckChanges(DirectoryHelper.LocalMTDSoftVersions, SW_VERSIONS_SERVER_PATH);
-                // On the reachable path this transport is not closed here.
+                // On the reachable path this transport is closed after filtering.
                 filesToDoload = DeleteUnneededFiles(filesToDoload, DataStore.SoftwareVersions);
+                transport.CloseConnection();
             }
             else
             {
