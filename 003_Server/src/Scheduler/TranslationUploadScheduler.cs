@@ -9,7 +9,7 @@ using System.Timers;
 namespace Server.Scheduler
 {
     /// <summary>
-    /// Uploads every queued translation row in one tick, then stops.
+    /// Uploads every queued translation row, retrying a failed row on a later tick, then stops.
     /// </summary>
     [Description("Translation Upload")]
     public class TranslationUploadScheduler : SchedulerBase
@@ -33,10 +33,12 @@ namespace Server.Scheduler
                     while (TranslationToUpload != null && TranslationToUpload.Count > 0)
                     {
                         var current = TranslationToUpload.First();
-                        // Only rows that upload successfully are removed; a row that keeps failing
-                        // stays first and the loop never ends.
+                        // Only rows that upload successfully are removed; a row that fails
+                        // stays first and is retried on the next tick.
                         if (TranslationUploadAction(current))
                             TranslationToUpload.Remove(current);
+                        else
+                            return;
                     }
                     Stop();
                 }
