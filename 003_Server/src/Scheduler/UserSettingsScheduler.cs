@@ -43,7 +43,7 @@ namespace Server.Scheduler
             {
                 // The lock is static and shared by every instance; a tick that finds it held is
                 // skipped rather than queued.
-                if (System.Threading.Monitor.TryEnter(locker))
+                if (lockerGate.Wait(0))
                 {
                     try
                     {
@@ -63,14 +63,14 @@ namespace Server.Scheduler
                     }
                     finally
                     {
-                        // Monitor is thread-affine; if the awaited call resumes on another thread,
-                        // this Exit runs on a thread that does not own the lock.
-                        System.Threading.Monitor.Exit(locker);
+                        // The semaphore is not thread-affine, so it can be released from whichever
+                        // thread the awaited call resumes on.
+                        lockerGate.Release();
                     }
                 }
             }
         }
 
-        static object locker = new object();
+        static readonly System.Threading.SemaphoreSlim lockerGate = new System.Threading.SemaphoreSlim(1, 1);
     }
 }
