@@ -77,6 +77,8 @@ namespace Server.Software_Programmer
         public static bool ack;
         public System.Collections.Generic.List<byte> compare_packets;
         public System.Collections.Generic.List<byte> Read_memory_list;
+        private bool Read_to_buffer;
+        private byte[] Read_reply;
         public const int BLE_PACKET_SIZE = 256;
         public const int RT_PACKET_SIZE = 16;
         public const int UART_PACKET_SIZE = 256;
@@ -277,8 +279,9 @@ namespace Server.Software_Programmer
                             // written.
                             if (compare_packets.Count == RequestedPacketSize - 1)
                             {
-                                if (compare_packets.SequenceEqual(Read_memory_list))
+                                if (Read_to_buffer || compare_packets.SequenceEqual(Read_memory_list))
                                 {
+                                    Read_reply = compare_packets.ToArray();
                                     compare_packets = new System.Collections.Generic.List<byte>();
                                     incoming_packet_auto_reset_event.Set();
                                 }
@@ -298,8 +301,9 @@ namespace Server.Software_Programmer
                         // bytes have been collected.
                         if (compare_packets.Count == Packet_size)
                         {
-                            if (compare_packets.SequenceEqual(Read_memory_list))
+                            if (Read_to_buffer || compare_packets.SequenceEqual(Read_memory_list))
                             {
+                                Read_reply = compare_packets.ToArray();
                                 compare_packets = new System.Collections.Generic.List<byte>();
                                 incoming_packet_auto_reset_event.Set();
                             }
@@ -614,9 +618,10 @@ namespace Server.Software_Programmer
             byte[] recv = new byte[1];
             packet[0] = (byte)STCmds.EXT_ERASE;
             packet[1] = this.ComputeChecksum(packet, 0, 1);
-            // Mode is sent as two bytes, high byte first. GLOBAL is 0xFF, giving 0x00 0xFF.
-            packet[2] = (byte)(((ushort)mode) >> 8);
-            packet[3] = (byte)((ushort)mode);
+            // Mode is sent as two bytes, high byte first. GLOBAL is sent as the extended code 0xFFFF.
+            ushort code = mode == STEraseMode.GLOBAL ? (ushort)STExtendedEraseMode.GLOBAL : (ushort)mode;
+            packet[2] = (byte)(code >> 8);
+            packet[3] = (byte)code;
             packet[4] = (byte)(~ComputeChecksum(packet, 2, 3));
 
             try
@@ -707,6 +712,7 @@ namespace Server.Software_Programmer
             int progress_devider = size;
 
             if (!Commands.Contains(STCmds.READ)) return false;
+            Read_to_buffer = true;
 
             while (size > 0)
             {
@@ -852,6 +858,7 @@ namespace Server.Software_Programmer
                 {
                     // The expected bytes are stored before the read-back, because the receive
                     // thread compares incoming data against this list.
+                    Read_to_buffer = false;
                     Read_memory_list = new System.Collections.Generic.List<byte>();
                     Read_memory_list.AddRange(SubArray(data, offset, length).ToArray());
                     if (Read_memory(address, data, offset, length))
@@ -917,11 +924,14 @@ namespace Server.Software_Programmer
             {
                 // The reply is awaited as one chunk: the ACK plus size data bytes.
                 RequestedPacketSize = size + 1;
+                Read_reply = null;
 
                 Write_packet(packet.ToArray(), 7, 2);
 
                 if (incoming_packet_auto_reset_event.WaitOne(10000))
                 {
+                    if (Read_reply != null)
+                        Array.Copy(Read_reply, 0, buf, offset, Math.Min(size, Read_reply.Length));
                 }
                 else return false;
             }
