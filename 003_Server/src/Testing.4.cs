@@ -1432,12 +1432,13 @@ namespace Server
                         catch (TimeoutException E)
                         {
                             Logger.Log.Info("Sampling timeout event");
-                            // A timeout retries without using the retry count. With no retries
+                            // A timeout retries and uses one retry count. With no retries
                             // left, the parameter is marked Timeout and the method returns.
                             if (command.TestCommandParams[i].MaxRetry > command.TestCommandParams[i].Retry_count)
                             {
                                 retry_command = true;
                                 command.Command_state = TestState.Testing;
+                                command.TestCommandParams[i].Retry_count++;
                             }
                             else
                             {
