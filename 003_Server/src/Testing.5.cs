@@ -539,10 +539,8 @@ namespace Server
                                     if (command.CmdParamsDic.ContainsKey(1)) red = command.CmdParamsDic[1];
                                     if (command.CmdParamsDic.ContainsKey(2)) green = command.CmdParamsDic[2];
                                     if (command.CmdParamsDic.ContainsKey(3)) yellow = command.CmdParamsDic[3];
-                                    // The yellow value is passed both in the first colour position
-                                    // and in the last. The red value read above is never passed
-                                    // on.
-                                    command.AckRecived = Manager.ATE_traffic_lights_control(light, yellow, green, yellow, true, command.ResponseTimeout);
+                                    // The red value goes in the last position, the red relay.
+                                    command.AckRecived = Manager.ATE_traffic_lights_control(light, yellow, green, red, true, command.ResponseTimeout);
                                     break;
 
                                 // Pulses one high-current relay: close, wait, then open. The open
@@ -681,7 +679,7 @@ namespace Server
                                         case "Eeprom_string_get":
                                             await CheckInternalCommand(command);
                                             if (command.CmdParamsDic.ContainsKey(0))
-                                                command.AckRecived = Manager.Eeprom_string_get(command.TestDevice, command.CmdParamsDic[0], true, (int)command.ResponseTimeout);
+                                                command.AckRecived = Manager.Eeprom_string_get(command.TestDevice, command.CmdParamsDic[0], true, command.ResponseTimeout == null ? 3000 : (int)command.ResponseTimeout);
                                             else
                                             {
                                                 command.Current_param.TestResult.FailedReason = new List<string>();
