@@ -43,6 +43,9 @@ namespace Server
                 // before the next one starts.
                 for (int i = 0; i < command.TestCommandParams.Count(); i++)
                 {
+                    // A parameter without a TestResult is not sampled; the analysis fails it.
+                    if (command.TestCommandParams[i].TestResult == null)
+                        continue;
                     if (!IsInternalCommand)
                     {
                         // Restart then Stop leaves the valid-result stopwatch at zero and stopped.

@@ -604,7 +604,7 @@ namespace Server
             // keep the Result_state they already had.
             for (int i = 0; i < command.TestCommandParams.Count; i++)
             {
-                bool? testPass = command.TestCommandParams[i].TestResult.GetPass();
+                bool? testPass = command.TestCommandParams[i].TestResult?.GetPass();
 
                 if (testPass == null)
                 {
