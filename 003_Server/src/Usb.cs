@@ -109,10 +109,10 @@ namespace Server
         {
             try
             {
-                // BytesToRead is read twice; if it grows in between, Read is asked for more than
-                // the buffer holds and throws, and the exception is swallowed.
-                byte[] local_buffer = new byte[SerialPortStream.BytesToRead];
-                int bytes_read = SerialPortStream.Read(local_buffer, 0, SerialPortStream.BytesToRead);
+                // BytesToRead is read once, so the count passed to Read matches the buffer size.
+                int bytes_to_read = SerialPortStream.BytesToRead;
+                byte[] local_buffer = new byte[bytes_to_read];
+                int bytes_read = SerialPortStream.Read(local_buffer, 0, bytes_to_read);
                 if (IncommingMessageHandler != null)
                 {
                     IncommingMessageHandler(local_buffer);
@@ -188,9 +188,9 @@ namespace Server
                         // changes nothing here.
                         if (ports_diff.Count == 1)
                         {
-                            // Closes this instance's port even when the removed port is a
-                            // different one.
-                            SerialPortStream.Close();
+                            // Closes this instance's port only when the removed port is this one.
+                            if (ports_diff[0] == SerialPortStream.PortName)
+                                SerialPortStream.Close();
                             Testing.DeviceDisconnected = true;
                             Logger.Log.DebugFormat("USB port {0} Removed", ports_diff[0]);
                         }
@@ -305,8 +305,8 @@ namespace Server
         }
 
         /// <summary>
-        /// Returns false without closing when the port's name is no longer in the device list, so
-        /// the stream stays marked open after a pulled device.
+        /// Discards the input buffer only when the port's name is still in the device list; the
+        /// stream is closed either way.
         /// </summary>
         public override bool Close()
         {
@@ -322,16 +322,16 @@ namespace Server
                         Get_available_port_names(false).Where(x => x.Contains(SerialPortStream.PortName)).FirstOrDefault() != null)
                     {
                         SerialPortStream.DiscardInBuffer();
+                    }
 
-                        if (SerialPortStream.IsOpen)
-                        {
-                            SerialPortStream.Close();
-                        }
+                    if (SerialPortStream.IsOpen)
+                    {
+                        SerialPortStream.Close();
+                    }
 
-                        if (!SerialPortStream.IsOpen)
-                        {
-                            return true;
-                        }
+                    if (!SerialPortStream.IsOpen)
+                    {
+                        return true;
                     }
                 }
                 catch (Exception err) { Logger.Log.ErrorFormat("Error - {0}", err.Message); }
@@ -451,11 +451,11 @@ namespace Server
             sw.Start();
             while (SerialPortStream.BytesToRead > 0 && sw.ElapsedMilliseconds < timeout_ms)
             {
-                bytes_to_read = SerialPortStream.BytesToRead;
-                // Read may return fewer bytes than asked, but the index still moves by the full
-                // count; input above COM_INCOMING_BUFFER_BYTES_NUMBER_MAX throws.
-                SerialPortStream.Read(local_reading_buffer, local_buffer_start_index, bytes_to_read);
-                local_buffer_start_index += bytes_to_read;
+                // The index moves by the bytes really read, and reading stops once the buffer is
+                // full.
+                bytes_to_read = Math.Min(SerialPortStream.BytesToRead, local_reading_buffer.Length - local_buffer_start_index);
+                if (bytes_to_read <= 0) break;
+                local_buffer_start_index += SerialPortStream.Read(local_reading_buffer, local_buffer_start_index, bytes_to_read);
             }
             sw.Restart();
             sw.Stop();
