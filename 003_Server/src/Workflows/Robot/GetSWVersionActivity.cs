@@ -155,6 +155,7 @@ namespace Server.Workflows.Robot
             catch (OperationCanceledException ex)
             {
                 Logger.Log.Debug("Operation Canceled. - " + ex.Message);
+                Result.PropertyChanged -= ThrowError;
                 Result.Error = GetSWVersionResult.Errors.Cancelled;
             }
             catch (WorkflowAbortException ex)
@@ -163,6 +164,7 @@ namespace Server.Workflows.Robot
             }
             catch (Exception ex)
             {
+                Result.PropertyChanged -= ThrowError;
                 Result.Error = GetSWVersionResult.Errors.Unknown;
                 Logger.Log.Debug("CheckSoftwareVersionActivity Exception: Message = " + ex.Message);
             }
