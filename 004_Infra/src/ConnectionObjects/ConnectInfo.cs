@@ -114,9 +114,8 @@ namespace Infra.ConnectionObjects
 
         public override int GetHashCode()
         {
-            // Uses id when set, else Name, and 0 when both are null.
-            if (id == null) return Name?.GetHashCode() ?? 0;
-            else return id.GetHashCode();
+            // Uses Name, matching Equals, and 0 when it is null.
+            return Name?.GetHashCode() ?? 0;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
