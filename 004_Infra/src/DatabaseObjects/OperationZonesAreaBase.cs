@@ -10,7 +10,7 @@ namespace Infra.DatabaseObjects
     {
         #region SQL Server Table Columns
 
-        private const string SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_OPERATION_ZONE_AREA_ID = "RobotType";
+        private const string SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_OPERATION_ZONE_AREA_ID = "OperationZoneAreaID";
         private const string SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_ROBOT_TYPE = "RobotType";
         private const string SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_ZONE_AREA_ID = "ZoneAreaID";
         private const string SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_AREA_SQUARE_METER = "AreaSquareMeter";
@@ -46,9 +46,9 @@ namespace Infra.DatabaseObjects
         {
             try
             {
-                if (dataRow.Table.Columns.Contains(SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_ROBOT_TYPE)
-                    && (dataRow[SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_ROBOT_TYPE] != System.DBNull.Value))
-                    this.OperationZonesAreaID = (int)dataRow[SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_ROBOT_TYPE];
+                if (dataRow.Table.Columns.Contains(SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_OPERATION_ZONE_AREA_ID)
+                    && (dataRow[SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_OPERATION_ZONE_AREA_ID] != System.DBNull.Value))
+                    this.OperationZonesAreaID = (int)dataRow[SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_OPERATION_ZONE_AREA_ID];
 
                 if (dataRow.Table.Columns.Contains(SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_ROBOT_TYPE)
                     && (dataRow[SQL_SERVER_OPERATION_ZONE_AREA_TABLE_COLUMN_ROBOT_TYPE] != System.DBNull.Value))
