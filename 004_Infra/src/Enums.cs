@@ -145,7 +145,7 @@ namespace Infra
         [Description("Cobot starting operation")]
         StartOperation,
         [Description("Cobot operation finished")]
-        OperationFinished = 3,
+        OperationFinished,
     }
 
     /// <summary>
