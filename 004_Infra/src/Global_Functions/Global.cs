@@ -123,7 +123,7 @@ namespace Infra.Global_Functions
                 using (StreamWriter streamWriter = new StreamWriter(httpWebReq.GetRequestStream()))
                 {
                     string sJsonObject =
-                        @"{""auth"":{""command"":""api.authenticate"",""params"":{""username"":""" + userName + @""",""password"":""<PASSWORD>""}}}";
+                        @"{""auth"":{""command"":""api.authenticate"",""params"":{""username"":" + JsonConvert.ToString(userName) + @",""password"":""<PASSWORD>""}}}";
                     streamWriter.Write(sJsonObject);
                 }
 
@@ -163,7 +163,7 @@ namespace Infra.Global_Functions
         /// <returns></returns>
         public static string JalvemexOneEdgeRobotSIMPair(string SessionID, string imei, string robotSerial)
         {
-            // Returns "" when the response text contains "success" anywhere. Otherwise it returns
+            // Returns "" when the response reports success. Otherwise it returns
             // the raw response text or the exception message.
             string result = "";
             try
@@ -177,7 +177,7 @@ namespace Infra.Global_Functions
 
                 HttpWebResponse httpWebResponse;
                 string sJsonObject =
-                    @"{""1"":{""command"":""attribute.publish"",""params"":{""sessionId"":""" + SessionID + @""",""thingKey"":""" + imei + @""",""key"":""sn"",""value"":""" + robotSerial + @"""}}}";
+                    @"{""1"":{""command"":""attribute.publish"",""params"":{""sessionId"":" + JsonConvert.ToString(SessionID) + @",""thingKey"":" + JsonConvert.ToString(imei) + @",""key"":""sn"",""value"":" + JsonConvert.ToString(robotSerial) + @"}}}";
                 using (StreamWriter streamWriter = new StreamWriter(httpWebReq.GetRequestStream()))
                 {
                     streamWriter.Write(sJsonObject);
@@ -191,7 +191,7 @@ namespace Infra.Global_Functions
                 {
                     result = streamReader.ReadToEnd();
                 }
-                if (result.Contains("success"))
+                if (result.Contains("success") && !JObject.Parse(result).ToString().Contains(@"""success"": false"))
                     return "";
             }
             catch (Exception ex)
