@@ -126,6 +126,7 @@ namespace Infra.Helpers
                     _devicesDic[deviceName].NewFrame -= ev;
                     Bitmap bmp = null;
                     bmp = (Bitmap)e.Frame.Clone();
+                    capture(bmp);
                 }
             });
             _devicesDic[deviceName].NewFrame += ev;
