@@ -474,6 +474,11 @@ namespace Infra.Testing
             Version = test.Version;
             description = test.description;
             WhenToRun = test.WhenToRun;
+            TestVisibility = test.TestVisibility;
+            Platform = test.Platform;
+            RequiredLoops = test.RequiredLoops;
+            RobotType = test.RobotType;
+            CalibrationTest = test.CalibrationTest;
 
             LoopID = test.LoopID;
             TestCommands = new List<TestCommand>();
