@@ -240,7 +240,7 @@ namespace Infra.Testing
         /// <summary>
         /// Null adds a fail reason. Numeric text is parsed as double first, so "3.5" fits a double
         /// T. For TestState, short minimum or maximum means skipped, 1 means pass, anything else
-        /// fails. Exceptions are swallowed, leaving the earlier Value.
+        /// fails. An exception adds a fail reason and fails the result, leaving the earlier Value.
         /// </summary>
         public void SetValue<T1>(T1 val)
         {
@@ -281,6 +281,9 @@ namespace Infra.Testing
             }
             catch
             {
+                Pass = false;
+                if (FailedReason != null)
+                    AddFailReason("Invalid result.");
 
 
             }
