@@ -123,15 +123,14 @@ namespace Infra.Testing.TestResult
             _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_ROBOT_TYPE] = RobotType;
             _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_BIT_NUMBER] = BITNumber;
             _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_PASS] = Pass;
-            // A null nullable here, as with LoopID, end time and duration, is boxed as null rather
-            // than DBNull.
-            _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_ERROR_NUMBER] = ErrorNumber;
+            // A null nullable here, as with LoopID, end time and duration, is stored as DBNull.
+            _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_ERROR_NUMBER] = (object)ErrorNumber ?? DBNull.Value;
             _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_INPUT_PARAMETERS] = InputParameters;
             _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_OUTPUT_PARAMETERS] = OutputParameters;
             _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_ERROR_MESSAGES] = ErrorMessages;
-            _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_LOOP_ID] = LoopID;
-            _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_BIT_END_TIME] = BITEndTime;
-            _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_DURATION] = Duration;
+            _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_LOOP_ID] = (object)LoopID ?? DBNull.Value;
+            _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_BIT_END_TIME] = (object)BITEndTime ?? DBNull.Value;
+            _row[SQL_SERVER_BIT_TEST_RESULT_TABLE_COLUMN_DURATION] = (object)Duration ?? DBNull.Value;
             return _row;
         }
     }
