@@ -249,9 +249,9 @@ namespace Infra.Testing.TestResult
             // of the last table passed in.
             _row = table.NewRow();
             _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_CLIENT_ID] = ClientID;
-            // Nullable values are boxed as they stand. A null stays a null reference, and the row
-            // may reject it where DBNull is expected, so check how the table treats null before
-            // relying on an unset ProjectID, TestLoop, TestCycle, TestRunTime, TestVersion,
+            // Nullable values other than TestCycle are boxed as they stand. A null stays a null
+            // reference, and the row may reject it where DBNull is expected, so check how the table
+            // treats null before relying on an unset ProjectID, TestLoop, TestRunTime, TestVersion,
             // FailCommandID, FailedTestCommandID, CobotEnabled or TestStartTime.
             _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_PROJECT_ID] = ProjectID;
             _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_ROBOT_TYPE] = RobotType;
@@ -281,7 +281,7 @@ namespace Infra.Testing.TestResult
             _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_UI_SOFTWARE_VERSION] = UISoftwareVersion;
             _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_BLE_SOFTWARE_VERSION] = BLESoftwareVersion;
             _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_TEST_LOOP] = TestLoop;
-            _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_TEST_CYCLE] = TestCycle;
+            _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_TEST_CYCLE] = (object)TestCycle ?? DBNull.Value;
             _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_TEST_RUN_TIME] = TestRunTime;
             _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_TEST_VERSION] = TestVersion;
             _row[SQL_SERVER_CLIENT_TEST_RESULT_TABLE_COLUMN_FAIL_COMMAND_ID] = FailCommandID;
