@@ -65,6 +65,7 @@ namespace LabelPrinter
                 // The result is ignored, so when discovery fails, printing falls back to a printer
                 // connected earlier, if there is one.
                 FindAndConnect();
+                if (_printer == null) return false;
                 BarcodeElement barcode = new BarcodeElement();
                 barcode.Margin = new System.Drawing.Point(10, 10);
                 barcode.Barcode = label.RobotSerialNumber;
