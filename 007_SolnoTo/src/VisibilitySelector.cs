@@ -339,6 +339,7 @@ namespace SolnoTo {
             profile.Add("LiftReadingRearRight", true);
             profile.Add("Robot_sleep_mode", false);
             profile.Add("RemoteControlMow_background", false);
+            profile.Add("Debug_auto_start_enable", false);
             profile.Add("Debug_function", false);
             profile.Add("Developer_function", false);
             profile.Add("RemoteZalveFenessionID", false);
