@@ -58,7 +58,7 @@ namespace MtdDownloadOperations
                 {
                     this.CalculatedSpeed.RemoveRange(0, 300);
                 }
-                return CalculatedSpeed.Average(oneD => oneD.Average);
+                return CalculatedSpeed.Count == 0 ? 0 : CalculatedSpeed.Average(oneD => oneD.Average);
             }
             set { }
         }
