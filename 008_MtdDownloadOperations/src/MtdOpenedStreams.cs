@@ -12,7 +12,7 @@ namespace MtdDownloadOperations
         /// </summary>
         internal void CloseAndDeleteTemp()
         {
-            streamRead.Close();
+            if (streamRead != null) streamRead.Close();
             if (File.Exists(TempFile))
             {
                 File.Delete(TempFile);
@@ -71,6 +71,7 @@ namespace MtdDownloadOperations
 
         public MtdFileSegment ReadPartial(MtdFileSegment clientSegment)
         {
+            if (this.ReadyToRead.Position != clientSegment.Start) this.ReadyToRead.Position = clientSegment.Start;
             var buffer = new byte[clientSegment.Lenght];
             var readAmount = this.ReadyToRead.Read(buffer, 0, (int)clientSegment.Lenght);
             if (readAmount < clientSegment.Lenght)
@@ -153,15 +154,20 @@ namespace MtdDownloadOperations
 
         public void CloseAll()
         {
+            lock (this)
+            {
             foreach (var oneStream in AllInProcess)
             {
                 oneStream.CloseAndDeleteTemp();
             }
             AllInProcess.Clear();
+            }
         }
 
         public void CloseObsolete(TimeSpan timeOut)
         {
+            lock (this)
+            {
             if (AllInProcess.Count == 0) return;
             var inUseNow = AllInProcess.FindAll(workNow => workNow.InUseNow);
             if (inUseNow.Count > 0)
@@ -187,6 +193,7 @@ namespace MtdDownloadOperations
                         oneOld.CloseAndDeleteTemp();
                     }
                 }
+            }
             }
         }
 
