@@ -1,5 +1,6 @@
 using log4net;
 using System;
+using System.Globalization;
 
 namespace JalteZa
 {
@@ -129,8 +130,8 @@ namespace JalteZa
         {
             get
             {
-                // Date text follows the current culture, since no format is given.
-                return string.Format("\"{0}\"", FromDate);
+                // Date text follows the invariant culture, so it does not depend on the client machine.
+                return string.Format(CultureInfo.InvariantCulture, "\"{0}\"", FromDate);
             }
         }
 
@@ -139,7 +140,7 @@ namespace JalteZa
         {
             get
             {
-                return string.Format("\"{0}\"", ToDate);
+                return string.Format(CultureInfo.InvariantCulture, "\"{0}\"", ToDate);
             }
         }
 
