@@ -135,7 +135,7 @@ namespace RoboTests.ViewModels
          }
          catch (Exception ex)
          {
-
+            Logger.Log.Error("HandleBitTestResultsEvent failed - " + ex.Message);
          }
       }
 
