@@ -146,7 +146,7 @@ namespace UIResources.Services
             // already shown, returns None and adds no buttons.
             if (!block && this.IsOpen)
             {
-                MsgInteraction.SetNewContent(msgInteraction);
+                MsgInteraction?.SetNewContent(msgInteraction);
                 return (InteractionTypeEnum.None);
             }
 
@@ -272,6 +272,7 @@ namespace UIResources.Services
         {
             bool blocking = true;
             var inputResult = new InputInteraction(InteractionTypeEnum.None, null);
+            MsgInteraction = null;
 
             var autolResetEvent = new AutoResetEvent(!blocking);
             if (IsOpen)
@@ -398,6 +399,7 @@ namespace UIResources.Services
 
             var autolResetEvent = new AutoResetEvent(!block);
             var result = InteractionTypeEnum.None;
+            MsgInteraction = null;
             if (msgInteraction.TimeOut == -1)
                 msgInteraction.TimeOut = default;
 
