@@ -63,7 +63,8 @@ namespace UIResources.Services
             // A view model implementing ICloseWindow gets a command that closes this window.
             if(viewModel is ICloseWindow)
             {
-                (viewModel as ICloseWindow).CloseWindowCommand = new RelayCommand(CloseWindowCommandHandler);
+                var ownWin = win;
+                (viewModel as ICloseWindow).CloseWindowCommand = new RelayCommand(() => ownWin.Close());
             }
             win.Content = ucItemToolWindow;
             win.WindowStyle = WindowStyle.ToolWindow;
