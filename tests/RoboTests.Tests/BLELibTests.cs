@@ -1,5 +1,7 @@
 using System.Linq;
 using BLELib;
+using Windows.Devices.Bluetooth;
+using Windows.Devices.Bluetooth.Advertisement;
 using Windows.Devices.Bluetooth.GenericAttributeProfile;
 using Xunit;
 
@@ -22,6 +24,20 @@ namespace RoboTests.Tests
 
             Assert.Equal(new[] { 20, 20, 5 }, tx.Written.Select(w => w.Length));
             Assert.Equal(44, tx.Written[2][4]);
+        }
+
+        [Fact]
+        public void Connect_to_a_robot_that_authenticates_returns_true()
+        {
+            var auth = new GattCharacteristic(BleAPI.AUTH_UUID);
+            var device = new BluetoothLEDevice("MoTEST01", 0x0000A1B2C3D4E5,
+                new GattDeviceService(BleAPI.RBLE_UUID, auth, new GattCharacteristic(BleAPI.TX_UUID), new GattCharacteristic(BleAPI.RX_UUID)));
+            BluetoothLEAdvertisementWatcher.AddDevice(device);
+            var ble = new BleAPI();
+
+            Assert.True(ble.Connect(device.DeviceId));
+            Assert.NotEmpty(auth.Written);
+            ble.Disconnect();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
@@ -147,6 +148,28 @@ namespace RoboTests.Tests
                 Manager.Devices[(int)DeviceType.Robot] = robot;
                 Manager.Devices[(int)DeviceType.Ate] = null;
             }
+        }
+
+        [Fact]
+        public void A_multimeter_frame_is_kept_under_its_own_unit_and_an_overload_clears_the_reading()
+        {
+            // Taken without its constructor, which opens the serial port.
+            var meter = (MultimeterAPI)FormatterServices.GetUninitializedObject(typeof(MultimeterAPI));
+            typeof(MultimeterAPI).GetField("Measurement", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(meter, new double[9]);
+            typeof(MultimeterAPI).GetField("Measurement_valid", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(meter, new bool[9]);
+            // 12.34 on the display; byte 10 carries the u prefix and byte 13 the A unit.
+            var microAmpere = new List<byte> { 0x1A, 0x20, 0x35, 0x45, 0x5B, 0x69, 0x7F, 0x82, 0x97, 0xA8, 0xB0, 0xC0, 0xD8, 0xE0 };
+            meter.Analyze_Incoming_communication_packet(microAmpere);
+            Assert.False(meter.Measurement_valid_mampere());
+
+            var milliAmpere = new List<byte>(microAmpere) { [9] = 0xA0, [10] = 0xB8 };
+            meter.Analyze_Incoming_communication_packet(milliAmpere);
+            Assert.Equal(12.34, meter.Measurement_get_mAmpere());
+
+            // A blank first digit, as the meter shows on an overload.
+            milliAmpere[2] = 0x20;
+            meter.Analyze_Incoming_communication_packet(milliAmpere);
+            Assert.False(meter.Measurement_valid_mampere());
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using Infra;
@@ -5,6 +6,7 @@ using Infra.DatabaseObjects;
 using Infra.Dialog;
 using Infra.SystemViem;
 using Infra.Testing;
+using Infra.Testing.TestResult;
 using Xunit;
 
 namespace RoboTests.Tests
@@ -34,6 +36,28 @@ namespace RoboTests.Tests
             Assert.Same(robot, second.TestDevice);
             Assert.Equal(new Dictionary<int, int> { { 0, 5 }, { 1, 300 } }, second.CmdParamsDic);
             Assert.Equal(500, test.TestCommands[1].ResponseTimeoutLeft);
+
+            // The per-loop copy of a test carries its platform and loops, and initialises too.
+            test.RequiredLoops = 3;
+            var copy = new Test(test);
+            copy.Init(new List<TestDevice> { robot });
+            Assert.Equal(3, copy.RequiredLoops);
+            Assert.Equal(RobotType.RK, copy.RobotType);
+        }
+
+        [Fact]
+        public void Result_rows_store_unset_values_as_null()
+        {
+            var result = new ClientTestResult
+            {
+                ResultDate = "2020-01-02 03:04:05:678", ProjectID = 1, TestLoop = 1, TestRunTime = TimeSpan.Zero, TestVersion = 1,
+                FailCommandID = 0, FailedTestCommandID = 0, CobotEnabled = false, TestStartTime = DateTime.Now,
+                ClientTestResultDetailsList = new List<ClientTestResultDetail> { new ClientTestResultDetail { IsBIT = false, Pass = true } },
+            };
+
+            Assert.Equal(DBNull.Value, result.GetTestResultTable().Rows[0]["TestCycle"]);
+            Assert.Equal(DBNull.Value, result.GetResultDetailsTable().Rows[0]["Duration"]);
+            Assert.Equal(DBNull.Value, new BITTestResult().GetRow(BITTestResult.InitNewTable())["LoopID"]);
         }
 
         [Fact]
@@ -65,6 +89,11 @@ namespace RoboTests.Tests
             result.SetValue(6);
             Assert.False(result.Pass);
             Assert.Equal(TestCommand.TestCommandErrorType.AboveThreshold, result.ErrorType);
+
+            result.SetValue("5");
+            result.SetValue("abc");
+            Assert.False(result.Pass);
+            Assert.Contains("Invalid result.", result.FailedReason);
 
             var blackListed = new TestResult<string>("Serial");
             blackListed.SetBlackList(new List<string> { "000" });

@@ -44,5 +44,19 @@ namespace RoboTests.Tests
             Assert.Equal(content, File.ReadAllBytes(received.FullName));
             Directory.Delete(root, true);
         }
+
+        [Fact]
+        public void A_segment_is_read_from_its_own_start()
+        {
+            var path = Path.GetTempFileName();
+            var content = Enumerable.Range(0, 25).Select(i => (byte)i).ToArray();
+            File.WriteAllBytes(path, content);
+            var file = new MtdFile(path, Path.GetDirectoryName(path)) { CurrentSegment = new MtdFileSegment { Start = 10, Lenght = 10 } };
+            var streams = new MtdOpenedStreams();
+
+            Assert.Equal(content.Skip(10).Take(10), streams.FillSegment(file).CurrentSegment.Content);
+            streams.CloseAll();
+            File.Delete(path);
+        }
     }
 }

@@ -10,6 +10,7 @@ using Infra.AppStatistics;
 using Infra.Interfaces;
 using Infra.Testing.TestResult;
 using Server;
+using Server.Data_History.Mapping;
 using Server.Helpers;
 using Server.Scheduler;
 using Xunit;
@@ -138,7 +139,7 @@ namespace RoboTests.Tests
         {
             BootStrapTests.StartProgram();
             var database = typeof(AppStatisticsHelper).GetField("_dataBaseAPI", BindingFlags.NonPublic | BindingFlags.Static);
-            var statistics = new StatisticsDatabase();
+            var statistics = new RecordingDatabase();
             var kept = database.GetValue(null);
             database.SetValue(null, statistics);
             try
@@ -155,14 +156,63 @@ namespace RoboTests.Tests
             Assert.Equal(((int)ProcessType.Application_loaded).ToString(), row["ProcessID"]);
         }
 
+        [Fact]
+        public void An_online_balance_that_finds_a_changed_central_table_keeps_each_row_once()
+        {
+            ProgramSettings.RunInProgram(BalanceRobotModelsTwice);
+        }
+
+        static void BalanceRobotModelsTwice()
+        {
+            BootStrapTests.StartProgram();
+            var accessor = typeof(DatabaseAccessors).GetProperty(nameof(DatabaseAccessors.CommonDataBaseAPI));
+            var kept = accessor.GetValue(null);
+            var central = new RecordingDatabase { Table = new DataTable() };
+            central.Table.Columns.Add("RobotModelID", typeof(long));
+            central.Table.Columns.Add("Name", typeof(string));
+            central.Table.Rows.Add(1L, "A");
+            accessor.SetValue(null, central);
+            DatabaseBalanceFunctions.IsOnline = true;
+            try
+            {
+                // The central hash is new on every pass, so the second pass reloads over its
+                // local copy.
+                DatabaseBalanceFunctions.BalanceRobotModelsData();
+                DatabaseBalanceFunctions.BalanceRobotModelsData();
+            }
+            finally
+            {
+                DatabaseBalanceFunctions.IsOnline = false;
+                accessor.SetValue(null, kept);
+            }
+
+            Assert.Equal("A", Assert.Single(DataStore.RobotModels).Name);
+        }
+
+        [Fact]
+        public void A_data_history_row_without_serial_number_and_date_maps_to_empty_values()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Email Receive Date", typeof(DateTime));
+            table.Columns.Add("Robot Serial Number", typeof(string));
+            var row = table.Rows.Add(DBNull.Value, DBNull.Value);
+
+            var info = new MappingAttribute("ActionContainer").FillAccordingProperties(typeof(RtSimpleAttribute), row);
+
+            Assert.Null(info.Robot.Serial_number);
+            Assert.Equal(default(DateTime), info.General.Email_recived_date_time);
+        }
+
         /// <summary>
-        /// The statistics database as its stored procedures see it: keeps the last call and gives
-        /// back one value per output parameter.
+        /// A central database as its stored procedures and the balance see it: keeps the last
+        /// call, gives back one value per output parameter, and hands out its one table under a
+        /// new hash each time.
         /// </summary>
-        class StatisticsDatabase : IDataBaseAPI
+        class RecordingDatabase : IDataBaseAPI
         {
             public string Procedure;
             public Dictionary<string, object> Parameters;
+            public DataTable Table;
 
             public Dictionary<string, object> RunStoredProcedure(string procedure_name, Dictionary<string, object> parameters, List<string> outputs)
             {
@@ -174,7 +224,7 @@ namespace RoboTests.Tests
             public DataTable GetAllColumnNames(string tableName) => throw new NotSupportedException();
             public int GetCurrentIdentity(string tableName) => throw new NotSupportedException();
             public string GetIdentityColumnName(string tableName) => throw new NotSupportedException();
-            public DataTable GetTable(string tableName, List<string> sortByColumnsName = null) => throw new NotSupportedException();
+            public DataTable GetTable(string tableName, List<string> sortByColumnsName = null) => Table;
             public bool RunQuery(string queryString) => throw new NotSupportedException();
             public DataTable SendQuery(string queryString, int timeout = 240, Dictionary<string, object> parameters = null) => throw new NotSupportedException();
             public void UpdateCellValue(string tableName, string columnName, string cellValue, List<string> columnIdName, List<string> rowId) => throw new NotSupportedException();
@@ -182,7 +232,7 @@ namespace RoboTests.Tests
             public int AddRow(string table_name, string[] columns, string[] values, bool convert_empty_to_null = true, bool avoid_duplicates = false, List<int> Keys_columns_ids = null) => throw new NotSupportedException();
             public int UpdateRow(string table_name, string[] columns_names, string[] cells_values, List<string> columns_key_names = null, List<string> cells_key_values = null) => throw new NotSupportedException();
             public Dictionary<string, object> RunMarsStoredProcedure(string procedure_name, Dictionary<string, object> parameters, List<string> outputs) => throw new NotSupportedException();
-            public string GetHashFromTable(string tableName, string columnName = null) => throw new NotSupportedException();
+            public string GetHashFromTable(string tableName, string columnName = null) => Guid.NewGuid().ToString();
         }
     }
 }

@@ -1,12 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using Infra;
 using Infra.Dialog;
 using Infra.Events;
 using Infra.Events.Workflows;
+using Infra.Programming;
+using Infra.RobotObjects;
 using Infra.Workflows;
 using Server;
 using Server.ConnectionSM;
+using Server.Workflows.Robot;
 using Xunit;
 
 namespace RoboTests.Tests
@@ -69,6 +73,29 @@ namespace RoboTests.Tests
             Assert.Equal(FactoryDefaultResult.Errors.Canceled, result.Error);
             Assert.Contains("GetUserApproval - Finished.", result.ProcessLog);
             Assert.Contains(result.ProcessLog, line => line.StartsWith("Operation Canceled"));
+        }
+
+        [Fact]
+        public void A_cancelled_software_version_read_returns_its_cancelled_result()
+        {
+            ProgramSettings.RunInProgram(CancelSoftwareVersionRead);
+        }
+
+        static void CancelSoftwareVersionRead()
+        {
+            BootStrapTests.StartProgram();
+            var versions = DataStore.SoftwareVersions;
+            DataStore.SoftwareVersions = new List<SoftwareVersion> { new SoftwareVersion() };
+            var cancel = new CancellationTokenSource();
+            cancel.Cancel();
+            try
+            {
+                Assert.Equal(GetSWVersionResult.Errors.Cancelled, GetSWVersionActivity.Execute(cancel.Token, new RobotInfoType()).Error);
+            }
+            finally
+            {
+                DataStore.SoftwareVersions = versions;
+            }
         }
     }
 }
