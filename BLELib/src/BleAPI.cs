@@ -74,7 +74,7 @@ namespace BLELib
 
         public static BluetoothLEAdvertisementWatcher _bleWatcher;
 
-        private static readonly object obj = new object();
+        private static readonly object connectLock = new object();
         private static readonly object obj_thread = new object();
 
         public Thread _sendThread;
@@ -190,7 +190,7 @@ namespace BLELib
 
             // Spin on the lock with 100 ms sleeps, so that only one connect attempt runs at a
             // time. Callers that arrive concurrently queue up here.
-            while (!Monitor.TryEnter(obj))
+            while (!Monitor.TryEnter(connectLock))
             {
                 Thread.Sleep(100);
             }
@@ -205,18 +205,18 @@ namespace BLELib
                 // ConnectAsync runs on its own thread and signals _connected only when a device
                 // was opened and authentication finished. Any exception before that point leaves
                 // the event unset, so the wait below runs out.
-                Thread tr = new Thread(async () => await ConnectAsync());
-                tr.Start();
+                Thread connectThread = new Thread(async () => await ConnectAsync());
+                connectThread.Start();
                 // If the wait times out after 20 s, the thread is aborted. Connected is true only
                 // when the event was signaled, the characteristics were found and authentication
                 // was flagged.
                 bool signaled = _connected.WaitOne(20000);
                 if (!signaled)
                 {
-                    tr.Abort();
+                    connectThread.Abort();
                 }
 
-                tr.Join(); 
+                connectThread.Join(); 
 
                 // _authenticated is set once the second auth write succeeds.
                 Connected = signaled && _characteristicsConfigured && _authenticated;
@@ -230,11 +230,11 @@ namespace BLELib
             {
                 // The lock is released on both the failure path and the normal path, because no
                 // finally block is used.
-                Monitor.Exit(obj);
+                Monitor.Exit(connectLock);
                 return false;
             }
 
-            Monitor.Exit(obj);
+            Monitor.Exit(connectLock);
             return Connected;
         }
 
@@ -243,13 +243,13 @@ namespace BLELib
             try{
             _disconnected.Reset();
 
-            Thread tr = new Thread(async () => await DisconnectAsync());
-            tr.Start();
+            Thread disconnectThread = new Thread(async () => await DisconnectAsync());
+            disconnectThread.Start();
            
                 // Wait at most 1 s for the async disconnect. DisconnectAsync never sets
                 // _disconnected, so this wait always runs the full second.
                 _disconnected.WaitOne(1000);     
-            tr.Join();
+            disconnectThread.Join();
             // Unpairing is started but not awaited. It is skipped when SetKeepBLEParing(true) was
             // called.
             if (this._device != null && !KeepBLEParing)this._device.DeviceInformation.Pairing.UnpairAsync();
@@ -762,15 +762,15 @@ namespace BLELib
             _writeFinished.Reset();
             finish_write = false;
             // The thread blocks on WriteAsync, so Join returns only after write_ok is assigned.
-            var tr = new Thread(() =>
+            var writeThread = new Thread(() =>
             {
                 write_ok = WriteAsync(data).GetAwaiter().GetResult();
             });
-            tr.Start();
+            writeThread.Start();
             // The wait is capped at 2.5 s, but Join then blocks until the write thread ends
             // anyway.
             _writeFinished.WaitOne(2500);
-            tr.Join();
+            writeThread.Join();
 
             return write_ok;
         }

@@ -39,7 +39,7 @@ namespace Server
             JsonSerializerSettings jsonSettings = new JsonSerializerSettings();
             jsonSettings.Formatting = Newtonsoft.Json.Formatting.None;
             string[] columns = new string[] { "ViewDataObjectBaseJSON", "Type", "ParamName" };
-            string[] whereValues = new string[3];
+            string[] values = new string[3];
 
             foreach (var item in viewDataObjectBases)
             {
@@ -62,11 +62,11 @@ namespace Server
 
                     IViewDataObjectBase obj = (IViewDataObjectBase)JsonConvert.DeserializeObject(JSON, theType);
 
-                    whereValues[0] = JSON;
-                    whereValues[1] = shortTypeName;
-                    whereValues[2] = obj.GetParamName();
+                    values[0] = JSON;
+                    values[1] = shortTypeName;
+                    values[2] = obj.GetParamName();
 
-                    CommonDataBaseAPI.UpdateRow("SystemViewParameters", columns, whereValues, new List<string> { "SystemViewParametersID" }, new List<string> { item.Key.ToString() });
+                    CommonDataBaseAPI.UpdateRow("SystemViewParameters", columns, values, new List<string> { "SystemViewParametersID" }, new List<string> { item.Key.ToString() });
                 }
                 catch { }
             }
@@ -388,10 +388,10 @@ namespace Server
                 {
                     var maxWidth = !double.IsInfinity(new_translation_key.Max_Width.Value) && !double.IsNaN(new_translation_key.Max_Width.Value) && new_translation_key.Max_Width != 0 ? new_translation_key.Max_Width.ToString() : "";
                     string[] columns = new string[] { LanguagesType.English.ToString(), "Max Width", "Controller Name", "Font Weight", "Font Family", "Font Style", "Font Stretch", "Font Size" };
-                    string[] whereValues = new string[] { new_translation_key.Source_string, maxWidth, new_translation_key.Controller_Name, new_translation_key.Font_Weight, new_translation_key.Font_Family, new_translation_key.Font_Style, new_translation_key.Font_Stretch, new_translation_key.Font_Size.ToString() };
+                    string[] values = new string[] { new_translation_key.Source_string, maxWidth, new_translation_key.Controller_Name, new_translation_key.Font_Weight, new_translation_key.Font_Family, new_translation_key.Font_Style, new_translation_key.Font_Stretch, new_translation_key.Font_Size.ToString() };
                     List<string> whereColumns = new List<string> { LanguagesType.English.ToString(), "Controller Name" };
-                    List<string> whereValues2 = new List<string> { new_translation_key.Source_string, new_translation_key.Controller_Name };
-                    DatabaseAccessors.CommonDataBaseAPI.UpdateRow("Translations", columns, whereValues, whereColumns, whereValues2);
+                    List<string> whereValues = new List<string> { new_translation_key.Source_string, new_translation_key.Controller_Name };
+                    DatabaseAccessors.CommonDataBaseAPI.UpdateRow("Translations", columns, values, whereColumns, whereValues);
 
                     DataStore.Languages_dictionary.Add(new_translation_key, "");
                 }

@@ -95,11 +95,11 @@ namespace Server
             {
                 case Infra.RobotType.Mega3:
                     {
-                        int temp_id = signal_type.GetHashCode();
-                        bool flag = Robot_miscellaneous("coprocessor_set_wire_signal_type", new List<byte> { (byte)temp_id, (byte)0, (byte)60 });
+                        int signal_type_id = signal_type.GetHashCode();
+                        bool flag = Robot_miscellaneous("coprocessor_set_wire_signal_type", new List<byte> { (byte)signal_type_id, (byte)0, (byte)60 });
                         if (flag == true)
                         {
-                            GlobalVariables.Robot_info.WireSignalType = temp_id;
+                            GlobalVariables.Robot_info.WireSignalType = signal_type_id;
                             Get_robot_telemetry();
                         }
                     }
@@ -107,11 +107,11 @@ namespace Server
 
                 case Infra.RobotType.RK:
                     {
-                        int temp_id = signal_type.GetHashCode();
-                        bool flag = Robot_miscellaneous("coprocessor_set_wire_signal_type", new List<byte> { (byte)temp_id, (byte)60 });
+                        int signal_type_id = signal_type.GetHashCode();
+                        bool flag = Robot_miscellaneous("coprocessor_set_wire_signal_type", new List<byte> { (byte)signal_type_id, (byte)60 });
                         if (flag == true)
                         {
-                            GlobalVariables.Robot_info.WireSignalType = temp_id;
+                            GlobalVariables.Robot_info.WireSignalType = signal_type_id;
                             Get_robot_telemetry();
                         }
                     }

@@ -331,18 +331,18 @@ namespace Server
             exel_api.Create_excel_application("sheet1", true);
             translation_tb = exel_api.Get_sheet_data_to_data_table(path, "Languge_table");
 
-            foreach (DataRow tr in translation_tb.Rows)
+            foreach (DataRow translationRow in translation_tb.Rows)
             {
                 try
                 {
                     String[] CloumnusToUpdate = new string[] { "Danish" };
-                    String[] ValusToUpdate = new string[] { tr[9].ToString() }; ;
+                    String[] ValusToUpdate = new string[] { translationRow[9].ToString() }; ;
                     String[] CloumnusWhereRef = new string[] { "English" };
-                    String[] ValusWhereRef = new string[] { tr[1].ToString() };
+                    String[] ValusWhereRef = new string[] { translationRow[1].ToString() };
 
                     // Blank Danish cells are skipped, so they never overwrite an existing
                     // translation with an empty value.
-                    if (tr[9].ToString() == String.Empty)
+                    if (translationRow[9].ToString() == String.Empty)
                         continue;
 
                     // Updates Danish on every Translations row whose English matches exactly; any

@@ -285,10 +285,10 @@ namespace Server
         {
             // The dictionary is replaced, not cleared, so ElementAt(0) always gives the newest
             // reply.
-            DfuMessage playlist2;
+            DfuMessage reply;
             try
             {
-                playlist2 = DfuMessage.Parser.ParseFrom(parameters.ToArray());
+                reply = DfuMessage.Parser.ParseFrom(parameters.ToArray());
             }
             catch (InvalidProtocolBufferException ex)
             {
@@ -296,7 +296,7 @@ namespace Server
                 return;
             }
             response_data = new Dictionary<DfuMessage.MessageTypeOneofCase, DfuMessage>();
-            response_data.Add(playlist2.MessageTypeCase, playlist2);
+            response_data.Add(reply.MessageTypeCase, reply);
             // The reply event is raised before Error is updated. A waiter that wakes at once can
             // still read Error from the previous reply.
             incoming_packet_auto_reset_event.Set();

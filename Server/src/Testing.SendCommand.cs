@@ -218,17 +218,17 @@ namespace Server
 
                                 case TestingProcedures.ERPGetRobotDetails:
                                     GlobalVariables.ERPRobotInfo = PriorityAPI.Get_robot_info_details(Current_test.RobotInfo.RobotSerialNumber, command.ResponseTimeout);
-                                    bool ret2 = true;
+                                    bool ack = true;
                                     // The same failure rule as part info: null, empty, or an
                                     // ERROR_CODE other than "0".
                                     if (GlobalVariables.ERPRobotInfo == null || GlobalVariables.ERPRobotInfo.Count == 0 || GlobalVariables.ERPRobotInfo[ERPRobot.ErrorNumber] != "0")
                                     {
                                         command.Current_param.TestResult.AddFailReason("Failed to communicate with ERP system.");
-                                        ret2 = false;
+                                        ack = false;
 
                                     }
 
-                                    command.AckRecived = ret2;
+                                    command.AckRecived = ack;
                                     Manager.Publish(new ERPRobotInfoEvent(GlobalVariables.ERPRobotInfo), true);
                                     break;
 

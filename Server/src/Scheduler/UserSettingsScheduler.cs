@@ -43,7 +43,7 @@ namespace Server.Scheduler
             {
                 // The lock is static and shared by every instance; a tick that finds it held is
                 // skipped rather than queued.
-                if (lockerGate.Wait(0))
+                if (locker.Wait(0))
                 {
                     try
                     {
@@ -65,12 +65,12 @@ namespace Server.Scheduler
                     {
                         // The semaphore is not thread-affine, so it can be released from whichever
                         // thread the awaited call resumes on.
-                        lockerGate.Release();
+                        locker.Release();
                     }
                 }
             }
         }
 
-        static readonly System.Threading.SemaphoreSlim lockerGate = new System.Threading.SemaphoreSlim(1, 1);
+        static readonly System.Threading.SemaphoreSlim locker = new System.Threading.SemaphoreSlim(1, 1);
     }
 }

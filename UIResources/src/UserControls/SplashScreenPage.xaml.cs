@@ -97,11 +97,11 @@ namespace UIResources.UserControls
            
             Manager.Validate_local_Folders();
 
-            var aa = new VisibilitySelector();
+            var visibilitySelector = new VisibilitySelector();
             Dictionary<string, bool> vis_mapper = null;
             if(Connected_Mtd_Session.AppPersonal.ProfileForRestart != UserType.User)
             {
-                vis_mapper = aa.GenerateProfile(Connected_Mtd_Session.AppPersonal.ProfileForRestart);
+                vis_mapper = visibilitySelector.GenerateProfile(Connected_Mtd_Session.AppPersonal.ProfileForRestart);
                 Manager.User_type = Connected_Mtd_Session.AppPersonal.ProfileForRestart;
 
                 if((Connected_Mtd_Session.AppPersonal.ProfileForRestart == UserType.Admin && Connected_Mtd_Session.ConnectedUser.UserType > UserType.Admin)
@@ -112,7 +112,7 @@ namespace UIResources.UserControls
             }
             else
             {
-                vis_mapper = aa.GenerateProfile(Connected_Mtd_Session.ConnectedUser.UserType);
+                vis_mapper = visibilitySelector.GenerateProfile(Connected_Mtd_Session.ConnectedUser.UserType);
                 Manager.User_type = veltevexUser.UserType;
             }
 
