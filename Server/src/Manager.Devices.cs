@@ -293,15 +293,15 @@ namespace Server
         public static void SetConnectionType(ConnectionType connectionType, string portName = "")
         {
             Robot_api.Set_Connection_Type(connectionType, portName); //BLE, USB or HTTP
-            Devices[0] = Robot_api;
+            Devices[(int)DeviceType.Robot] = Robot_api;
         }
 
         public static void SetDevicePortName(string portName, bool isAutoSearch = false)
         {
-            if (Devices[0] != null)
+            if (Devices[(int)DeviceType.Robot] != null)
             {
-                Devices[0].ConnectInfo.Name = portName;
-                Devices[0].ConnectInfo.Auto_search = isAutoSearch;
+                Devices[(int)DeviceType.Robot].ConnectInfo.Name = portName;
+                Devices[(int)DeviceType.Robot].ConnectInfo.Auto_search = isAutoSearch;
             }
         }
 

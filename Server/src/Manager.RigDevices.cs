@@ -489,9 +489,9 @@ namespace Server
             if (!timeuot.HasValue) timeuot = 5000;
             // The cobot is looked up at device slot 7. If that slot is not a CobotAPI, this
             // returns NotResponding without trying to start.
-            if (Devices[7] as CobotAPI == null) return CobotOperationState.NotResponding;
+            if (Devices[(int)DeviceType.Cobot] as CobotAPI == null) return CobotOperationState.NotResponding;
             // This has the same body as CobotStartProgram: it only starts the named program.
-            CobotOperationState  sucsses = await (Devices[7] as CobotAPI).StartProgram(programName, timeuot.Value);
+            CobotOperationState  sucsses = await (Devices[(int)DeviceType.Cobot] as CobotAPI).StartProgram(programName, timeuot.Value);
             return sucsses;
         }
 
@@ -504,8 +504,8 @@ namespace Server
         public static async Task<CobotOperationState> CobotStartProgram(string programName, int? timeuot = null)
         {
             if (!timeuot.HasValue) timeuot = 5000;
-            if (Devices[7] as CobotAPI == null) return CobotOperationState.NotResponding;
-            CobotOperationState sucsses = await (Devices[7] as CobotAPI).StartProgram(programName, timeuot.Value);
+            if (Devices[(int)DeviceType.Cobot] as CobotAPI == null) return CobotOperationState.NotResponding;
+            CobotOperationState sucsses = await (Devices[(int)DeviceType.Cobot] as CobotAPI).StartProgram(programName, timeuot.Value);
             return sucsses;
         }
 
@@ -515,8 +515,8 @@ namespace Server
         public static void CobotTakeControl()
         {
             // Does nothing when device slot 7 is not a CobotAPI.
-            if (Devices[7] as CobotAPI == null) return ;
-            (Devices[7] as CobotAPI).TakeControl();
+            if (Devices[(int)DeviceType.Cobot] as CobotAPI == null) return ;
+            (Devices[(int)DeviceType.Cobot] as CobotAPI).TakeControl();
         }
 
         /// <summary>
@@ -524,8 +524,8 @@ namespace Server
         /// </summary>
         public static void CobotResetAlarm()
         {
-            if (Devices[7] as CobotAPI == null) return;
-            (Devices[7] as CobotAPI).ResetAlarm();
+            if (Devices[(int)DeviceType.Cobot] as CobotAPI == null) return;
+            (Devices[(int)DeviceType.Cobot] as CobotAPI).ResetAlarm();
         }
         #endregion
 

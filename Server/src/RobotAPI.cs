@@ -481,7 +481,7 @@ namespace Server
 
             result = new List<byte>();
 
-            result.Add(0xaa); // stx
+            result.Add(GlobalVariables.API_MSG_PREAMBLE); // stx
             result.Add(0x00); // packet size
             result.Add(uart_type_id);
             result.Add((byte)message_id);// message id
@@ -1347,7 +1347,7 @@ namespace Server
                 if (message == null)
                     return;
 
-                if (message[0] != 0xaa)
+                if (message[0] != GlobalVariables.API_MSG_PREAMBLE)
                     return;
 
                 int message_size;
@@ -1591,12 +1591,12 @@ namespace Server
                             // The read index wraps at 1024. This must match the size of the
                             // device's Incomming_buffer and the wrap of
                             // Receive_buffer_cyclic_index, or bytes are read out of order.
-                            incomming_data_index = (incomming_data_index + 1) % 1024;
+                            incomming_data_index = (incomming_data_index + 1) % CommunicationType.COM_INCOMING_BUFFER_BYTES_NUMBER_MAX;
 
                             switch (incomming_packet_state)
                             {
                                 case 0x00:
-                                    if (incomming_data == 0xaa)//STX
+                                    if (incomming_data == GlobalVariables.API_MSG_PREAMBLE)//STX
                                     {
                                         // A fresh buffer is taken for every packet, because the
                                         // finished array is handed on to the analysers.

@@ -338,7 +338,7 @@ namespace Server
         {
             try
             {
-                if (Manager.Devices[0] != null)
+                if (Manager.Devices[(int)DeviceType.Robot] != null)
                 {
                     // First with a predicate throws when no RRD device is in the list. That lands
                     // in the empty catch, and the robot null check below never sees null.

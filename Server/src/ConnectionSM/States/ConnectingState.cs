@@ -106,7 +106,7 @@ namespace Server.ConnectionSM.States
                     
                     Manager.Robot_api = _connectionData.Device as RobotAPI;
                     // Slot 0 of the device list always holds the active robot API.
-                    Manager.Devices[0] = Manager.Robot_api;
+                    Manager.Devices[(int)DeviceType.Robot] = Manager.Robot_api;
 
                     /* init dictionay value*/
 
