@@ -195,8 +195,6 @@ namespace Server
                 {
                     var deviceArrivalQuery = new WqlEventQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 2");
                     var deviceRemovalQuery = new WqlEventQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 3");
-                    var tmp_query1 = new WqlEventQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 1");
-                    var tmp_query2 = new WqlEventQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 4");
                     arrival = new ManagementEventWatcher(deviceArrivalQuery);
                     removal = new ManagementEventWatcher(deviceRemovalQuery);
                     // These removals never match, since each lambda is a new delegate; they detach

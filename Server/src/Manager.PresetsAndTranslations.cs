@@ -45,7 +45,6 @@ namespace Server
             {
                 try
                 {
-                    int whereValuesDBKey = item.Key;
                     string shortTypeName = item.Value.ToString().Split('.').Last();
                     string type = "Infra.ViewDataObject." + shortTypeName + ", Infra";
 

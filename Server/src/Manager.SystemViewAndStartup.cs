@@ -96,7 +96,7 @@ namespace Server
                 case Infra.RobotType.Mega3:
                     {
                         int signal_type_id = signal_type.GetHashCode();
-                        bool flag = Robot_miscellaneous("coprocessor_set_wire_signal_type", new List<byte> { (byte)signal_type_id, (byte)0, (byte)60 });
+                        bool flag = Robot_miscellaneous("coprocessor_set_wire_signal_type", new List<byte> { (byte)signal_type_id, 0, 60 });
                         if (flag == true)
                         {
                             GlobalVariables.Robot_info.WireSignalType = signal_type_id;
@@ -108,7 +108,7 @@ namespace Server
                 case Infra.RobotType.RK:
                     {
                         int signal_type_id = signal_type.GetHashCode();
-                        bool flag = Robot_miscellaneous("coprocessor_set_wire_signal_type", new List<byte> { (byte)signal_type_id, (byte)60 });
+                        bool flag = Robot_miscellaneous("coprocessor_set_wire_signal_type", new List<byte> { (byte)signal_type_id, 60 });
                         if (flag == true)
                         {
                             GlobalVariables.Robot_info.WireSignalType = signal_type_id;

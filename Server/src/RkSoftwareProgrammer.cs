@@ -171,8 +171,7 @@ namespace Server
                                 break;
                             case 5: // Indications
                                 packet_input[length] = data_incoming_tmp;
-                                var temp = data_incoming_tmp;
-                                switch (temp)
+                                switch (data_incoming_tmp)
                                 {
                                     // Only frames whose third id byte is 50 go on. Any other value
                                     // drops the frame and the parser looks for the next 170.

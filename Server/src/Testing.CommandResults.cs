@@ -1042,9 +1042,8 @@ namespace Server
                                                     }
                                                     break;
                                                 case "Factory_default":
-                                                    var temp = command.TestCommandParams[i].TestResult;
                                                     // SamplingTimeout must be set here as well.
-                                                    temp.SetValue(await Manager.Wait_for_device_response(command.TestDevice, command.TestCommandParams[i].SamplingTimeout.Value));
+                                                    command.TestCommandParams[i].TestResult.SetValue(await Manager.Wait_for_device_response(command.TestDevice, command.TestCommandParams[i].SamplingTimeout.Value));
                                                     if (command.TestCommandParams[i].TestResult.GetPass() != null && !(bool)command.TestCommandParams[i].TestResult.GetPass())
                                                     {
                                                         command.TestCommandParams[i].TestResult.FailedReason = new List<string>();

@@ -80,8 +80,6 @@ namespace RoboTests.ViewModels
          gauge.IsMin = true;
          gauge.IsMax = false;
 
-         var t = Selected_blood_test_results.ProgressTestResults;
-
          Selected_blood_test_results.ProgressTestResults.Add(new DescriptionValueViewModel { Description = "des", Value = "DestValue" });
       }
       #endregion

@@ -152,7 +152,7 @@ namespace Server.Device_Types
             Communication_device.Write(CobotMessageType.Write_single_coil.GetHashCode(), 0, (int)CobotCommandFunctions.ReturnHome, 0, true.ToString());            
             Thread.Sleep(50);
             Communication_device.Write(CobotMessageType.Write_single_coil.GetHashCode(), 0, (int)CobotCommandFunctions.ReturnHome, 0, false.ToString());            
-            Communication_device.Write(CobotMessageType.Write_multiple_register.GetHashCode(), 0, (int)0, 10, "DUMMY");
+            Communication_device.Write(CobotMessageType.Write_multiple_register.GetHashCode(), 0, 0, 10, "DUMMY");
             Communication_device.Write(CobotMessageType.Write_single_coil.GetHashCode(), 0, (int)CobotCommandFunctions.ReturnHome, 0, true.ToString());
             Thread.Sleep(50);
             Communication_device.Write(CobotMessageType.Write_single_coil.GetHashCode(), 0, (int)CobotCommandFunctions.ReturnHome, 0, false.ToString());
@@ -185,7 +185,7 @@ namespace Server.Device_Types
 
                 // Writes the name into a block of 10 starting at register 0. How longer names are
                 // cut or padded is left to the Write implementation.
-                Communication_device.Write(CobotMessageType.Write_multiple_register.GetHashCode(), 0, (int)0, 10, programName);
+                Communication_device.Write(CobotMessageType.Write_multiple_register.GetHashCode(), 0, 0, 10, programName);
                 Communication_device.Write(CobotMessageType.Write_single_coil.GetHashCode(), 0, (int)CobotCommandFunctions.ReturnHome, 0, true.ToString());
                 System.Threading.Thread.Sleep(50);
                 Communication_device.Write(CobotMessageType.Write_single_coil.GetHashCode(), 0, (int)CobotCommandFunctions.ReturnHome, 0, false.ToString());                
