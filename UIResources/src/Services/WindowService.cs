@@ -36,8 +36,7 @@ namespace UIResources.Services
             }
         }
         /// <summary>
-        /// Holds the last window opened by the titled overload; CloseWindowCommandHandler closes
-        /// that one.
+        /// Holds the last window opened by the titled overload.
         /// </summary>
         static Window win;
 
@@ -72,14 +71,6 @@ namespace UIResources.Services
             win.ShowDialog();
 
 
-        }
-
-        private void CloseWindowCommandHandler()
-        {
-            if (win != null)
-            {
-                win.Close();
-            }
         }
     }
 }
