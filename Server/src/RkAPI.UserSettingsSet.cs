@@ -28,8 +28,7 @@ namespace Server
             if (userSettings == null)
                 return new RKUserSettings();
 
-            foreach (var setting in userSettings.GetType().GetProperties().Select(p => p.GetValue(userSettings)).OfType<UserSettingsBase.Setting>())
-                setting.Success = false;
+            userSettings.ClearSuccess();
 
             try
             {

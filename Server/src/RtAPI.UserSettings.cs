@@ -126,12 +126,7 @@ namespace Server
             if (userSettings == null)
                 return new RKUserSettings();
 
-            userSettings.Zones.Success = false;
-            userSettings.ChildLock.Success = false;
-            userSettings.AntiTheft.Success = false;
-            userSettings.SignalType.Success = false;
-            userSettings.Scheduler.Success = false;
-            userSettings.GSM.Success = false;
+            userSettings.ClearSuccess();
 
             try
             {

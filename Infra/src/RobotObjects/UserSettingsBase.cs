@@ -45,5 +45,15 @@ namespace Infra.RobotObjects
         {
             return GetType().GetProperties().Select(p => p.GetValue(this)).OfType<Setting>().All(s => s.Success);
         }
+
+        /// <summary>
+        /// Marks every settings group as not succeeded, so a group that a send never reaches
+        /// reports false.
+        /// </summary>
+        public void ClearSuccess()
+        {
+            foreach (Setting setting in GetType().GetProperties().Select(p => p.GetValue(this)).OfType<Setting>())
+                setting.Success = false;
+        }
     }
 }
