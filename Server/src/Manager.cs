@@ -285,7 +285,7 @@ namespace Server
         /// </summary>
         public static bool SystemViewSaveRecording(string path)
         {
-            Action restoreViewModels = null;
+            List<object> originalViewModels = null;
             try
             {
                 // Overwrites EndDateTime with the current time, so the file name spans from start
@@ -302,9 +302,7 @@ namespace Server
                 // Stores each ViewModel as its type's full name so it serializes as a string. The
                 // live preset items are changed for the write and restored afterwards.
                 SystemViewRecording.SystemViewPreset = SystemViewPreset;
-                var presetItems = SystemViewRecording.SystemViewPreset.Items;
-                var originalViewModels = presetItems.Select(item => item.ViewModel).ToList();
-                restoreViewModels = () => { for (int j = 0; j < originalViewModels.Count; j++) presetItems[j].ViewModel = originalViewModels[j]; };
+                originalViewModels = SystemViewRecording.SystemViewPreset.Items.Select(item => item.ViewModel).ToList();
                 for (int i = 0; i < SystemViewRecording.SystemViewPreset.Items.Count; i++)
                 {
                     SystemViewRecording.SystemViewPreset.Items[i].ViewModel = SystemViewRecording.SystemViewPreset.Items[i].ViewModel.GetType().FullName;
@@ -348,8 +346,9 @@ namespace Server
             }
             finally
             {
-                if (restoreViewModels != null)
-                    restoreViewModels();
+                if (originalViewModels != null)
+                    for (int i = 0; i < originalViewModels.Count; i++)
+                        SystemViewRecording.SystemViewPreset.Items[i].ViewModel = originalViewModels[i];
             }
             return true;
         }
