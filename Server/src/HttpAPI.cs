@@ -17,8 +17,6 @@ namespace Server
     {
         private const string CRC_AGREED_KEY = "<CRC_AGREED_KEY>";
 
-        private static bool Download_complete;
-
         public static Infra.General_Classes.MethodResult Get_command(string request_uri_string, int? timeout = null)
         {
 
@@ -111,12 +109,10 @@ namespace Server
 
         public static async Task File_download(string uri, string local_path,  string user_name, string password, CancellationToken token, Action<object, AsyncCompletedEventArgs> completedEvent = null, Action<object, DownloadProgressChangedEventArgs> progressEvent = null)
         {
-            Download_complete = false;
             bool complete = false;
             AsyncCompletedEventArgs completedArgs = null;
             WebClient webClient = new WebClient();
             webClient.Credentials = new NetworkCredential(user_name, password);
-            webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(Completed);
             webClient.DownloadFileCompleted += (s, args) => { completedArgs = args; complete = true; };
             if (completedEvent != null)
             {
@@ -145,10 +141,6 @@ namespace Server
         private static void ProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
            
-        }
-        static void Completed(object sender, AsyncCompletedEventArgs e)
-        {
-            Download_complete = true;
         }
     }
 }
