@@ -60,6 +60,8 @@ namespace RoboTests.Tests
             Assert.Equal(42, bit.Bitnumber);
             Assert.Equal("Motors BIT", bit.TestName);
             Assert.Equal(GSMType.Quectel, bit.GSMTypeEnum);
+            // A BIT that no list holds copies as a fresh one.
+            Assert.NotNull(new Infra.Testing.BIT(null).UserMessageList);
         }
 
         [Fact]
@@ -127,6 +129,12 @@ namespace RoboTests.Tests
             Assert.Equal(0, Run("{\"Success\":false,\"Message\":\"Unknown test\"}")["ClientTestResultID"]);
             Assert.Single(Stored());
             store.DeleteCollection("TestResults");
+
+            // A wait that runs out while the scheduler runs leaves the next wait waiting too.
+            var running = new WebAPIUploadTestResultScheduler();
+            ((System.Threading.AutoResetEvent)typeof(SchedulerBase).GetProperty("FinishedAutoResetEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(running)).Reset();
+            Assert.False(running.WaitForFinish(10, System.Threading.CancellationToken.None));
+            Assert.False(running.WaitForFinish(10, System.Threading.CancellationToken.None));
         }
 
         [Fact]
@@ -201,6 +209,12 @@ namespace RoboTests.Tests
 
             Assert.Null(info.Robot.Serial_number);
             Assert.Equal(default(DateTime), info.General.Email_recived_date_time);
+
+            // An automatic start from the lawn is told apart from one from the base.
+            var modes = new DataTable();
+            modes.Columns.Add("Automatic");
+            modes.Columns.Add("From Base");
+            Assert.Equal(GlobalVariables.RobotOperationStartMode.Auto_from_lawn, new RtOperationStartModeAttribute("Automatic", "From Base").ExtractValue(modes.Rows.Add("True", "False")));
         }
 
         /// <summary>

@@ -175,6 +175,7 @@ namespace Infra.Testing
         #region Ctors
         public BIT()
         {
+            RobotConfigurationList = new List<int>();
             Actual_input_parameters = new List<NameValue>();
             InputParametersList = new List<NameValue>();
             OutputParametersList = new List<NameValue>();

@@ -153,7 +153,7 @@ namespace Server.Data_History
                     // The carried date starts at the oldest record's receive date. It moves
                     // forward whenever a record's test version differs from the record before it.
                     last_update = Operation_info_list[0].General.Email_recived_date_time;
-                    for (int i = 1; i < Operation_info_list.Count(); i++)
+                    for (int i = 0; i < Operation_info_list.Count(); i++)
                     {
                         if (Operation_info_list[i].Robot.Controller_sw_version_test != last_item.Robot.Controller_sw_version_test)
                         {

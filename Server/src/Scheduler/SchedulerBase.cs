@@ -164,10 +164,12 @@ namespace Server.Scheduler
       try
       {
               if (this.FinishedAutoResetEvent.WaitOne(timeout))
+              {
                 finishOK = true;
-              // A successful WaitOne clears the auto-reset event, so it is set again to let other
-              // waiters and later calls pass too.
-              this.FinishedAutoResetEvent.Set();
+                // A successful WaitOne clears the auto-reset event, so it is set again to let
+                // other waiters and later calls pass too.
+                this.FinishedAutoResetEvent.Set();
+              }
             }
       catch
       {

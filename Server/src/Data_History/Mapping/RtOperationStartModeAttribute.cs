@@ -21,11 +21,9 @@ namespace Server.Data_History.Mapping
 
             if (isAuto)
             {
-                // Automatic mode returns Auto_from_base whether or not the robot started from
-                // base.
                 if (isFromBase)
                     return GlobalVariables.RobotOperationStartMode.Auto_from_base;
-                return GlobalVariables.RobotOperationStartMode.Auto_from_base;
+                return GlobalVariables.RobotOperationStartMode.Auto_from_lawn;
             }
 
             //is manual
