@@ -89,7 +89,6 @@ namespace RoboTests
                 testDeviceList[ios] = testDevice;
                 Properties.Settings.Default.LocalDevices = JsonConvert.SerializeObject(testDeviceList);
                 Properties.Settings.Default.Save();
-                Properties.Settings.Default.Upgrade();
             }
         }
 
@@ -115,7 +114,6 @@ namespace RoboTests
             testDeviceList.Add(testDevice);
             Properties.Settings.Default.LocalDevices = JsonConvert.SerializeObject(testDeviceList);
             Properties.Settings.Default.Save();
-            Properties.Settings.Default.Upgrade();
         }
 
         public void RemoveLocalDevices(TestDevice deviceConnectionViewModel)
@@ -133,7 +131,6 @@ namespace RoboTests
                         testDeviceList.RemoveAt(ios);
                         Properties.Settings.Default.LocalDevices = JsonConvert.SerializeObject(testDeviceList);
                         Properties.Settings.Default.Save();
-                        Properties.Settings.Default.Upgrade();
                     }
                 }
             }
@@ -144,7 +141,6 @@ namespace RoboTests
             // GetLocalDevices reads an empty string back as an empty list.
             Properties.Settings.Default.LocalDevices = "";
             Properties.Settings.Default.Save();
-            Properties.Settings.Default.Upgrade();
         }
 
         /// <summary>

@@ -138,7 +138,6 @@ namespace Server
             Properties.Settings.Default.Remote_access_staion_name = Station_name;
             Properties.Settings.Default.Remote_access_robot_serial_number = Robot_serial_number;
             Properties.Settings.Default.Save();
-            Properties.Settings.Default.Upgrade();
 
             return is_open;
         }

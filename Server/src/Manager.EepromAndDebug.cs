@@ -797,7 +797,6 @@ namespace Server
             Settings.Default.Debug_window_show_graph = debug_show_graph_window;
             // The debug window choices are kept in user settings, so they survive restarts.
             Settings.Default.Save();
-            Settings.Default.Upgrade();
             Logger.Log.Debug($"Saved debug buttons active(params, raw, selection, graf: {debug_show_params_window},{debug_show_raw_data_window},{debug_show_selection_window},{debug_show_graph_window}");
         }
 

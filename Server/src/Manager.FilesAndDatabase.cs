@@ -603,9 +603,6 @@ namespace Server
             // The indexer throws if propName is not a defined setting.
             Properties.Settings.Default[propName] = profile.ToString();
             Properties.Settings.Default.Save();
-            // Upgrade copies values from an earlier settings store into the current one, and it
-            // runs after the value is saved.
-            Properties.Settings.Default.Upgrade();
         }
         
         public static string ReadFromUserSettings(string propName)

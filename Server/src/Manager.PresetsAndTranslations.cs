@@ -143,7 +143,6 @@ namespace Server
                 //	If setting not exists in list, - add.
                 Properties.Settings.Default.LocalSystemViewPresets.Add(path);
                 Properties.Settings.Default.Save();
-                Properties.Settings.Default.Upgrade();
             }
             catch (Exception exc)
             {
@@ -235,7 +234,6 @@ namespace Server
 
                 Properties.Settings.Default.LocalSystemViewPresets.Add(selectedFolder);
                 Properties.Settings.Default.Save();
-                Properties.Settings.Default.Upgrade();
             }
             catch (Exception exc)
             {

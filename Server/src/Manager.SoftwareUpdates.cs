@@ -795,7 +795,6 @@ namespace Server
                     return;
             }
             Server.Properties.Settings.Default.Save();
-            Server.Properties.Settings.Default.Upgrade();
         }
 
         public static GlobalVariables.UserInfoType Get_dealer_info()

@@ -418,7 +418,6 @@ namespace Server
                                             // settings, so the cached token survives a restart of
                                             // the station.
                                             Properties.Settings.Default.Save();
-                                            Properties.Settings.Default.Upgrade();
                                             Logger.Log.Info($"Get new Local token, Token duedate = {MachineInfo.JalvemexOneEdgeUser.TokenTimeout}");
                                         }
                                     }
