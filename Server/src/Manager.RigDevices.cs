@@ -612,7 +612,7 @@ namespace Server
 
             bool sucsess = (Devices[(int)device.TestDeviceType] as AteAPI).Switch_pneumatic_pistons(Pneumatic_piston, open, wait_for_ack, max_waiting_time.Value);
             if (sucsess)
-                Publish(new DeviceResponseEvent(Ate_api.RobotResponse, DeviceType.Ate), false);
+                Publish(new DeviceResponseEvent((Devices[(int)device.TestDeviceType] as AteAPI).RobotResponse, DeviceType.Ate), false);
             return sucsess;
         }
 

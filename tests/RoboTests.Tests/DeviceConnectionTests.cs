@@ -45,6 +45,12 @@ namespace RoboTests.Tests
                     // program starts at once.
                     Manager.Add_new_device(kept.DeviceType, kept.ConnectionType, kept.RobotType, kept.Port, kept);
                     Assert.Equal(CobotOperationState.OperationFinished, Manager.CobotStartProgram("EOLHomePosition", 5000).Result);
+
+                    // One stray idle reading while the cobot works leaves it working.
+                    var translator = new CobotTranslator();
+                    foreach (byte coil in new byte[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0, 1 })
+                        translator.Analize(1, 0, 1, new byte[] { coil, 0 });
+                    Assert.Equal(CobotOperationState.InProcess, translator.CobotOperationStatus);
                 }
                 finally
                 {

@@ -111,7 +111,6 @@ namespace Server.Communication_Types
             {
                 if(data[0] != 0)
                 {
-                    IdleCount = 0;
                     InProcessCount++;
                     if (InProcessCount < 10) //cobot may hav async error i experienced 3-4 random value 1 
                     {
@@ -119,12 +118,12 @@ namespace Server.Communication_Types
                     }
                     else
                     {
+                        IdleCount = 0;
                         CobotOperationStatus = CobotOperationState.InProcess;
                     }
                 }
                 else
                 {
-                    InProcessCount = 0;
                     IdleCount++;
                     if (IdleCount < 10) //cobot may hav async error i experienced 3-4 random value 0 
                     {
@@ -132,6 +131,7 @@ namespace Server.Communication_Types
                     }
                     else
                     {
+                        InProcessCount = 0;
                         CobotOperationStatus = CobotOperationState.Idle;
                     }
                 }
