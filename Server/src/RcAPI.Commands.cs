@@ -123,12 +123,12 @@ namespace Server
                         }
                     }
                 }
-                else
-                {
-                    Current_bit = DataStore.BITList.Find(bit => (bit.Robot == RobotType.RC && bit.Bitid == bit_id));
-                    dataToSend.Add(bit_type);
-                    dataToSend.Add((byte)Current_bit.Bitnumber);
-                }
+            }
+            else
+            {
+                Current_bit = DataStore.BITList.Find(bit => (bit.Robot == RobotType.RC && bit.Bitid == bit_id));
+                dataToSend.Add(bit_type);
+                dataToSend.Add((byte)Current_bit.Bitnumber);
             }
 
             //send packet using RobotPreparePacketToSend

@@ -450,7 +450,7 @@ namespace Server
                     // Each value is cast to int, so an unsigned value above int.MaxValue wraps to
                     // a negative number.
                     RobotResponse.Miscellaneous.Types[index].Values[7] = (int)GlobalFunctions.Convert_byte_array_to_ulong_value(incoming_packet, API_PAYLOAD_INDEX + 7);//coprocessor_bit_fail_stage, 
-                    RobotResponse.Miscellaneous.Types[index].Values[8] = (int)GlobalFunctions.Convert_byte_array_to_ulong_value(incoming_packet, API_PAYLOAD_INDEX + 9);//main_board_bit_fail_stage
+                    RobotResponse.Miscellaneous.Types[index].Values[8] = (int)GlobalFunctions.Convert_byte_array_to_ulong_value(incoming_packet, API_PAYLOAD_INDEX + 11);//main_board_bit_fail_stage
                     break;
                 case RkAPI.MiscellaneousType.end_bit_test:
                     break;

@@ -347,6 +347,9 @@ namespace Server
                 parameters.Add((byte)Current_bit.Bitnumber);
             }
 
+            // The event is reset before the test packet goes out, so an ack that arrives during
+            // the pause below is kept.
+            RobotResponse.Acknowledge.AutoResetEvent.Reset();
             RobotPacketSend(RobotPreparePacketToSend((int)RtAPI.ApiMessageId.Bit, (byte)API_MSG_TYPE_RT_TELEMETRY_BUMPER_STATE, (byte)API_MSG_TYPE_RT_TELEMETRY_BUMPER_STATE, parameters, 0, 0, 30), 5, false);
             // This pause sits between the test packet and the next automatic-operation command.
             // The ack is waited for only after both have been sent.
@@ -356,9 +359,6 @@ namespace Server
 
             if (wait_for_ack)
             {
-                // The event is reset after the sleep, so an ack that arrives within those 300 ms
-                // is cleared and then counted as a timeout.
-                RobotResponse.Acknowledge.AutoResetEvent.Reset();
                 if (!RobotResponse.Acknowledge.AutoResetEvent.WaitOne(max_waiting_time))
                 {
                     Log.Info(String.Format("RT Bit send, BIT ID = {0}, Ack didnt recived.", bit_id));

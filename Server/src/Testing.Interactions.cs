@@ -31,9 +31,7 @@ namespace Server
             try
             {
                 TestProcessDetail testAppStatistics = new TestProcessDetail();
-                // Pass is written while success is still false, so the stored value is always
-                // false.
-                testAppStatistics.AppStatisticsData.Pass = success;
+                testAppStatistics.AppStatisticsData.Pass = Current_test.Test_state == Infra.TestState.Passed;
                 // Client and project are stored as hash codes, not names.
                 testAppStatistics.AppStatisticsData.ClientID = Infra.GlobalVariables.ClientData.Client.GetHashCode();
                 testAppStatistics.AppStatisticsData.ProjectID = Infra.GlobalVariables.ClientData.Project.GetHashCode();
@@ -275,13 +273,16 @@ namespace Server
                     if (bitMessage.InternalCommandID != 0 && bitMessage.InternalCommandID != bitMessage.LastInternalCommandID)
                     {
                         bitMessage.LastInternalCommandID = bitMessage.InternalCommandID;
-                        // Find returns null when no test command has this ID, and the next line
-                        // would then throw.
+                        // Find returns null when no test command has this ID, and then nothing is
+                        // run.
                         TestCommand internalBitCommand = Current_test.TestCommands.Find(command => command.CommandId == bitMessage.InternalCommandID);
-                        // The command is set to WAIT_FOR_CYCLE before it is run so it is taken as
-                        // ready to run again even if it ran before.
-                        internalBitCommand.Command_state = TestState.WAIT_FOR_CYCLE;
-                        await SendCommand(internalBitCommand, true);
+                        if (internalBitCommand != null)
+                        {
+                            // The command is set to WAIT_FOR_CYCLE before it is run so it is taken
+                            // as ready to run again even if it ran before.
+                            internalBitCommand.Command_state = TestState.WAIT_FOR_CYCLE;
+                            await SendCommand(internalBitCommand, true);
+                        }
                     }
 
                     if (messageChanged && bitMessage.Show_message)
