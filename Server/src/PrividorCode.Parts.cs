@@ -387,6 +387,8 @@ namespace Server
                     }
                     else
                         continue;
+
+                    newProductionGSMData.Add(tempNewProductionGSMData);
                 }
                 catch (Exception)
                 {

@@ -207,7 +207,10 @@ namespace Server
                     Logger.Log.Error("File dounloading error - " + dErr.Message + " , will retry once...");
                     if (ConnecttoDownload.State != CommunicationState.Opened)
                     {
-                        ConnecttoDownload.Close();
+                        // A faulted client can be neither closed nor opened again, so it is
+                        // dropped for a new one on the same endpoint.
+                        ConnecttoDownload.Abort();
+                        ConnecttoDownload = new VeltevexFileServiceClient(ConnecttoDownload.Endpoint.Binding, ConnecttoDownload.Endpoint.Address);
                         ConnecttoDownload.Open();
                     }
                     DownloadFile(localPath, file);
