@@ -84,8 +84,9 @@ namespace Server
                 Excel.Range usedRange = excel_worksheet.UsedRange;
                 // get_Value returns null only when the used range holds no values, so an empty
                 // sheet starts at row 1; otherwise the row goes one below the last used cell. For
-                // example, a last cell at row 5 puts the new row at row 6.
-                Last_row = ((object[,])usedRange.get_Value(Type.Missing)) == null ? 1 : last.Row + 1;
+                // example, a last cell at row 5 puts the new row at row 6. A one-cell range gives
+                // its value rather than an array.
+                Last_row = usedRange.get_Value(Type.Missing) == null ? 1 : last.Row + 1;
 
                 for (int i = 0; i < data_row.Count(); i++)
                 {
@@ -139,9 +140,9 @@ namespace Server
                 }
 
 
-                // If a colon appears anywhere, only the last character is dropped, whatever it is.
+                // Sheet names cannot hold a colon, so every colon is dropped.
                 if (sheet_name.Contains(":"))
-                    sheet_name = sheet_name.Remove(sheet_name.Length - 1);
+                    sheet_name = sheet_name.Replace(":", "");
                 if (sheet_name.Contains("/"))
                     sheet_name = sheet_name.Replace("/", "2");
 
@@ -235,12 +236,12 @@ namespace Server
                 // With alerts off, SaveAs overwrites an existing file without a prompt.
                 excel_app.DisplayAlerts = false;
 
-                if (File.Exists(file_path + @"\" + file_name) && !override_file)
+                while (File.Exists(file_path + @"\" + file_name) && !override_file)
                 {
                     // This takes the single character six places from the end, the digit just
-                    // before ".xlsx", and adds one: "debug file 1.xlsx" becomes "debug file
-                    // 2.xlsx". A non-digit there makes int.Parse throw, and the method returns
-                    // false.
+                    // before ".xlsx", and adds one until the name is free: "debug file 1.xlsx"
+                    // becomes "debug file 2.xlsx". A non-digit there makes int.Parse throw, and
+                    // the method returns false.
                     int number = int.Parse(file_name.Substring(file_name.Length - 6, 1)) + 1;
                     file_name = file_name.Remove(file_name.Length - 6, 6) + number.ToString() + ".xlsx";
                 }

@@ -398,7 +398,7 @@ namespace Server
 
             if (!Is_buffer_empty())
             {
-                return_buffer = Incomming_buffer;
+                Incomming_buffer.CopyTo(return_buffer, 0);
                 Discard_in_buffer();
             }
 
@@ -412,7 +412,7 @@ namespace Server
             if (!Is_buffer_empty())
             {
                 return_value = Incomming_buffer[0];
-                Array.Copy(Incomming_buffer, Incomming_buffer, Incomming_buffer.Length - 1);
+                Array.Copy(Incomming_buffer, 1, Incomming_buffer, 0, Incomming_buffer.Length - 1);
             }
 
             return return_value;

@@ -150,7 +150,7 @@ namespace Server
             // the right side.
             List<byte> dataToSend = new List<byte>{ left_direction, left_pwm, right_direction, right_pwm };
 
-            RobotPacketSend(RobotPreparePacketToSend((int)ApiMessageId.Mow_motor, null, null, dataToSend, 0, 0, API_MSG_TYPE_RC_TELEMETRY_MOW_OVERCURRENT), 5, false);
+            RobotPacketSend(RobotPreparePacketToSend((int)ApiMessageId.drive_motor, null, null, dataToSend, 0, 0, API_MSG_TYPE_RC_TELEMETRY_MOW_OVERCURRENT), 5, false);
 
             if (wait_for_ack)
             {
@@ -231,7 +231,7 @@ namespace Server
             row[7] = (GlobalFunctions.Get_eeprom_value_by_id(410, RobotResponse.EepromParameter, false) + 1).ToString();
             row[8] = (GlobalFunctions.Get_eeprom_value_by_id(487, RobotResponse.EepromParameter, false) + 1).ToString();
             row[9] = (GlobalFunctions.Get_eeprom_value_by_id(298, RobotResponse.EepromParameter, false) != 0) ? "Enable" : "Disable";
-            row[10] = (GlobalFunctions.Get_eeprom_value_by_id(480, RobotResponse.EepromParameter, false) != 0) ? "Enable" : "Disable";
+            row[10] = (GlobalFunctions.Get_eeprom_value_by_id(481, RobotResponse.EepromParameter, false) != 0) ? "Enable" : "Disable";
             ret_lawn_options_table.Rows.Add(row);
 
             //Zone 4

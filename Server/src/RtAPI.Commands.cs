@@ -55,11 +55,12 @@ namespace Server
             foreach (BitState item in Items)
                 activebitmap = activebitmap + (1 << item.Index);
 
-            // Minute is the minute component of the DateTime (0-59), not minutes since midnight.
-            // It is written as a 16-bit value in big-endian order: BitConverter gives
-            // little-endian bytes on Windows, and Reverse swaps them, so 45 becomes 0x00 0x2D.
-            var activeHoursFrom = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.ActiveHoursFrom.Minute)).ToArray();
-            var activeHoursTo = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.ActiveHoursTo.Minute)).ToArray();
+            // Each time is sent as minutes since midnight, as the robot stores it (see
+            // UserSettingsGet). It is written as a 16-bit value in big-endian order: BitConverter
+            // gives little-endian bytes on Windows, and Reverse swaps them, so 06:30 (390) becomes
+            // 0x01 0x86.
+            var activeHoursFrom = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.ActiveHoursFrom.TimeOfDay.TotalMinutes)).ToArray();
+            var activeHoursTo = Enumerable.Reverse(BitConverter.GetBytes((ushort)userSettings.Scheduler.ActiveHoursTo.TimeOfDay.TotalMinutes)).ToArray();
 
             var parameters = new List<byte>
             {
@@ -90,15 +91,14 @@ namespace Server
             parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyCyclesReq[4]));
             parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyCyclesReq[5]));
 
-            // Only the Minutes component of each TimeSpan is sent (0-59). Hours are dropped, so
-            // 1:30 is sent as 30.
-            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[6].Minutes));
-            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[0].Minutes));
-            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[1].Minutes));
-            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[2].Minutes));
-            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[3].Minutes));
-            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[4].Minutes));
-            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[5].Minutes));
+            // Each time is sent in whole minutes, as the robot stores it, so 1:30 is sent as 90.
+            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[6].TotalMinutes));
+            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[0].TotalMinutes));
+            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[1].TotalMinutes));
+            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[2].TotalMinutes));
+            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[3].TotalMinutes));
+            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[4].TotalMinutes));
+            parameters.Add(Convert.ToByte(userSettings.Scheduler.DailyTimeReq[5].TotalMinutes));
 
             RobotPacketSend(RobotPreparePacketToSend((int)RtAPI.ApiMessageId.set_settings, null, null, parameters, 0, 0, 30), 5, false);
 

@@ -57,6 +57,9 @@ namespace RoboTests.Tests
                 Assert.True(SpinWait.SpinUntil(() => device.Receive_buffer_cyclic_index == 2, 5000));
                 Assert.Equal(new byte[] { 0xAA, 0x0B }, device.Incomming_buffer.Take(2));
                 Assert.False(device.Is_buffer_empty());
+                // Read one byte, then the rest, which the read hands over before it clears the buffer.
+                Assert.Equal(0xAA, device.Read_byte());
+                Assert.Equal(0x0B, device.Read_all()[0]);
             }
             finally
             {
@@ -147,6 +150,49 @@ namespace RoboTests.Tests
             {
                 Manager.Devices[(int)DeviceType.Robot] = robot;
                 Manager.Devices[(int)DeviceType.Ate] = null;
+            }
+        }
+
+        [Fact]
+        public void RC_drive_motors_go_out_as_a_drive_motor_message_and_RT_schedule_times_in_minutes()
+        {
+            ProgramSettings.RunInProgram(RobotCommands);
+        }
+
+        static void RobotCommands()
+        {
+            BootStrapTests.StartProgram();
+            // Taken without their constructors, which Mono cannot run (see above).
+            T Robot<T>() where T : RobotAPI
+            {
+                var api = (T)FormatterServices.GetUninitializedObject(typeof(T));
+                api.Device_type = DeviceType.Robot;
+                api.RobotResponse = new Infra.RobotObjects.RobotResponse();
+                api.Outgoing_packets_queue = new Server.GlobalVariables.OutgoingPacketsQueue();
+                Manager.Devices[(int)DeviceType.Robot] = api;
+                return api;
+            }
+            var robot = Manager.Devices[(int)DeviceType.Robot];
+            try
+            {
+                var rc = Robot<RcAPI>();
+                Assert.True(rc.RobotSendDriveMotorsEnable(1, 1, 50, 50, false));
+                Assert.Equal((byte)RcAPI.ApiMessageId.drive_motor, rc.Outgoing_packets_queue.Dequeue(0).Values[3]);
+
+                var rt = Robot<RtAPI>();
+                var settings = new Infra.RobotObjects.RTUserSettings();
+                settings.Scheduler.ActiveHoursFrom = new DateTime().AddMinutes(390);
+                settings.Scheduler.DailyTimeReq[6] = new TimeSpan(1, 30, 0);
+                rt.SetSchedulerSettings(settings, 0).Wait();
+                var packet = rt.Outgoing_packets_queue.Dequeue(0).Values;
+                // Group, enable and day bitmap come first; Sunday's mow time follows the hours,
+                // their enable and the seven zones and cycles.
+                Assert.Equal(new byte[] { 0x01, 0x86 }, packet.Skip(9).Take(2));
+                Assert.Equal(90, packet[28]);
+            }
+            finally
+            {
+                Manager.Devices[(int)DeviceType.Robot] = robot;
             }
         }
 

@@ -80,9 +80,45 @@ namespace RoboTests.Tests
                     Assert.Equal(Color.Red.ToArgb().ToString("X8"), sheet.Cells[2, 2].Style.Fill.BackgroundColor.Rgb);
                     Assert.Equal(Color.Orange.ToArgb().ToString("X8"), sheet.Cells[2, 1].Style.Fill.BackgroundColor.Rgb);
                 }
+
+                // A colon inside the sheet name is dropped, and the table is still written.
+                Assert.True(Manager.Export_to_excel(table, "Run 1: Results", folder, "run"));
+                using (var package = new ExcelPackage(new FileInfo(folder + @"\run.xlsx")))
+                    Assert.Equal("Fail", package.Workbook.Worksheets["Run 1 Results"].Cells[2, 2].Value);
             }
             finally
             {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void Rows_go_below_the_last_used_row_and_a_kept_file_is_saved_under_the_next_free_number()
+        {
+            ProgramSettings.RunInProgram(RowsAndNumberedSaves);
+        }
+
+        static void RowsAndNumberedSaves()
+        {
+            BootStrapTests.StartProgram();
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            var excel = new ExcelAPI();
+            try
+            {
+                excel.Create_excel_application("Parts", false);
+                // The first row holds one value, so the used range is a single cell.
+                Assert.True(excel.Add_row(1, new List<string> { "Serial" }));
+                Assert.True(excel.Add_row(1, new List<string> { "SN1" }));
+                for (int i = 0; i < 3; i++)
+                    Assert.True(excel.Save_excel(folder, "parts 1", false));
+
+                using (var package = new ExcelPackage(new FileInfo(folder + @"\parts 3.xlsx")))
+                    Assert.Equal("SN1", package.Workbook.Worksheets["Parts"].Cells[2, 1].Value);
+            }
+            finally
+            {
+                excel.Release_excel();
                 Directory.Delete(folder, true);
             }
         }

@@ -215,6 +215,13 @@ namespace RoboTests.Tests
             modes.Columns.Add("Automatic");
             modes.Columns.Add("From Base");
             Assert.Equal(GlobalVariables.RobotOperationStartMode.Auto_from_lawn, new RtOperationStartModeAttribute("Automatic", "From Base").ExtractValue(modes.Rows.Add("True", "False")));
+
+            // An operation's side and backward bumper events keep their own counts.
+            var operation = new Server.Data_History.OperationInfo();
+            operation.Bumper.Side_Events = 2;
+            operation.Bumper.Events_in_Backwards = 5;
+            var bumper = Server.Workflows.DataHistory.DataHistoryWorkflow.OperationDataAnalyzing(System.Threading.CancellationToken.None, new List<Server.Data_History.OperationInfo> { operation }).Result.Single().OperationData.BumperSystem;
+            Assert.Equal(new[] { 2, 5 }, new[] { bumper.SideEventsCount, bumper.BackwardEventsCount });
         }
 
         /// <summary>

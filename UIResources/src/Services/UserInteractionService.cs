@@ -174,10 +174,11 @@ namespace UIResources.Services
                  }
                  else return;
                  // The timer is stopped before the waiter is released, so a timeout cannot
-                 // overwrite the result set by the key. timeOutHandler runs on this path too.
+                 // overwrite the result set by the key. The button handler gets the key's result,
+                 // as it would from a click.
                  popupVM.StopTimeOut();
                  autolResetEvent.Set();
-                 timeOutHandler?.Invoke();
+                 handler?.Invoke(result);
 
                  if (block)
                      await CloseInteraction();

@@ -569,8 +569,8 @@ namespace Server.Workflows.DataHistory
                     operationData.OperationData.BumperSystem.RearBumperEnable = operation.Bumper.Rear_enable;
                     operationData.OperationData.BumperSystem.BumperEventsCount = operation.Bumper.Events;
                     operationData.OperationData.BumperSystem.ForwardEventsCount = operation.Bumper.Events_In_Forward;
-                    operationData.OperationData.BumperSystem.SideEventsCount = operation.Bumper.Events_in_Backwards;
-                    operationData.OperationData.BumperSystem.BackwardEventsCount = operation.Bumper.Side_Events;
+                    operationData.OperationData.BumperSystem.SideEventsCount = operation.Bumper.Side_Events;
+                    operationData.OperationData.BumperSystem.BackwardEventsCount = operation.Bumper.Events_in_Backwards;
                     operationData.OperationData.BatterySystem = new BatterySystem();
                     operationData.OperationData.BatterySystem.OperationStart = new RobotBattery();
                     operationData.OperationData.BatterySystem.OperationStart.Voltage = operation.Operation_start.Battery.Voltage;

@@ -450,7 +450,7 @@ namespace Server.Workflows.RobotWorkflows
             // A null or empty reply, or an ErrorNumber other than "0", means the ERP call failed.
             if (!(GlobalVariables.ERPPartInfo != null && GlobalVariables.ERPPartInfo.Count > 0) || GlobalVariables.ERPPartInfo[ERPPart.ErrorNumber] != "0")
             {
-                WriteToLog("Get ERP Data Failed. Error = " + GlobalVariables.ERPPartInfo[ERPPart.ErrorMsg]);
+                WriteToLog("Get ERP Data Failed. Error = " + GlobalVariables.ERPPartInfo?[ERPPart.ErrorMsg]);
                 Result.Error = MainboardReplacementResult.Errors.ERPFailed;
             }
 
