@@ -34,6 +34,8 @@ namespace Server
 
         private System.Timers.Timer Remote_client_pull_data_timer;
         private static int remote_client_pull_data_timer_interval;
+        private int Received_bytes_count;
+        private readonly object pull_data_locker = new object();
 
         private enum HttpServerType
         {
@@ -256,7 +258,9 @@ namespace Server
 
         private void Incoming_Handler(object sender, System.Timers.ElapsedEventArgs e)
         {
-            if (!is_open)
+            // A tick that finds the last poll still running is skipped, so two polls never write
+            // the buffer at once.
+            if (!is_open || !Monitor.TryEnter(pull_data_locker))
                 return;
 
             try
@@ -280,6 +284,7 @@ namespace Server
                         {
                             Incomming_buffer[Receive_buffer_cyclic_index] = byte.Parse(message.Substring(i, 2), System.Globalization.NumberStyles.HexNumber);
                             Receive_buffer_cyclic_index = (Receive_buffer_cyclic_index + 1) % COM_INCOMING_BUFFER_BYTES_NUMBER_MAX;
+                            Received_bytes_count = Math.Min(Received_bytes_count + 1, COM_INCOMING_BUFFER_BYTES_NUMBER_MAX);
                             Incoming_byte_auto_reset_event.Set();
                         }
                     }
@@ -287,6 +292,8 @@ namespace Server
             }
             catch
             { }
+            finally
+            { Monitor.Exit(pull_data_locker); }
         }
 
         public override bool Update_port_parameters(string serial_number, string station_name, int session_id, bool is_app_robotool_mode)
@@ -381,7 +388,7 @@ namespace Server
 
         public override bool Is_buffer_empty()
         {
-            if (Is_open() && Incomming_buffer.Count() > 0)
+            if (Is_open() && Received_bytes_count > 0)
                 return false;
 
             return true;
@@ -413,6 +420,7 @@ namespace Server
             {
                 return_value = Incomming_buffer[0];
                 Array.Copy(Incomming_buffer, 1, Incomming_buffer, 0, Incomming_buffer.Length - 1);
+                Received_bytes_count--;
             }
 
             return return_value;
@@ -423,12 +431,13 @@ namespace Server
             if (!Is_buffer_empty())
             {
                 Array.Clear(Incomming_buffer, 0, Incomming_buffer.Length);
+                Received_bytes_count = 0;
             }
         }
 
         public override int Bytes_to_read()
         {
-            return Incomming_buffer.Count();
+            return Received_bytes_count;
         }
 
         public int Get_status()

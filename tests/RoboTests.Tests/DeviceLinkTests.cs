@@ -23,13 +23,14 @@ namespace RoboTests.Tests
 
         /// <summary>
         /// An HTTP link whose remote server (the REMOTE_ACCESS_SERVER setting, read by each new
-        /// device) is a local one answering by request.
+        /// device) is a local one answering by request, two at a time.
         /// </summary>
         static HttpClientDevice HttpLink(AutoResetEvent arrived, Func<string, string> reply)
         {
             ProgramSettings.Load();
             var server = new LocalHttpServer();
-            Task.Run(async () => { while (true) await server.Answer(200, reply); });
+            for (int i = 0; i < 2; i++)
+                Task.Run(async () => { while (true) await server.Answer(200, reply); });
             Infra.Helpers.ConfigurationHelper.AppSettings["REMOTE_ACCESS_SERVER"] = server.BaseAddress;
             return new HttpClientDevice(arrived);
         }
@@ -40,10 +41,18 @@ namespace RoboTests.Tests
             var pushed = new ConcurrentQueue<string>();
             var reply = Client(1, message: "AA0B");
             var arrived = new AutoResetEvent(false);
+            int polling = 0, most_polling = 0;
             var device = HttpLink(arrived, path =>
             {
                 if (path.StartsWith("/CreateRemoteSession")) return Client(2, 7);
-                if (path.StartsWith("/RemoteClientPullData")) return Interlocked.Exchange(ref reply, Client(1));
+                if (path.StartsWith("/RemoteClientPullData"))
+                {
+                    // Each poll outlasts the 200 ms timer.
+                    most_polling = Math.Max(most_polling, Interlocked.Increment(ref polling));
+                    Thread.Sleep(300);
+                    Interlocked.Decrement(ref polling);
+                    return Interlocked.Exchange(ref reply, Client(1));
+                }
                 pushed.Enqueue(path);
                 return Client(1);
             });
@@ -57,9 +66,13 @@ namespace RoboTests.Tests
                 Assert.True(SpinWait.SpinUntil(() => device.Receive_buffer_cyclic_index == 2, 5000));
                 Assert.Equal(new byte[] { 0xAA, 0x0B }, device.Incomming_buffer.Take(2));
                 Assert.False(device.Is_buffer_empty());
+                Assert.Equal(2, device.Bytes_to_read());
                 // Read one byte, then the rest, which the read hands over before it clears the buffer.
                 Assert.Equal(0xAA, device.Read_byte());
                 Assert.Equal(0x0B, device.Read_all()[0]);
+                Assert.True(device.Is_buffer_empty());
+                // A tick that comes while a poll is still out does not start a second one.
+                Assert.Equal(1, most_polling);
             }
             finally
             {
